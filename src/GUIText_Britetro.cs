@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no state and does nothing per frame.
+/// </summary>
+public class GUIText_Britetro : MonoBehaviour
+{
+	public GUIText_Britetro()
+	{
+		
+	}
+
+	// Use this for initialization
+	void Start ()
+    {
+	
+	}
+	
+	// Update is called once per frame
+	void Update ()
+    {
+	
+	}
+}

@@ -1,0 +1,102 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows the battle result with reward figures and triggers one win or lose sound.
+/// </summary>
+public class Result : MonoBehaviour {
+	
+	public GameObject result;
+	private GameObject levelScript;
+	private int winnerExp;
+	private int loserExp;
+	private int winnerGold;
+	private int winnerSilver;
+	private int loserGold;
+	private int loserSilver;
+	private bool showResult;
+	private bool removeBattle;
+	private bool resultSound;
+	private GameObject resultText;
+
+	private StaticMessage messageScript;
+	
+	private bool initFlag = true;
+
+	// Use this for initialization
+	void Start () {
+
+		resultText = this.transform.FindChild("Label").gameObject;
+
+		// Needs a GameObject tagged "MainObject" that carries StaticMessage, or the call throws.
+		messageScript = GameObject.FindWithTag("MainObject").GetComponent<StaticMessage>();
+	}
+	
+	void FixedUpdate () {
+	
+		if(showResult){
+			// Removing the battle music comes before the result sound so the two never play
+			// together.
+			RemoveBattleSound();
+			CountReward();
+			showResult = false;
+		}
+	}
+	
+	
+	void CountReward(){
+        string mag = UserData.Reward.GetInt("victoryExperience") + "\n";
+        string mag2 = UserData.Reward.GetInt("victoryGold") + "\n";
+		string mag3 = UserData.Reward.GetInt("victorySilver") + "\n";
+        string str = string.Empty;
+        // Win rule: total damage must be strictly greater than TotalHp times OpenNextLevel,
+        // truncated to int. For example, with TotalHp 1000 and a factor of 0.6 the threshold is
+        // 600, so 601 wins and 600 loses.
+        if (UserData.TotalHurt > (int)(UserData.TotalHp * UserData.OpenNextLevel))
+        {
+            str = messageScript.GetMessage(105);
+            PlayerResultSound(true);
+        }
+        else
+        {
+            str = messageScript.GetMessage(106);
+            PlayerResultSound(false);
+        }
+		// Labels 61 and 62 are paired with the gold and silver fields, in the order experience,
+		// then mag2, then mag3.
+		resultText.GetComponent<UILabel>().text = str + messageScript.GetMessage(60) + mag + messageScript.GetMessage(61) +  mag2 + messageScript.GetMessage(62) + mag3;
+	}
+	
+	
+	void CountReward(int addExp, int addGold, int addSilver){
+		resultText.GetComponent<UILabel>().text = messageScript.GetMessage(60) + addExp;
+	}
+	
+    void RemoveBattleSound() {
+        if (removeBattle) return;
+
+        Camera main = UICamera.mainCamera;
+        // Destroys the AudioSource component on the UI camera. The flag stops a second destroy
+        // attempt.
+        Destroy(main.audio);
+        removeBattle = true;
+    }
+    void PlayerResultSound(bool flag) {
+        if (resultSound) return;
+        // DontRequireReceiver lets this pass silently when no component handles OnConditionValue.
+        // The flag limits the sound to once per Result instance.
+        base.gameObject.SendMessage("OnConditionValue", flag, SendMessageOptions.DontRequireReceiver);
+        resultSound = true;
+    }
+
+	public bool ShowResult {
+		get { return showResult; }
+		set { showResult = value; }
+	}
+
+	public GameObject ResultText
+    {
+        get { return this.resultText; }
+	}
+	
+
+}
