@@ -8,7 +8,7 @@ public class BaseEnemy
 {
     public int id;
     public int Camp;
-    public ActorType type;
+    public CharacterType type;
     public float hp;
     public float hpUp;                 //单位生命提升
     public float hit;                  //命中率

@@ -85,7 +85,7 @@ public enum ExplosionType
 
 public enum InConstructionButton
 {
-	TRANSFER,
+	UPGRADE,
 	CHALLENGE,
 	UPDATE
 }

@@ -1,0 +1,85 @@
+// Helpers the host's scene builders use to lay out only the objects, tags, components and links that the
+// game's scripts look up. Everything is placed in screen pixels under one orthographic UI camera.
+using System;
+using System.Reflection;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	private static int slot;
+
+	public static GameObject Obj(string name, GameObject parent = null, string tag = null)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent.transform;
+		if (tag != null) go.tag = tag;
+		return go;
+	}
+
+	/// <summary>Sets a field, private ones too, as the scene's inspector values would.</summary>
+	public static void Set(object target, string field, object value)
+	{
+		for (System.Type t = target.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
+			if (f != null) { f.SetValue(target, value); return; }
+		}
+		throw new MissingFieldException(target.GetType().Name + "." + field);
+	}
+
+	/// <summary>The UI camera that the game's buttons cast their rays from, and a main camera.</summary>
+	public static void Cameras()
+	{
+		slot = 0;
+		GameObject ui = Obj("UI Root (2D)");
+		GameObject uiCamera = Obj("Camera", ui);
+		uiCamera.transform.position = new Vector3(0, 0, -100);
+		uiCamera.AddComponent<Camera>();
+		uiCamera.AddComponent<UICamera>();
+		GameObject main = Obj("Main Camera", null, "MainCamera");
+		main.transform.position = new Vector3(0, 0, -100);
+		main.AddComponent<Camera>();
+	}
+
+	public static GameObject Label(string name, GameObject parent = null, string text = "")
+	{
+		GameObject go = Obj(name, parent);
+		go.AddComponent<UILabel>().text = text;
+		return go;
+	}
+
+	public static GameObject Input(string name, GameObject parent = null)
+	{
+		GameObject go = Obj(name, parent);
+		go.AddComponent<UIInput>().text = "";
+		return go;
+	}
+
+	/// <summary>A game button that reports to the NetWork object, put in the next free place on screen.</summary>
+	public static Button Button(string name, Button.ButtonActions action, string text = null, GameObject parent = null)
+	{
+		GameObject go = Place(Obj(name, parent));
+		Button b = go.AddComponent<Button>();
+		b.buttonAction = action;
+		b.text = text;
+		b.boxColliderSize = new Vector3(80, 40, 1);
+		return b;
+	}
+
+	/// <summary>A ButtonFunction button (local actions), put in the next free place on screen.</summary>
+	public static ButtonFunction Function(string name, ButtonFunction.ButtonType type, GameObject parent = null)
+	{
+		GameObject go = Place(Obj(name, parent));
+		go.AddComponent<BoxCollider>().size = new Vector3(80, 40, 1);
+		ButtonFunction f = go.AddComponent<ButtonFunction>();
+		f.buttonType = type;
+		return f;
+	}
+
+	private static GameObject Place(GameObject go)
+	{
+		go.transform.position = new Vector3(-420 + (slot % 8) * 110, 280 - (slot / 8) * 50, 0);
+		slot++;
+		return go;
+	}
+}

@@ -1,0 +1,54 @@
+// The scenes of the start path: the title, the login form, the loading router.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	public static void RegisterAll()
+	{
+		Engine.RegisterScene("System_Title", SystemTitle);
+		Engine.RegisterScene("System_Login", SystemLogin);
+		Engine.RegisterScene("System_Loading", SystemLoading);
+		Engine.RegisterScene("Level_Name", LevelName);
+		Engine.RegisterScene("Base_Array_Town", BaseArrayTown);
+	}
+
+	private static void SystemTitle()
+	{
+		Cameras();
+		GameObject title = Obj("Title");
+		GameObject message = Label("Message", title, "");
+		message.SetActive(false);
+		title.AddComponent<System_Title>().message = message;
+	}
+
+	private static void SystemLogin()
+	{
+		Cameras();
+		GameObject network = Obj("NetWork", null, "NetWork");
+		network.AddComponent<StaticMessage>();
+		network.AddComponent<System_Login>();
+		network.AddComponent<ServerHost>();
+		Login login = network.AddComponent<Login>();
+		login.port = GameHost.Port;
+		login.messageBox = Label("MessageBox");
+		Button("ButtonLogin", global::Button.ButtonActions.ButtonLogin);
+		Button("ButtonRegister", global::Button.ButtonActions.ButtonLoadScene, "System_Register");
+		Function("ButtonKeepPass", ButtonFunction.ButtonType.ButtonKeepPass).network = network;
+	}
+
+	private static void SystemLoading()
+	{
+		Cameras();
+		Obj("Loading").AddComponent<LoadDate>();
+	}
+
+	private static void LevelName()
+	{
+		Cameras();
+	}
+
+	private static void BaseArrayTown()
+	{
+		Cameras();
+	}
+}

@@ -1,0 +1,4 @@
+// AffairsForce.cs imports this namespace; nothing of it is used.
+namespace Message
+{
+}
