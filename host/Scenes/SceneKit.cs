@@ -4,9 +4,25 @@ using System;
 using System.Reflection;
 using UnityEngine;
 
+/// <summary>Marks a builder of Scenes as the scene of that name.</summary>
+[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+public class SceneAttribute : Attribute
+{
+	public readonly string Name;
+	public SceneAttribute(string name) { Name = name; }
+}
+
 public static partial class Scenes
 {
 	private static int slot;
+
+	/// <summary>Registers every builder marked [Scene] with the engine.</summary>
+	public static void RegisterAll()
+	{
+		foreach (MethodInfo m in typeof(Scenes).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			foreach (SceneAttribute a in m.GetCustomAttributes(typeof(SceneAttribute), false))
+				Engine.RegisterScene(a.Name, (Action)Delegate.CreateDelegate(typeof(Action), m));
+	}
 
 	public static GameObject Obj(string name, GameObject parent = null, string tag = null)
 	{

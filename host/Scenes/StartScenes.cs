@@ -3,15 +3,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	public static void RegisterAll()
-	{
-		Engine.RegisterScene("System_Title", SystemTitle);
-		Engine.RegisterScene("System_Login", SystemLogin);
-		Engine.RegisterScene("System_Loading", SystemLoading);
-		Engine.RegisterScene("Level_Name", LevelName);
-		Engine.RegisterScene("Base_Array_Town", BaseArrayTown);
-	}
-
+	[Scene("System_Title")]
 	private static void SystemTitle()
 	{
 		Cameras();
@@ -21,6 +13,7 @@ public static partial class Scenes
 		title.AddComponent<System_Title>().message = message;
 	}
 
+	[Scene("System_Login")]
 	private static void SystemLogin()
 	{
 		Cameras();
@@ -36,17 +29,20 @@ public static partial class Scenes
 		Function("ButtonKeepPass", ButtonFunction.ButtonType.ButtonKeepPass).network = network;
 	}
 
+	[Scene("System_Loading")]
 	private static void SystemLoading()
 	{
 		Cameras();
 		Obj("Loading").AddComponent<LoadDate>();
 	}
 
+	[Scene("Level_Name")]
 	private static void LevelName()
 	{
 		Cameras();
 	}
 
+	[Scene("Base_Array_Town")]
 	private static void BaseArrayTown()
 	{
 		Cameras();

@@ -7,7 +7,7 @@ using System.Text.Json.Serialization;
 namespace GameServer
 {
     // One section per area; later issues add theirs (base heroes, buildings, shop items ...).
-    public class GameData
+    public partial class GameData
     {
         public string Zone { get; set; }
         public List<string> Rooms { get; set; } = new List<string>();
@@ -30,7 +30,7 @@ namespace GameServer
     }
 
     // An account and its game state.
-    public class Player
+    public partial class Player
     {
         [JsonPropertyName("uId")] public int Id { get; set; }
         public string UserName { get; set; }

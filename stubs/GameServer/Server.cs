@@ -26,7 +26,10 @@ namespace GameServer
         {
             Data = GameData.Load(dataFile);
             for (int i = 0; i < Data.Rooms.Count; i++) rooms.Add(new SFSRoom(i + 1, Data.Rooms[i]));
-            Handlers.Account.Register(this);
+            // Each file of Handlers/ registers its area's commands.
+            foreach (Type t in typeof(Server).Assembly.GetTypes())
+                if (t.Namespace == "GameServer.Handlers" && t.GetMethod("Register", new[] { typeof(Server) }) != null)
+                    t.GetMethod("Register", new[] { typeof(Server) }).Invoke(null, new object[] { this });
         }
 
         public object Sync { get; } = new object();
