@@ -52,7 +52,11 @@ namespace GameServer
 
         public Player AddPlayer(string userName, string password)
         {
-            var p = new Player { Id = Players.Count == 0 ? 1 : Players.Max(x => x.Id) + 1, UserName = userName, Password = password };
+            // A new account starts from the data file's newPlayer values.
+            var p = System.Text.Json.JsonSerializer.Deserialize<Player>(System.Text.Json.JsonSerializer.Serialize(Data.NewPlayer, GameData.Options), GameData.Options);
+            p.Id = Players.Count == 0 ? 1 : Players.Max(x => x.Id) + 1;
+            p.UserName = userName;
+            p.Password = password;
             Players.Add(p);
             return p;
         }

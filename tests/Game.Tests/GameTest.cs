@@ -46,6 +46,24 @@ public abstract class GameTest : IDisposable
 		Do("type System_Login#0 " + user, "type System_Login#1 " + password, "click ButtonLogin", "wait 1");
 	}
 
+	/// <summary>
+	/// Logs in, then opens a screen the way GameScene.OnMoveRoom does: joins its room and loads its scene.
+	/// </summary>
+	protected void LogInTo(string user, string password, string room, string scene)
+	{
+		LogIn(user, password);
+		Sfs2X.SmartFox sfs = SmartFoxConnection.Connection;
+		sfs.RemoveAllEventListeners();
+		sfs.Send(new Sfs2X.Requests.JoinRoomRequest(room));
+		for (int i = 0; i < 200 && (sfs.LastJoinedRoom == null || sfs.LastJoinedRoom.Name != room); i++)
+		{
+			System.Threading.Thread.Sleep(5);
+			sfs.ProcessEvents();
+		}
+		Engine.LoadScene(scene);
+		Do("wait 1");
+	}
+
 	public virtual void Dispose()
 	{
 		if (SmartFoxConnection.IsInitialized && SmartFoxConnection.Connection.IsConnected)
