@@ -17,6 +17,7 @@ public static class GameHost
 	{
 		Engine.Reset();
 		Engine.Log = s => Output(s);
+		Engine.ResourcesFolder = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
 		Scenes.RegisterAll();
 		shownScene = null;
 		Engine.LoadScene("System_Title");
