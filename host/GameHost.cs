@@ -98,10 +98,13 @@ public static class GameHost
 	public static string Show()
 	{
 		StringBuilder sb = new StringBuilder("scene " + Application.loadedLevelName + "\n");
+		sb.Append("  sound volume ").Append(AudioListener.volume.ToString(CultureInfo.InvariantCulture)).Append('\n');
 		foreach (GameObject o in Engine.AllObjects().Where(o => o != null && o.activeInHierarchy))
 		{
 			if (o.GetComponent<UILabel>() != null && !string.IsNullOrEmpty(o.GetComponent<UILabel>().text))
 				sb.Append("  label ").Append(o.name).Append(": ").Append(o.GetComponent<UILabel>().text).Append('\n');
+			if (o.GetComponent<UISprite>() != null && !string.IsNullOrEmpty(o.GetComponent<UISprite>().spriteName))
+				sb.Append("  sprite ").Append(o.name).Append(": ").Append(o.GetComponent<UISprite>().spriteName).Append('\n');
 			if (o.GetComponent<UIInput>() != null)
 				sb.Append("  field ").Append(o.name).Append(" = ").Append(o.GetComponent<UIInput>().text).Append('\n');
 			if (o.GetComponent<Button>() != null || o.GetComponent<ButtonFunction>() != null)

@@ -243,7 +243,7 @@ public class ButtonFunction : MonoBehaviour
 			{
 				break;
 			}
-			// Remembered so that ButtonBackGame can return to this scene.
+			// Remembered so that the back buttons can return to this scene.
 			LoadedSceneName = Application.loadedLevelName;
 			if(overlayScene)
 			{
@@ -476,6 +476,7 @@ public class ButtonFunction : MonoBehaviour
 			break;
 			//载入背包跟技能界面
 			case ButtonType.ButtonLoadMenu:
+			LoadedSceneName = Application.loadedLevelName;
 			GameObject.FindWithTag("Level").gameObject.transform.root.gameObject.SetActiveRecursively(false);
 			Application.LoadLevelAdditive(loadSceneName);
 			break;

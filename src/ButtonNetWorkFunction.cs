@@ -11,7 +11,9 @@ public class ButtonNetWorkFunction : MonoBehaviour {
 	private StaticText staticTextScript;		//StaticText¡Á¡Å¡¬¨²¨¦??¨°¡ã|¨¢?
 	private ShowTime showTimeScript;			//ShowTime¡Á¡Å¡¬¨²¨¦??¨°¡ã|¨¢?
 	
-	public static string LoadedSceneName;
+	// The scene the back buttons return to is one for all of them: ButtonLeave here, ButtonFunction's
+	// ButtonBackGame and GoBack; each scene change that remembers a scene sets it.
+	public static string LoadedSceneName { get { return ButtonFunction.LoadedSceneName; } set { ButtonFunction.LoadedSceneName = value; } }
 	
 	
 	// Use this for initialization
@@ -138,7 +140,7 @@ public class ButtonNetWorkFunction : MonoBehaviour {
 			
 			
 			// Remembers the scene being left, then goes back to the scene saved in LoadedSceneName
-			// by the last non-additive LoadScene.
+			// by the last scene change that remembered one.
 			Common.SceneName = Application.loadedLevelName ;
 			Application.LoadLevelAsync(LoadedSceneName);
 		

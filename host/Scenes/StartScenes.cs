@@ -11,6 +11,7 @@ public static partial class Scenes
 		GameObject message = Label("Message", title, "");
 		message.SetActive(false);
 		title.AddComponent<System_Title>().message = message;
+		TitleArt();
 	}
 
 	[Scene("System_Login")]
