@@ -103,14 +103,14 @@ public static class GameHost
 		{
 			if (o.GetComponent<UILabel>() != null && !string.IsNullOrEmpty(o.GetComponent<UILabel>().text))
 				sb.Append("  label ").Append(o.name).Append(": ").Append(o.GetComponent<UILabel>().text).Append('\n');
-			if (o.GetComponent<UISprite>() != null && !string.IsNullOrEmpty(o.GetComponent<UISprite>().spriteName))
-				sb.Append("  sprite ").Append(o.name).Append(": ").Append(o.GetComponent<UISprite>().spriteName).Append('\n');
 			if (o.GetComponent<UIInput>() != null)
 				sb.Append("  field ").Append(o.name).Append(" = ").Append(o.GetComponent<UIInput>().text).Append('\n');
 			if (o.GetComponent<Button>() != null || o.GetComponent<ButtonFunction>() != null || o.GetComponent<GoBack>() != null)
 				sb.Append("  button ").Append(o.name).Append('\n');
 			if (o.GetComponent<GUIText>() != null && !string.IsNullOrEmpty(o.GetComponent<GUIText>().text))
 				sb.Append("  text ").Append(o.name).Append(": ").Append(o.GetComponent<GUIText>().text).Append('\n');
+			if (o.GetComponent<UISprite>() != null && !string.IsNullOrEmpty(o.GetComponent<UISprite>().spriteName))
+				sb.Append("  sprite ").Append(o.name).Append(": ").Append(o.GetComponent<UISprite>().spriteName).Append('\n');
 		}
 		foreach (GUIRecord r in GUI.Records)
 		{

@@ -9,7 +9,7 @@ public static partial class Scenes
 	/// <summary>The title's animated name (TitleName) and the music that the title starts.</summary>
 	private static void TitleArt()
 	{
-		Engine.RegisterPrefab("Prefabs/Sprite/Sprite", Engine.BuildPrefab(() => { GameObject s = new GameObject("Sprite"); s.AddComponent<Renderer>(); return s; }));
+		Engine.RegisterPrefab("Prefabs/Sprite/Sprite", Engine.BuildPrefab(() => new GameObject("Sprite", typeof(Renderer))));
 		GameObject name = Obj("TitleName");
 		PlayAnimation ani = name.AddComponent<PlayAnimation>();
 		ani.aniFileName = Resources.Load("Animation/A_Title.xani", typeof(TextAsset)) as TextAsset;
