@@ -7,8 +7,9 @@ using System;
 
 /// <summary>
 /// Network script of the login scene: connects to the server named in ServerHost, logs into the
-/// zone with the name and password of the System_Login form, joins the scene room and then lets
-/// the pressed button go on (ButtonLogin loads System_Loading). Other buttons of the scene, such
+/// zone with the name and password of the System_Login form, joins the scene room (the naming
+/// room while the role has no name) and then lets the pressed button go on (ButtonLogin loads
+/// System_Loading). Other buttons of the scene, such
 /// as the one to the registration screen, only need the connection before they go on.
 /// </summary>
 [RequireComponent(typeof(ButtonNetWork))]
@@ -117,7 +118,7 @@ public class Login : MonoBehaviour
         UserData.UserId = data.GetInt(GameConstant.COLUMN_USER_ID);
         UserData.IsName = data.GetInt(GameConstant.COLUMN_ISNAME);
         SetKeepPassword();
-        smartFox.Send(new JoinRoomRequest(GameConstant.ROOM_SCENE));
+        smartFox.Send(new JoinRoomRequest(UserData.IsName == 1 ? GameConstant.ROOM_SCENE : GameConstant.ROOM_NAME));
     }
 
     private void OnLoginError(BaseEvent evt)

@@ -36,15 +36,11 @@ public static partial class Scenes
 		Obj("Loading").AddComponent<LoadDate>();
 	}
 
-	[Scene("Level_Name")]
-	private static void LevelName()
-	{
-		Cameras();
-	}
-
 	[Scene("Base_Array_Town")]
 	private static void BaseArrayTown()
 	{
 		Cameras();
+		Obj("NetWork", null, "NetWork").AddComponent<GameScene>();
+		AccountMenu();
 	}
 }
