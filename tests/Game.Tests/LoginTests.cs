@@ -11,7 +11,7 @@ public class LoginTests : GameTest
 		Assert.Contains("[scene] System_Loading", Log.ToString());
 		Assert.Equal("Level_Name", Scene);
 		Assert.True(SmartFoxConnection.IsInitialized && SmartFoxConnection.Connection.IsConnected);
-		Assert.Equal("SceneR", SmartFoxConnection.Connection.LastJoinedRoom.Name);
+		Assert.Equal("NameR", SmartFoxConnection.Connection.LastJoinedRoom.Name);
 		Assert.Equal(1, UserData.UserId);
 	}
 
