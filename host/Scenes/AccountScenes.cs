@@ -30,8 +30,9 @@ public static partial class Scenes
 		gameName.messageBox = messageBox;
 		gameName.buildMessageBox = Obj("BuildMessageBox");
 		gameName.mex = Input("mex");
+		Engine.RegisterPrefab("Prefabs/Sprite/Sprite", Engine.BuildPrefab(() => new GameObject("Sprite", typeof(Renderer))));
 		gameName.role1 = Obj("Role");
-		gameName.role1.AddComponent<PlayAnimation>().act = -1;
+		gameName.role1.AddComponent<PlayAnimation>().SetAniFileName("A_Hero0.xani");
 		// One button per hero to choose, each of a camp; the first is chosen until another is pressed.
 		for (int heroId = 1; heroId <= 4; heroId++)
 		{

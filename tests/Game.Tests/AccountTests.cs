@@ -70,7 +70,9 @@ public class AccountTests : GameTest
 		LogIn("hero1", "secret1");
 		Until(() => GameHost.Find("mex").GetComponent<UIInput>().text != "");
 		Assert.NotEqual("", GameHost.Find("mex").GetComponent<UIInput>().text);
-		Do("click Hero3", "type mex Wukong", "click ButtonOK");
+		Do("click Hero3");
+		Assert.Equal("A_Hero2.xani", GameHost.Find("Role").GetComponent<PlayAnimation>().aniFileName.name);
+		Do("type mex Wukong", "click ButtonOK");
 		Until(() => Scene == "Base_Array_Town");
 		GameServer.Player p = Server.FindPlayer("hero1");
 		Assert.Equal(new object[] { "Base_Array_Town", "Wukong", 2, 3, 1 }, new object[] { Scene, p.Nick, p.Camp, p.HeroId, p.IsName });
