@@ -9,8 +9,8 @@ using System;
 /// Network script of the login scene: connects to the server named in ServerHost, logs into the
 /// zone with the name and password of the System_Login form, joins the scene room (the naming
 /// room while the role has no name) and then lets the pressed button go on (ButtonLogin loads
-/// System_Loading). Other buttons of the scene, such
-/// as the one to the registration screen, only need the connection before they go on.
+/// System_Loading). Other buttons of the scene, such as the one to the registration screen, only
+/// need the connection before they go on.
 /// </summary>
 [RequireComponent(typeof(ButtonNetWork))]
 public class Login : MonoBehaviour

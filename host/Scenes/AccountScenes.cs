@@ -30,6 +30,7 @@ public static partial class Scenes
 		gameName.messageBox = messageBox;
 		gameName.buildMessageBox = Obj("BuildMessageBox");
 		gameName.mex = Input("mex");
+		// The sprites the hero preview draws with, as in the town.
 		Engine.RegisterPrefab("Prefabs/Sprite/Sprite", Engine.BuildPrefab(() => new GameObject("Sprite", typeof(Renderer))));
 		gameName.role1 = Obj("Role");
 		gameName.role1.AddComponent<PlayAnimation>().SetAniFileName("A_Hero0.xani");
