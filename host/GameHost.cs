@@ -101,7 +101,11 @@ public static class GameHost
 		foreach (GameObject o in Engine.AllObjects().Where(o => o != null && o.activeInHierarchy))
 		{
 			if (o.GetComponent<UILabel>() != null && !string.IsNullOrEmpty(o.GetComponent<UILabel>().text))
-				sb.Append("  label ").Append(o.name).Append(": ").Append(o.GetComponent<UILabel>().text).Append('\n');
+			{
+				Color c = o.GetComponent<UILabel>().color;
+				sb.Append("  label ").Append(o.name).Append(": ").Append(o.GetComponent<UILabel>().text)
+					.Append(c.Equals(Color.white) ? "" : " (colour " + c.r + "," + c.g + "," + c.b + ")").Append('\n');
+			}
 			if (o.GetComponent<UIInput>() != null)
 				sb.Append("  field ").Append(o.name).Append(" = ").Append(o.GetComponent<UIInput>().text).Append('\n');
 			if (o.GetComponent<Button>() != null || o.GetComponent<ButtonFunction>() != null)

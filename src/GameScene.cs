@@ -288,6 +288,7 @@ public class GameScene : MonoBehaviour
 		UserData.PlayerConstruction = playerBuilding;
 		UserData.UserHeroDataArray = userHeroData;
 		UserData.BaseHeroDataArray = userBaseHeroData;
+		UserData.LevelExperience = obj.GetSFSObject("level_experience");
 		// The first hero flagged mainHero == 1 wins; if none is flagged, MainHero keeps its
 		// previous value.
 		for (int i = 0; i < UserData.UserHeroDataArray.Size(); i++)
@@ -393,6 +394,7 @@ public class GameScene : MonoBehaviour
 		UserData.BillingNum--;
 		if (obj.GetBool("hRet"))
 		{
+			messageBox.SetActiveRecursively(true);
 			messageBox.GetComponent<Info_MessageBox>().ShowText(gameObject.GetComponent<StaticMessage>().GetMessage(46) + heroName);
 		}
 		else

@@ -193,7 +193,7 @@ public class GetOnlineUser : MonoBehaviour
                     // The match is copied to slot i, which shifts it to j + 1, and that later copy
                     // is then removed.
                     userArray.Insert(i, userArray[j]);
-                    userArray.Remove(userArray[j + 1]);
+                    userArray.RemoveAt(j + 1);
                     isInUser = true;
                 }
             }
@@ -212,15 +212,14 @@ public class GetOnlineUser : MonoBehaviour
             }
         }
 
-        // Extra objects are destroyed from the front of the list while it shrinks, so index i
-        // skips every second one.
+        // The users left over from the old list sit after the current ones and are destroyed.
         if (keys.Length < userArray.Count)
         {
             int clearNum = userArray.Count - keys.Length;
             for (int i = 0; i < clearNum; i++)
             {
-                RemoveOnlineUser(UserClearType.CHOOSE, userArray[i]);
-                userArray.Remove(userArray[i]);
+                RemoveOnlineUser(UserClearType.CHOOSE, userArray[keys.Length]);
+                userArray.RemoveAt(keys.Length);
             }
         }
         else if (keys.Length > userArray.Count)

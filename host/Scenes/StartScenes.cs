@@ -41,10 +41,4 @@ public static partial class Scenes
 	{
 		Cameras();
 	}
-
-	[Scene("Base_Array_Town")]
-	private static void BaseArrayTown()
-	{
-		Cameras();
-	}
 }

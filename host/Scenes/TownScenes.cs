@@ -1,0 +1,119 @@
+// The town and the world map: the NetWork object with GameScene, the walking avatar with its animations, the
+// sites, the online players, the message boxes and the status bar; and the town's sites that have no content.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	// The town's layout: every city id has these sites, each one's id being its place here (Town.SitePrefabs).
+	private static readonly string[] TownSites = { "City", "Ranking", "Fight", "Rob", "Escort", "Setout", "Bazaar",
+		"Sacrifice", "Storage", "Force", "Normal", "Station", "Recruit", "Britetro", "Exercise", "Train", "WorldMap" };
+
+	[Scene("Base_Array_Town")]
+	private static void BaseArrayTown()
+	{
+		GameScene game = MapScene();
+		Town town = game.gameObject.AddComponent<Town>();
+		foreach (string name in TownSites)
+			town.SitePrefabs.Add(Engine.BuildPrefab(() => Site(name)));
+		for (int c = 0; c < 4; c++)
+		{
+			City city = new City { id = c, name = "Town" + c };
+			for (int i = 0; i < TownSites.Length; i++)
+				city.citySites.Add(new CitySite { id = i, sPosition = new Vector2(-360 + (i % 6) * 144, 220 - (i / 6) * 170) });
+			town.Citys.Add(city);
+		}
+		game.scene = Obj("Scene");
+		game.scene.AddComponent<ShowCity>();
+		game.buildMessageBox = MessageBox("BuildMessageBox");
+		GetOnlineUser online = Obj("OnlineUsers").AddComponent<GetOnlineUser>();
+		online.onlineUser = Engine.BuildPrefab(() =>
+		{
+			GameObject user = Obj("OnlineUser");
+			user.AddComponent<OnlineUserMove>();
+			Label("Name", user);
+			Label("ID", user);
+			Animation("AnimatMove", user, "A_Hero0");
+			Animation("AnimatWait", user, "A_Hero0");
+			Obj("Body", user).AddComponent<BoxCollider>().size = new Vector3(30, 40, 10);
+			return user;
+		});
+		online.mapWidth = Engine.ScreenWidth;
+		online.mapHeight = Engine.ScreenHeight;
+		game.userScript = online;
+		GameObject bar = Obj("StatusBar");
+		GameObject info = Obj("PlayerInfo", bar);
+		Label("Level", info);
+		Label("Gold", info);
+		Label("Silver", info);
+		info.AddComponent<PlayerInfo>();
+		GameObject exp = Obj("ExpBar", bar);
+		exp.transform.position = new Vector3(-380, 300, 0);
+		exp.AddComponent<BoxCollider>().size = new Vector3(200, 10, 1);
+		exp.AddComponent<PlayerExpBar>();
+	}
+
+	[Scene("Level_WorldMap")]
+	private static void LevelWorldMap()
+	{
+		MapScene();
+		for (int i = 0; i < 4; i++)
+			Site("Town" + i).transform.position = new Vector3(-300 + i * 200, 200, 0);
+		for (int i = 0; i < 10; i++)
+			Site("Fight" + i).transform.position = new Vector3(-360 + (i % 5) * 180, i < 5 ? -100 : -240, 0);
+	}
+
+	[Scene("Base_Array_Rob")]
+	[Scene("Base_Array_Escort")]
+	[Scene("Base_Array_Setout")]
+	[Scene("Base_Array_Town_Station")]
+	private static void EmptySite()
+	{
+		Cameras();
+	}
+
+	// What the town and the world map share: NetWork with GameScene, and the avatar (Personer) with its two
+	// animations, its name and the trigger of ChooseScene.
+	private static GameScene MapScene()
+	{
+		Cameras();
+		Engine.RegisterPrefab("Prefabs/Sprite/Sprite", Engine.BuildPrefab(() => new GameObject("Sprite", typeof(Renderer))));
+		GameObject network = Obj("NetWork", null, "NetWork");
+		network.AddComponent<StaticMessage>();
+		GameScene game = network.AddComponent<GameScene>();
+		GameObject avatar = Obj("Personer");
+		avatar.AddComponent<Personer>();
+		game.playerWait = Animation("AnimatWait", avatar, "A_Hero0");
+		game.playerMove = Animation("AnimatMove", avatar, "A_Hero0");
+		game.Name = Label("Name", avatar);
+		GameObject choose = Obj("Choose", avatar);
+		choose.AddComponent<BoxCollider>().size = new Vector3(20, 20, 10);
+		choose.AddComponent<ChooseScene>();
+		game.messageBox = MessageBox("MessageBox");
+		return game;
+	}
+
+	// A site: the object ChooseScene names by, with a collider child that a tap and the avatar reach.
+	private static GameObject Site(string name)
+	{
+		GameObject site = Obj(name);
+		Label("Door", site, name).AddComponent<BoxCollider>().size = new Vector3(60, 60, 10);
+		return site;
+	}
+
+	private static GameObject Animation(string name, GameObject parent, string file)
+	{
+		GameObject go = Obj(name, parent);
+		go.AddComponent<PlayAnimation>().SetAniFileName(file + ".xani");
+		return go;
+	}
+
+	private static GameObject MessageBox(string name)
+	{
+		GameObject box = Obj(name);
+		box.AddComponent<Info_MessageBox>();
+		box.AddComponent<RotatActor>();
+		Label("Text", box);
+		box.SetActive(false);
+		return box;
+	}
+}
