@@ -4,7 +4,8 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	// The town's layout: every city id has these sites, each one's id being its place here (Town.SitePrefabs).
+	// The town's sites, each one's id being its place here (Town.SitePrefabs); city c has them all, laid out
+	// in a grid turned c places on.
 	private static readonly string[] TownSites = { "City", "Ranking", "Fight", "Rob", "Escort", "Setout", "Bazaar",
 		"Sacrifice", "Storage", "Force", "Normal", "Station", "Recruit", "Britetro", "Exercise", "Train", "WorldMap" };
 
@@ -19,7 +20,7 @@ public static partial class Scenes
 		{
 			City city = new City { id = c, name = "Town" + c };
 			for (int i = 0; i < TownSites.Length; i++)
-				city.citySites.Add(new CitySite { id = i, sPosition = new Vector2(-360 + (i % 6) * 144, 220 - (i / 6) * 170) });
+				city.citySites.Add(new CitySite { id = (i + c) % TownSites.Length, sPosition = new Vector2(-360 + (i % 6) * 144, 220 - (i / 6) * 170) });
 			town.Citys.Add(city);
 		}
 		game.scene = Obj("Scene");

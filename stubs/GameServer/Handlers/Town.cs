@@ -38,7 +38,8 @@ namespace GameServer.Handlers
         // The experience a player of that level needs for the next one.
         public static int NextLevelExperience(int level) { return level * 100; }
 
-        // Adds experience; each level reached is pushed to the player as "upgrade".
+        // Adds experience; each level reached (the main hero's level with it, as the status bar shows it) is
+        // pushed to the player as "upgrade".
         public static void GainExperience(Session s, int experience)
         {
             Player me = s.Player;
@@ -47,6 +48,7 @@ namespace GameServer.Handlers
             {
                 me.Experience -= NextLevelExperience(me.Level);
                 me.Level++;
+                foreach (PlayerHero h in me.Heroes) if (h.MainHero == 1) h.CurrentLevel = me.Level;
                 var push = new SFSObject();
                 push.PutInt("currentExperience", me.Experience);
                 push.PutInt("uLevel", me.Level);

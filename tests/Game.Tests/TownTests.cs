@@ -1,0 +1,197 @@
+// The town and the world map: the player's profile, the status bar, the layout, walking into sites, online
+// players, attacking one, the level-up push and purchase delivery, against the server stand-in.
+using System.Collections.Generic;
+using System.Threading;
+using GameServer;
+using Sfs2X;
+using Sfs2X.Core;
+using Sfs2X.Entities.Data;
+using Sfs2X.Requests;
+using UnityEngine;
+using Xunit;
+
+public class TownTests : GameTest
+{
+	private readonly List<SmartFox> others = new List<SmartFox>();
+
+	private void EnterTown()
+	{
+		LogIn("hero2", "secret2");
+		Do("wait 2");
+		Assert.Equal("Base_Array_Town", Scene);
+	}
+
+	/// <summary>Another player logged in to the server stand-in on a connection of its own.</summary>
+	private SmartFox Other(string user, string password)
+	{
+		SmartFox sfs = new SmartFox();
+		others.Add(sfs);
+		sfs.Connect("127.0.0.1", GameHost.Port);
+		for (int i = 0; i < 400 && !sfs.IsConnected; i++) Thread.Sleep(5);
+		sfs.Send(new LoginRequest(user, password, GameConstant.GAMEZONE));
+		for (int i = 0; i < 400 && sfs.MySelf == null; i++) { Thread.Sleep(5); sfs.ProcessEvents(); }
+		return sfs;
+	}
+
+	private void NewPlayer(string user, string nick, int camp)
+	{
+		lock (Server.Sync)
+		{
+			GameServer.Player p = Server.AddPlayer(user, "secret9");
+			p.IsName = 1; p.Nick = nick; p.Camp = camp; p.HeroId = 2;
+		}
+		Other(user, "secret9");
+	}
+
+	private static void RegisterEmpty(string scene)
+	{
+		if (!Engine.HasScene(scene))
+			Engine.RegisterScene(scene, Scenes.Cameras);
+	}
+
+	public override void Dispose()
+	{
+		foreach (SmartFox sfs in others) sfs.Disconnect();
+		base.Dispose();
+	}
+
+	[Fact]
+	public void ProfileFillsUserDataTheAvatarAndItsName()
+	{
+		EnterTown();
+		Assert.Equal(2, UserData.UserId);
+		Assert.Equal(0, UserData.CityId);
+		Assert.Equal(1, UserData.MainHero.GetInt("heroId"));
+		Assert.Equal(2, UserData.UserHeroDataArray.Size());
+		Assert.Equal("Zhao Yun", UserData.BaseHeroDataArray.GetSFSObject(0).GetUtfString("heroName"));
+		Assert.Equal("A_Hero0.xani", GameHost.Find("AnimatWait").GetComponent<PlayAnimation>().GetAniFileName().name);
+		Assert.Contains("label Name: Liu", Screen);
+		Assert.DoesNotContain("Error", Log.ToString());
+	}
+
+	[Fact]
+	public void StatusBarShowsLevelGoldSilverAndTheExperienceBar()
+	{
+		EnterTown();
+		Assert.Contains("label Level: 3\n  label Gold: 800\n  label Silver: 3000", Screen);
+		Assert.Equal(40f / 300f, GameHost.Find("ExpBar").transform.localScale.x, 3);
+	}
+
+	[Fact]
+	public void WorldMapTownOpensThatCityWithItsLayout()
+	{
+		EnterTown();
+		Assert.Equal(new Vector3(72, 220, 2.2f), GameHost.Find("Rob").transform.localPosition);
+		Do("click WorldMap", "wait 2");
+		Assert.Equal("Level_WorldMap", Scene);
+		Assert.Equal("A_Horse0.xani", GameHost.Find("AnimatWait").GetComponent<PlayAnimation>().GetAniFileName().name);
+		Do("click Town2", "wait 2");
+		Assert.Equal("Base_Array_Town", Scene);
+		Assert.Equal(2, UserData.CityId);
+		Assert.Equal(2, Server.FindPlayer(2).CityId);
+		Assert.Equal(new Vector3(-216, 220, 2.2f), GameHost.Find("Rob").transform.localPosition);
+	}
+
+	[Theory]
+	[InlineData("Rob", "Base_Array_Rob", "SceneR")]
+	[InlineData("Sacrifice", "Base_Mall_Sacrifice", "SacrificeR")]
+	public void WalkingIntoASiteEntersIt(string site, string scene, string room)
+	{
+		RegisterEmpty(scene);
+		EnterTown();
+		Do("click " + site, "wait 2");
+		Assert.Equal(scene, Scene);
+		Assert.Equal(room, SmartFoxConnection.Connection.LastJoinedRoom.Name);
+	}
+
+	[Fact]
+	public void WorldMapFightOpensItsFightMap()
+	{
+		RegisterEmpty("Base_Array_Fight3");
+		EnterTown();
+		Do("click WorldMap", "wait 2", "click Fight3", "wait 2");
+		Assert.Equal("Base_Array_Fight3", Scene);
+		Assert.Equal(3, UserData.FightId);
+	}
+
+	[Fact]
+	public void OnlinePlayersSeeEachOtherInTheirCampColours()
+	{
+		SmartFox hero3 = Other("hero3", "secret3");
+		NewPlayer("hero4", "Sun", 1);
+		EnterTown();
+		Do("wait 7");
+		Assert.Contains("label Name: CaoLv:2 (colour 1,0,0)\n  label ID: 3", Screen);
+		Assert.Contains("label Name: SunLv:1 (colour 0,1,0)\n  label ID: 4", Screen);
+
+		ISFSObject seen = null;
+		hero3.AddEventListener(SFSEvent.EXTENSION_RESPONSE, e => seen = (ISFSObject)e.Params["params"]);
+		hero3.Send(new Sfs2X.Requests.JoinRoomRequest("SceneR"));
+		SFSObject city = new SFSObject();
+		city.PutInt("cityid", 0);
+		hero3.Send(new ExtensionRequest("onlineUser", city, null));
+		for (int i = 0; i < 400 && seen == null; i++) { Thread.Sleep(5); hero3.ProcessEvents(); }
+		Assert.Equal(new[] { "4", "2" }, seen.GetKeys());
+		Assert.Equal("Liu", seen.GetSFSObject("2").GetUtfString("nick"));
+		Assert.Equal(1, seen.GetSFSObject("2").GetInt("camp"));
+	}
+
+	[Fact]
+	public void APlayerWhoLeavesIsTakenOffTheTownAndTheOthersStay()
+	{
+		Other("hero3", "secret3");
+		NewPlayer("hero4", "Sun", 1);
+		EnterTown();
+		Do("wait 7");
+		others[1].Disconnect();
+		Do("wait 7");
+		Assert.Contains("label Name: CaoLv:2", Screen);
+		Assert.DoesNotContain("SunLv:1", Screen);
+		Assert.Single(GameObject.Find("OnlineUsers").GetComponentsInChildren<OnlineUserMove>());
+	}
+
+	[Theory]
+	[InlineData(2, "Scene_Mission", "FightR", 4)]
+	[InlineData(1, "Base_Array_Town", "SceneR", 0)]
+	public void WalkingIntoAPlayerOfTheOtherCampAttacksIt(int camp, string scene, string room, int attackId)
+	{
+		RegisterEmpty("Scene_Mission");
+		NewPlayer("hero4", "Sun", camp);
+		EnterTown();
+		Do("wait 7", "click OnlineUser(Clone)", "wait 3");
+		Assert.Equal(scene, Scene);
+		Assert.Equal(room, SmartFoxConnection.Connection.LastJoinedRoom.Name);
+		Assert.Equal(attackId, UserData.AttackId);
+	}
+
+	[Theory]
+	[InlineData(300, 4, 40, 400)]    // one level up, the rest carried over
+	[InlineData(1000, 5, 340, 500)]  // two levels at once
+	public void ExperienceOverTheLevelPushesTheLevelUp(int gained, int level, int experience, int next)
+	{
+		EnterTown();
+		lock (Server.Sync) GameServer.Handlers.Town.GainExperience(Server.FindSession(2), gained);
+		Do("wait 0.2");
+		Assert.Equal(new[] { level, experience, next }, new[] { UserData.PlayerLevel, UserData.CurrentExp, UserData.NextLevelExp });
+		Do("wait 6");
+		Assert.Contains("label Level: " + level, Screen);
+	}
+
+	[Theory]
+	[InlineData(false, false, 0, 800, "购买Gift礼包失败")]
+	[InlineData(false, true, 0, 800, "购买角色Zhuge Liang失败")]
+	[InlineData(true, false, 0, 900, "购买成功,100 gold")]
+	[InlineData(true, true, 1, 800, "购买成功，获得武将Zhuge Liang")]
+	public void PurchaseIsDeliveredOnlyWhenPaid(bool paid, bool hero, int heroesAdded, int gold, string message)
+	{
+		EnterTown();
+		lock (Server.Sync)
+			Server.FindPlayer(2).Purchases.Add(new Purchase { Name = "Gift", Show = "100 gold", Gold = 100, HeroId = hero ? 4 : 0, Paid = paid });
+		PlayerPrefs.SetInt("billingNum", 1);
+		Do("wait 2");
+		Assert.Contains("label Text: " + message, Screen);
+		Assert.Equal(0, UserData.BillingNum);
+		Assert.Equal(gold, Server.FindPlayer(2).Gold);
+		Assert.Equal(2 + heroesAdded, Server.FindPlayer(2).Heroes.Count);
+	}
+}
