@@ -15,7 +15,7 @@ public static partial class Scenes
 		GameScene game = MapScene();
 		Town town = game.gameObject.AddComponent<Town>();
 		foreach (string name in TownSites)
-			town.SitePrefabs.Add(Engine.BuildPrefab(() => Site(name)));
+			town.SitePrefabs.Add(Engine.BuildPrefab(() => MapSite(name)));
 		for (int c = 0; c < 4; c++)
 		{
 			City city = new City { id = c, name = "Town" + c };
@@ -25,7 +25,7 @@ public static partial class Scenes
 		}
 		game.scene = Obj("Scene");
 		game.scene.AddComponent<ShowCity>();
-		game.buildMessageBox = MessageBox("BuildMessageBox");
+		game.buildMessageBox = MapInfoBox("BuildMessageBox");
 		GetOnlineUser online = Obj("OnlineUsers").AddComponent<GetOnlineUser>();
 		online.onlineUser = Engine.BuildPrefab(() =>
 		{
@@ -33,8 +33,8 @@ public static partial class Scenes
 			user.AddComponent<OnlineUserMove>();
 			Label("Name", user);
 			Label("ID", user);
-			Animation("AnimatMove", user, "A_Hero0");
-			Animation("AnimatWait", user, "A_Hero0");
+			MapAnimation("AnimatMove", user);
+			MapAnimation("AnimatWait", user);
 			Obj("Body", user).AddComponent<BoxCollider>().size = new Vector3(30, 40, 10);
 			return user;
 		});
@@ -58,9 +58,9 @@ public static partial class Scenes
 	{
 		MapScene();
 		for (int i = 0; i < 4; i++)
-			Site("Town" + i).transform.position = new Vector3(-300 + i * 200, 200, 0);
+			MapSite("Town" + i).transform.position = new Vector3(-300 + i * 200, 200, 0);
 		for (int i = 0; i < 10; i++)
-			Site("Fight" + i).transform.position = new Vector3(-360 + (i % 5) * 180, i < 5 ? -100 : -240, 0);
+			MapSite("Fight" + i).transform.position = new Vector3(-360 + (i % 5) * 180, i < 5 ? -100 : -240, 0);
 	}
 
 	[Scene("Base_Array_Rob")]
@@ -83,32 +83,34 @@ public static partial class Scenes
 		GameScene game = network.AddComponent<GameScene>();
 		GameObject avatar = Obj("Personer");
 		avatar.AddComponent<Personer>();
-		game.playerWait = Animation("AnimatWait", avatar, "A_Hero0");
-		game.playerMove = Animation("AnimatMove", avatar, "A_Hero0");
+		game.playerWait = MapAnimation("AnimatWait", avatar);
+		game.playerMove = MapAnimation("AnimatMove", avatar);
 		game.Name = Label("Name", avatar);
 		GameObject choose = Obj("Choose", avatar);
 		choose.AddComponent<BoxCollider>().size = new Vector3(20, 20, 10);
 		choose.AddComponent<ChooseScene>();
-		game.messageBox = MessageBox("MessageBox");
+		game.messageBox = MapInfoBox("MessageBox");
 		return game;
 	}
 
 	// A site: the object ChooseScene names by, with a collider child that a tap and the avatar reach.
-	private static GameObject Site(string name)
+	private static GameObject MapSite(string name)
 	{
 		GameObject site = Obj(name);
 		Label("Door", site, name).AddComponent<BoxCollider>().size = new Vector3(60, 60, 10);
 		return site;
 	}
 
-	private static GameObject Animation(string name, GameObject parent, string file)
+	// An animation, holding a hero's until GameScene or GetOnlineUser names the one to play.
+	private static GameObject MapAnimation(string name, GameObject parent)
 	{
 		GameObject go = Obj(name, parent);
-		go.AddComponent<PlayAnimation>().SetAniFileName(file + ".xani");
+		go.AddComponent<PlayAnimation>().SetAniFileName("A_Hero0.xani");
 		return go;
 	}
 
-	private static GameObject MessageBox(string name)
+	// A message box of GameScene, hidden until a message comes.
+	private static GameObject MapInfoBox(string name)
 	{
 		GameObject box = Obj(name);
 		box.AddComponent<Info_MessageBox>();
