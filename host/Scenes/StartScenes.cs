@@ -36,12 +36,4 @@ public static partial class Scenes
 		Cameras();
 		Obj("Loading").AddComponent<LoadDate>();
 	}
-
-	[Scene("Base_Array_Town")]
-	private static void BaseArrayTown()
-	{
-		Cameras();
-		Obj("NetWork", null, "NetWork").AddComponent<GameScene>();
-		AccountMenu();
-	}
 }
