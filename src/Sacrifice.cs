@@ -79,7 +79,7 @@ public class Sacrifice : MonoBehaviour {
 			Upgrade();
 		}else if (cmd == "error_already_hava"){
 			AlreadyHave();
-		}else if(cmd == "error_gold_inadequate") {
+		}else if(cmd == "error_gold_inadequate" || cmd == "error_silver_inadequate") {
 			ErrorMoneyInadequate();
 		}
 		
@@ -138,17 +138,18 @@ public class Sacrifice : MonoBehaviour {
 		messageBox.GetComponent<RotatActor>().StartAni(true);
 	}
 	
-	/// <summary>
-	/// Unlike the other replies this leaves netMessageBox active, so buttons stay blocked.
-	/// </summary>
 	void AlreadyHave() {
 		Debug.Log("  already have hero " );
+		netMessageBox.SetActiveRecursively(false);
+		messageBox.SetActiveRecursively(true);
+		messageBox.GetComponent<Info_MessageBox>().ShowText(gameObject.GetComponent<StaticMessage>().GetMessage(0));
+		messageBox.GetComponent<RotatActor>().StartAni(true);
 	}
 	
 	void ErrorMoneyInadequate() {
 		netMessageBox.SetActiveRecursively(false);
 		messageBox.SetActiveRecursively(true);
-		messageBox.GetComponent<Info_MessageBox>().ShowText(gameObject.GetComponent<StaticMessage>().GetMessage(2));
+		messageBox.GetComponent<Info_MessageBox>().ShowText(gameObject.GetComponent<StaticMessage>().GetMessage(cmd == "error_gold_inadequate" ? 2 : 10));
 		messageBox.GetComponent<RotatActor>().StartAni(true);
 	}
 	

@@ -1,0 +1,92 @@
+// The daily affairs and the mall: normal and forced levy, sacrifice, the online-time gift, the shop and recharge.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	/// <summary>The NetWork-tagged object with its StaticMessage.</summary>
+	private static GameObject NetWork()
+	{
+		GameObject network = Obj("NetWork", null, "NetWork");
+		network.AddComponent<StaticMessage>();
+		return network;
+	}
+
+	/// <summary>A hidden message box as the screens open it: Info_MessageBox writing its "Text" label, RotatActor.</summary>
+	private static GameObject MessageBox(string name)
+	{
+		GameObject box = Obj(name);
+		Label("Text", box);
+		box.AddComponent<Info_MessageBox>();
+		box.AddComponent<RotatActor>();
+		box.SetActive(false);
+		return box;
+	}
+
+	private static GameObject Hidden(string name)
+	{
+		GameObject go = Label(name, null, name);
+		go.SetActive(false);
+		return go;
+	}
+
+	/// <summary>A parent whose child labels ShowInformation writes in order.</summary>
+	private static GameObject Infos(params string[] names)
+	{
+		GameObject infos = Obj("Infos");
+		foreach (string n in names) Label(n, infos);
+		return infos;
+	}
+
+	private static void LeaveButton()
+	{
+		Button("ButtonLeave", global::Button.ButtonActions.ButtonLeave).gameObject.AddComponent<RoomEnum>().room = RoomEnum.Room.SceneR;
+	}
+
+	[Scene("Base_Affairs_Normal")]
+	private static void BaseAffairsNormal()
+	{
+		Cameras();
+		GameObject network = NetWork();
+		AffairsNormal affairs = network.AddComponent<AffairsNormal>();
+		network.AddComponent<ShowInformation>().infos = Infos("Times", "Money");
+		affairs.messageBox = MessageBox("MessageBox");
+		affairs.netMessageBox = Hidden("NetMessageBox");
+		Button("ButtonPress", global::Button.ButtonActions.ButtonPress);
+		LeaveButton();
+	}
+
+	[Scene("Base_Affairs_Force")]
+	private static void BaseAffairsForce()
+	{
+		Cameras();
+		GameObject network = NetWork();
+		AffairsForce affairs = network.AddComponent<AffairsForce>();
+		network.AddComponent<ShowInformation>().infos = Infos("SpendMoney", "Times", "Money");
+		affairs.messageBox = MessageBox("MessageBox");
+		affairs.netMessageBox = Hidden("NetMessageBox");
+		Button("ButtonPress", global::Button.ButtonActions.ButtonPress);
+		LeaveButton();
+	}
+
+	[Scene("Base_Mall_Sacrifice")]
+	private static void BaseMallSacrifice()
+	{
+		Cameras();
+		GameObject network = NetWork();
+		Sacrifice sacrifice = network.AddComponent<Sacrifice>();
+		network.AddComponent<ShowInformation>().infos = Infos("SpendMoney");
+		sacrifice.messageBox = MessageBox("MessageBox");
+		sacrifice.netMessageBox = Hidden("NetMessageBox");
+		Button("ButtonPress", global::Button.ButtonActions.ButtonPress);
+		LeaveButton();
+	}
+
+	[Scene("Base_Online")]
+	private static void BaseOnline()
+	{
+		Cameras();
+		NetWork().AddComponent<GameOnline>();
+		Button("ButtonOnline", global::Button.ButtonActions.ButtonOnline);
+		LeaveButton();
+	}
+}
