@@ -34,11 +34,9 @@ public class Info_MessageBox : MonoBehaviour {
         showTextFlag = true;
     }
 	
-	/// <summary>
-	/// Stores text without raising the flag, so it is not shown until a later ShowText call.
-	/// </summary>
 	public void ShowSMSText(string text){
 		textStr = text;
+		showTextFlag = true;
 	}
 	
 	public GameObject GetStaticText(){

@@ -98,6 +98,7 @@ public class Recharge : MonoBehaviour {
 				str =str+ 0;
 			}
 			str=str + sms.GetComponent<RechargeSMS>().uId;
+			RequestRechargeFromServer();
 			UserData.BillingNum++;
 			Debug.Log("UserData.BillingNum:***** " + UserData.BillingNum);
 			Debug.Log("sms.GetComponent<RechargeSMS>().code:***** " + sms.GetComponent<RechargeSMS>().code);
@@ -136,7 +137,7 @@ public class Recharge : MonoBehaviour {
 	
 	void RequestRechargeFromServer() {
 		
-		int id = 1;
+		int id = sms.GetComponent<RechargeSMS>().id;
 		ISFSObject param = new SFSObject();
 		param.PutInt("id", id);
 		smartFox.Send(new ExtensionRequest("recharge", param, smartFox.LastJoinedRoom, true));
@@ -157,7 +158,7 @@ public class Recharge : MonoBehaviour {
 			messageBox.GetComponent<Info_MessageBox>().ShowSMSText(GetPayInfoText());
 			break;
 		case Button.ButtonActions.ButtonPress:
-			RequestRechargeFromServer();
+			OnSendSMS();
 			break;
 		case Button.ButtonActions.ButtonLeave:
 			LeaveRoom();

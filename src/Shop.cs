@@ -73,7 +73,16 @@ public class Shop : MonoBehaviour {
 			RequestShopDataBackServer(obj);
 		}
 		else if(cmd == "buy") {
-			RequestBuyBackServer();
+			RequestBuyBackServer(obj);
+		}
+		else if(cmd == "error_gold_inadequate") {
+			GoldInadequate();
+		}
+		else if(cmd == "error_already_hava") {
+			AlreadyHave();
+		}
+		else if(cmd == "error_product_not_found") {
+			ProductNotFound();
 		}
 	}
 	
@@ -107,7 +116,9 @@ public class Shop : MonoBehaviour {
 		smartFox.Send(new ExtensionRequest("buy", param, smartFox.LastJoinedRoom, true));
 	}
 	
-	void RequestBuyBackServer() {
+	void RequestBuyBackServer(ISFSObject obj) {
+		messageBox.SetActiveRecursively(true);
+		messageBox.GetComponent<Info_MessageBox>().ShowText(gameObject.GetComponent<StaticMessage>().GetMessage(46) + obj.GetUtfString("heroName"));
 	}
 	
 	void GoldInadequate() {

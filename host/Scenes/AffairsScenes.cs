@@ -89,4 +89,67 @@ public static partial class Scenes
 		Button("ButtonOnline", global::Button.ButtonActions.ButtonOnline);
 		LeaveButton();
 	}
+
+	/// <summary>The figure ShowHero clones per hero: no animation file is shipped, so it plays none (act -1).</summary>
+	private static GameObject HeroPrefab()
+	{
+		return Engine.BuildPrefab(() =>
+		{
+			GameObject hero = Obj("Hero");
+			hero.AddComponent<PlayAnimation>().act = -1;
+			hero.AddComponent<BaseCharacter>();
+			return hero;
+		});
+	}
+
+	[Scene("Base_Array_Bazaar")]
+	private static void BaseArrayBazaar()
+	{
+		Cameras();
+		GameObject network = NetWork();
+		Shop shop = network.AddComponent<Shop>();
+		ShowHero show = network.AddComponent<ShowHero>();
+		show.baseHeroPrefab = HeroPrefab();
+		show.text = "元";
+		DragActors drag = network.AddComponent<DragActors>();
+		drag.actorOffX = show.heroInterval;
+		drag.speed = 1;
+		drag.vx = 40;
+		GameObject variable = Obj("VariableText", null, "VariableText");
+		variable.AddComponent<VariableText>();
+		Obj("HeroText", variable).AddComponent<GUIText>();
+		shop.hideObject = new[] { variable };
+		shop.messageBox = MessageBox("MessageBox");
+		Button("ButtonHireHero", global::Button.ButtonActions.ButtonHireHero, null, shop.messageBox);
+		Button("ButtonPayMessage", global::Button.ButtonActions.ButtonPayMessage);
+		LeaveButton();
+	}
+
+	[Scene("Base_Recharge")]
+	private static void BaseRecharge()
+	{
+		Cameras();
+		GameObject network = NetWork();
+		Recharge recharge = network.AddComponent<Recharge>();
+		ShowHero show = network.AddComponent<ShowHero>();
+		show.baseHeroPrefab = Engine.BuildPrefab(() =>
+		{
+			GameObject package = Obj("Package");
+			GameObject icon = Obj("Icon", package);
+			icon.AddComponent<UISprite>();
+			icon.AddComponent<RechargeSMS>();
+			Button b = icon.AddComponent<Button>();
+			b.buttonAction = global::Button.ButtonActions.ButtonFor;
+			b.boxColliderSize = new Vector3(100, 100, 1);
+			return package;
+		});
+		show.SMSParent = Obj("Packages");
+		show.SMSParent.transform.position = new Vector3(-300, 0, 0);
+		show.SMSParent.AddComponent<UIGrid>().cellWidth = 150;
+		show.showMessage = Label("PackageInfo").GetComponent<UILabel>();
+		recharge.hideObject = new GameObject[0];
+		recharge.messageBox = MessageBox("MessageBox");
+		Button("ButtonPress", global::Button.ButtonActions.ButtonPress);
+		LeaveButton();
+	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for the NGUI 2.x UIInput, UIGrid, UIPanel, UIStretch and TypewriterEffect: plain holders of the values
-// the game sets; no input handling, layout, clipping, stretching or typing animation.
+// the game sets; no input handling, clipping, stretching or typing animation. UIGrid lays out its rows.
 using UnityEngine;
 
 public class UIInput : MonoBehaviour
@@ -9,7 +9,22 @@ public class UIInput : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
+    public enum Arrangement { Horizontal, Vertical }
+    public Arrangement arrangement = Arrangement.Horizontal;
+    public float cellWidth = 200f, cellHeight = 200f;
     public bool repositionNow;
+
+    // As NGUI's Update does: the children one cell apart, in a row or a column, keeping their depth.
+    void Update()
+    {
+        if (!repositionNow) return;
+        repositionNow = false;
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            Transform t = transform.GetChild(i);
+            t.localPosition = arrangement == Arrangement.Horizontal ? new Vector3(cellWidth * i, 0, t.localPosition.z) : new Vector3(0, -cellHeight * i, t.localPosition.z);
+        }
+    }
 }
 
 public class UIPanel : MonoBehaviour { }
