@@ -192,7 +192,7 @@ public class GameAddFriends: MonoBehaviour
             Debug.Log("friendsId::::::::::" + friendsId[i]);
             cMessage.transform.FindChild("AddFriendButton").GetComponent<Button>().id = friendsId[i];
             cMessage.transform.FindChild("ButtonSee").GetComponent<Button>().id = friendsId[i];
-            cMessage.transform.FindChild("AddFriendButton").GetComponent<Button>().name = friendsName[i];
+            cMessage.transform.FindChild("AddFriendButton").GetComponent<Button>().userName = friendsName[i];
             cMessage.transform.FindChild("headP").GetComponentInChildren<UISprite>().spriteName = friendsHead[i];
         }
         // UIGrid lays out its children again on its next update, which includes the new rows.
@@ -268,7 +268,7 @@ public class GameAddFriends: MonoBehaviour
         Button mm = buttonObj.GetComponent<Button>();
         id = mm.id;
         ISFSObject obj = new SFSObject();        
-        obj.PutUtfString("sName",mm.name);
+        obj.PutUtfString("sName",mm.userName);
         obj.PutInt("sId",id);        
         smartFox.Send(new ExtensionRequest("saveSystemMes", obj, smartFox.LastJoinedRoom));
         

@@ -201,7 +201,7 @@ public class GameEmail : MonoBehaviour
             SystemMessageIds.Add(System.Convert.ToInt32(strs[2]));
             mes += gameObject.GetComponent<StaticMessage>().GetMessage(159) + obj.GetUtfString(key);
         }
-        if (sNames.Count > 10)
+        if (SystemNames.Count > 10)
         {
             isCleanMes.SetActiveRecursively(true);
         }
@@ -303,7 +303,7 @@ public class GameEmail : MonoBehaviour
                 break;
             case Button.ButtonActions.ButtonAddFriend:
                 ISFSObject addfriend = new SFSObject();
-                addfriend.PutInt("afId", 781);
+                addfriend.PutInt("afId", sId);
                 smartFox.Send(new ExtensionRequest("addfriend", addfriend, smartFox.LastJoinedRoom));
                 break;
             case Button.ButtonActions.ButtonEmailShow:

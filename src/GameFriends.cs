@@ -276,7 +276,7 @@ public class GameFriends : MonoBehaviour
                 break;
             case Button.ButtonActions.ButtonAddFriend:
                 ISFSObject sfsObjectttt = new SFSObject();
-                sfsObjectttt.PutInt("afId", 781);
+                sfsObjectttt.PutInt("afId", bta.id);
                 smartFox.Send(new ExtensionRequest("addfriend", sfsObjectttt, smartFox.LastJoinedRoom));
                 break;
             case Button.ButtonActions.ButtonDeleteFriend:
