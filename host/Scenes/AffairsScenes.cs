@@ -4,7 +4,7 @@ using UnityEngine;
 public static partial class Scenes
 {
 	/// <summary>The NetWork-tagged object with its StaticMessage.</summary>
-	private static GameObject NetWork()
+	private static GameObject AreaNetWork()
 	{
 		GameObject network = Obj("NetWork", null, "NetWork");
 		network.AddComponent<StaticMessage>();
@@ -12,7 +12,7 @@ public static partial class Scenes
 	}
 
 	/// <summary>A hidden message box as the screens open it: Info_MessageBox writing its "Text" label, RotatActor.</summary>
-	private static GameObject MessageBox(string name)
+	private static GameObject AreaMessageBox(string name)
 	{
 		GameObject box = Obj(name);
 		Label("Text", box);
@@ -22,7 +22,7 @@ public static partial class Scenes
 		return box;
 	}
 
-	private static GameObject Hidden(string name)
+	private static GameObject AreaWaitBox(string name)
 	{
 		GameObject go = Label(name, null, name);
 		go.SetActive(false);
@@ -30,14 +30,14 @@ public static partial class Scenes
 	}
 
 	/// <summary>A parent whose child labels ShowInformation writes in order.</summary>
-	private static GameObject Infos(params string[] names)
+	private static GameObject AreaInfos(params string[] names)
 	{
 		GameObject infos = Obj("Infos");
 		foreach (string n in names) Label(n, infos);
 		return infos;
 	}
 
-	private static void LeaveButton()
+	private static void AreaLeaveButton()
 	{
 		Button("ButtonLeave", global::Button.ButtonActions.ButtonLeave).gameObject.AddComponent<RoomEnum>().room = RoomEnum.Room.SceneR;
 	}
@@ -46,52 +46,52 @@ public static partial class Scenes
 	private static void BaseAffairsNormal()
 	{
 		Cameras();
-		GameObject network = NetWork();
+		GameObject network = AreaNetWork();
 		AffairsNormal affairs = network.AddComponent<AffairsNormal>();
-		network.AddComponent<ShowInformation>().infos = Infos("Times", "Money");
-		affairs.messageBox = MessageBox("MessageBox");
-		affairs.netMessageBox = Hidden("NetMessageBox");
+		network.AddComponent<ShowInformation>().infos = AreaInfos("Times", "Money");
+		affairs.messageBox = AreaMessageBox("MessageBox");
+		affairs.netMessageBox = AreaWaitBox("NetMessageBox");
 		Button("ButtonPress", global::Button.ButtonActions.ButtonPress);
-		LeaveButton();
+		AreaLeaveButton();
 	}
 
 	[Scene("Base_Affairs_Force")]
 	private static void BaseAffairsForce()
 	{
 		Cameras();
-		GameObject network = NetWork();
+		GameObject network = AreaNetWork();
 		AffairsForce affairs = network.AddComponent<AffairsForce>();
-		network.AddComponent<ShowInformation>().infos = Infos("SpendMoney", "Times", "Money");
-		affairs.messageBox = MessageBox("MessageBox");
-		affairs.netMessageBox = Hidden("NetMessageBox");
+		network.AddComponent<ShowInformation>().infos = AreaInfos("SpendMoney", "Times", "Money");
+		affairs.messageBox = AreaMessageBox("MessageBox");
+		affairs.netMessageBox = AreaWaitBox("NetMessageBox");
 		Button("ButtonPress", global::Button.ButtonActions.ButtonPress);
-		LeaveButton();
+		AreaLeaveButton();
 	}
 
 	[Scene("Base_Mall_Sacrifice")]
 	private static void BaseMallSacrifice()
 	{
 		Cameras();
-		GameObject network = NetWork();
+		GameObject network = AreaNetWork();
 		Sacrifice sacrifice = network.AddComponent<Sacrifice>();
-		network.AddComponent<ShowInformation>().infos = Infos("SpendMoney");
-		sacrifice.messageBox = MessageBox("MessageBox");
-		sacrifice.netMessageBox = Hidden("NetMessageBox");
+		network.AddComponent<ShowInformation>().infos = AreaInfos("SpendMoney");
+		sacrifice.messageBox = AreaMessageBox("MessageBox");
+		sacrifice.netMessageBox = AreaWaitBox("NetMessageBox");
 		Button("ButtonPress", global::Button.ButtonActions.ButtonPress);
-		LeaveButton();
+		AreaLeaveButton();
 	}
 
 	[Scene("Base_Online")]
 	private static void BaseOnline()
 	{
 		Cameras();
-		NetWork().AddComponent<GameOnline>();
+		AreaNetWork().AddComponent<GameOnline>();
 		Button("ButtonOnline", global::Button.ButtonActions.ButtonOnline);
-		LeaveButton();
+		AreaLeaveButton();
 	}
 
 	/// <summary>The figure ShowHero clones per hero: no animation file is shipped, so it plays none (act -1).</summary>
-	private static GameObject HeroPrefab()
+	private static GameObject ShopHeroPrefab()
 	{
 		return Engine.BuildPrefab(() =>
 		{
@@ -106,10 +106,10 @@ public static partial class Scenes
 	private static void BaseArrayBazaar()
 	{
 		Cameras();
-		GameObject network = NetWork();
+		GameObject network = AreaNetWork();
 		Shop shop = network.AddComponent<Shop>();
 		ShowHero show = network.AddComponent<ShowHero>();
-		show.baseHeroPrefab = HeroPrefab();
+		show.baseHeroPrefab = ShopHeroPrefab();
 		show.text = "元";
 		DragActors drag = network.AddComponent<DragActors>();
 		drag.actorOffX = show.heroInterval;
@@ -119,17 +119,17 @@ public static partial class Scenes
 		variable.AddComponent<VariableText>();
 		Obj("HeroText", variable).AddComponent<GUIText>();
 		shop.hideObject = new[] { variable };
-		shop.messageBox = MessageBox("MessageBox");
+		shop.messageBox = AreaMessageBox("MessageBox");
 		Button("ButtonHireHero", global::Button.ButtonActions.ButtonHireHero, null, shop.messageBox);
 		Button("ButtonPayMessage", global::Button.ButtonActions.ButtonPayMessage);
-		LeaveButton();
+		AreaLeaveButton();
 	}
 
 	[Scene("Base_Recharge")]
 	private static void BaseRecharge()
 	{
 		Cameras();
-		GameObject network = NetWork();
+		GameObject network = AreaNetWork();
 		Recharge recharge = network.AddComponent<Recharge>();
 		ShowHero show = network.AddComponent<ShowHero>();
 		show.baseHeroPrefab = Engine.BuildPrefab(() =>
@@ -148,8 +148,8 @@ public static partial class Scenes
 		show.SMSParent.AddComponent<UIGrid>().cellWidth = 150;
 		show.showMessage = Label("PackageInfo").GetComponent<UILabel>();
 		recharge.hideObject = new GameObject[0];
-		recharge.messageBox = MessageBox("MessageBox");
+		recharge.messageBox = AreaMessageBox("MessageBox");
 		Button("ButtonPress", global::Button.ButtonActions.ButtonPress);
-		LeaveButton();
+		AreaLeaveButton();
 	}
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	private static Button RowButton(string name, Button.ButtonActions action, GameObject row, float x, string text = null)
+	private static Button FriendsRowButton(string name, Button.ButtonActions action, GameObject row, float x, string text = null)
 	{
 		Button b = Obj(name, row).AddComponent<Button>();
 		b.transform.localPosition = new Vector3(x, 0, 0);
@@ -15,7 +15,7 @@ public static partial class Scenes
 	}
 
 	/// <summary>A row of a player list: name, level, head sprite and the buttons the list script fills.</summary>
-	private static GameObject PlayerRow(string name, params (string, Button.ButtonActions)[] buttons)
+	private static GameObject FriendsPlayerRow(string name, params (string, Button.ButtonActions)[] buttons)
 	{
 		return Engine.BuildPrefab(() =>
 		{
@@ -24,13 +24,13 @@ public static partial class Scenes
 			Label("Level", row);
 			Obj("headP", row).AddComponent<UISprite>();
 			for (int i = 0; i < buttons.Length; i++)
-				RowButton(buttons[i].Item1, buttons[i].Item2, row, 150 + 100 * i,
+				FriendsRowButton(buttons[i].Item1, buttons[i].Item2, row, 150 + 100 * i,
 					buttons[i].Item2 == global::Button.ButtonActions.ButtonMessagesLoad ? "Base_PlayerInfo" : null);
 			return row;
 		});
 	}
 
-	private static GameObject List(string name, float y)
+	private static GameObject FriendsGrid(string name, float y)
 	{
 		GameObject list = Obj(name);
 		list.transform.position = new Vector3(-400, y, 0);
@@ -41,7 +41,7 @@ public static partial class Scenes
 	}
 
 	/// <summary>A hidden panel holding a "Label" and the buttons given.</summary>
-	private static GameObject Panel(string name, params Button.ButtonActions[] buttons)
+	private static GameObject FriendsPanel(string name, params Button.ButtonActions[] buttons)
 	{
 		GameObject panel = Obj(name);
 		Label("Label", panel);
@@ -54,44 +54,44 @@ public static partial class Scenes
 	private static void BaseFriends()
 	{
 		Cameras();
-		Engine.RegisterPrefab("Prefabs/FriendPreFabs/friend", PlayerRow("friend",
+		Engine.RegisterPrefab("Prefabs/FriendPreFabs/friend", FriendsPlayerRow("friend",
 			("DelButton", global::Button.ButtonActions.ButtonDeleteFriend), ("HireButton", global::Button.ButtonActions.ButtonHire),
 			("MessageButton", global::Button.ButtonActions.ButtoonPrivateMessage), ("ButtonSee", global::Button.ButtonActions.ButtonMessagesLoad)));
-		GameObject network = NetWork();
+		GameObject network = AreaNetWork();
 		GameFriends friends = network.AddComponent<GameFriends>();
-		friends.viewlist = List("FriendList", 150);
-		friends.IsEnsure = Panel("IsEnsure", global::Button.ButtonActions.ButtonYes, global::Button.ButtonActions.ButtonNo);
-		friends.HireRes = Panel("HireRes", global::Button.ButtonActions.ButtonOk);
-		friends.privateMessage = Panel("PrivateMessage", global::Button.ButtonActions.ButtonSend, global::Button.ButtonActions.ButtonBack);
+		friends.viewlist = FriendsGrid("FriendList", 150);
+		friends.IsEnsure = FriendsPanel("IsEnsure", global::Button.ButtonActions.ButtonYes, global::Button.ButtonActions.ButtonNo);
+		friends.HireRes = FriendsPanel("HireRes", global::Button.ButtonActions.ButtonOk);
+		friends.privateMessage = FriendsPanel("PrivateMessage", global::Button.ButtonActions.ButtonSend, global::Button.ButtonActions.ButtonBack);
 		friends.ReceiveName = Obj("ReceiveName", friends.privateMessage);
 		Label("Label", friends.ReceiveName);
 		friends.saveMessage = Input("Message", friends.privateMessage);
 		Label("Text", friends.saveMessage);
 		Button("ButtonAddFriends", global::Button.ButtonActions.ButtonLoadScene, "Base_AddFriends");
 		Button("ButtonMail", global::Button.ButtonActions.ButtonLoadScene, "Base_Email");
-		LeaveButton();
+		AreaLeaveButton();
 	}
 
 	[Scene("Base_AddFriends")]
 	private static void BaseAddFriends()
 	{
 		Cameras();
-		GameAddFriends add = NetWork().AddComponent<GameAddFriends>();
-		add.Player = PlayerRow("player",
+		GameAddFriends add = AreaNetWork().AddComponent<GameAddFriends>();
+		add.Player = FriendsPlayerRow("player",
 			("AddFriendButton", global::Button.ButtonActions.ButtonAddFriend), ("ButtonSee", global::Button.ButtonActions.ButtonMessagesLoad));
-		add.playerList = List("PlayerList", 150);
-		add.IsEnsure = Panel("IsEnsure", global::Button.ButtonActions.ButtonYes);
+		add.playerList = FriendsGrid("PlayerList", 150);
+		add.IsEnsure = FriendsPanel("IsEnsure", global::Button.ButtonActions.ButtonYes);
 		Button("ButtonRefreshPlayer", global::Button.ButtonActions.ButtonRefreshPlayer);
 		Button("ButtonFriends", global::Button.ButtonActions.ButtonLoadScene, "Base_Friends");
-		LeaveButton();
+		AreaLeaveButton();
 	}
 
-	private static GameObject MailRow(string name, Button.ButtonActions action)
+	private static GameObject FriendsMailRow(string name, Button.ButtonActions action)
 	{
 		return Engine.BuildPrefab(() =>
 		{
 			GameObject row = Obj(name);
-			RowButton("Button", action, row, 0);
+			FriendsRowButton("Button", action, row, 0);
 			return row;
 		});
 	}
@@ -100,11 +100,11 @@ public static partial class Scenes
 	private static void BaseEmail()
 	{
 		Cameras();
-		GameEmail mail = NetWork().AddComponent<GameEmail>();
-		mail.Grid = MailRow("Mail", global::Button.ButtonActions.ButtonEmailShow);
-		mail.Message = MailRow("SystemMessage", global::Button.ButtonActions.ButttonSystemShow);
-		mail.PanelClipView = List("MailList", 150);
-		mail.SystemMessageView = List("SystemList", 150);
+		GameEmail mail = AreaNetWork().AddComponent<GameEmail>();
+		mail.Grid = FriendsMailRow("Mail", global::Button.ButtonActions.ButtonEmailShow);
+		mail.Message = FriendsMailRow("SystemMessage", global::Button.ButtonActions.ButttonSystemShow);
+		mail.PanelClipView = FriendsGrid("MailList", 150);
+		mail.SystemMessageView = FriendsGrid("SystemList", 150);
 		GameObject tabs = Obj("Tabs");
 		Button("EmailButton", global::Button.ButtonActions.ButtonEmail, null, tabs).gameObject.AddComponent<UISprite>();
 		Button("SystemButton", global::Button.ButtonActions.ButtonSystem, null, tabs).gameObject.AddComponent<UISprite>();
@@ -118,9 +118,9 @@ public static partial class Scenes
 		mail.systemMes = Obj("SystemPanel");
 		Button("ButtonAddFriendSure", global::Button.ButtonActions.ButtonAddFriendSure, null, mail.systemMes);
 		Button("ButtonAddFriend", global::Button.ButtonActions.ButtonAddFriend, null, mail.systemMes);
-		mail.isSure = Panel("IsSure", global::Button.ButtonActions.ButtonDelMesYes, global::Button.ButtonActions.ButtonDelMesNo);
-		mail.isCleanMes = Panel("IsCleanMes", global::Button.ButtonActions.ButtonCleanMes);
-		LeaveButton();
+		mail.isSure = FriendsPanel("IsSure", global::Button.ButtonActions.ButtonDelMesYes, global::Button.ButtonActions.ButtonDelMesNo);
+		mail.isCleanMes = FriendsPanel("IsCleanMes", global::Button.ButtonActions.ButtonCleanMes);
+		AreaLeaveButton();
 	}
 
 	[Scene("Base_PlayerInfo")]
