@@ -80,19 +80,21 @@ public class SocialTests : GameTest
 	{
 		Befriend();
 		Open("hero2", "Base_Friends");
-		var other = new Sfs2X.SmartFox();
+		ArrayList messages = (ArrayList)typeof(GameFriends).GetField("messages", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.GetValue(GameObject.FindWithTag("NetWork").GetComponent<GameFriends>());
+		var other = new Sfs2X.SmartFox();   // hero3, at the same time
+		bool loggedIn = false;
+		other.AddEventListener(Sfs2X.Core.SFSEvent.LOGIN, e => loggedIn = true);
 		other.Connect("127.0.0.1", GameHost.Port);
-		for (int i = 0; i < 200 && !other.IsConnected; i++) Thread.Sleep(5);
+		for (int i = 0; i < 400 && !other.IsConnected; i++) Thread.Sleep(5);
 		other.Send(new Sfs2X.Requests.LoginRequest("hero3", "secret3", GameConstant.GAMEZONE));
+		for (int i = 0; i < 400 && !loggedIn; i++) { Thread.Sleep(5); other.ProcessEvents(); }
 		var message = new SFSObject();
 		message.PutUtfString("message", "hi Liu");
 		message.PutInt("sId", 2);
-		Thread.Sleep(100);
 		other.Send(new Sfs2X.Requests.ExtensionRequest("saveMessage", message, null));
-		Do("wait 1");
+		for (int i = 0; i < 50 && messages.Count == 0; i++) Do("wait 0.1");
 		other.Disconnect();
-		ArrayList messages = (ArrayList)typeof(GameFriends).GetField("messages", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-			.GetValue(GameObject.FindWithTag("NetWork").GetComponent<GameFriends>());
 		Assert.Equal(new ArrayList { "hero3 hi Liu" }, messages);
 	}
 
