@@ -183,9 +183,9 @@ public class ChooseScene : MonoBehaviour {
 			case "enemys8":
 			case "enemys9":
 				Common.EnemyId = string.Empty;
-				// "enemys5" gives Level 5. OnTriggerStay matches the target against "enemys" +
-				// Level.
-				UserData.Level = int.Parse(hit.collider.transform.parent.name.Replace("enemys",string.Empty));
+				// "enemys5" gives CurrentLevel 5. OnTriggerStay matches the target against "enemys" +
+				// CurrentLevel. Level, the saved campaign progress, is left alone.
+				UserData.CurrentLevel = int.Parse(hit.collider.transform.parent.name.Replace("enemys",string.Empty));
 				isRoom = true;
 				roomName = RoomEnum.Room.FightR;
 				sceneName = "Scene_Fight";
@@ -296,7 +296,7 @@ public class ChooseScene : MonoBehaviour {
 						Debug.Log(isLoad + "isLoad");
 
 						//敌人
-						if (_s == "enemys" + UserData.Level)
+						if (_s == "enemys" + UserData.CurrentLevel)
 						{
 								isLoad = true; 
 						}

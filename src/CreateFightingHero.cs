@@ -259,11 +259,11 @@ public class CreateFightingHero : MonoBehaviour {
 	/// </summary>
 	private void Action() {
 		hpWave = currentHp / showSecond;
-		// finalHp is the player's share of total damage as a percentage (0–100), not a value
-		// scaled to TotalHp. If both hurts are 0 the division yields NaN, and casting it to int
-		// gives an undefined value.
-		finalHp = (int)(UserData.PlayerTotalHurt / (UserData.PlayerTotalHurt / 100.0f
-		                                            + UserData.EnemyTotalHurt / 100.0f));
+		// finalHp is the player's share of total damage on the TotalHp scale of currentHp and the
+		// bar. If both hurts are 0 the division yields NaN, and casting it to int gives an
+		// undefined value.
+		finalHp = (int)(UserData.TotalHp * UserData.PlayerTotalHurt / (float)(UserData.PlayerTotalHurt
+		                                            + UserData.EnemyTotalHurt));
 		showStartTime = Time.timeSinceLevelLoad;
 		showFlag = true;
 		for (int i = 0; i < playerActorList.Count; i++) {

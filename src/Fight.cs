@@ -268,7 +268,6 @@ public class Fight : MonoBehaviour
     {
 		// Records the fight and level just played before the panel opens.
 		UserData.CurrentFolder = UserData.FightId;
-		UserData.CurrentLevel = UserData.Level;
         messagebox.SetActiveRecursively(true);
         // 1 is a win and 2 a loss; any other value opens the panel with no text.
         switch (kunko)
@@ -323,9 +322,9 @@ public class Fight : MonoBehaviour
             case 2:
                 if (Application.loadedLevelName == "Scene_Fight")
                 {
-                    // On a loss, rewards and drops are only listed when FightId and Level are both
+                    // On a loss, rewards and drops are only listed when FightId and CurrentLevel are both
                     // 0.
-                    if (UserData.FightId == 0 && UserData.Level == 0)
+                    if (UserData.FightId == 0 && UserData.CurrentLevel == 0)
                     {
                         if (UserData.FightInfo.GetBool("equipments"))
                         {

@@ -103,7 +103,6 @@ public class FightNetWork : MonoBehaviour
 				// The enemy id is always fixed at 1 here.
 				UserData.EnemyUserId = 1;
 				UserData.CurrentFolder = UserData.FightId;
-				UserData.CurrentLevel = UserData.Level;
 				message.PutInt ("uId", UserData.AttackId);
 				message.PutInt ("folder", UserData.CurrentFolder);
 				message.PutInt ("level", UserData.CurrentLevel);
@@ -123,7 +122,7 @@ public class FightNetWork : MonoBehaviour
 						if (Application.loadedLevelName == "Scene_Fight") {
 								// The fight scene picks one of four maps by level; other scenes
 								// pick from 0 to 4.
-								GameObject.FindWithTag ("Map").GetComponent<ExchangeMap> ().RandomMap (UserData.Level % 4);
+								GameObject.FindWithTag ("Map").GetComponent<ExchangeMap> ().RandomMap (UserData.CurrentLevel % 4);
 						} else {
 								GameObject.FindWithTag ("Map").GetComponent<ExchangeMap> ().RandomMap (UnityEngine.Random.Range (0, 5));
 						}
@@ -137,7 +136,7 @@ public class FightNetWork : MonoBehaviour
 
 		private void JoinRoomRequest ()
 		{
-				RoomEnum.Room buttonRoom = GetComponent<RoomEnum> ().room;
+				RoomEnum.Room buttonRoom = btnObj.GetComponent<RoomEnum> ().room;
 
 				// Join the room only if isn't already joined
 				if (smartFox.LastJoinedRoom.Name == buttonRoom.ToString ()) {

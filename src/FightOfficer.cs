@@ -130,6 +130,14 @@ public class FightOfficer : MonoBehaviour
 		UserData.EnemySkillArray = obj.GetSFSArray("EnemySkills");
 		// Need to get the boss state after a battle.
 		UserData.FightInfo = obj;
+		// The show of Level_Fight runs on the duel's own heroes and hurts.
+		UserData.PlayerAniArray = UserData.PlayerHeroCombatArray;
+		UserData.EnemyAniArray = UserData.EnemyHeroCombatArray;
+		UserData.BaseEnemyDataArray = obj.GetSFSArray("audienceAniArray");
+		UserData.Reward = obj.GetSFSObject("reward");
+		UserData.TotalHp = obj.GetInt("totalHp");
+		UserData.PlayerTotalHurt = obj.GetInt("playerTotalHurt");
+		UserData.EnemyTotalHurt = obj.GetInt("enemyTotalHurt");
 
 		// Hides every child of the root before the fight level is loaded on top, so only the
 		// battle is visible.

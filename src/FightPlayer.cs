@@ -138,6 +138,14 @@ public class FightPlayer : MonoBehaviour
         // The whole reply is kept as well, so the fight scene can read fields not copied out
         // above.
         UserData.FightInfo = obj;
+        // The show of Level_Fight runs on the duel's own heroes and hurts.
+        UserData.PlayerAniArray = UserData.PlayerHeroCombatArray;
+        UserData.EnemyAniArray = UserData.EnemyHeroCombatArray;
+        UserData.BaseEnemyDataArray = obj.GetSFSArray("audienceAniArray");
+        UserData.Reward = obj.GetSFSObject("reward");
+        UserData.TotalHp = obj.GetInt("totalHp");
+        UserData.PlayerTotalHurt = obj.GetInt("playerTotalHurt");
+        UserData.EnemyTotalHurt = obj.GetInt("enemyTotalHurt");
 
         // Hides every child of the root before the fight scene loads additively on top, so the two
         // do not overlap.

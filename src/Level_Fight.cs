@@ -265,9 +265,7 @@ public class Level_Fight : MonoBehaviour
 					wait4Reward = false;
 					foreach(GameObject obj in playerList)
 					{
-						// Both operands are ints, so this is integer division. The share is 0
-						// unless TotalHurt reaches TotalHp.
-						if((UserData.TotalHurt / UserData.TotalHp) > UserData.OpenNextLevel)
+						if(((float)UserData.TotalHurt / UserData.TotalHp) > UserData.OpenNextLevel)
 						{
 							obj.GetComponent<BaseActor>().ChangeState(ActorState.HAPPY);
 						}
@@ -288,7 +286,7 @@ public class Level_Fight : MonoBehaviour
 					wait4Reward = false;
 					foreach(GameObject obj in playerList)
 					{
-						if((UserData.TotalHurt / UserData.TotalHp) > UserData.OpenNextLevel)
+						if(((float)UserData.TotalHurt / UserData.TotalHp) > UserData.OpenNextLevel)
 						{
 							obj.GetComponent<BaseActor>().ChangeState(ActorState.HAPPY);
 						}

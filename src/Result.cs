@@ -50,8 +50,9 @@ public class Result : MonoBehaviour {
         string str = string.Empty;
         // Win rule: total damage must be strictly greater than TotalHp times OpenNextLevel,
         // truncated to int. For example, with TotalHp 1000 and a factor of 0.6 the threshold is
-        // 600, so 601 wins and 600 loses.
-        if (UserData.TotalHurt > (int)(UserData.TotalHp * UserData.OpenNextLevel))
+        // 600, so 601 wins and 600 loses. The outcome is kept for GameCity's ButtonResult.
+        UserData.Result = UserData.TotalHurt > (int)(UserData.TotalHp * UserData.OpenNextLevel);
+        if (UserData.Result)
         {
             str = messageScript.GetMessage(105);
             PlayerResultSound(true);

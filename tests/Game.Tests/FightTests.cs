@@ -1,0 +1,141 @@
+// The campaign (chapter and level select, the level show, progress) and the fights (world map, random, rank,
+// duel), through the host's scenes against the server stand-in.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class FightTests : GameTest
+{
+	private static T[] All<T>() where T : Component
+	{
+		return Engine.AllObjects().Where(o => o.activeInHierarchy && o.GetComponent<T>() != null).Select(o => o.GetComponent<T>()).ToArray();
+	}
+
+	private static string Msg(int n)
+	{
+		return All<StaticMessage>()[0].GetMessage(n);
+	}
+
+	private static string Text(string name)
+	{
+		return GameHost.Find(name).GetComponent<UILabel>().text;
+	}
+
+	private static string Sprite(string name)
+	{
+		return GameHost.Find(name).transform.FindChild("Background").GetComponent<UISprite>().spriteName;
+	}
+
+	/// <summary>Logs in and opens a screen, with the player's heroes as the town's user_data_request leaves them.</summary>
+	private void Open(string room, string scene)
+	{
+		LogInTo("hero2", "secret2", room, scene);
+		UserData.UserHeroDataArray = GameServer.Profile.UserHeroData(Server.FindPlayer("hero2"));
+	}
+
+	[Fact]
+	public void CampaignOpensOnlyUnlockedChaptersAndLevels()
+	{
+		Open("CityR", "Base_Array_City");
+		Assert.Equal(new[] { "uFolder0", "Folder1" }, new[] { Sprite("Folder0"), Sprite("Folder1") });
+		Do("click Folder1");
+		Assert.Equal("Base_Array_City", Scene);
+		Do("click Folder0");
+		Assert.Equal("Folder_0", Scene);
+		Assert.Equal(new[] { "uLevel", "Level" }, new[] { Sprite("Level0"), Sprite("Level1") });
+		Do("click Level1");
+		Assert.Null(GameHost.Find("Show"));
+	}
+
+	[Fact]
+	public void WonLevelShowOpensTheNextLevelForTheNextLogin()
+	{
+		Open("CityR", "Base_Array_City");
+		Do("click Folder0", "click Level0", "click ButtonSkipFight", "wait 6");
+		Assert.All(All<BaseActor>().Select(a => a.GetComponent<PlayAnimation>().GetAct()), act => Assert.Equal(4, act));
+		Assert.StartsWith(Msg(105) + Msg(60) + "10\n" + Msg(61) + "5\n", Text("Label"));
+		Do("click ButtonResult", "wait 1");
+		Assert.Equal("Folder_0", Scene);
+		Assert.Equal("uLevel", Sprite("Level1"));
+		SmartFoxConnection.Connection.Disconnect();
+		PlayerPrefs.DeleteAll();
+		Engine.LoadScene("System_Title");
+		Open("CityR", "Base_Array_City");
+		Do("click Folder0");
+		Assert.Equal(new[] { 0, 1 }, new[] { UserData.Folder, UserData.Level });
+		Assert.Equal(1, Server.FindPlayer("hero2").FolderLevel);
+	}
+
+	[Fact]
+	public void LostLevelShowReloadsTheChapterWithoutProgress()
+	{
+		Server.FindPlayer("hero2").FolderLevel = 1;
+		Open("CityR", "Base_Array_City");
+		Do("click Folder0", "click Level1", "click ButtonSkipFight", "wait 6");
+		Assert.NotEqual(4, All<BaseActor>()[0].GetComponent<PlayAnimation>().GetAct());
+		Assert.StartsWith(Msg(106), Text("Label"));
+		Do("click ButtonResult", "wait 1");
+		Assert.Equal("Folder_0", Scene);
+		Assert.Equal(new[] { 0, 1 }, new[] { Server.FindPlayer("hero2").Folder, Server.FindPlayer("hero2").FolderLevel });
+		Assert.Equal("Level", Sprite("Level2"));
+	}
+
+	[Fact]
+	public void WorldMapFightReplaysAndShowsTheResult()
+	{
+		UserData.FightId = 0;
+		UserData.CurrentLevel = 0;
+		ButtonNetWorkFunction.LoadedSceneName = "Base_Array_Town";
+		Open("FightR", "Scene_Fight");
+		Assert.Equal(3, All<Actor>().Length);
+		Do("wait 2");
+		Assert.Contains(All<UpValue>(), v => v.GetComponent<UILabel>().text.StartsWith("-"));
+		Do("wait 30");
+		Assert.Equal("I_Battle10", GameHost.Find("win").GetComponent<UISprite>().spriteName);
+		Assert.Equal(Msg(60) + "10\n" + Msg(61) + "5\n" + Msg(62) + "20\n" + Msg(124) + "\nIron Sword", Text("Text"));
+		Assert.Equal(3, Server.FindPlayer("hero2").Items.Count);
+		Do("click ButtonLeave");
+		Assert.Equal("Base_Array_Town", Scene);
+	}
+
+	[Fact]
+	public void RandomFightShowsTheWinAndItsReward()
+	{
+		Open("FightRR", "Base_Array_Fight");
+		Assert.Equal(new[] { "Cao", "Sun Quan", "Yuan Shao" }, new[] { "Player0", "Player1", "Player2" }.Select(p => GameHost.Find(p).transform.FindChild("Label1").GetComponent<UILabel>().text));
+		Do("click Button", "click ButtonSkipFight", "wait 3");
+		Assert.Equal(82, All<CreateFightingHero>()[0].CurrentHp);
+		Assert.Equal(Msg(103) + Msg(28) + "20", Text("Label"));
+	}
+
+	[Fact]
+	public void RankFightRefusesNobodyAndOneselfThenFightsTheChosenRank()
+	{
+		Open("FightRankR", "Base_Fight_Ranking");
+		Assert.Equal(new[] { "2", "Lv.3", "0%" }, new[] { "Label0", "Label1", "Label2" }.Select(l => GameHost.Find("Rank2").transform.FindChild(l).GetComponent<UILabel>().text));
+		Do("click Rank2");
+		Assert.Equal(Msg(33), Text("Text"));
+		Do("click ButtonPageDown", "click Rank3");
+		Assert.Equal("2/2", Text("Page"));
+		Assert.Equal(Msg(32), Text("Text"));
+		Do("click ButtonPageUp", "click Rank1", "click ButtonSkipFight", "wait 3");
+		Assert.Equal(Msg(104) + Msg(27) + "2", Text("Label"));
+		Do("click ButtonBackRanking");
+		Assert.Null(GameHost.Find("PkShow"));
+		Assert.True(GameHost.Find("Rank1").activeInHierarchy);
+	}
+
+	[Theory]
+	[InlineData("FightOR", "Base_Fight_Officer")]
+	[InlineData("FightPR", "Base_Fight_Player")]
+	public void DuelShowRunsOnTheDuelsOwnData(string room, string scene)
+	{
+		Open(room, scene);
+		Assert.Equal("2", Text("Rank"));
+		Do("click Rank1", "click ButtonFight", "click ButtonSkipFight", "wait 3");
+		Assert.Equal(2 + 2, All<BaseActor>().Length);
+		Assert.Equal(Msg(104) + "2", Text("Label"));
+		Do("click ButtonBackRanking");
+		Assert.True(GameHost.Find("Rank1").activeInHierarchy);
+	}
+}
