@@ -66,17 +66,21 @@ public class FightTests : GameTest
 		Assert.Equal(1, Server.FindPlayer("hero2").FolderLevel);
 	}
 
-	[Fact]
-	public void LostLevelShowReloadsTheChapterWithoutProgress()
+	[Theory]
+	[InlineData(1, false, 0)]   // loss at the frontier: the chapter reloads, nothing moves
+	[InlineData(0, true, 10)]   // won replay of an earlier level: its reward, the progress stays
+	public void LevelShowResultMovesProgressOnlyFromTheFrontier(int played, bool won, int experience)
 	{
-		Server.FindPlayer("hero2").FolderLevel = 1;
+		GameServer.Player hero2 = Server.FindPlayer("hero2");
+		hero2.FolderLevel = 1;
+		int before = hero2.Experience;
 		Open("CityR", "Base_Array_City");
-		Do("click Folder0", "click Level1", "click ButtonSkipFight", "wait 6");
-		Assert.NotEqual(4, All<BaseActor>()[0].GetComponent<PlayAnimation>().GetAct());
-		Assert.StartsWith(Msg(106), Text("Label"));
+		Do("click Folder0", "click Level" + played, "click ButtonSkipFight", "wait 6");
+		Assert.Equal(won, All<BaseActor>()[0].GetComponent<PlayAnimation>().GetAct() == 4);
+		Assert.StartsWith(Msg(won ? 105 : 106), Text("Label"));
 		Do("click ButtonResult", "wait 1");
 		Assert.Equal("Folder_0", Scene);
-		Assert.Equal(new[] { 0, 1 }, new[] { Server.FindPlayer("hero2").Folder, Server.FindPlayer("hero2").FolderLevel });
+		Assert.Equal(new[] { 0, 1, experience }, new[] { hero2.Folder, hero2.FolderLevel, hero2.Experience - before });
 		Assert.Equal("Level", Sprite("Level2"));
 	}
 
@@ -90,7 +94,7 @@ public class FightTests : GameTest
 		Assert.Equal(3, All<Actor>().Length);
 		Do("wait 2");
 		Assert.Contains(All<UpValue>(), v => v.GetComponent<UILabel>().text.StartsWith("-"));
-		Do("wait 30");
+		Do("wait 10");
 		Assert.Equal("I_Battle10", GameHost.Find("win").GetComponent<UISprite>().spriteName);
 		Assert.Equal(Msg(60) + "10\n" + Msg(61) + "5\n" + Msg(62) + "20\n" + Msg(124) + "\nIron Sword", Text("Text"));
 		Assert.Equal(3, Server.FindPlayer("hero2").Items.Count);
