@@ -142,7 +142,7 @@ public static partial class Scenes
 			Model<PlayAnimation>("Model", Obj("Model", unit));
 			actor.label = Obj("Value");
 			actor.label.AddComponent<UILabel>();
-			actor.label.AddComponent<UpValue>().interval = 0.8f;
+			actor.label.AddComponent<UpValue>().interval = 2;
 			return unit;
 		});
 		fight.messagebox = Obj("FightResult", net.showUI);
@@ -154,6 +154,7 @@ public static partial class Scenes
 		Button leave = Button("ButtonLeave", global::Button.ButtonActions.ButtonLeave, null, fight.messagebox);
 		leave.gameObject.AddComponent<RoomEnum>().room = RoomEnum.Room.SceneR;
 		fight.btnOk = leave.gameObject;
+		Button("ButtonLoadScene", global::Button.ButtonActions.ButtonLoadScene, "Base_Array_Town", fight.messagebox).gameObject.AddComponent<RoomEnum>().room = RoomEnum.Room.SceneR;
 		Button("ButtonDemo", global::Button.ButtonActions.ButtonDemo, null, net.showUI);
 	}
 

@@ -75,7 +75,9 @@ namespace UnityEngine
             foreach (var pair in new List<KeyValuePair<object, object>>(map))
             {
                 if (!(pair.Key is Component) || pair.Key is Transform) continue;
-                foreach (var f in Fields(pair.Key.GetType())) f.SetValue(pair.Value, CloneValue(f.GetValue(pair.Key), map));
+                // Unity does not serialize dictionaries (a Hashtable, say): the clone keeps its own, as its initializer made it.
+                foreach (var f in Fields(pair.Key.GetType()))
+                    if (!(f.GetValue(pair.Key) is IDictionary)) f.SetValue(pair.Value, CloneValue(f.GetValue(pair.Key), map));
             }
             Engine.Introduce(created);
             return comp != null ? (Object)map[comp] : root;

@@ -84,22 +84,41 @@ public class FightTests : GameTest
 		Assert.Equal("Level", Sprite("Level2"));
 	}
 
-	[Fact]
-	public void WorldMapFightReplaysAndShowsTheResult()
+	[Theory]
+	[InlineData(0, "Scene_Fight", "ButtonLeave")]         // a world-map enemy: its drop is shown
+	[InlineData(3, "Scene_Mission", "ButtonLoadScene")]   // an online player of the other camp
+	public void WorldMapFightReplaysAndShowsTheResult(int attackId, string scene, string exit)
 	{
 		UserData.FightId = 0;
 		UserData.CurrentLevel = 0;
+		UserData.AttackId = attackId;
 		ButtonNetWorkFunction.LoadedSceneName = "Base_Array_Town";
-		Open("FightR", "Scene_Fight");
+		Open("FightR", scene);
 		Assert.Equal(3, All<Actor>().Length);
-		Do("wait 2");
-		Assert.Contains(All<UpValue>(), v => v.GetComponent<UILabel>().text.StartsWith("-"));
+		Do("wait 1");
+		Assert.Contains(All<UpValue>(), v => v.GetComponent<UILabel>().text.StartsWith("-") || v.GetComponent<UILabel>().text == Msg(107));
 		Do("wait 10");
 		Assert.Equal("I_Battle10", GameHost.Find("win").GetComponent<UISprite>().spriteName);
-		Assert.Equal(Msg(60) + "10\n" + Msg(61) + "5\n" + Msg(62) + "20\n" + Msg(124) + "\nIron Sword", Text("Text"));
+		Assert.Equal(Msg(60) + "10\n" + Msg(61) + "5\n" + Msg(62) + "20\n" + (attackId == 0 ? Msg(124) + "\nIron Sword" : ""), Text("Text"));
 		Assert.Equal(3, Server.FindPlayer("hero2").Items.Count);
-		Do("click ButtonLeave");
+		Do("click " + exit);
 		Assert.Equal("Base_Array_Town", Scene);
+	}
+
+	[Fact]
+	public void EnteringAWorldMapEnemyKeepsTheCampaignProgress()
+	{
+		Engine.RegisterScene("Test_Enemies", () =>
+		{
+			Scenes.Cameras();
+			Scenes.Obj("Avatar").AddComponent<ChooseScene>();
+			Scenes.Obj("Target", Scenes.Obj("enemys3")).AddComponent<BoxCollider>().size = new Vector3(80, 40, 1);
+		});
+		UserData.UserId = 2;
+		UserData.Level = 5;
+		Engine.LoadScene("Test_Enemies");
+		Do("click Target");
+		Assert.Equal(new[] { 3, 5 }, new[] { UserData.CurrentLevel, UserData.Level });
 	}
 
 	[Fact]
