@@ -262,8 +262,7 @@ public class CreateFightingHero : MonoBehaviour {
 		// finalHp is the player's share of total damage on the TotalHp scale of currentHp and the
 		// bar. If both hurts are 0 the division yields NaN, and casting it to int gives an
 		// undefined value.
-		finalHp = (int)(UserData.TotalHp * UserData.PlayerTotalHurt / (float)(UserData.PlayerTotalHurt
-		                                            + UserData.EnemyTotalHurt));
+		finalHp = (int)(UserData.TotalHp * UserData.PlayerTotalHurt / (float)(UserData.PlayerTotalHurt + UserData.EnemyTotalHurt));
 		showStartTime = Time.timeSinceLevelLoad;
 		showFlag = true;
 		for (int i = 0; i < playerActorList.Count; i++) {
