@@ -155,7 +155,7 @@ public class TownTests : GameTest
 	[InlineData(1, "Base_Array_Town", "SceneR", 0)]
 	public void WalkingIntoAPlayerOfTheOtherCampAttacksIt(int camp, string scene, string room, int attackId)
 	{
-		RegisterEmpty("Scene_Mission");
+		Engine.RegisterScene("Scene_Mission", Scenes.Cameras);   // the fight itself would spend AttackId
 		NewPlayer("hero4", "Sun", camp);
 		EnterTown();
 		Do("wait 7", "click OnlineUser(Clone)", "wait 3");
