@@ -63,7 +63,7 @@ public class ClerkStoryBox : MonoBehaviour
                 }
                 else
                 {
-                    this.gameObject.SetActiveRecursively(face);
+                    this.gameObject.SetActiveRecursively(false);
                     this.gameObject.active = true;
                 }
             }

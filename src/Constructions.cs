@@ -70,6 +70,7 @@ public class Constructions : MonoBehaviour
 	void Start ()
 	{
 		showInfoScript = GetComponent<ShowInformation>();
+		showConstructionScript = GetComponent<ShowConstructionInfo>();
 		
 		RequestConstructionsDataServer();
 	}
@@ -121,6 +122,22 @@ public class Constructions : MonoBehaviour
 				netMessageBox.SetActiveRecursively(true);
 				
 				RequestConstructionsUpdateServer();
+				
+				break;	
+			}
+			
+			case Button.ButtonActions.ButtonTransfer:
+			{
+				if (netMessageBox.active)
+				{
+					return;	
+				}
+				
+				netMessageBox.GetComponent<Info_MessageBox>().ShowText(GetComponent<StaticMessage>().GetMessage(82));	
+				
+				netMessageBox.SetActiveRecursively(true);
+				
+				RequestConstructionsTransferServer();
 				
 				break;	
 			}
@@ -206,6 +223,22 @@ public class Constructions : MonoBehaviour
 		{
 			SilverInadequate();
 		}
+		else if (cmd == "transfer")
+		{
+			RequestTransfer(obj);
+		}
+		else if (cmd == "error_resource_inadequate")
+		{
+			ResourceInadequate();
+		}
+		else if (cmd == "error_building_already_update")
+		{
+			AlreadyUpdate();
+		}
+		else if (cmd == "error_hero_already_transfer")
+		{
+			AlreadyTransfer();
+		}
 	}
 	
 	private void RequestConstructionsData(ISFSObject obj)
@@ -213,6 +246,9 @@ public class Constructions : MonoBehaviour
 		int costGold = obj.GetInt("costGold");
 		int costSilver = obj.GetInt("costSilver");
 		int buildingLv = obj.GetInt("buildingLv");
+		UserData.ConstructionData = obj;
+		UserData.TransferData = obj.GetSFSObject("transferData");
+		UserData.BaseHeroDataArray = obj.GetSFSArray("base_hero_data");
 		
 		// The same display call serves the initial load and the upgrade reply, both carrying the
 		// cost for the next level.

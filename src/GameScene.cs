@@ -286,6 +286,9 @@ public class GameScene : MonoBehaviour
 		UserData.EqipBase = obj.GetSFSArray("equipmentData");
 		UserData.UserDataArray = userData;
 		UserData.PlayerConstruction = playerBuilding;
+		UserData.BaseConstruction = obj.GetSFSArray("baseConstruction");
+		UserData.ProductInfo = obj.GetSFSObject("products");
+		UserData.InitProductInfoFlag = true;
 		UserData.UserHeroDataArray = userHeroData;
 		UserData.BaseHeroDataArray = userBaseHeroData;
 		// The first hero flagged mainHero == 1 wins; if none is flagged, MainHero keeps its
@@ -320,7 +323,7 @@ public class GameScene : MonoBehaviour
 		if (levelScript)
 		levelScript.DataComplete = true;
 		UserData.InitExp = true;
-		UserData.ConstructionLvFlag=true;
+		UserData.InitConsFlag=true;
 		UserData.PlayInfoDataComplete = true;
 		// Clearing this lets ButtonBuildInfo presses through; until the first user data arrives
 		// they are ignored.
@@ -480,12 +483,12 @@ public class GameScene : MonoBehaviour
 						}
 						if (UserData.HelpBuilding == 1)
 						{
-							messageBox.GetComponent<Info_MessageBox>().ShowText(GetComponent<StaticMessage>().GetMessage(3));
+							messageBox.GetComponent<Info_MessageBox>().ShowText(levelScript.GetComponent<HelpMessage>().GetMessage(2));
 							messageBox.SetActiveRecursively(true);
 						}
 						else if (UserData.HelpBuilding == 2)
 						{
-							messageBox.GetComponent<Info_MessageBox>().ShowText(GetComponent<StaticMessage>().GetMessage(4));
+							messageBox.GetComponent<Info_MessageBox>().ShowText(levelScript.GetComponent<HelpMessage>().GetMessage(4));
 							messageBox.SetActiveRecursively(true);
 						}
 						return;
@@ -685,10 +688,9 @@ public class GameScene : MonoBehaviour
 		buildTime = obj.GetInt("buildTime");
 		StaticMessage messageGameObj;
 		messageGameObj = GetComponent<StaticMessage>();
-		message=messageGameObj.GetMessage(5);
-		message += messageGameObj.GetMessage(6)+ bambooCost + "\n" +
-					messageGameObj.GetMessage(9) + woodCost + "\n" +
-					messageGameObj.GetMessage(10)+ jadeCost + "\n";
+		message = messageGameObj.GetMessage(51)+ bambooCost + "\n" +
+					messageGameObj.GetMessage(52) + woodCost + "\n" +
+					messageGameObj.GetMessage(53)+ jadeCost + "\n";
 		
 		message+=messageGameObj.GetMessage(11)+buildTime+messageGameObj.GetMessage(12);
 		buildMessageBox.GetComponent<Info_MessageBox>().ShowText(message);
@@ -751,7 +753,8 @@ public class GameScene : MonoBehaviour
 	
 	void  ResourceInadequate()
 	{
-		Debug.Log("No more resource!");
+		messageBox.GetComponent<Info_MessageBox>().ShowText(GetComponent<StaticMessage>().GetMessage(13));
+		messageBox.SetActiveRecursively(true);
 	}
 	
 	void UnregisterSFSSceneCallbacks()

@@ -116,6 +116,7 @@ public class Login : MonoBehaviour
         ISFSObject data = (ISFSObject)evt.Params["data"];
         UserData.UserId = data.GetInt(GameConstant.COLUMN_USER_ID);
         UserData.IsName = data.GetInt(GameConstant.COLUMN_ISNAME);
+        UserData.NewPlayer = data.GetBool(GameConstant.CMD_NEW_PLAYER);
         SetKeepPassword();
         smartFox.Send(new JoinRoomRequest(GameConstant.ROOM_SCENE));
     }

@@ -114,10 +114,10 @@ public class ShowConstructionInfo : MonoBehaviour {
 				tmpTime = 0.0f;
 				costTime = FormatTime(costSecond);
 				// refresh panel
-				labelUpdateCost.text = message.GetMessage(74) + message.GetMessage(6) 
+				labelUpdateCost.text = message.GetMessage(74) + message.GetMessage(51) 
 					+ (costBamboo > UserData.CurrentBamboo ? "[ff0000]" : "[99ff00]") + costBamboo 
-					+ "  [ffffff]" + message.GetMessage(9) + (costWood > UserData.CurrentBamboo ? "[ff0000]" : "[99ff00]") + costWood 
-					+ "\n[ffffff]" + message.GetMessage(10)+ (costJade > UserData.CurrentJade ? "[ff0000]" : "[99ff00]") + costJade + "\n[ffffff]" 
+					+ "  [ffffff]" + message.GetMessage(52) + (costWood > UserData.CurrentWood ? "[ff0000]" : "[99ff00]") + costWood 
+					+ "\n[ffffff]" + message.GetMessage(53)+ (costJade > UserData.CurrentJade ? "[ff0000]" : "[99ff00]") + costJade + "\n[ffffff]" 
 					+ message.GetMessage(75) + "[0099ff]" + costTime ;
 			}
 			tmpTime += Time.deltaTime;
@@ -258,7 +258,7 @@ public class ShowConstructionInfo : MonoBehaviour {
 				// Integer division makes the buff rise only every 10 levels; e.g. levels 9 and 10
 				// give bonuses of 0 and 1.
 				nextBuffValue = (constructionLevel + 1) / 10 + buffValue ;
-				if(UserData.PlayerLevel != 1) {
+				if(constructionLevel != 1) {
 					buffValue = constructionLevel / 10 + buffValue ;
 				}
 				break;
@@ -322,7 +322,7 @@ public class ShowConstructionInfo : MonoBehaviour {
 			case 1:
 			case 2:
 				nextBuffValue = (constructionLevel + 1) / 10 + buffValue ;
-				if(UserData.PlayerLevel != 1) {
+				if(constructionLevel != 1) {
 					buffValue = constructionLevel / 10 + buffValue ;
 				}
 				break;
@@ -420,16 +420,16 @@ public class ShowConstructionInfo : MonoBehaviour {
 		}
 		// Unified to manage server timer
 		if(UserData.SurplusSecond == 0) {
-			labelUpdateCost.text = message.GetMessage(74) + message.GetMessage(6) 
+			labelUpdateCost.text = message.GetMessage(74) + message.GetMessage(51) 
 				+ (costBamboo > UserData.CurrentBamboo ? "[ff0000]" : "[99ff00]") + costBamboo 
-				+ "  [ffffff]" + message.GetMessage(9) + (costWood > UserData.CurrentBamboo ? "[ff0000]" : "[99ff00]") + costWood 
-				+ "\n[ffffff]" + message.GetMessage(10)+ (costJade > UserData.CurrentJade ? "[ff0000]" : "[99ff00]") + costJade + "\n[ffffff]" 
+				+ "  [ffffff]" + message.GetMessage(52) + (costWood > UserData.CurrentWood ? "[ff0000]" : "[99ff00]") + costWood 
+				+ "\n[ffffff]" + message.GetMessage(53)+ (costJade > UserData.CurrentJade ? "[ff0000]" : "[99ff00]") + costJade + "\n[ffffff]" 
 				+ message.GetMessage(75) + "[0099ff]" + costTime ;
 		} else {
-			labelUpdateCost.text = message.GetMessage(74) + message.GetMessage(6) 
+			labelUpdateCost.text = message.GetMessage(74) + message.GetMessage(51) 
 				+ (costBamboo > UserData.CurrentBamboo ? "[ff0000]" : "[99ff00]") + costBamboo 
-				+ "  [ffffff]" + message.GetMessage(9) + (costWood > UserData.CurrentBamboo ? "[ff0000]" : "[99ff00]") + costWood 
-				+ "\n[ffffff]" + message.GetMessage(10)+ (costJade > UserData.CurrentJade ? "[ff0000]" : "[99ff00]") + costJade + "\n[ffffff]" 
+				+ "  [ffffff]" + message.GetMessage(52) + (costWood > UserData.CurrentWood ? "[ff0000]" : "[99ff00]") + costWood 
+				+ "\n[ffffff]" + message.GetMessage(53)+ (costJade > UserData.CurrentJade ? "[ff0000]" : "[99ff00]") + costJade + "\n[ffffff]" 
 				+ message.GetMessage(75) + "[0099ff]" ;
 		}
 	}

@@ -61,6 +61,10 @@ namespace GameServer
         public double Intellect { get; set; }
         public double StrengthPotential { get; set; }
         public double IntellectPotential { get; set; }
+        public double Sp { get; set; }
+        public double SpIncrease { get; set; }
+        public double Agility { get; set; }
+        public double AgilityPotential { get; set; }
     }
 
     public class Equipment
@@ -143,6 +147,10 @@ namespace GameServer
             o.PutDouble("intellect", h.Intellect);
             o.PutDouble("strengthPotential", h.StrengthPotential);
             o.PutDouble("intellectPotential", h.IntellectPotential);
+            o.PutDouble("sp", h.Sp);
+            o.PutDouble("spIncrease", h.SpIncrease);
+            o.PutDouble("agility", h.Agility);
+            o.PutDouble("agilityPotential", h.AgilityPotential);
             return o;
         }
 

@@ -191,6 +191,8 @@ namespace GameServer
             {
                 data.PutInt("uId", p.Id);          // GameConstant.COLUMN_USER_ID
                 data.PutInt("isName", p.IsName);   // GameConstant.COLUMN_ISNAME
+                data.PutBool("newPlayer", p.IsNew);  // GameConstant.CMD_NEW_PLAYER: the tutorial, once
+                p.IsNew = false;
             }
             SFSObject ok = Event(SFSEvent.LOGIN);
             ok.PutSFSObject("user", Entity(s.User.Id, s.User.Name));

@@ -21,6 +21,7 @@ namespace GameServer.Handlers
             reply.PutSFSArray("playerConstruction", Profile.PlayerConstruction(me));
             reply.PutSFSArray("system_wear_equipment", Profile.WearEquipment(s.Server, me));
             reply.PutSFSArray("equipmentData", Profile.EquipmentData(s.Server));
+            Village.AddBuildings(s, reply);
             s.Send("user_data_request", reply);
         }
     }
