@@ -72,20 +72,29 @@ public abstract class GameTest : IDisposable
 		File.Delete(prefsFile);
 	}
 
-	/// <summary>The game keeps its state in statics, as the engine does between scenes: start each test anew.</summary>
+	private static System.Collections.Generic.Dictionary<FieldInfo, object> initialStatics;
+
+	/// <summary>
+	/// The game keeps its state in statics, as the engine does between scenes: start each test anew, from the
+	/// values the static initializers gave (a type initializer runs only once, so they are kept from the first
+	/// test; collections start empty again).
+	/// </summary>
 	private static void ResetGameStatics()
 	{
-		foreach (Type t in typeof(UserData).Assembly.GetTypes())
+		if (initialStatics == null)
 		{
-			if (t.IsGenericTypeDefinition || t.IsDefined(typeof(CompilerGeneratedAttribute), false))
-				continue;
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			initialStatics = new System.Collections.Generic.Dictionary<FieldInfo, object>();
+			foreach (Type t in typeof(UserData).Assembly.GetTypes())
 			{
-				if (!f.IsLiteral && !f.IsInitOnly)
-					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+				if (t.IsGenericTypeDefinition || t.IsDefined(typeof(CompilerGeneratedAttribute), false))
+					continue;
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+					if (!f.IsLiteral && !f.IsInitOnly)
+						initialStatics[f] = f.GetValue(null);
 			}
-			if (t.TypeInitializer != null)
-				t.TypeInitializer.Invoke(null, null);
 		}
+		foreach (var e in initialStatics)
+			e.Key.SetValue(null, e.Value is Array ? ((Array)e.Value).Clone()
+				: e.Value is System.Collections.ICollection ? Activator.CreateInstance(e.Value.GetType()) : e.Value);
 	}
 }
