@@ -286,9 +286,6 @@ public class GameScene : MonoBehaviour
 		UserData.EqipBase = obj.GetSFSArray("equipmentData");
 		UserData.UserDataArray = userData;
 		UserData.PlayerConstruction = playerBuilding;
-		UserData.BaseConstruction = obj.GetSFSArray("baseConstruction");
-		UserData.ProductInfo = obj.GetSFSObject("products");
-		UserData.InitProductInfoFlag = true;
 		UserData.UserHeroDataArray = userHeroData;
 		UserData.BaseHeroDataArray = userBaseHeroData;
 		// The first hero flagged mainHero == 1 wins; if none is flagged, MainHero keeps its
@@ -323,6 +320,9 @@ public class GameScene : MonoBehaviour
 		if (levelScript)
 		levelScript.DataComplete = true;
 		UserData.InitExp = true;
+		UserData.BaseConstruction = obj.GetSFSArray("baseConstruction");
+		UserData.ProductInfo = obj.GetSFSObject("products");
+		UserData.InitProductInfoFlag = true;
 		UserData.InitConsFlag=true;
 		UserData.PlayInfoDataComplete = true;
 		// Clearing this lets ButtonBuildInfo presses through; until the first user data arrives

@@ -114,9 +114,9 @@ public class Login : MonoBehaviour
     private void OnLogin(BaseEvent evt)
     {
         ISFSObject data = (ISFSObject)evt.Params["data"];
+        UserData.NewPlayer = data.GetBool(GameConstant.CMD_NEW_PLAYER);
         UserData.UserId = data.GetInt(GameConstant.COLUMN_USER_ID);
         UserData.IsName = data.GetInt(GameConstant.COLUMN_ISNAME);
-        UserData.NewPlayer = data.GetBool(GameConstant.CMD_NEW_PLAYER);
         SetKeepPassword();
         smartFox.Send(new JoinRoomRequest(GameConstant.ROOM_SCENE));
     }

@@ -19,9 +19,9 @@ namespace GameServer.Handlers
             reply.PutSFSArray("user_hero_data", Profile.UserHeroData(me));
             reply.PutSFSArray("base_hero_data", Profile.BaseHeroFlat(s.Server, me));
             reply.PutSFSArray("playerConstruction", Profile.PlayerConstruction(me));
+            Village.AddBuildings(s, reply);
             reply.PutSFSArray("system_wear_equipment", Profile.WearEquipment(s.Server, me));
             reply.PutSFSArray("equipmentData", Profile.EquipmentData(s.Server));
-            Village.AddBuildings(s, reply);
             s.Send("user_data_request", reply);
         }
     }
