@@ -24,10 +24,10 @@ public static partial class Scenes
 		game.playerMove = HeroAnimation("AnimatMove", avatar);
 		game.Name = Label("Name", avatar);
 		game.messageBox = Box("MessageBox");
-		Function("ButtonMessageOK", ButtonFunction.ButtonType.ButtonOK, game.messageBox);
+		Ok("ButtonMessageOK", game.messageBox);
 		game.buildMessageBox = Box("BuildMessageBox");
 		Button("ButtonBuild", global::Button.ButtonActions.ButtonBuild, null, game.buildMessageBox);
-		Function("ButtonCancel", ButtonFunction.ButtonType.ButtonOK, game.buildMessageBox);
+		Ok("ButtonCancel", game.buildMessageBox);
 
 		GameObject info = Obj("PlayerInfo");
 		info.AddComponent<PlayerInfo>();
@@ -47,7 +47,7 @@ public static partial class Scenes
 		GameObject menu = Obj("Menu");
 		GameObject teams = Obj("Teams");
 		teams.AddComponent<RotatActor>();
-		ButtonFunction ok = Function("ButtonMenuOK", ButtonFunction.ButtonType.ButtonOK, menu);
+		ButtonFunction ok = Ok("ButtonMenuOK", menu);
 		ok.isShowChild = true;
 		ok.childMenu = teams;
 		foreach (var b in Buildings)
@@ -95,7 +95,7 @@ public static partial class Scenes
 		constructions.netMessageBox.AddComponent<ConnectionTimeout>();
 		constructions.messageBox = Box("MessageBox");
 		constructions.messageBox.AddComponent<RotatActor>();
-		Function("ButtonMessageOK", ButtonFunction.ButtonType.ButtonOK, constructions.messageBox);
+		Ok("ButtonMessageOK", constructions.messageBox);
 
 		ShowConstructionInfo panel = network.AddComponent<ShowConstructionInfo>();
 		panel.labelDescribe = Label("LabelDescribe");
@@ -140,6 +140,14 @@ public static partial class Scenes
 		tmp.index = 1;
 		tmp.building = building;
 		Function("ButtonBack", ButtonFunction.ButtonType.ButtonBackGame);
+	}
+
+	// A button that closes its parent (no new screens to open, as an empty inspector list).
+	private static ButtonFunction Ok(string name, GameObject parent)
+	{
+		ButtonFunction ok = Function(name, ButtonFunction.ButtonType.ButtonOK, parent);
+		ok.showObjs = new GameObject[0];
+		return ok;
 	}
 
 	// A message box: Info_MessageBox with its "Text" label, closed.
