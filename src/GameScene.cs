@@ -321,7 +321,10 @@ public class GameScene : MonoBehaviour
 		if (levelScript)
 		levelScript.DataComplete = true;
 		UserData.InitExp = true;
-		UserData.ConstructionLvFlag=true;
+		UserData.BaseConstruction = obj.GetSFSArray("baseConstruction");
+		UserData.ProductInfo = obj.GetSFSObject("products");
+		UserData.InitProductInfoFlag = true;
+		UserData.InitConsFlag=true;
 		UserData.PlayInfoDataComplete = true;
 		// Clearing this lets ButtonBuildInfo presses through; until the first user data arrives
 		// they are ignored.
@@ -482,12 +485,12 @@ public class GameScene : MonoBehaviour
 						}
 						if (UserData.HelpBuilding == 1)
 						{
-							messageBox.GetComponent<Info_MessageBox>().ShowText(GetComponent<StaticMessage>().GetMessage(3));
+							messageBox.GetComponent<Info_MessageBox>().ShowText(levelScript.GetComponent<HelpMessage>().GetMessage(2));
 							messageBox.SetActiveRecursively(true);
 						}
 						else if (UserData.HelpBuilding == 2)
 						{
-							messageBox.GetComponent<Info_MessageBox>().ShowText(GetComponent<StaticMessage>().GetMessage(4));
+							messageBox.GetComponent<Info_MessageBox>().ShowText(levelScript.GetComponent<HelpMessage>().GetMessage(4));
 							messageBox.SetActiveRecursively(true);
 						}
 						return;
@@ -687,10 +690,9 @@ public class GameScene : MonoBehaviour
 		buildTime = obj.GetInt("buildTime");
 		StaticMessage messageGameObj;
 		messageGameObj = GetComponent<StaticMessage>();
-		message=messageGameObj.GetMessage(5);
-		message += messageGameObj.GetMessage(6)+ bambooCost + "\n" +
-					messageGameObj.GetMessage(9) + woodCost + "\n" +
-					messageGameObj.GetMessage(10)+ jadeCost + "\n";
+		message = messageGameObj.GetMessage(51)+ bambooCost + "\n" +
+					messageGameObj.GetMessage(52) + woodCost + "\n" +
+					messageGameObj.GetMessage(53)+ jadeCost + "\n";
 		
 		message+=messageGameObj.GetMessage(11)+buildTime+messageGameObj.GetMessage(12);
 		buildMessageBox.GetComponent<Info_MessageBox>().ShowText(message);
@@ -753,7 +755,8 @@ public class GameScene : MonoBehaviour
 	
 	void  ResourceInadequate()
 	{
-		Debug.Log("No more resource!");
+		messageBox.GetComponent<Info_MessageBox>().ShowText(GetComponent<StaticMessage>().GetMessage(13));
+		messageBox.SetActiveRecursively(true);
 	}
 	
 	void UnregisterSFSSceneCallbacks()
