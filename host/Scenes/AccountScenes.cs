@@ -64,10 +64,12 @@ public static partial class Scenes
 	}
 
 	/// <summary>The town's account buttons: the account screen, back to the main menu, quit the game.</summary>
-	private static void AccountMenu()
+	private static GameObject AccountMenu()
 	{
-		Button("ButtonLoadAccount", global::Button.ButtonActions.ButtonLoadScene, "System_Account").gameObject.AddComponent<RoomEnum>().room = RoomEnum.Room.AccountR;
-		Function("ButtonBackMenu", ButtonFunction.ButtonType.ButtonBackMenu);
-		Function("ButtonQuitGame", ButtonFunction.ButtonType.ButtonQuitGame);
+		GameObject menu = Obj("Menu");   // a parent, as ChooseScene reads the parent of what the avatar's ray hits
+		Button("ButtonLoadAccount", global::Button.ButtonActions.ButtonLoadScene, "System_Account", menu).gameObject.AddComponent<RoomEnum>().room = RoomEnum.Room.AccountR;
+		Function("ButtonBackMenu", ButtonFunction.ButtonType.ButtonBackMenu, menu);
+		Function("ButtonQuitGame", ButtonFunction.ButtonType.ButtonQuitGame, menu);
+		return menu;
 	}
 }

@@ -51,7 +51,7 @@ public static partial class Scenes
 		exp.transform.position = new Vector3(-380, 300, 0);
 		exp.AddComponent<BoxCollider>().size = new Vector3(200, 10, 1);
 		exp.AddComponent<PlayerExpBar>();
-		AccountMenu();
+		Function("ButtonVillage", ButtonFunction.ButtonType.ButtonLoadScene, AccountMenu()).loadSceneName = "Level_City";
 	}
 
 	[Scene("Level_WorldMap")]

@@ -76,6 +76,7 @@ public static partial class Scenes
 		menu.SetActive(false);
 		teams.SetActive(false);
 		Function("ButtonStory", ButtonFunction.ButtonType.ButtonLoadScene).loadSceneName = "Level_Story";
+		Function("ButtonBackTown", ButtonFunction.ButtonType.ButtonBackGame);
 	}
 
 	[Scene("Base_Building")]
