@@ -295,6 +295,8 @@ public class OfficerRecruit : MonoBehaviour {
 		ISFSObject hero = UserData.BaseOfficerArray.GetSFSObject(heroIndex);
 		
 		heroId = hero.GetInt("id");
+		hireMoneyType = hero.GetInt("hireMoneyType");
+		hireMoney = hero.GetInt("hireMoney");
 		
 		// An id of 0 counts as an empty slot and is not sent.
 		if (heroId == 0){
@@ -310,7 +312,7 @@ public class OfficerRecruit : MonoBehaviour {
 		ISFSObject objectData = new SFSObject();
 		
 		objectData.PutInt("heroId", heroId);
-		// Sends the cost values stored in these fields by heroData.
+		// Sends the cost values of the selected officer.
 		objectData.PutInt("hireMoneyType", hireMoneyType);
 		objectData.PutInt("hireMoney", hireMoney);
 

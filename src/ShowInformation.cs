@@ -10,7 +10,7 @@ public class ShowInformation : MonoBehaviour {
 	public GameObject time;
     public Vector3 heroOffPos;
 
-	private int heroIndex;
+	private int heroIndex = -1;
 	private System.Collections.Generic.List<GameObject> heroList = new System.Collections.Generic.List<GameObject>();
 	
 	public void ShowAffairsForceInfo()

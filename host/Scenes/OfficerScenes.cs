@@ -1,0 +1,71 @@
+// The officer and hero screens: recruit, talent search, exercise and training, the team, equipment, skills and
+// the hero panel.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	/// <summary>A message box: Info_MessageBox writes its child "Text", RotatActor opens it; hidden at first.</summary>
+	private static GameObject Box(string name)
+	{
+		GameObject box = Obj(name);
+		box.AddComponent<Info_MessageBox>();
+		box.AddComponent<RotatActor>();
+		Label("Text", box);
+		box.SetActive(false);
+		return box;
+	}
+
+	/// <summary>A parent with one label per name, in order: the rows ShowInformation and the panels fill.</summary>
+	private static GameObject Labels(string name, params string[] rows)
+	{
+		GameObject parent = Obj(name);
+		foreach (string row in rows)
+			Label(row, parent);
+		return parent;
+	}
+
+	/// <summary>A hero model: PlayAnimation on the animation files under Resources/.</summary>
+	private static GameObject HeroModel(string name, GameObject go = null)
+	{
+		go = go ?? Engine.BuildPrefab(() => new GameObject(name));
+		go.AddComponent<PlayAnimation>();
+		go.GetComponent<AnimationLoad>().sprite = Engine.BuildPrefab(() => new GameObject("Sprite"));
+		go.GetComponent<AnimationLoad>().sprite.AddComponent<Renderer>();
+		return go;
+	}
+
+	private static Button Leave(string name, Button.ButtonActions action = global::Button.ButtonActions.ButtonLeave)
+	{
+		Button b = Button(name, action);
+		b.gameObject.AddComponent<RoomEnum>().room = RoomEnum.Room.SceneR;
+		return b;
+	}
+
+	/// <summary>The NetWork object with its StaticMessage and a ShowInformation with paging buttons.</summary>
+	private static GameObject OfficerNetWork(out ShowInformation show)
+	{
+		Cameras();
+		GameObject network = Obj("NetWork", null, "NetWork");
+		network.AddComponent<StaticMessage>();
+		show = network.AddComponent<ShowInformation>();
+		show.heroPrefab = HeroModel("Hero");
+		show.buttonHeroUp = Function("ButtonHeroUp", ButtonFunction.ButtonType.ButtonHeroUp).gameObject;
+		show.buttonHeroDown = Function("ButtonHeroDown", ButtonFunction.ButtonType.ButtonHeroDown).gameObject;
+		show.infosA = Labels("Officer", "Hp", "Power", "PhyDef", "Hit", "Dodge", "Crit", "Ammunition", "HireMoney");
+		return network;
+	}
+
+	[Scene("Base_Officer_Recruit")]
+	private static void BaseOfficerRecruit()
+	{
+		ShowInformation show;
+		GameObject network = OfficerNetWork(out show);
+		show.infos = Labels("Recruit", "SpendMoney", "FreeSlots");
+		OfficerRecruit recruit = network.AddComponent<OfficerRecruit>();
+		recruit.messageBox = Box("MessageBox");
+		recruit.netMessageBox = Box("NetMessageBox");
+		Button("ButtonRefresh", global::Button.ButtonActions.ButtonRefresh);
+		Button("ButtonHireHero", global::Button.ButtonActions.ButtonHireHero);
+		Leave("ButtonLeave");
+	}
+}

@@ -1,0 +1,97 @@
+// Game server stand-in: officers and heroes (protocol.md 2.6): recruit and hire, the talent search, exercise,
+// the team and dismissal.
+using System.Collections.Generic;
+using System.Linq;
+using Sfs2X.Entities.Data;
+
+namespace GameServer
+{
+    public class OfficerRules
+    {
+        public int MaxHero { get; set; }
+        public int RecruitMoney { get; set; }     // a recruitment notice, in the money of moneyType
+        public int HireMoney { get; set; }        // an officer's price, in the money of the notice
+        public int BritetroMoney { get; set; }    // a talent search, in gold
+    }
+
+    public partial class GameData
+    {
+        public OfficerRules Officers { get; set; } = new OfficerRules();
+    }
+}
+
+namespace GameServer.Handlers
+{
+    public static class Officers
+    {
+        public static void Register(Server server)
+        {
+            server.On(null, "recruitData", (s, p) => s.Send("recruitData", RecruitData(s, s.Server.Data.Officers.RecruitMoney)));
+            server.On(null, "recruit", OnRecruit);
+            server.On(null, "hire", OnHire);
+        }
+
+        // moneyType 0 is gold, 1 silver (GameConstant). False and the error sent when the player has too little.
+        public static bool Pay(Session s, int moneyType, int amount)
+        {
+            Player me = s.Player;
+            if ((moneyType == 1 ? me.Silver : me.Gold) < amount)
+            {
+                s.Send(moneyType == 1 ? "error_silver_inadequate" : "error_gold_inadequate", new SFSObject());
+                return false;
+            }
+            if (moneyType == 1) me.Silver -= amount; else me.Gold -= amount;
+            return true;
+        }
+
+        private static SFSObject RecruitData(Session s, int spendMoney)
+        {
+            var o = new SFSObject();
+            o.PutInt("heroCount", s.Player.Heroes.Count);
+            o.PutInt("maxHero", s.Server.Data.Officers.MaxHero);
+            o.PutInt("spendMoney", spendMoney);
+            o.PutInt("heroLimit", s.Server.Data.Officers.MaxHero);
+            return o;
+        }
+
+        // The base heroes the player does not own, each with its price in the money of the notice.
+        private static SFSArray Offered(Session s, int moneyType)
+        {
+            var a = new SFSArray();
+            foreach (BaseHero h in s.Server.Data.BaseHeroes.Where(h => !s.Player.Heroes.Any(o => o.HeroId == h.Id)))
+            {
+                SFSObject row = Profile.HeroRow(h);
+                row.PutInt("hireMoneyType", moneyType);
+                row.PutInt("hireMoney", s.Server.Data.Officers.HireMoney);
+                a.AddSFSObject(row);
+            }
+            return a;
+        }
+
+        // OfficerRecruit ButtonRefresh: a notice costs recruitMoney and brings the officers on offer.
+        private static void OnRecruit(Session s, ISFSObject p)
+        {
+            int moneyType = p.GetInt("moneyType");
+            if (!Pay(s, moneyType, s.Server.Data.Officers.RecruitMoney)) return;
+            var reply = new SFSObject();
+            reply.PutSFSArray("hero_data", Offered(s, moneyType));
+            reply.PutInt("hireMoney", s.Server.Data.Officers.HireMoney);
+            s.Send("recruit", reply);
+        }
+
+        // OfficerRecruit / Britetro ButtonHireHero: the officer joins for the price the request names.
+        private static void OnHire(Session s, ISFSObject p)
+        {
+            Player me = s.Player;
+            int heroId = p.GetInt("heroId");
+            if (me.Heroes.Any(h => h.HeroId == heroId)) { s.Send("error_already_hava", new SFSObject()); return; }
+            if (me.Heroes.Count >= s.Server.Data.Officers.MaxHero) { s.Send("error_actors_outof_bounds", new SFSObject()); return; }
+            if (Profile.Hero(s.Server, heroId) == null) { s.Send("error_sql_failed", new SFSObject()); return; }
+            if (!Pay(s, p.GetInt("hireMoneyType"), p.GetInt("hireMoney"))) return;
+            me.Heroes.Add(new PlayerHero { HeroId = heroId });
+            var reply = new SFSObject();
+            reply.PutInt("heroCount", me.Heroes.Count);
+            s.Send("hire", reply);
+        }
+    }
+}
