@@ -68,4 +68,28 @@ public static partial class Scenes
 		Button("ButtonHireHero", global::Button.ButtonActions.ButtonHireHero);
 		Leave("ButtonLeave");
 	}
+
+	/// <summary>A GUIText column: StaticText's captions (child tagged Font) or VariableText's figures.</summary>
+	private static GameObject TextColumn(string name, string tag, string childTag = null)
+	{
+		GameObject column = Obj(name, null, tag);
+		Obj("Text", column, childTag).AddComponent<GUIText>();
+		return column;
+	}
+
+	[Scene("Base_Officer_Britetro")]
+	private static void BaseOfficerBritetro()
+	{
+		ShowInformation show;
+		GameObject network = OfficerNetWork(out show);
+		show.infos = Labels("Britetro", "SpendMoney", "FreeSlots");
+		Britetro britetro = network.AddComponent<Britetro>();
+		britetro.messageBox = Box("MessageBox");
+		britetro.netMessageBox = Box("NetMessageBox");
+		TextColumn("StaticText", null, "Font").AddComponent<StaticText>().textIndex = 3;
+		TextColumn("VariableText", "VariableText").AddComponent<VariableText>();
+		Button("ButtonRefresh", global::Button.ButtonActions.ButtonRefresh);
+		Button("ButtonHireHero", global::Button.ButtonActions.ButtonHireHero);
+		Leave("ButtonLeave");
+	}
 }

@@ -27,4 +27,21 @@ public class OfficerTests : GameTest
 		Do("click ButtonHireHero");
 		Assert.Contains("该角色已经是队伍的一员了！", Screen);
 	}
+
+	[Fact]
+	public void TalentSearchMeetsAnOfficerWhoCanBeHired()
+	{
+		LogInTo("hero3", "secret3", "BritetroR", "Base_Officer_Britetro");
+		Assert.Contains("label SpendMoney: 50", Screen);
+		Assert.Contains("label FreeSlots: 3", Screen);
+		int gold = Server.FindPlayer("hero3").Gold;
+		Do("click ButtonRefresh");
+		Assert.Contains("label Hp: 120", Screen);          // Zhao Yun, the first officer hero3 lacks
+		Assert.Equal(gold - 50, Server.FindPlayer("hero3").Gold);
+		Do("click ButtonHireHero");
+		Assert.Contains(1, Server.FindPlayer("hero3").Heroes.Select(h => h.HeroId));
+		Assert.Contains("label FreeSlots: 2", Screen);
+		Do("click ButtonRefresh");
+		Assert.Contains("label Hp: 80", Screen);           // the next search meets Zhuge Liang
+	}
 }

@@ -14,6 +14,11 @@ namespace GameServer
         public int BritetroMoney { get; set; }    // a talent search, in gold
     }
 
+    public partial class Player
+    {
+        [System.Text.Json.Serialization.JsonIgnore] public int Searches { get; set; }   // talent searches made
+    }
+
     public partial class GameData
     {
         public OfficerRules Officers { get; set; } = new OfficerRules();
@@ -29,6 +34,8 @@ namespace GameServer.Handlers
             server.On(null, "recruitData", (s, p) => s.Send("recruitData", RecruitData(s, s.Server.Data.Officers.RecruitMoney)));
             server.On(null, "recruit", OnRecruit);
             server.On(null, "hire", OnHire);
+            server.On(null, "britetroData", OnBritetroData);
+            server.On(null, "britetro", OnBritetro);
         }
 
         // moneyType 0 is gold, 1 silver (GameConstant). False and the error sent when the player has too little.
@@ -77,6 +84,34 @@ namespace GameServer.Handlers
             reply.PutSFSArray("hero_data", Offered(s, moneyType));
             reply.PutInt("hireMoney", s.Server.Data.Officers.HireMoney);
             s.Send("recruit", reply);
+        }
+
+        // Britetro: the cost of a search, the free slots and the officers that may be met (one empty row if none).
+        private static void OnBritetroData(Session s, ISFSObject p)
+        {
+            SFSObject reply = RecruitData(s, s.Server.Data.Officers.BritetroMoney);
+            reply.PutSFSArray("hero_data", Met(Offered(s, 0), -1));
+            s.Send("britetroData", reply);
+        }
+
+        // Britetro ButtonRefresh: a search costs britetroMoney in gold and meets the officers on offer in turn.
+        private static void OnBritetro(Session s, ISFSObject p)
+        {
+            if (!Pay(s, 0, s.Server.Data.Officers.BritetroMoney)) return;
+            var reply = new SFSObject();
+            reply.PutSFSArray("hero_data", Met(Offered(s, 0), s.Player.Searches++));
+            reply.PutInt("hireMoney", s.Server.Data.Officers.HireMoney);
+            s.Send("britetro", reply);
+        }
+
+        // The officers, or the one at search % count; one empty row when there is nobody.
+        private static SFSArray Met(SFSArray offered, int search)
+        {
+            if (offered.Size() == 0) offered.AddSFSObject(new SFSObject());
+            if (search < 0) return offered;
+            var a = new SFSArray();
+            a.AddSFSObject(offered.GetSFSObject(search % offered.Size()));
+            return a;
         }
 
         // OfficerRecruit / Britetro ButtonHireHero: the officer joins for the price the request names.
