@@ -92,4 +92,28 @@ public static partial class Scenes
 		Button("ButtonHireHero", global::Button.ButtonActions.ButtonHireHero);
 		Leave("ButtonLeave");
 	}
+
+	[Scene("Base_Officer_Exercise")]
+	private static void BaseOfficerExercise() { Exercise(1, 0, 7); }
+
+	[Scene("Base_Officer_Train")]
+	private static void BaseOfficerTrain() { Exercise(2, 1, 8); }
+
+	private static void Exercise(int exerciseType, int moneyType, int captions)
+	{
+		ShowInformation show;
+		GameObject network = OfficerNetWork(out show);
+		network.AddComponent<RaceText>();
+		show.infos = Labels("Exercise", "Name", "Race", "Level", "Strength", "Intellect", "Experience", "Cost", "Time");
+		show.time = Label("ExerciseTime", null);
+		show.time.AddComponent<ShowTime>();
+		HeroExercise exercise = network.AddComponent<HeroExercise>();
+		exercise.exerciseType = exerciseType;
+		exercise.moneyType = moneyType;
+		exercise.messageBox = Box("MessageBox");
+		exercise.netMessageBox = Box("NetMessageBox");
+		TextColumn("StaticText", null, "Font").AddComponent<StaticText>().textIndex = captions;
+		Button("ButtonExercise", global::Button.ButtonActions.ButtonExercise);
+		Leave("ButtonLeave");
+	}
 }

@@ -44,4 +44,22 @@ public class OfficerTests : GameTest
 		Do("click ButtonRefresh");
 		Assert.Contains("label Hp: 80", Screen);           // the next search meets Zhuge Liang
 	}
+
+	[Fact]
+	public void ExerciseStartsTheHerosCountdownOnceUntilItEnds()
+	{
+		LogInTo("hero2", "secret2", "ExerciseR", "Base_Officer_Exercise");
+		Assert.Contains("label Name: Zhao Yun", Screen);
+		Assert.Contains("label ExerciseTime: 00:00:00", Screen);
+		Do("click ButtonExercise", "wait 2");
+		Assert.Contains("该队员已经被安排了！", Screen);
+		Assert.Matches("label ExerciseTime: 00:59:5[6-9]", Screen);
+		Assert.Equal(30, Hero2.Heroes[0].CurrentExperience);
+		Do("click ButtonHeroDown");
+		Assert.Contains("label Name: Diao Chan", Screen);
+		Assert.Contains("label ExerciseTime: 00:00:00", Screen);
+		Do("click ButtonHeroUp", "click ButtonExercise");
+		Assert.Contains("该队员已经在工作中...", Screen);
+		Assert.Equal(750, Hero2.Gold);
+	}
 }

@@ -1,7 +1,9 @@
 // Game server stand-in: officers and heroes (protocol.md 2.6): recruit and hire, the talent search, exercise,
 // the team and dismissal.
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json.Serialization;
 using Sfs2X.Entities.Data;
 
 namespace GameServer
@@ -12,11 +14,21 @@ namespace GameServer
         public int RecruitMoney { get; set; }     // a recruitment notice, in the money of moneyType
         public int HireMoney { get; set; }        // an officer's price, in the money of the notice
         public int BritetroMoney { get; set; }    // a talent search, in gold
+        public List<Exercise> Exercise { get; set; } = new List<Exercise>();
+    }
+
+    public class Exercise
+    {
+        public int Type { get; set; }             // 1 exercise, 2 training
+        public int Experience { get; set; }
+        public int Value { get; set; }            // the cost, in the money of moneyType
+        public string Time { get; set; }          // "HH:MM:SS"
     }
 
     public partial class Player
     {
-        [System.Text.Json.Serialization.JsonIgnore] public int Searches { get; set; }   // talent searches made
+        [JsonIgnore] public int Searches { get; set; }   // talent searches made
+        [JsonIgnore] public Dictionary<int, DateTime> ExerciseEnds { get; } = new Dictionary<int, DateTime>();   // by hero id
     }
 
     public partial class GameData
@@ -36,6 +48,8 @@ namespace GameServer.Handlers
             server.On(null, "hire", OnHire);
             server.On(null, "britetroData", OnBritetroData);
             server.On(null, "britetro", OnBritetro);
+            server.On(null, "exerciseData", OnExerciseData);
+            server.On(null, "exercise", OnExercise);
         }
 
         // moneyType 0 is gold, 1 silver (GameConstant). False and the error sent when the player has too little.
@@ -112,6 +126,62 @@ namespace GameServer.Handlers
             var a = new SFSArray();
             a.AddSFSObject(offered.GetSFSObject(search % offered.Size()));
             return a;
+        }
+
+        private static Exercise ExerciseOf(Session s, ISFSObject p)
+        {
+            return s.Server.Data.Officers.Exercise.First(e => e.Type == p.GetInt("exerciseType"));
+        }
+
+        // The time a hero still trains, "HH:MM:SS", or "0".
+        private static string Remaining(Player me, int heroId)
+        {
+            DateTime end;
+            TimeSpan left = me.ExerciseEnds.TryGetValue(heroId, out end) ? end - DateTime.UtcNow : TimeSpan.Zero;
+            return left > TimeSpan.Zero ? left.ToString(@"hh\:mm\:ss") : "0";
+        }
+
+        // HeroExercise: the exercise's terms, the heroes, and base_hero_data nested with a last entry of their times.
+        private static void OnExerciseData(Session s, ISFSObject p)
+        {
+            Exercise e = ExerciseOf(s, p);
+            var exercise = new SFSObject();
+            exercise.PutInt("experience", e.Experience);
+            exercise.PutInt("value", e.Value);
+            exercise.PutUtfString("time", e.Time);
+            SFSArray heroes = Profile.BaseHeroNested(s.Server, s.Player);
+            var times = new SFSArray();
+            foreach (PlayerHero h in s.Player.Heroes)
+            {
+                var t = new SFSObject();
+                t.PutUtfString("datetime", Remaining(s.Player, h.HeroId));
+                times.AddSFSObject(t);
+            }
+            heroes.AddSFSArray(times);
+            var reply = new SFSObject();
+            reply.PutSFSObject("exercise", exercise);
+            reply.PutSFSArray("user_hero_data", Profile.UserHeroData(s.Player));
+            reply.PutSFSArray("base_hero_data", heroes);
+            s.Send("exerciseData", reply);
+        }
+
+        // HeroExercise ButtonExercise: a hero not yet training pays, gains the experience and trains for the time.
+        private static void OnExercise(Session s, ISFSObject p)
+        {
+            Exercise e = ExerciseOf(s, p);
+            PlayerHero hero = s.Player.Heroes.FirstOrDefault(h => h.HeroId == p.GetInt("heroId"));
+            if (hero == null) { s.Send("error_sql_failed", new SFSObject()); return; }
+            var reply = new SFSObject();
+            bool free = Remaining(s.Player, hero.HeroId) == "0";
+            if (free && !Pay(s, p.GetInt("moneyType"), e.Value)) return;
+            if (free)
+            {
+                hero.CurrentExperience += e.Experience;
+                s.Player.ExerciseEnds[hero.HeroId] = DateTime.UtcNow + TimeSpan.Parse(e.Time);
+            }
+            reply.PutBool("result", free);
+            reply.PutUtfString("exerciseTime", Remaining(s.Player, hero.HeroId));
+            s.Send("exercise", reply);
         }
 
         // OfficerRecruit / Britetro ButtonHireHero: the officer joins for the price the request names.
