@@ -38,11 +38,16 @@ public static class GameHost
 				if (target == null) Output("no object to click: " + (parts.Length > 1 ? parts[1] : ""));
 				else Press(ScreenPoint(target));
 				break;
+			case "drag":
+				GameObject from = parts.Length > 1 ? Find(parts[1]) : null, to = parts.Length > 2 ? Find(parts[2]) : null;
+				if (from == null || to == null) Output("no object to drag: " + line);
+				else Drag(ScreenPoint(from), ScreenPoint(to));
+				break;
 			case "type": Type(parts.Length > 1 ? parts[1] : "", parts.Length > 2 ? parts[2] : ""); break;
 			case "wait": Wait(float.Parse(parts.Length > 1 ? parts[1] : "1", CultureInfo.InvariantCulture)); break;
 			case "show": Output(Show()); break;
 			case "quit": return false;
-			default: Output("commands: tap | click <object> | type <field> <text> | wait <seconds> | show | quit"); break;
+			default: Output("commands: tap | click <object> | drag <object> <object> | type <field> <text> | wait <seconds> | show | quit"); break;
 		}
 		return !Engine.QuitRequested;
 	}
@@ -81,6 +86,20 @@ public static class GameHost
 		Engine.SetMouse(screen, true);
 		Wait(0.02f);
 		Engine.SetMouse(screen, false);
+		Wait(1f);
+	}
+
+	/// <summary>A long press (0.6 s) on one place, then a move to another and a release there.</summary>
+	private static void Drag(Vector3 from, Vector3 to)
+	{
+		Engine.SetMouse(from, true);
+		Wait(0.6f);
+		for (int i = 1; i <= 5; i++)
+		{
+			Engine.SetMouse(Vector3.Lerp(from, to, i / 5f), true);
+			Wait(0.02f);
+		}
+		Engine.SetMouse(to, false);
 		Wait(1f);
 	}
 

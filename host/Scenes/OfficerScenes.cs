@@ -116,4 +116,51 @@ public static partial class Scenes
 		Button("ButtonExercise", global::Button.ButtonActions.ButtonExercise);
 		Leave("ButtonLeave");
 	}
+
+	/// <summary>A row of places (no collider) at y, 100 px apart from x, each of size px.</summary>
+	private static GameObject Places(string name, string child, int count, float x, float y, float size)
+	{
+		GameObject row = Obj(name);
+		for (int i = 0; i < count; i++)
+		{
+			GameObject place = Obj(child + i, row);
+			place.transform.localPosition = new Vector3(x + 100 * i, y, 0);
+			place.transform.localScale = new Vector3(size, size, 1);
+		}
+		return row;
+	}
+
+	[Scene("Base_Hero_Team")]
+	private static void BaseHeroTeam()
+	{
+		Cameras();
+		GameObject network = Obj("NetWork", null, "NetWork");
+		network.AddComponent<StaticMessage>();
+		network.AddComponent<RaceText>();
+		ShowTeamInfo show = network.AddComponent<ShowTeamInfo>();
+		show.heroIcon = Engine.BuildPrefab(() => new GameObject("HeroIcon"));
+		show.heroIcon.transform.localScale = new Vector3(60, 60, 1);
+		foreach (System.Type t in new[] { typeof(UISprite), typeof(BoxCollider), typeof(ActorIndex), typeof(DragButton) })
+			show.heroIcon.AddComponent(t);
+		show.teamHero = Engine.BuildPrefab(() => new GameObject("TeamHero"));
+		foreach (System.Type t in new[] { typeof(UISprite), typeof(BoxCollider), typeof(ActorIndex), typeof(ButtonFunction) })
+			show.teamHero.AddComponent(t);
+		show.teamHero.GetComponent<ButtonFunction>().buttonType = ButtonFunction.ButtonType.ButtonCancelTeamHero;
+		show.heroIconBack = Places("HeroBack", "HeroBack", 5, -300, 0, 60);
+		show.teamIconBack = Places("TeamBack", "TeamBack", UserData.MaxTeamMembers, -100, -200, 80);
+		show.heroInTeamInfo = Places("InTeam", "InTeam", UserData.MaxTeamMembers, 0, 0, 1);
+		for (int i = 0; i < UserData.MaxTeamMembers; i++)
+			show.heroInTeamInfo.transform.GetChild(i).gameObject.SetActive(false);
+		show.heroNatureInfo = Labels("Hero", "Name", "Race", "Level", "Strength", "Intellect");
+		show.selectBox = Obj("SelectBox");
+		show.selectBox.AddComponent<ActorIndex>();
+		show.selectBox.SetActive(false);
+		show.heroPrefab = HeroModel("Hero");
+		HeroTeam team = network.AddComponent<HeroTeam>();
+		team.messageBox = Box("MessageBox");
+		team.netMessageBox = Box("NetMessageBox");
+		team.confrimDropOutBox = Box("ConfirmBox");
+		Leave("ButtonLeave");
+		Button("ButtonDropOut", global::Button.ButtonActions.ButtonDropOut);
+	}
 }

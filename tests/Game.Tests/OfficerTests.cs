@@ -62,4 +62,37 @@ public class OfficerTests : GameTest
 		Assert.Contains("该队员已经在工作中...", Screen);
 		Assert.Equal(750, Hero2.Gold);
 	}
+
+	[Fact]
+	public void TeamTakesADraggedHeroAndIsSavedUnlessEmpty()
+	{
+		ButtonNetWorkFunction.LoadedSceneName = "Base_Array_Town";
+		LogInTo("hero2", "secret2", "TeamR", "Base_Hero_Team");
+		Do("click HeroBack1");
+		Assert.Contains("label Name: Diao Chan", Screen);
+		Do("drag HeroBack1 TeamBack1");
+		Do("click ButtonLeave");
+		Assert.Equal("Base_Array_Town", Scene);
+		Assert.Equal(new[] { 1, 2, 0 }, Hero2.Team);
+	}
+
+	[Fact]
+	public void AnEmptyTeamIsNotSavedAndAHeroInTheTeamIsNotDismissed()
+	{
+		LogInTo("hero2", "secret2", "TeamR", "Base_Hero_Team");
+		Do("click ButtonDropOut");
+		Assert.Contains("请先选择要解雇的队员", Screen);
+		Do("click HeroBack0", "click ButtonDropOut");
+		Assert.Contains("演员在表演队伍，暂时无法解雇！", Screen);
+		Do("click TeamBack0", "click ButtonLeave");        // the team hero's own button takes it out
+		Assert.Contains("请至少保持1位演员在表演队列中", Screen);
+		Assert.Equal(new[] { 1, 0, 0 }, Hero2.Team);
+		Do("click HeroBack0", "click ButtonDropOut", "click ButtonDropOut");
+		Assert.Contains("您不能解雇所有人，请至少保留一人！", Screen);     // the main hero stays
+		Do("click HeroBack1", "click ButtonDropOut");
+		Assert.Contains("确定要解雇该队员吗？", Screen);
+		Do("click ButtonDropOut");
+		Assert.Equal(new[] { 1 }, Hero2.Heroes.Select(h => h.HeroId));
+		Assert.DoesNotContain("label Name: Diao Chan", Screen);
+	}
 }

@@ -27,6 +27,7 @@ namespace GameServer
 
     public partial class Player
     {
+        public List<int> Team { get; set; } = new List<int> { 0, 0, 0 };   // hero ids in the three team slots
         [JsonIgnore] public int Searches { get; set; }   // talent searches made
         [JsonIgnore] public Dictionary<int, DateTime> ExerciseEnds { get; } = new Dictionary<int, DateTime>();   // by hero id
     }
@@ -50,6 +51,9 @@ namespace GameServer.Handlers
             server.On(null, "britetro", OnBritetro);
             server.On(null, "exerciseData", OnExerciseData);
             server.On(null, "exercise", OnExercise);
+            server.On(null, "heroTeamData", (s, p) => s.Send("heroTeamData", TeamData(s)));
+            server.On(null, "heroTeam", OnHeroTeam);
+            server.On(null, "heroDropOut", OnHeroDropOut);
         }
 
         // moneyType 0 is gold, 1 silver (GameConstant). False and the error sent when the player has too little.
@@ -182,6 +186,44 @@ namespace GameServer.Handlers
             reply.PutBool("result", free);
             reply.PutUtfString("exerciseTime", Remaining(s.Player, hero.HeroId));
             s.Send("exercise", reply);
+        }
+
+        // HeroTeam: the team (request keys teamIndex0..2 are reply keys Hero1..3), the heroes, base_hero_data nested.
+        private static SFSObject TeamData(Session s)
+        {
+            var team = new SFSObject();
+            for (int i = 0; i < s.Player.Team.Count; i++) team.PutInt("Hero" + (i + 1), s.Player.Team[i]);
+            var teams = new SFSArray();
+            teams.AddSFSObject(team);
+            var reply = new SFSObject();
+            reply.PutSFSArray("heroTeamData", teams);
+            reply.PutSFSArray("user_hero_data", Profile.UserHeroData(s.Player));
+            reply.PutSFSArray("base_hero_data", Profile.BaseHeroNested(s.Server, s.Player));
+            return reply;
+        }
+
+        private static void OnHeroTeam(Session s, ISFSObject p)
+        {
+            for (int i = 0; i < s.Player.Team.Count; i++) s.Player.Team[i] = p.GetInt("teamIndex" + i);
+            s.Send("heroTeam", new SFSObject());
+        }
+
+        // Dismisses a hero: it leaves the team and its items go back to the bag. The main hero stays.
+        public static bool Dismiss(Player me, int heroId)
+        {
+            PlayerHero hero = me.Heroes.FirstOrDefault(h => h.HeroId == heroId);
+            if (hero == null || hero.MainHero == 1) return false;
+            me.Heroes.Remove(hero);
+            for (int i = 0; i < me.Team.Count; i++) if (me.Team[i] == heroId) me.Team[i] = 0;
+            foreach (PlayerItem item in me.Items.Where(i => i.HeroId == heroId)) { item.HeroId = 0; item.Wear = 0; }
+            return true;
+        }
+
+        // HeroTeam ButtonDropOut: the lists without the hero, or error_actors_equals_zero for the main hero.
+        private static void OnHeroDropOut(Session s, ISFSObject p)
+        {
+            if (Dismiss(s.Player, p.GetInt("id"))) s.Send("heroDropOut", TeamData(s));
+            else s.Send("error_actors_equals_zero", new SFSObject());
         }
 
         // OfficerRecruit / Britetro ButtonHireHero: the officer joins for the price the request names.
