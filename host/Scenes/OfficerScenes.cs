@@ -24,13 +24,14 @@ public static partial class Scenes
 		return parent;
 	}
 
-	/// <summary>A hero model: PlayAnimation on the animation files under Resources/.</summary>
+	/// <summary>A hero model: PlayAnimation on the animation files under Resources/, drawn with the Sprite prefab.</summary>
 	private static GameObject HeroModel(string name, GameObject go = null)
 	{
+		GameObject sprite = Engine.BuildPrefab(() => new GameObject("Sprite"));
+		sprite.AddComponent<Renderer>();
+		Engine.RegisterPrefab("Prefabs/Sprite/Sprite", sprite);
 		go = go ?? Engine.BuildPrefab(() => new GameObject(name));
-		go.AddComponent<PlayAnimation>();
-		go.GetComponent<AnimationLoad>().sprite = Engine.BuildPrefab(() => new GameObject("Sprite"));
-		go.GetComponent<AnimationLoad>().sprite.AddComponent<Renderer>();
+		go.AddComponent<PlayAnimation>().aniFileName = Resources.Load("Animation/A_Hero0.xani", typeof(TextAsset)) as TextAsset;
 		return go;
 	}
 
@@ -162,5 +163,37 @@ public static partial class Scenes
 		team.confrimDropOutBox = Box("ConfirmBox");
 		Leave("ButtonLeave");
 		Button("ButtonDropOut", global::Button.ButtonActions.ButtonDropOut);
+	}
+
+	/// <summary>
+	/// The hero panel "playerData" (showData) over a GameScene, as the town and village hold them: the player's
+	/// avatar and name that GameScene draws, ButtonShowMenu opens the panel, ButtonUpdate dismisses the hero shown.
+	/// </summary>
+	[Scene("Base_Hero_Data")]
+	private static void BaseHeroData()
+	{
+		Cameras();
+		GameObject network = Obj("NetWork", null, "NetWork");
+		network.AddComponent<StaticMessage>();
+		GameScene game = network.AddComponent<GameScene>();
+		GameObject player = Obj("Player");
+		player.AddComponent<Personer>();
+		game.Name = Label("Name", player);
+		game.playerWait = HeroModel(null, Obj("AnimatWait", player));
+		game.playerMove = HeroModel(null, Obj("AnimatMove", player));
+		GameObject panel = Obj("playerData");
+		panel.AddComponent<StaticMessage>();
+		showData show = panel.AddComponent<showData>();
+		show.type = showData.PlayerType.players;
+		show.messageBox = Box("MessageBox");
+		show.netMessageBox = Box("NetMessageBox");
+		Label("level", panel);
+		Label("Data", panel);
+		GameObject ani = HeroModel(null, Obj("playerAni", panel));
+		ani.transform.position = new Vector3(200, 0, 0);
+		ani.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
+		Function("ButtonShowMenu", ButtonFunction.ButtonType.ButtonShowMenu).showMenu = panel;
+		Button("ButtonUpdate", global::Button.ButtonActions.ButtonUpdate, null, panel);
+		panel.SetActive(false);
 	}
 }

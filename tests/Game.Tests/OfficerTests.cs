@@ -95,4 +95,22 @@ public class OfficerTests : GameTest
 		Assert.Equal(new[] { 1 }, Hero2.Heroes.Select(h => h.HeroId));
 		Assert.DoesNotContain("label Name: Diao Chan", Screen);
 	}
+
+	[Fact]
+	public void HeroPanelShowsStatsWithItemsAndDismissesAllButTheMainHero()
+	{
+		LogInTo("hero2", "secret2", "SceneR", "Base_Hero_Data");
+		Do("click ButtonShowMenu");
+		Assert.Contains("label level: Lv:3", Screen);
+		Assert.Contains("攻击力:23(+5)", Screen);          // Zhao Yun's 18 and the Iron Sword's 5
+		Do("click ButtonUpdate");
+		Assert.Contains("不能解雇主英雄", Screen);
+		Do("drag playerAni ButtonShowMenu");             // a swipe to the left: the next hero
+		Assert.Contains("label level: Lv:2", Screen);
+		Assert.Contains("攻击力:14(+0)", Screen);
+		Do("click ButtonUpdate");
+		Assert.Contains("解雇成功", Screen);
+		Assert.Equal(new[] { 1 }, Hero2.Heroes.Select(h => h.HeroId));
+		Assert.Contains("label level: Lv:3", Screen);
+	}
 }

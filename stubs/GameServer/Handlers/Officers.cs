@@ -54,6 +54,7 @@ namespace GameServer.Handlers
             server.On(null, "heroTeamData", (s, p) => s.Send("heroTeamData", TeamData(s)));
             server.On(null, "heroTeam", OnHeroTeam);
             server.On(null, "heroDropOut", OnHeroDropOut);
+            server.On(null, "deleteHeroRequest", OnDeleteHero);
         }
 
         // moneyType 0 is gold, 1 silver (GameConstant). False and the error sent when the player has too little.
@@ -224,6 +225,22 @@ namespace GameServer.Handlers
         {
             if (Dismiss(s.Player, p.GetInt("id"))) s.Send("heroDropOut", TeamData(s));
             else s.Send("error_actors_equals_zero", new SFSObject());
+        }
+
+        // GameScene ButtonUpdate on the hero panel: the lists without the hero (base_hero_data flat), or false.
+        private static void OnDeleteHero(Session s, ISFSObject p)
+        {
+            var reply = new SFSObject();
+            bool done = Dismiss(s.Player, p.GetInt("heroId"));
+            reply.PutBool("deleteHero", done);
+            if (done)
+            {
+                reply.PutSFSArray("system_wear_equipment", Profile.WearEquipment(s.Server, s.Player));
+                reply.PutSFSArray("equipmentData", Profile.EquipmentData(s.Server));
+                reply.PutSFSArray("user_hero_data", Profile.UserHeroData(s.Player));
+                reply.PutSFSArray("base_hero_data", Profile.BaseHeroFlat(s.Server, s.Player));
+            }
+            s.Send("deleteHeroRequest", reply);
         }
 
         // OfficerRecruit / Britetro ButtonHireHero: the officer joins for the price the request names.
