@@ -68,9 +68,12 @@ public static class GameHost
 		}
 	}
 
-	/// <summary>The active object of that name, the last one made when several share it.</summary>
+	/// <summary>The active object of that name, the last one made when several share it; "name#n" is the n-th (from 0).</summary>
 	public static GameObject Find(string name)
 	{
+		int n, hash = name.LastIndexOf('#');
+		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n))
+			return Engine.AllObjects().Where(o => o.activeInHierarchy && o.name == name.Substring(0, hash)).Skip(n).FirstOrDefault();
 		return Engine.AllObjects().LastOrDefault(o => o != null && o.activeInHierarchy && o.name == name);
 	}
 

@@ -464,6 +464,10 @@ public class GameEquipment : MonoBehaviour
         }
         UserData.EqipWear = obj.GetSFSArray("system_wear_equipment");
         UserData.EqipBase = obj.GetSFSArray("equipmentData");
+        // The heroes come with the equipment, base_hero_data flat as InitHero reads it, whichever screen
+        // (the team and exercise screens keep it nested) filled these before.
+        UserData.UserHeroDataArray = obj.GetSFSArray("user_hero_data");
+        UserData.BaseHeroDataArray = obj.GetSFSArray("base_hero_data");
 
         InitKnapsack();
         // The screen always opens on the first hero.

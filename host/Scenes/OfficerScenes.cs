@@ -35,10 +35,12 @@ public static partial class Scenes
 		return go;
 	}
 
-	private static Button Leave(string name, Button.ButtonActions action = global::Button.ButtonActions.ButtonLeave)
+	/// <summary>A button whose room GameScene and the screens join before its action (ButtonLeave: back, in SceneR).</summary>
+	private static Button Leave(string name, Button.ButtonActions action = global::Button.ButtonActions.ButtonLeave,
+		RoomEnum.Room room = RoomEnum.Room.SceneR, string scene = null)
 	{
-		Button b = Button(name, action);
-		b.gameObject.AddComponent<RoomEnum>().room = RoomEnum.Room.SceneR;
+		Button b = Button(name, action, scene);
+		b.gameObject.AddComponent<RoomEnum>().room = room;
 		return b;
 	}
 
@@ -195,5 +197,51 @@ public static partial class Scenes
 		Function("ButtonShowMenu", ButtonFunction.ButtonType.ButtonShowMenu).showMenu = panel;
 		Button("ButtonUpdate", global::Button.ButtonActions.ButtonUpdate, null, panel);
 		panel.SetActive(false);
+		Leave("ButtonTeam", global::Button.ButtonActions.ButtonLoadScene, RoomEnum.Room.TeamR, "Base_Hero_Team");
+		Leave("ButtonEquipment", global::Button.ButtonActions.ButtonLoadScene, RoomEnum.Room.EquipmentR, "Base_Array_Storage");
+		Leave("ButtonSkill", global::Button.ButtonActions.ButtonLoadScene, RoomEnum.Room.SkillR, "Base_Hero_Skill");
+	}
+
+	/// <summary>An equipment slot: Equipment with its icon "equip" and "Background", 60 px.</summary>
+	private static GameObject Slot(GameObject go)
+	{
+		go.AddComponent<Equipment>();
+		go.AddComponent<BoxCollider>().size = new Vector3(60, 60, 1);
+		Obj("equip", go).AddComponent<UISprite>();
+		Obj("Background", go).AddComponent<UISprite>();
+		return go;
+	}
+
+	/// <summary>The bag (20 slots made from the equipBack prefab) and the hero's five slots equipBack0-4.</summary>
+	[Scene("Base_Array_Storage")]
+	private static void BaseArrayStorage()
+	{
+		Cameras();
+		Engine.RegisterPrefab("Prefabs/Equipment/equipBack", Engine.BuildPrefab(() => Slot(new GameObject("equipBack"))));
+		Engine.RegisterPrefab("Prefabs/Equipment/curEquip", Engine.BuildPrefab(() => new GameObject("curEquip")));
+		((GameObject)Resources.Load("Prefabs/Equipment/curEquip")).AddComponent<UISprite>();
+		Obj("Panel", null, "Panel");
+		GameObject network = Obj("NetWork", null, "NetWork");
+		network.AddComponent<StaticMessage>();
+		GameEquipment equipment = network.AddComponent<GameEquipment>();
+		equipment.messageBox = Box("MessageBox");
+		equipment.netMessageBox = Box("NetMessageBox");
+		equipment.eqAttriBute = Box("Attribute");
+		equipment.delEqMessageBox = Box("DeleteBox");
+		equipment.equips = Obj("Equips");
+		for (int i = 0; i < 5; i++)
+			Slot(Obj("equipBack" + i, equipment.equips)).transform.position = new Vector3(-200 + 100 * i, -250, 0);
+		equipment.knapsack = Obj("Knapsack");
+		equipment.knapsack.transform.position = new Vector3(-400, 150, 0);
+		UIGrid grid = equipment.knapsack.AddComponent<UIGrid>();
+		grid.maxPerLine = 10;
+		grid.cellWidth = grid.cellHeight = 70;
+		equipment.playerEqBack = Labels("Hero", "MainName", "name", "level");
+		GameObject ani = HeroModel(null, Obj("playerAni", equipment.playerEqBack));
+		ani.transform.position = new Vector3(300, -100, 0);
+		ani.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
+		Leave("ButtonLeave");
+		Button("ButtonDemo", global::Button.ButtonActions.ButtonDemo, null, equipment.delEqMessageBox);
+		Button("ButtonPageUp", global::Button.ButtonActions.ButtonPageUp, null, equipment.delEqMessageBox);
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for the NGUI 2.x UIInput, UIGrid, UIPanel, UIStretch and TypewriterEffect: plain holders of the values
-// the game sets; no input handling, layout, clipping, stretching or typing animation.
+// the game sets; no input handling, clipping, stretching or typing animation. UIGrid lays its children out in
+// cells, row by row, when repositionNow is set.
 using UnityEngine;
 
 public class UIInput : MonoBehaviour
@@ -9,7 +10,21 @@ public class UIInput : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
+    public int maxPerLine;
+    public float cellWidth = 200f, cellHeight = 200f;
     public bool repositionNow;
+
+    void Update()
+    {
+        if (!repositionNow) return;
+        repositionNow = false;
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            Transform t = transform.GetChild(i);
+            int x = maxPerLine > 0 ? i % maxPerLine : i, y = maxPerLine > 0 ? i / maxPerLine : 0;
+            t.localPosition = new Vector3(cellWidth * x, -cellHeight * y, t.localPosition.z);
+        }
+    }
 }
 
 public class UIPanel : MonoBehaviour { }

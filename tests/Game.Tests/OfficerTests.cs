@@ -113,4 +113,34 @@ public class OfficerTests : GameTest
 		Assert.Equal(new[] { 1 }, Hero2.Heroes.Select(h => h.HeroId));
 		Assert.Contains("label level: Lv:3", Screen);
 	}
+
+	[Fact]
+	public void ItemFromTheBagIsWornAndTheHerosStatsShowIt()
+	{
+		LogInTo("hero2", "secret2", "SceneR", "Base_Hero_Data");
+		Do("click ButtonTeam");
+		Assert.Equal("Base_Hero_Team", Scene);     // base_hero_data nested from here
+		ButtonNetWorkFunction.LoadedSceneName = "Base_Array_Storage";
+		Do("click ButtonLeave", "wait 1");
+		Assert.Contains("label name: Zhao Yun", Screen);
+		Do("drag equipBack(Clone)#0 equipBack1");     // the hat, from the bag onto the hat slot
+		Assert.Equal(1, Hero2.Items.Single(i => i.Id == 2).HeroId);
+		Assert.Equal("I_Equip1", GameHost.Find("equipBack1").transform.FindChild("equip").GetComponent<UISprite>().spriteName);
+		Engine.LoadScene("Base_Hero_Data");
+		Do("wait 1", "click ButtonShowMenu");
+		Assert.Contains("防御:8(+2)", Screen);        // phyDef 6 and the hat's 2
+	}
+
+	[Fact]
+	public void ItemDroppedOutsideIsThrownAwayOnlyWhenConfirmed()
+	{
+		LogInTo("hero2", "secret2", "SceneR", "Base_Hero_Data");
+		Do("click ButtonEquipment", "drag equipBack0 MainName");
+		Assert.Contains("是否要删除装备", Screen);
+		Do("click ButtonPageUp");
+		Assert.DoesNotContain("是否要删除装备", Screen);
+		Do("drag equipBack0 MainName", "click ButtonDemo");
+		Assert.DoesNotContain(Hero2.Items, i => i.Id == 1);
+		Assert.Equal("EquipNull", GameHost.Find("equipBack0").transform.FindChild("equip").GetComponent<UISprite>().spriteName);
+	}
 }

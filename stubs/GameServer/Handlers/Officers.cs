@@ -55,6 +55,9 @@ namespace GameServer.Handlers
             server.On(null, "heroTeam", OnHeroTeam);
             server.On(null, "heroDropOut", OnHeroDropOut);
             server.On(null, "deleteHeroRequest", OnDeleteHero);
+            server.On(null, "eqyipmentData", (s, p) => s.Send("eqyipmentData", EquipmentData(s, true)));
+            server.On(null, "eqyipmentWearData", OnWear);
+            server.On(null, "eqyipmentlevelData", OnDeleteItem);
         }
 
         // moneyType 0 is gold, 1 silver (GameConstant). False and the error sent when the player has too little.
@@ -241,6 +244,43 @@ namespace GameServer.Handlers
                 reply.PutSFSArray("base_hero_data", Profile.BaseHeroFlat(s.Server, s.Player));
             }
             s.Send("deleteHeroRequest", reply);
+        }
+
+        // GameEquipment: every item, what each hero wears, and with the item table the heroes (base_hero_data flat).
+        private static SFSObject EquipmentData(Session s, bool all)
+        {
+            var reply = new SFSObject();
+            reply.PutSFSArray("system_equipment", Profile.SystemEquipment(s.Player));
+            reply.PutSFSArray("system_wear_equipment", Profile.WearEquipment(s.Server, s.Player));
+            if (!all) return reply;
+            reply.PutSFSArray("equipmentData", Profile.EquipmentData(s.Server));
+            reply.PutSFSArray("user_hero_data", Profile.UserHeroData(s.Player));
+            reply.PutSFSArray("base_hero_data", Profile.BaseHeroFlat(s.Server, s.Player));
+            return reply;
+        }
+
+        // A bag item (row id) dropped on the hero's slot of its type: worn, and what the slot held (eqId1) goes to the bag.
+        private static void OnWear(Session s, ISFSObject p)
+        {
+            int heroId = p.GetInt("heroId"), type = p.GetInt("type");
+            PlayerItem item = s.Player.Items.FirstOrDefault(i => i.Id == p.GetInt("id") && i.Wear == 0);
+            Equipment kind = item == null ? null : s.Server.Data.Equipment.FirstOrDefault(e => e.Id == item.ItemId);
+            if (kind == null || kind.Type != type || !s.Player.Heroes.Any(h => h.HeroId == heroId)) { s.Send("error_sql_failed", new SFSObject()); return; }
+            foreach (PlayerItem worn in s.Player.Items.Where(i => i.Wear != 0 && i.HeroId == heroId && i.ItemId == p.GetInt("eqId1")))
+            {
+                worn.HeroId = 0;
+                worn.Wear = 0;
+            }
+            item.HeroId = heroId;
+            item.Wear = 1;
+            s.Send("eqyipmentWearData", EquipmentData(s, false));
+        }
+
+        // An item dropped outside and confirmed is thrown away.
+        private static void OnDeleteItem(Session s, ISFSObject p)
+        {
+            s.Player.Items.RemoveAll(i => i.Id == p.GetInt("id"));
+            s.Send("eqyipmentlevelData", new SFSObject());
         }
 
         // OfficerRecruit / Britetro ButtonHireHero: the officer joins for the price the request names.
