@@ -25,6 +25,27 @@ public class ChangeSkills : MonoBehaviour
         if(GameObject.FindWithTag("SkillBag"))
             skillBag = GameObject.FindWithTag("SkillBag").gameObject;
 		CreateActors();
+		// The player's skills, loaded with the user data (GameScene), fill the slots and the bag.
+		InitActors();
+		InitSkillBag(currentSkillIndex);
+    }
+
+    /// <summary>
+    /// ButtonLeave saves the slots and their chances ("replaceSkills") when CanGoToCity allows it, then goes
+    /// back.
+    /// </summary>
+    private void OnButtonPress(GameObject button)
+    {
+        if (button.GetComponent<Button>().buttonAction != Button.ButtonActions.ButtonLeave || !CanGoToCity())
+            return;
+        Sfs2X.Entities.Data.ISFSObject skills = new Sfs2X.Entities.Data.SFSObject();
+        for (int i = 0; i < UserData.MaxSkills; i++)
+        {
+            skills.PutInt("skill" + (i + 1), UserData.UsingSkills[i]);
+            skills.PutInt("probabillity" + (i + 1), UserData.SkillP[i]);
+        }
+        SmartFoxConnection.Connection.Send(new Sfs2X.Requests.ExtensionRequest("replaceSkills", skills, SmartFoxConnection.Connection.LastJoinedRoom));
+        button.GetComponent<ButtonNetWorkFunction>().OnButtonAction(Button.ButtonActions.ButtonLeave);
     }
 
     private void CreateActors()

@@ -288,6 +288,9 @@ public class GameScene : MonoBehaviour
 		UserData.PlayerConstruction = playerBuilding;
 		UserData.UserHeroDataArray = userHeroData;
 		UserData.BaseHeroDataArray = userBaseHeroData;
+		UserData.UserSkillDataArray = obj.GetSFSArray("user_skill_data");
+		UserData.ReplaceSkillsInfo = obj.GetSFSObject("replaceSkillsData");
+		InitSkillInfo();
 		// The first hero flagged mainHero == 1 wins; if none is flagged, MainHero keeps its
 		// previous value.
 		for (int i = 0; i < UserData.UserHeroDataArray.Size(); i++)
@@ -704,11 +707,11 @@ public class GameScene : MonoBehaviour
     			
     			if (UserData.UsingSkills[i] != 0)
     			{
-    				// This loop stops one short of Count, so the last entry is never searched; if
+    				// The last entry holds the proficiencies, not a skill, so it is not searched; if
     				// nothing matches, Skilled[i] keeps its old value.
     				for (int j = 0; j < UserData.UserSkillDataArray.Count - 1; j++)
     				{
-	    				if (UserData.UserSkillDataArray.GetSFSArray(i).GetSFSObject(0).GetInt("id") == UserData.UsingSkills[i])
+	    				if (UserData.UserSkillDataArray.GetSFSArray(j).GetSFSObject(0).GetInt("id") == UserData.UsingSkills[i])
 	    				{
 	    					UserData.Skilled[i] = j;
 	    					break;

@@ -108,10 +108,12 @@ public class UserData
 
     private static float openNextLevel;
 
-    private static List<int> usingSkills = new List<int>();
-    private static List<int> skilled = new List<int>();
-    private static List<int> skillP = new List<int>();
-    private static List<int> skillProficiency = new List<int>();
+    // One entry per skill slot (MaxSkills) from the start, as Level.Start pads them in the village, so that the
+    // other screens that read them (skills, fights) find their slots.
+    private static List<int> usingSkills = new List<int> { 0, 0, 0 };
+    private static List<int> skilled = new List<int> { -1, -1, -1 };
+    private static List<int> skillP = new List<int> { 0, 0, 0 };
+    private static List<int> skillProficiency = new List<int> { 0, 0, 0 };
 
     private static List<Vector2> buff = new List<Vector2>();
 

@@ -244,4 +244,27 @@ public static partial class Scenes
 		Button("ButtonDemo", global::Button.ButtonActions.ButtonDemo, null, equipment.delEqMessageBox);
 		Button("ButtonPageUp", global::Button.ButtonActions.ButtonPageUp, null, equipment.delEqMessageBox);
 	}
+
+	/// <summary>The skills screen: three slots (name, sp, proficiency, chance) with their buttons, and the bag.</summary>
+	[Scene("Base_Hero_Skill")]
+	private static void BaseHeroSkill()
+	{
+		Cameras();
+		GameObject network = Obj("NetWork", null, "NetWork");
+		network.AddComponent<StaticMessage>();
+		network.AddComponent<ButtonNetWork>();
+		ChangeSkills skills = network.AddComponent<ChangeSkills>();
+		Label("SkillBag", null).tag = "SkillBag";
+		for (int i = 0; i < UserData.MaxSkills; i++)
+		{
+			skills.skillParent.Add(Labels("Skill" + i, "SkillName", "ConsumeSp", "Proficiency", "Probability"));
+			Function("ButtonCancelSkill" + i, ButtonFunction.ButtonType.ButtonCancelSkill).buttonCancelIndex = i;
+			Function("ButtonSkillUp" + i, ButtonFunction.ButtonType.ButtonSkillUp).buttonCancelIndex = i;
+			Function("ButtonSkillDown" + i, ButtonFunction.ButtonType.ButtonSkillDown).buttonCancelIndex = i;
+		}
+		Function("ButtonWearSkill", ButtonFunction.ButtonType.ButtonWearSkill);
+		Function("ButtonPageUp", ButtonFunction.ButtonType.ButtonPageUp);
+		Function("ButtonPageDown", ButtonFunction.ButtonType.ButtonPageDown);
+		Leave("ButtonLeave");
+	}
 }

@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
 using System.Text;
 using UnityEngine;
@@ -84,8 +85,14 @@ public abstract class GameTest : IDisposable
 				if (!f.IsLiteral && !f.IsInitOnly)
 					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 			}
+			// Invoked through reflection a type initializer runs only once per process: call its body instead.
 			if (t.TypeInitializer != null)
-				t.TypeInitializer.Invoke(null, null);
+			{
+				DynamicMethod init = new DynamicMethod("init", null, Type.EmptyTypes, t.Module, true);
+				init.GetILGenerator().Emit(OpCodes.Call, t.TypeInitializer);
+				init.GetILGenerator().Emit(OpCodes.Ret);
+				init.Invoke(null, null);
+			}
 		}
 	}
 }

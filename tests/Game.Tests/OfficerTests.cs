@@ -135,12 +135,43 @@ public class OfficerTests : GameTest
 	public void ItemDroppedOutsideIsThrownAwayOnlyWhenConfirmed()
 	{
 		LogInTo("hero2", "secret2", "SceneR", "Base_Hero_Data");
-		Do("click ButtonEquipment", "drag equipBack0 MainName");
+		Do("click ButtonEquipment", "wait 1", "drag equipBack0 MainName");
 		Assert.Contains("是否要删除装备", Screen);
 		Do("click ButtonPageUp");
 		Assert.DoesNotContain("是否要删除装备", Screen);
 		Do("drag equipBack0 MainName", "click ButtonDemo");
 		Assert.DoesNotContain(Hero2.Items, i => i.Id == 1);
 		Assert.Equal("EquipNull", GameHost.Find("equipBack0").transform.FindChild("equip").GetComponent<UISprite>().spriteName);
+	}
+
+	[Fact]
+	public void SkillsScreenOpensWithThePlayersSkillsAndSavesAChange()
+	{
+		LogInTo("hero2", "secret2", "SceneR", "Base_Hero_Data");
+		Do("click ButtonSkill");
+		Assert.Contains("label SkillName: Whirlwind", Screen);
+		Assert.Contains("label ConsumeSp: 14", Screen);      // 10 + (20 - 10) / 5 * proficiency 2
+		Assert.Contains("label Probability: 100%", Screen);
+		Do("click ButtonWearSkill");
+		Assert.Contains("亲，你已经装备这个技", Screen);
+		Do("click ButtonPageDown", "click ButtonWearSkill");
+		Assert.Contains("label SkillName: Fireball", Screen);
+		Do("click ButtonSkillDown1");
+		Assert.Contains("亲，使用概率已经是百分", Screen);       // the bag's text, 12 characters a line
+		Do("click ButtonSkillUp0", "click ButtonSkillDown1", "click ButtonLeave");
+		Assert.Equal("Base_Hero_Data", Scene);
+		Assert.Equal(new[] { 1, 2, 0, 95, 5, 0 }, Hero2.UsingSkills.Concat(Hero2.SkillP));
+	}
+
+	[Theory]
+	[InlineData("ButtonSkillUp0", "亲，技能的使用概率之和必须为百分之百。")]   // 95% in all
+	[InlineData("ButtonCancelSkill0", "亲，不能为空的技能设置使用概率。")]      // an empty slot keeps 100%
+	public void SkillRulesRefuseAndNothingIsSaved(string button, string message)
+	{
+		LogInTo("hero2", "secret2", "SceneR", "Base_Hero_Data");
+		Do("click ButtonSkill", "click " + button, "click ButtonLeave");
+		Assert.Contains(message.Substring(0, 10), Screen);
+		Assert.Equal("Base_Hero_Skill", Scene);
+		Assert.Equal(new[] { 1, 0, 0, 100, 0, 0 }, Hero2.UsingSkills.Concat(Hero2.SkillP));
 	}
 }

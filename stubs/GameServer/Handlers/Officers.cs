@@ -27,13 +27,27 @@ namespace GameServer
 
     public partial class Player
     {
+        public List<int> UsingSkills { get; set; } = new List<int> { 0, 0, 0 };        // skill ids in the three slots
+        public List<int> SkillP { get; set; } = new List<int> { 0, 0, 0 };             // their chances, in percent
+        public List<int> SkillProficiency { get; set; } = new List<int>();             // by position in the skill table
         public List<int> Team { get; set; } = new List<int> { 0, 0, 0 };   // hero ids in the three team slots
         [JsonIgnore] public int Searches { get; set; }   // talent searches made
         [JsonIgnore] public Dictionary<int, DateTime> ExerciseEnds { get; } = new Dictionary<int, DateTime>();   // by hero id
     }
 
+    public class Skill
+    {
+        public int Id { get; set; }
+        public string SkillName { get; set; }
+        public string Describe { get; set; }
+        public int MinSp { get; set; }
+        public int MaxSp { get; set; }
+        public int MaxProficiency { get; set; }
+    }
+
     public partial class GameData
     {
+        public List<Skill> Skills { get; set; } = new List<Skill>();
         public OfficerRules Officers { get; set; } = new OfficerRules();
     }
 }
@@ -58,6 +72,7 @@ namespace GameServer.Handlers
             server.On(null, "eqyipmentData", (s, p) => s.Send("eqyipmentData", EquipmentData(s, true)));
             server.On(null, "eqyipmentWearData", OnWear);
             server.On(null, "eqyipmentlevelData", OnDeleteItem);
+            server.On(null, "replaceSkills", OnReplaceSkills);
         }
 
         // moneyType 0 is gold, 1 silver (GameConstant). False and the error sent when the player has too little.
@@ -281,6 +296,53 @@ namespace GameServer.Handlers
         {
             s.Player.Items.RemoveAll(i => i.Id == p.GetInt("id"));
             s.Send("eqyipmentlevelData", new SFSObject());
+        }
+
+        // user_skill_data: one [skill] per skill of the table, then an object of proficiencies skill1, skill2 ...
+        public static SFSArray UserSkillData(Server server, Player me)
+        {
+            var a = new SFSArray();
+            var proficiency = new SFSObject();
+            for (int i = 0; i < server.Data.Skills.Count; i++)
+            {
+                Skill k = server.Data.Skills[i];
+                var o = new SFSObject();
+                o.PutInt("id", k.Id);
+                o.PutUtfString("skillName", k.SkillName);
+                o.PutUtfString("describe", k.Describe);
+                o.PutInt("minSp", k.MinSp);
+                o.PutInt("maxSp", k.MaxSp);
+                o.PutInt("maxProficiency", k.MaxProficiency);
+                var inner = new SFSArray();
+                inner.AddSFSObject(o);
+                a.AddSFSArray(inner);
+                proficiency.PutInt("skill" + (i + 1), i < me.SkillProficiency.Count ? me.SkillProficiency[i] : 0);
+            }
+            a.AddSFSObject(proficiency);
+            return a;
+        }
+
+        // replaceSkillsData: the skill in each slot (0 empty) and its chance.
+        public static SFSObject ReplaceSkillsData(Player me)
+        {
+            var o = new SFSObject();
+            for (int i = 0; i < me.UsingSkills.Count; i++)
+            {
+                o.PutInt("skill" + (i + 1), me.UsingSkills[i]);
+                o.PutInt("probabillity" + (i + 1), me.SkillP[i]);
+            }
+            return o;
+        }
+
+        // ChangeSkills, leaving the skills screen: the slots and chances are kept.
+        private static void OnReplaceSkills(Session s, ISFSObject p)
+        {
+            for (int i = 0; i < s.Player.UsingSkills.Count; i++)
+            {
+                s.Player.UsingSkills[i] = p.GetInt("skill" + (i + 1));
+                s.Player.SkillP[i] = p.GetInt("probabillity" + (i + 1));
+            }
+            s.Send("replaceSkills", new SFSObject());
         }
 
         // OfficerRecruit / Britetro ButtonHireHero: the officer joins for the price the request names.

@@ -21,6 +21,8 @@ namespace GameServer.Handlers
             reply.PutSFSArray("playerConstruction", Profile.PlayerConstruction(me));
             reply.PutSFSArray("system_wear_equipment", Profile.WearEquipment(s.Server, me));
             reply.PutSFSArray("equipmentData", Profile.EquipmentData(s.Server));
+            reply.PutSFSArray("user_skill_data", Officers.UserSkillData(s.Server, me));
+            reply.PutSFSObject("replaceSkillsData", Officers.ReplaceSkillsData(me));
             s.Send("user_data_request", reply);
         }
     }
