@@ -28,6 +28,20 @@ public class OfficerTests : GameTest
 		Assert.Contains("该角色已经是队伍的一员了！", Screen);
 	}
 
+	[Theory]
+	[InlineData(50, 4, "没有足够的金币了")]                       // the notice cannot be paid
+	[InlineData(150, 4, "没有足够的金币了")]                      // the notice can, the officer's price cannot
+	[InlineData(800, 2, "队员数量已经超过了上限，不能再加入了！")]   // no free slot
+	public void HireIsRefusedWithoutMoneyOrAFreeSlot(int gold, int maxHero, string message)
+	{
+		Hero2.Gold = gold;
+		Server.Data.Officers.MaxHero = maxHero;
+		LogInTo("hero2", "secret2", "RecruitR", "Base_Officer_Recruit");
+		Do("click ButtonRefresh", "click ButtonHireHero");
+		Assert.Contains(message, Screen);
+		Assert.Equal(2, Hero2.Heroes.Count);
+	}
+
 	[Fact]
 	public void TalentSearchMeetsAnOfficerWhoCanBeHired()
 	{
