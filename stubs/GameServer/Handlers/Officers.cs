@@ -1,5 +1,5 @@
-// Game server stand-in: officers and heroes (protocol.md 2.6): recruit and hire, the talent search, exercise,
-// the team and dismissal.
+// Game server stand-in: officers and heroes (protocol.md 2.5, 2.6): recruit and hire, the talent search, exercise,
+// the team and dismissal, equipment, skills.
 using System;
 using System.Collections.Generic;
 using System.Linq;
