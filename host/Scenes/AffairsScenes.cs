@@ -11,17 +11,6 @@ public static partial class Scenes
 		return network;
 	}
 
-	/// <summary>A hidden message box as the screens open it: Info_MessageBox writing its "Text" label, RotatActor.</summary>
-	private static GameObject AreaMessageBox(string name)
-	{
-		GameObject box = Obj(name);
-		Label("Text", box);
-		box.AddComponent<Info_MessageBox>();
-		box.AddComponent<RotatActor>();
-		box.SetActive(false);
-		return box;
-	}
-
 	private static GameObject AreaWaitBox(string name)
 	{
 		GameObject go = Label(name, null, name);
@@ -49,7 +38,7 @@ public static partial class Scenes
 		GameObject network = AreaNetWork();
 		AffairsNormal affairs = network.AddComponent<AffairsNormal>();
 		network.AddComponent<ShowInformation>().infos = AreaInfos("Times", "Money");
-		affairs.messageBox = AreaMessageBox("MessageBox");
+		affairs.messageBox = InfoBox("MessageBox");
 		affairs.netMessageBox = AreaWaitBox("NetMessageBox");
 		Button("ButtonPress", global::Button.ButtonActions.ButtonPress);
 		AreaLeaveButton();
@@ -62,7 +51,7 @@ public static partial class Scenes
 		GameObject network = AreaNetWork();
 		AffairsForce affairs = network.AddComponent<AffairsForce>();
 		network.AddComponent<ShowInformation>().infos = AreaInfos("SpendMoney", "Times", "Money");
-		affairs.messageBox = AreaMessageBox("MessageBox");
+		affairs.messageBox = InfoBox("MessageBox");
 		affairs.netMessageBox = AreaWaitBox("NetMessageBox");
 		Button("ButtonPress", global::Button.ButtonActions.ButtonPress);
 		AreaLeaveButton();
@@ -75,7 +64,7 @@ public static partial class Scenes
 		GameObject network = AreaNetWork();
 		Sacrifice sacrifice = network.AddComponent<Sacrifice>();
 		network.AddComponent<ShowInformation>().infos = AreaInfos("SpendMoney");
-		sacrifice.messageBox = AreaMessageBox("MessageBox");
+		sacrifice.messageBox = InfoBox("MessageBox");
 		sacrifice.netMessageBox = AreaWaitBox("NetMessageBox");
 		Button("ButtonPress", global::Button.ButtonActions.ButtonPress);
 		AreaLeaveButton();
@@ -119,7 +108,7 @@ public static partial class Scenes
 		variable.AddComponent<VariableText>();
 		Obj("HeroText", variable).AddComponent<GUIText>();
 		shop.hideObject = new[] { variable };
-		shop.messageBox = AreaMessageBox("MessageBox");
+		shop.messageBox = InfoBox("MessageBox");
 		Button("ButtonHireHero", global::Button.ButtonActions.ButtonHireHero, null, shop.messageBox);
 		Button("ButtonPayMessage", global::Button.ButtonActions.ButtonPayMessage);
 		AreaLeaveButton();
@@ -148,7 +137,7 @@ public static partial class Scenes
 		show.SMSParent.AddComponent<UIGrid>().cellWidth = 150;
 		show.showMessage = Label("PackageInfo").GetComponent<UILabel>();
 		recharge.hideObject = new GameObject[0];
-		recharge.messageBox = AreaMessageBox("MessageBox");
+		recharge.messageBox = InfoBox("MessageBox");
 		Button("ButtonPress", global::Button.ButtonActions.ButtonPress);
 		AreaLeaveButton();
 	}

@@ -5,23 +5,12 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	/// <summary>A message box: Info_MessageBox writes its child "Text", RotatActor opens it; hidden at first.</summary>
-	private static GameObject FightBox(string name, GameObject parent = null)
-	{
-		GameObject box = Obj(name, parent);
-		box.AddComponent<Info_MessageBox>();
-		box.AddComponent<RotatActor>();
-		Label("Text", box);
-		box.SetActive(false);
-		return box;
-	}
 
 	/// <summary>A model that plays an animation file of Resources/Animation, with its actors' script.</summary>
 	private static GameObject Model<T>(string name, GameObject go = null) where T : Component
 	{
 		go = go ?? Engine.BuildPrefab(() => new GameObject(name));
 		go.AddComponent<PlayAnimation>().aniFileName = Resources.Load("Animation/A_Hero0.xani", typeof(TextAsset)) as TextAsset;
-		Engine.RegisterPrefab("Prefabs/Sprite/Sprite", Engine.BuildPrefab(() => new GameObject("Sprite", typeof(Renderer))));
 		if (typeof(T) != typeof(PlayAnimation)) go.AddComponent<T>();
 		return go;
 	}
@@ -168,7 +157,7 @@ public static partial class Scenes
 		GameObject view = Obj("View", null, "View");
 		GameObject network = Obj("NetWork", view, "NetWork");
 		network.AddComponent<StaticMessage>();
-		messageBox = FightBox("MessageBox");
+		messageBox = InfoBox("MessageBox");
 		netMessageBox = Label("NetMessageBox", null, "...");
 		netMessageBox.SetActive(false);
 		return network;

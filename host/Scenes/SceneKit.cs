@@ -22,6 +22,8 @@ public static partial class Scenes
 		foreach (MethodInfo m in typeof(Scenes).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 			foreach (SceneAttribute a in m.GetCustomAttributes(typeof(SceneAttribute), false))
 				Engine.RegisterScene(a.Name, (Action)Delegate.CreateDelegate(typeof(Action), m));
+		// The sprite every animation (AnimationLoad) draws its frames with.
+		Engine.RegisterPrefab("Prefabs/Sprite/Sprite", Engine.BuildPrefab(() => new GameObject("Sprite", typeof(Renderer))));
 	}
 
 	public static GameObject Obj(string name, GameObject parent = null, string tag = null)
@@ -62,6 +64,17 @@ public static partial class Scenes
 		GameObject go = Obj(name, parent);
 		go.AddComponent<UILabel>().text = text;
 		return go;
+	}
+
+	/// <summary>An Info_MessageBox with its "Text" label, hidden until the game shows it.</summary>
+	public static GameObject InfoBox(string name, GameObject parent = null)
+	{
+		GameObject box = Obj(name, parent);
+		box.AddComponent<Info_MessageBox>();
+		box.AddComponent<RotatActor>();
+		Label("Text", box);
+		box.SetActive(false);
+		return box;
 	}
 
 	public static GameObject Input(string name, GameObject parent = null)

@@ -25,7 +25,7 @@ public static partial class Scenes
 		}
 		game.scene = Obj("Scene");
 		game.scene.AddComponent<ShowCity>();
-		game.buildMessageBox = MapInfoBox("BuildMessageBox");
+		game.buildMessageBox = InfoBox("BuildMessageBox");
 		GetOnlineUser online = Obj("OnlineUsers").AddComponent<GetOnlineUser>();
 		online.onlineUser = Engine.BuildPrefab(() =>
 		{
@@ -78,7 +78,6 @@ public static partial class Scenes
 	private static GameScene MapScene()
 	{
 		Cameras();
-		Engine.RegisterPrefab("Prefabs/Sprite/Sprite", Engine.BuildPrefab(() => new GameObject("Sprite", typeof(Renderer))));
 		GameObject network = Obj("NetWork", null, "NetWork");
 		network.AddComponent<StaticMessage>();
 		GameScene game = network.AddComponent<GameScene>();
@@ -90,7 +89,7 @@ public static partial class Scenes
 		GameObject choose = Obj("Choose", avatar);
 		choose.AddComponent<BoxCollider>().size = new Vector3(20, 20, 10);
 		choose.AddComponent<ChooseScene>();
-		game.messageBox = MapInfoBox("MessageBox");
+		game.messageBox = InfoBox("MessageBox");
 		return game;
 	}
 
@@ -111,13 +110,4 @@ public static partial class Scenes
 	}
 
 	// A message box of GameScene, hidden until a message comes.
-	private static GameObject MapInfoBox(string name)
-	{
-		GameObject box = Obj(name);
-		box.AddComponent<Info_MessageBox>();
-		box.AddComponent<RotatActor>();
-		Label("Text", box);
-		box.SetActive(false);
-		return box;
-	}
 }

@@ -14,7 +14,6 @@ public static partial class Scenes
 	private static void LevelCity()
 	{
 		Cameras();
-		Engine.RegisterPrefab("Prefabs/Sprite/Sprite", Engine.BuildPrefab(() => new GameObject("Sprite", typeof(Renderer))));
 		GameObject network = Obj("NetWork", null, "NetWork");
 		network.AddComponent<StaticMessage>();
 		GameScene game = network.AddComponent<GameScene>();
@@ -23,9 +22,9 @@ public static partial class Scenes
 		game.playerWait = HeroAnimation("AnimatWait", avatar);
 		game.playerMove = HeroAnimation("AnimatMove", avatar);
 		game.Name = Label("Name", avatar);
-		game.messageBox = Box("MessageBox");
+		game.messageBox = InfoBox("MessageBox");
 		Ok("ButtonMessageOK", game.messageBox);
-		game.buildMessageBox = Box("BuildMessageBox");
+		game.buildMessageBox = InfoBox("BuildMessageBox");
 		Button("ButtonBuild", global::Button.ButtonActions.ButtonBuild, null, game.buildMessageBox);
 		Ok("ButtonCancel", game.buildMessageBox);
 
@@ -38,7 +37,7 @@ public static partial class Scenes
 		levelObj.AddComponent<HelpMessage>();
 		Level level = levelObj.AddComponent<Level>();
 		level.messageBox = game.messageBox;
-		level.helpMessageBox = Box("HelpMessageBox");
+		level.helpMessageBox = InfoBox("HelpMessageBox");
 		Function("ButtonHelpOK", ButtonFunction.ButtonType.ButtonHelpOK, level.helpMessageBox);
 		level.buildingButtons = Obj("Buildings");
 		level.unBuildButtons = Obj("UnBuild");
@@ -91,10 +90,10 @@ public static partial class Scenes
 		foreach (string row in new[] { "InfoName", "InfoLevel", "InfoCost" })
 			Label(row, info.infos);
 		Constructions constructions = network.AddComponent<Constructions>();
-		constructions.netMessageBox = Box("NetMessageBox");
+		constructions.netMessageBox = InfoBox("NetMessageBox");
 		constructions.netMessageBox.AddComponent<StaticMessage>();
 		constructions.netMessageBox.AddComponent<ConnectionTimeout>();
-		constructions.messageBox = Box("MessageBox");
+		constructions.messageBox = InfoBox("MessageBox");
 		constructions.messageBox.AddComponent<RotatActor>();
 		Ok("ButtonMessageOK", constructions.messageBox);
 
@@ -152,14 +151,6 @@ public static partial class Scenes
 	}
 
 	// A message box: Info_MessageBox with its "Text" label, closed.
-	private static GameObject Box(string name)
-	{
-		GameObject box = Obj(name);
-		box.AddComponent<Info_MessageBox>();
-		Label("Text", box);
-		box.SetActive(false);
-		return box;
-	}
 
 	private static GameObject HeroAnimation(string name, GameObject parent)
 	{

@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
 using System.Text;
 using UnityEngine;
@@ -72,7 +73,6 @@ public abstract class GameTest : IDisposable
 		File.Delete(prefsFile);
 	}
 
-	private static System.Collections.Generic.Dictionary<FieldInfo, object> initialStatics;
 
 	/// <summary>
 	/// The game keeps its state in statics, as the engine does between scenes: start each test anew, from the
@@ -81,20 +81,23 @@ public abstract class GameTest : IDisposable
 	/// </summary>
 	private static void ResetGameStatics()
 	{
-		if (initialStatics == null)
+		foreach (Type t in typeof(UserData).Assembly.GetTypes())
 		{
-			initialStatics = new System.Collections.Generic.Dictionary<FieldInfo, object>();
-			foreach (Type t in typeof(UserData).Assembly.GetTypes())
+			if (t.IsGenericTypeDefinition || t.IsDefined(typeof(CompilerGeneratedAttribute), false))
+				continue;
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 			{
-				if (t.IsGenericTypeDefinition || t.IsDefined(typeof(CompilerGeneratedAttribute), false))
-					continue;
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-					if (!f.IsLiteral && !f.IsInitOnly)
-						initialStatics[f] = f.GetValue(null);
+				if (!f.IsLiteral && !f.IsInitOnly)
+					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+			}
+			// Invoked through reflection a type initializer runs only once per process: call its body instead.
+			if (t.TypeInitializer != null)
+			{
+				DynamicMethod init = new DynamicMethod("init", null, Type.EmptyTypes, t.Module, true);
+				init.GetILGenerator().Emit(OpCodes.Call, t.TypeInitializer);
+				init.GetILGenerator().Emit(OpCodes.Ret);
+				init.Invoke(null, null);
 			}
 		}
-		foreach (var e in initialStatics)
-			e.Key.SetValue(null, e.Value is Array ? ((Array)e.Value).Clone()
-				: e.Value is System.Collections.ICollection ? Activator.CreateInstance(e.Value.GetType()) : e.Value);
 	}
 }

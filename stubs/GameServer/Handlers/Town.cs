@@ -72,6 +72,8 @@ namespace GameServer.Handlers
             var level = new SFSObject();
             level.PutInt("experience", NextLevelExperience(me.Level));
             reply.PutSFSObject("level_experience", level);
+            reply.PutSFSArray("user_skill_data", Officers.UserSkillData(s.Server, me));
+            reply.PutSFSObject("replaceSkillsData", Officers.ReplaceSkillsData(me));
             s.Send("user_data_request", reply);
         }
 
