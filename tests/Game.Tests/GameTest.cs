@@ -73,11 +73,9 @@ public abstract class GameTest : IDisposable
 		File.Delete(prefsFile);
 	}
 
-
 	/// <summary>
 	/// The game keeps its state in statics, as the engine does between scenes: start each test anew, from the
-	/// values the static initializers gave (a type initializer runs only once, so they are kept from the first
-	/// test; collections start empty again).
+	/// values the static initializers give.
 	/// </summary>
 	private static void ResetGameStatics()
 	{
