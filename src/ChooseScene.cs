@@ -334,6 +334,7 @@ public class ChooseScene : MonoBehaviour {
 							isStart = false;
 
 							Common.SceneName = Application.loadedLevelName;
+							ButtonNetWorkFunction.LoadedSceneName = Application.loadedLevelName;
 
 							Application.LoadLevel(sceneName);
 						}

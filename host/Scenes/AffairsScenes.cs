@@ -91,7 +91,7 @@ public static partial class Scenes
 		});
 	}
 
-	[Scene("Base_Array_Bazaar")]
+	[Scene("Base_Shop")]
 	private static void BaseArrayBazaar()
 	{
 		Cameras();

@@ -185,7 +185,7 @@ public static partial class Scenes
 		Button("ButtonUpdate", global::Button.ButtonActions.ButtonUpdate, null, panel);
 		panel.SetActive(false);
 		Leave("ButtonTeam", global::Button.ButtonActions.ButtonLoadScene, RoomEnum.Room.TeamR, "Base_Hero_Team");
-		Leave("ButtonEquipment", global::Button.ButtonActions.ButtonLoadScene, RoomEnum.Room.EquipmentR, "Base_Array_Storage");
+		Leave("ButtonEquipment", global::Button.ButtonActions.ButtonLoadScene, RoomEnum.Room.EquipmentR, "Base_Equipment");
 		Leave("ButtonSkill", global::Button.ButtonActions.ButtonLoadScene, RoomEnum.Room.SkillR, "Base_Hero_Skill");
 	}
 
@@ -200,7 +200,7 @@ public static partial class Scenes
 	}
 
 	/// <summary>The bag (20 slots made from the equipBack prefab) and the hero's five slots equipBack0-4.</summary>
-	[Scene("Base_Array_Storage")]
+	[Scene("Base_Equipment")]
 	private static void BaseArrayStorage()
 	{
 		Cameras();

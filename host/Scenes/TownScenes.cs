@@ -51,7 +51,16 @@ public static partial class Scenes
 		exp.transform.position = new Vector3(-380, 300, 0);
 		exp.AddComponent<BoxCollider>().size = new Vector3(200, 10, 1);
 		exp.AddComponent<PlayerExpBar>();
-		Function("ButtonVillage", ButtonFunction.ButtonType.ButtonLoadScene, AccountMenu()).loadSceneName = "Level_City";
+		GameObject menu = AccountMenu();
+		Function("ButtonVillage", ButtonFunction.ButtonType.ButtonLoadScene, menu).loadSceneName = "Level_City";
+		Function("ButtonHeroes", ButtonFunction.ButtonType.ButtonLoadScene, menu).loadSceneName = "Base_Hero_Data";
+		// The screens GameScene opens by their room (ButtonLoadScene: join, then load the button's text).
+		foreach (var screen in new[] { ("ButtonShop", RoomEnum.Room.ShopR, "Base_Shop"), ("ButtonRecharge", RoomEnum.Room.RechargeR, "Base_Recharge"),
+			("ButtonOnline", RoomEnum.Room.OnlineR, "Base_Online"), ("ButtonFriends", RoomEnum.Room.FriendsR, "Base_Friends"),
+			("ButtonAddFriends", RoomEnum.Room.FriendsR, "Base_AddFriends"), ("ButtonEmail", RoomEnum.Room.FriendsR, "Base_Email") })
+			Button(screen.Item1, global::Button.ButtonActions.ButtonLoadScene, screen.Item3, menu).gameObject.AddComponent<RoomEnum>().room = screen.Item2;
+		for (int i = 0; i < menu.transform.childCount; i++)   // a row below the sites
+			menu.transform.GetChild(i).position = new Vector3(-420 + i * 84, -290, 0);
 	}
 
 	[Scene("Level_WorldMap")]
@@ -68,9 +77,15 @@ public static partial class Scenes
 	[Scene("Base_Array_Escort")]
 	[Scene("Base_Array_Setout")]
 	[Scene("Base_Array_Town_Station")]
+	[Scene("Base_Array_Bazaar")]
+	[Scene("Base_Array_Storage")]
 	private static void EmptySite()
 	{
 		Cameras();
+		GameObject back = Obj("GoBack");
+		back.transform.position = new Vector3(-420, 280, 0);
+		back.AddComponent<BoxCollider>().size = new Vector3(80, 40, 1);
+		back.AddComponent<GoBack>();
 	}
 
 	// What the town and the world map share: NetWork with GameScene, and the avatar (Personer) with its two

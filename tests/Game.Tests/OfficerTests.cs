@@ -134,7 +134,7 @@ public class OfficerTests : GameTest
 		LogInTo("hero2", "secret2", "SceneR", "Base_Hero_Data");
 		Do("click ButtonTeam");
 		Assert.Equal("Base_Hero_Team", Scene);     // base_hero_data nested from here
-		ButtonNetWorkFunction.LoadedSceneName = "Base_Array_Storage";
+		ButtonNetWorkFunction.LoadedSceneName = "Base_Equipment";
 		Do("click ButtonLeave", "wait 1");
 		Assert.Contains("label name: Zhao Yun", Screen);
 		Do("drag equipBack(Clone)#0 equipBack1");     // the hat, from the bag onto the hat slot

@@ -16,7 +16,7 @@ public class ShopTests : GameTest
 	[Fact]
 	public void ShopShowsTheHeroForSaleAndBuysIt()
 	{
-		Open("hero3", "ShopR", "Base_Array_Bazaar");
+		Open("hero3", "ShopR", "Base_Shop");
 		Assert.Contains("text HeroText: Zhao Yun\n18\n8\n14\n\n500\n5元", Screen);
 		Do("click ButtonPayMessage");
 		Assert.Contains("道具名：Zhao Yun", Screen);
@@ -33,7 +33,7 @@ public class ShopTests : GameTest
 	public void ShopRefusals(string user, int gold, string message)
 	{
 		Hero(user).Gold = gold;
-		Open(user, "ShopR", "Base_Array_Bazaar");
+		Open(user, "ShopR", "Base_Shop");
 		Do("click ButtonPayMessage", "click ButtonHireHero");
 		Assert.Contains("label Text: " + message, Screen);
 		Assert.Equal(gold, Hero(user).Gold);
