@@ -37,6 +37,7 @@ public static partial class Scenes
 	[Scene("Base_Array_City")]
 	private static void BaseArrayCity()
 	{
+		GoBackButton();
 		Cameras();
 		GameObject network = Obj("NetWork", null, "NetWork");
 		network.AddComponent<StaticMessage>();
@@ -166,6 +167,7 @@ public static partial class Scenes
 	[Scene("Base_Array_Fight")]
 	private static void BaseArrayFight()
 	{
+		GoBackButton();
 		GameObject box, wait;
 		GameObject network = FightList(out box, out wait);
 		FightRandom random = network.AddComponent<FightRandom>();
@@ -208,6 +210,7 @@ public static partial class Scenes
 	[Scene("Base_Fight_Ranking")]
 	private static void BaseFightRanking()
 	{
+		GoBackButton();
 		GameObject box, wait;
 		GameObject network = FightList(out box, out wait);
 		FightRank rank = network.AddComponent<FightRank>();

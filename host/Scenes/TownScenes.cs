@@ -82,8 +82,14 @@ public static partial class Scenes
 	private static void EmptySite()
 	{
 		Cameras();
+		GoBackButton();
+	}
+
+	/// <summary>The way back from a site the town loads without a room join (GoBack: the scene left).</summary>
+	private static void GoBackButton()
+	{
 		GameObject back = Obj("GoBack");
-		back.transform.position = new Vector3(-420, 280, 0);
+		back.transform.position = new Vector3(420, -290, 0);
 		back.AddComponent<BoxCollider>().size = new Vector3(80, 40, 1);
 		back.AddComponent<GoBack>();
 	}

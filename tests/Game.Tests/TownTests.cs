@@ -93,15 +93,17 @@ public class TownTests : GameTest
 	}
 
 	[Theory]
-	[InlineData("Rob", "Base_Array_Rob", "SceneR")]
-	[InlineData("Sacrifice", "Base_Mall_Sacrifice", "SacrificeR")]
-	public void WalkingIntoASiteEntersIt(string site, string scene, string room)
+	[InlineData("Rob", "Base_Array_Rob", "SceneR", "GoBack")]
+	[InlineData("Ranking", "Base_Fight_Ranking", "SceneR", "GoBack")]
+	[InlineData("Sacrifice", "Base_Mall_Sacrifice", "SacrificeR", "ButtonLeave")]
+	public void WalkingIntoASiteEntersItAndItsBackButtonReturns(string site, string scene, string room, string back)
 	{
-		RegisterEmpty(scene);
 		EnterTown();
 		Do("click " + site, "wait 2");
 		Assert.Equal(scene, Scene);
 		Assert.Equal(room, SmartFoxConnection.Connection.LastJoinedRoom.Name);
+		Do("click " + back, "wait 2");
+		Assert.Equal("Base_Array_Town", Scene);
 	}
 
 	[Fact]
