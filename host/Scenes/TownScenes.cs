@@ -129,6 +129,4 @@ public static partial class Scenes
 		go.AddComponent<PlayAnimation>().SetAniFileName("A_Hero0.xani");
 		return go;
 	}
-
-	// A message box of GameScene, hidden until a message comes.
 }

@@ -19,8 +19,8 @@ public static partial class Scenes
 		GameScene game = network.AddComponent<GameScene>();
 		GameObject avatar = Obj("Personer");
 		avatar.AddComponent<Personer>();
-		game.playerWait = HeroAnimation("AnimatWait", avatar);
-		game.playerMove = HeroAnimation("AnimatMove", avatar);
+		game.playerWait = MapAnimation("AnimatWait", avatar);
+		game.playerMove = MapAnimation("AnimatMove", avatar);
 		game.Name = Label("Name", avatar);
 		game.messageBox = InfoBox("MessageBox");
 		Ok("ButtonMessageOK", game.messageBox);
@@ -148,14 +148,5 @@ public static partial class Scenes
 		ButtonFunction ok = Function(name, ButtonFunction.ButtonType.ButtonOK, parent);
 		ok.showObjs = new GameObject[0];
 		return ok;
-	}
-
-	// A message box: Info_MessageBox with its "Text" label, closed.
-
-	private static GameObject HeroAnimation(string name, GameObject parent)
-	{
-		GameObject go = Obj(name, parent);
-		go.AddComponent<PlayAnimation>().SetAniFileName("A_Hero0.xani");
-		return go;
 	}
 }
