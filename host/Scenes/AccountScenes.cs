@@ -7,8 +7,7 @@ public static partial class Scenes
 	private static void SystemRegister()
 	{
 		Cameras();
-		GameObject network = Obj("NetWork", null, "NetWork");
-		network.AddComponent<StaticMessage>();
+		GameObject network = NetWork();
 		Register register = network.AddComponent<Register>();
 		register.GuiUserName = Input("GuiUserName");
 		register.GuiPassword = Input("GuiPassword");
@@ -48,8 +47,7 @@ public static partial class Scenes
 	private static void SystemAccount()
 	{
 		Cameras();
-		GameObject network = Obj("NetWork", null, "NetWork");
-		network.AddComponent<StaticMessage>();
+		GameObject network = NetWork();
 		AccountManager account = network.AddComponent<AccountManager>();
 		account.showUserName = Label("ShowUserName");
 		account.showPassword = Label("ShowPassword");

@@ -4,13 +4,6 @@ using UnityEngine;
 public static partial class Scenes
 {
 	/// <summary>The NetWork-tagged object with its StaticMessage.</summary>
-	private static GameObject AreaNetWork()
-	{
-		GameObject network = Obj("NetWork", null, "NetWork");
-		network.AddComponent<StaticMessage>();
-		return network;
-	}
-
 	private static GameObject AreaWaitBox(string name)
 	{
 		GameObject go = Label(name, null, name);
@@ -35,7 +28,7 @@ public static partial class Scenes
 	private static void BaseAffairsNormal()
 	{
 		Cameras();
-		GameObject network = AreaNetWork();
+		GameObject network = NetWork();
 		AffairsNormal affairs = network.AddComponent<AffairsNormal>();
 		network.AddComponent<ShowInformation>().infos = AreaInfos("Times", "Money");
 		affairs.messageBox = InfoBox("MessageBox");
@@ -48,7 +41,7 @@ public static partial class Scenes
 	private static void BaseAffairsForce()
 	{
 		Cameras();
-		GameObject network = AreaNetWork();
+		GameObject network = NetWork();
 		AffairsForce affairs = network.AddComponent<AffairsForce>();
 		network.AddComponent<ShowInformation>().infos = AreaInfos("SpendMoney", "Times", "Money");
 		affairs.messageBox = InfoBox("MessageBox");
@@ -61,7 +54,7 @@ public static partial class Scenes
 	private static void BaseMallSacrifice()
 	{
 		Cameras();
-		GameObject network = AreaNetWork();
+		GameObject network = NetWork();
 		Sacrifice sacrifice = network.AddComponent<Sacrifice>();
 		network.AddComponent<ShowInformation>().infos = AreaInfos("SpendMoney");
 		sacrifice.messageBox = InfoBox("MessageBox");
@@ -74,7 +67,7 @@ public static partial class Scenes
 	private static void BaseOnline()
 	{
 		Cameras();
-		AreaNetWork().AddComponent<GameOnline>();
+		NetWork().AddComponent<GameOnline>();
 		Button("ButtonOnline", global::Button.ButtonActions.ButtonOnline);
 		AreaLeaveButton();
 	}
@@ -95,7 +88,7 @@ public static partial class Scenes
 	private static void BaseArrayBazaar()
 	{
 		Cameras();
-		GameObject network = AreaNetWork();
+		GameObject network = NetWork();
 		Shop shop = network.AddComponent<Shop>();
 		ShowHero show = network.AddComponent<ShowHero>();
 		show.baseHeroPrefab = ShopHeroPrefab();
@@ -118,7 +111,7 @@ public static partial class Scenes
 	private static void BaseRecharge()
 	{
 		Cameras();
-		GameObject network = AreaNetWork();
+		GameObject network = NetWork();
 		Recharge recharge = network.AddComponent<Recharge>();
 		ShowHero show = network.AddComponent<ShowHero>();
 		show.baseHeroPrefab = Engine.BuildPrefab(() =>

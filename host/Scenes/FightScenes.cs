@@ -39,8 +39,7 @@ public static partial class Scenes
 	{
 		GoBackButton();
 		Cameras();
-		GameObject network = Obj("NetWork", null, "NetWork");
-		network.AddComponent<StaticMessage>();
+		GameObject network = NetWork();
 		network.AddComponent<GameCity>().isMap = true;
 		network.AddComponent<ChooseFolder>();
 		network.AddComponent<InitCitys>();
@@ -58,8 +57,7 @@ public static partial class Scenes
 	private static void FolderN()
 	{
 		Cameras();
-		GameObject network = Obj("NetWork", null, "NetWork");
-		network.AddComponent<StaticMessage>();
+		GameObject network = NetWork();
 		network.AddComponent<ChooseFolder>();
 		network.AddComponent<InitCitys>();
 		Level_Levels levels = network.AddComponent<Level_Levels>();

@@ -35,8 +35,7 @@ public static partial class Scenes
 	private static GameObject OfficerNetWork(out ShowInformation show)
 	{
 		Cameras();
-		GameObject network = Obj("NetWork", null, "NetWork");
-		network.AddComponent<StaticMessage>();
+		GameObject network = NetWork();
 		show = network.AddComponent<ShowInformation>();
 		show.heroPrefab = HeroModel("Hero");
 		show.buttonHeroUp = Function("ButtonHeroUp", ButtonFunction.ButtonType.ButtonHeroUp).gameObject;
@@ -124,8 +123,7 @@ public static partial class Scenes
 	private static void BaseHeroTeam()
 	{
 		Cameras();
-		GameObject network = Obj("NetWork", null, "NetWork");
-		network.AddComponent<StaticMessage>();
+		GameObject network = NetWork();
 		network.AddComponent<RaceText>();
 		ShowTeamInfo show = network.AddComponent<ShowTeamInfo>();
 		show.heroIcon = Engine.BuildPrefab(() => new GameObject("HeroIcon"));
@@ -162,8 +160,7 @@ public static partial class Scenes
 	private static void BaseHeroData()
 	{
 		Cameras();
-		GameObject network = Obj("NetWork", null, "NetWork");
-		network.AddComponent<StaticMessage>();
+		GameObject network = NetWork();
 		GameScene game = network.AddComponent<GameScene>();
 		GameObject player = Obj("Player");
 		player.AddComponent<Personer>();
@@ -208,8 +205,7 @@ public static partial class Scenes
 		Engine.RegisterPrefab("Prefabs/Equipment/curEquip", Engine.BuildPrefab(() => new GameObject("curEquip")));
 		((GameObject)Resources.Load("Prefabs/Equipment/curEquip")).AddComponent<UISprite>();
 		Obj("Panel", null, "Panel");
-		GameObject network = Obj("NetWork", null, "NetWork");
-		network.AddComponent<StaticMessage>();
+		GameObject network = NetWork();
 		GameEquipment equipment = network.AddComponent<GameEquipment>();
 		equipment.messageBox = InfoBox("MessageBox");
 		equipment.netMessageBox = InfoBox("NetMessageBox");
@@ -237,8 +233,7 @@ public static partial class Scenes
 	private static void BaseHeroSkill()
 	{
 		Cameras();
-		GameObject network = Obj("NetWork", null, "NetWork");
-		network.AddComponent<StaticMessage>();
+		GameObject network = NetWork();
 		network.AddComponent<ButtonNetWork>();
 		ChangeSkills skills = network.AddComponent<ChangeSkills>();
 		Label("SkillBag", null).tag = "SkillBag";

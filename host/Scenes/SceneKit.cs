@@ -66,6 +66,14 @@ public static partial class Scenes
 		return go;
 	}
 
+	/// <summary>The NetWork-tagged object that the network scripts sit on, with the StaticMessage texts they show.</summary>
+	public static GameObject NetWork()
+	{
+		GameObject network = Obj("NetWork", null, "NetWork");
+		network.AddComponent<StaticMessage>();
+		return network;
+	}
+
 	/// <summary>An Info_MessageBox with its "Text" label, hidden until the game shows it.</summary>
 	public static GameObject InfoBox(string name, GameObject parent = null)
 	{

@@ -57,7 +57,7 @@ public static partial class Scenes
 		Engine.RegisterPrefab("Prefabs/FriendPreFabs/friend", FriendsPlayerRow("friend",
 			("DelButton", global::Button.ButtonActions.ButtonDeleteFriend), ("HireButton", global::Button.ButtonActions.ButtonHire),
 			("MessageButton", global::Button.ButtonActions.ButtoonPrivateMessage), ("ButtonSee", global::Button.ButtonActions.ButtonMessagesLoad)));
-		GameObject network = AreaNetWork();
+		GameObject network = NetWork();
 		GameFriends friends = network.AddComponent<GameFriends>();
 		friends.viewlist = FriendsGrid("FriendList", 150);
 		friends.IsEnsure = FriendsPanel("IsEnsure", global::Button.ButtonActions.ButtonYes, global::Button.ButtonActions.ButtonNo);
@@ -76,7 +76,7 @@ public static partial class Scenes
 	private static void BaseAddFriends()
 	{
 		Cameras();
-		GameAddFriends add = AreaNetWork().AddComponent<GameAddFriends>();
+		GameAddFriends add = NetWork().AddComponent<GameAddFriends>();
 		add.Player = FriendsPlayerRow("player",
 			("AddFriendButton", global::Button.ButtonActions.ButtonAddFriend), ("ButtonSee", global::Button.ButtonActions.ButtonMessagesLoad));
 		add.playerList = FriendsGrid("PlayerList", 150);
@@ -100,7 +100,7 @@ public static partial class Scenes
 	private static void BaseEmail()
 	{
 		Cameras();
-		GameEmail mail = AreaNetWork().AddComponent<GameEmail>();
+		GameEmail mail = NetWork().AddComponent<GameEmail>();
 		mail.Grid = FriendsMailRow("Mail", global::Button.ButtonActions.ButtonEmailShow);
 		mail.Message = FriendsMailRow("SystemMessage", global::Button.ButtonActions.ButttonSystemShow);
 		mail.PanelClipView = FriendsGrid("MailList", 150);

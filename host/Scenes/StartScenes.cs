@@ -18,8 +18,7 @@ public static partial class Scenes
 	private static void SystemLogin()
 	{
 		Cameras();
-		GameObject network = Obj("NetWork", null, "NetWork");
-		network.AddComponent<StaticMessage>();
+		GameObject network = NetWork();
 		network.AddComponent<System_Login>();
 		network.AddComponent<ServerHost>();
 		Login login = network.AddComponent<Login>();

@@ -99,8 +99,7 @@ public static partial class Scenes
 	private static GameScene MapScene()
 	{
 		Cameras();
-		GameObject network = Obj("NetWork", null, "NetWork");
-		network.AddComponent<StaticMessage>();
+		GameObject network = NetWork();
 		GameScene game = network.AddComponent<GameScene>();
 		GameObject avatar = Obj("Personer");
 		avatar.AddComponent<Personer>();

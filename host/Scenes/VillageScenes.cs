@@ -14,8 +14,7 @@ public static partial class Scenes
 	private static void LevelCity()
 	{
 		Cameras();
-		GameObject network = Obj("NetWork", null, "NetWork");
-		network.AddComponent<StaticMessage>();
+		GameObject network = NetWork();
 		GameScene game = network.AddComponent<GameScene>();
 		GameObject avatar = Obj("Personer");
 		avatar.AddComponent<Personer>();
@@ -82,8 +81,7 @@ public static partial class Scenes
 	private static void BaseBuilding()
 	{
 		Cameras();
-		GameObject network = Obj("NetWork", null, "NetWork");
-		network.AddComponent<StaticMessage>();
+		GameObject network = NetWork();
 		network.AddComponent<BuildingInfo>();
 		ShowInformation info = network.AddComponent<ShowInformation>();
 		info.infos = Obj("Infos");
