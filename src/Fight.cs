@@ -266,7 +266,7 @@ public class Fight : MonoBehaviour
     /// <param name="kunko">1：win，2：lose</param>
     public void ShowResoult(int kunko)
     {
-		// Records the fight and level just played before the panel opens.
+		// Records the fight just played before the panel opens.
 		UserData.CurrentFolder = UserData.FightId;
         messagebox.SetActiveRecursively(true);
         // 1 is a win and 2 a loss; any other value opens the panel with no text.

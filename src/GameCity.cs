@@ -154,9 +154,8 @@ public class GameCity : MonoBehaviour
 		obj.PutInt("folder",UserData.CurrentFolder);
 		obj.PutInt("level",UserData.CurrentLevel);
 		// One key pair per skill slot, prefixed with the user id; for example user 7, slot 2 sends
-		// "7Skilled2" and "7SkillProficiency2". An empty slot sends only Skilled with -1. Only the
-		// slots the village has set up are sent.
-		for(int i=0;i<UserData.UsingSkills.Count;i++)
+		// "7Skilled2" and "7SkillProficiency2". An empty slot sends only Skilled with -1.
+		for(int i=0;i<UserData.MaxSkills;i++)
 		{
 			if(UserData.UsingSkills[i] != 0)
 			{	

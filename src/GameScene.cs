@@ -324,6 +324,7 @@ public class GameScene : MonoBehaviour
 		if (levelScript)
 		levelScript.DataComplete = true;
 		UserData.InitExp = true;
+		UserData.ConstructionLvFlag=true;
 		UserData.BaseConstruction = obj.GetSFSArray("baseConstruction");
 		UserData.ProductInfo = obj.GetSFSObject("products");
 		UserData.InitProductInfoFlag = true;

@@ -9,7 +9,6 @@ namespace GameServer
     // One section per area; later issues add theirs (base heroes, buildings, shop items ...).
     public partial class GameData
     {
-        public string Zone { get; set; }
         public List<string> Rooms { get; set; } = new List<string>();
         public string GuestRoom { get; set; }
         public List<string> SensitiveWords { get; set; } = new List<string>();

@@ -23,7 +23,7 @@ namespace GameServer
             }
             var server = new Server(data);
             int bound = server.Start(port);
-            Console.WriteLine("GameServer listening on 127.0.0.1:" + bound + " (zone " + server.Data.Zone + ", data " + data + "); Enter stops it");
+            Console.WriteLine("GameServer listening on 127.0.0.1:" + bound + " (data " + data + "); Enter stops it");
             // Without a console (stdin closed) keep running until killed.
             if (Console.ReadLine() == null) Thread.Sleep(Timeout.Infinite);
             server.Stop();

@@ -156,7 +156,7 @@ namespace GameServer
             string error = null;
             short code = 0;
             if (s.LoggedIn) { error = "Already logged in as " + s.User.Name; code = 6; }
-            else if (zone != Data.Zone) { error = "Zone " + zone + " does not exist"; code = 1; }
+            else if (string.IsNullOrEmpty(zone)) { error = "No zone named"; code = 1; }
             else if (user != "")
             {
                 p = FindPlayer(user);
@@ -185,6 +185,7 @@ namespace GameServer
             s.Player = p;
             s.User = p != null ? new SFSUser(p.Id, p.UserName) : new SFSUser(-s.Number, "Guest#" + s.Number);
             s.Room = null;
+            s.Zone = zone;
             Log(s.Who + " logged in" + (p != null ? " (uId " + p.Id + ")" : ""));
             var data = new SFSObject();
             if (p != null)
@@ -207,7 +208,7 @@ namespace GameServer
             Log(s.Who + " logged out");
             s.Player = null; s.User = null; s.Room = null;
             SFSObject msg = Event(SFSEvent.LOGOUT);
-            msg.PutUtfString("zoneName", Data.Zone);
+            msg.PutUtfString("zoneName", s.Zone);
             s.SendMessage(msg);
         }
 

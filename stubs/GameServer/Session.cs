@@ -25,6 +25,7 @@ namespace GameServer
         public Player Player { get; internal set; }    // null for a guest and before login
         public User User { get; internal set; }        // null before login
         public Room Room { get; internal set; }        // the room last joined, null if none
+        public string Zone { get; internal set; }      // the zone the login named
         public bool LoggedIn { get { return User != null; } }
         public string Who { get { return User != null ? User.Name : "#" + Number; } }
 

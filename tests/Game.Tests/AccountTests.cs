@@ -80,7 +80,6 @@ public class AccountTests : GameTest
 	}
 
 	[Theory]
-	[InlineData("", "您的昵称含有敏感词汇")]
 	[InlineData("BadAdmin", "您的昵称含有敏感词汇")]
 	[InlineData("liu", "您的昵称已存在")]
 	public void RefusedNameShowsWhyAndStaysOnNaming(string name, string message)

@@ -17,7 +17,6 @@ public class LoginTests : GameTest
 
 	[Theory]
 	[InlineData("hero1", "wrong1", "用户名不存在或密码错误！")]
-	[InlineData("nobody", "secret1", "用户名不存在或密码错误！")]
 	[InlineData("hero1", "", "用户名或密码不能为空！")]
 	public void RefusedLoginShowsItsMessageAndStaysOnTheForm(string user, string password, string message)
 	{

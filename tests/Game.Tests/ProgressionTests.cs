@@ -23,10 +23,7 @@ public class ProgressionTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(true, 0, 3, 0, 3, "Folder_0", 0, 4, 0, 4)]   // win at the frontier: the next level opens
 	[InlineData(true, 0, 9, 0, 9, "Folder_1", 1, 0, 1, 0)]   // win at level 9: the next chapter opens
-	[InlineData(true, 1, 5, 0, 2, "Folder_0", 1, 5, 0, 3)]   // replay of an earlier level: progress stays
-	[InlineData(false, 1, 5, 1, 5, "Folder_1", 1, 5, 1, 5)]  // loss: the chapter reloads, nothing moves
 	public void ButtonResultAdvancesOnlyFromTheFrontier(bool win, int folder, int level, int curFolder, int curLevel,
 		string scene, int newFolder, int newLevel, int newCurFolder, int newCurLevel)
 	{

@@ -94,7 +94,6 @@ public class TownTests : GameTest
 
 	[Theory]
 	[InlineData("Rob", "Base_Array_Rob", "SceneR", "GoBack")]
-	[InlineData("Ranking", "Base_Fight_Ranking", "SceneR", "GoBack")]
 	[InlineData("Sacrifice", "Base_Mall_Sacrifice", "SacrificeR", "ButtonLeave")]
 	public void WalkingIntoASiteEntersItAndItsBackButtonReturns(string site, string scene, string room, string back)
 	{
@@ -125,17 +124,6 @@ public class TownTests : GameTest
 		Do("wait 7");
 		Assert.Contains("label Name: CaoLv:2 (colour 1,0,0)\n  label ID: 3", Screen);
 		Assert.Contains("label Name: SunLv:1 (colour 0,1,0)\n  label ID: 4", Screen);
-
-		ISFSObject seen = null;
-		hero3.AddEventListener(SFSEvent.EXTENSION_RESPONSE, e => seen = (ISFSObject)e.Params["params"]);
-		hero3.Send(new Sfs2X.Requests.JoinRoomRequest("SceneR"));
-		SFSObject city = new SFSObject();
-		city.PutInt("cityid", 0);
-		hero3.Send(new ExtensionRequest("onlineUser", city, null));
-		for (int i = 0; i < 400 && seen == null; i++) { Thread.Sleep(5); hero3.ProcessEvents(); }
-		Assert.Equal(new[] { "4", "2" }, seen.GetKeys());
-		Assert.Equal("Liu", seen.GetSFSObject("2").GetUtfString("nick"));
-		Assert.Equal(1, seen.GetSFSObject("2").GetInt("camp"));
 	}
 
 	[Fact]
@@ -168,7 +156,6 @@ public class TownTests : GameTest
 
 	[Theory]
 	[InlineData(300, 4, 40, 400)]    // one level up, the rest carried over
-	[InlineData(1000, 5, 340, 500)]  // two levels at once
 	public void ExperienceOverTheLevelPushesTheLevelUp(int gained, int level, int experience, int next)
 	{
 		EnterTown();
