@@ -1,4 +1,8 @@
 using UnityEngine;
+using Sfs2X;
+using Sfs2X.Core;
+using Sfs2X.Entities.Data;
+using Sfs2X.Requests;
 using System.Collections.Generic;
 
 /// <summary>
@@ -15,6 +19,8 @@ public class ChangeSkills : MonoBehaviour
     public List<GameObject> skillParent = new List<GameObject>();
     
     private GameObject skillBag;
+    private SmartFox smartFox;
+    private GameObject buttonObj;
     public GameObject messageBox;
     
     private int tmpProficiency; 
@@ -22,6 +28,8 @@ public class ChangeSkills : MonoBehaviour
     private const int wordNumber = 12;
     private void Start()
     {
+        smartFox = SmartFoxConnection.Connection;
+        smartFox.AddEventListener(SFSEvent.ROOM_JOIN, new EventListenerDelegate(OnJoin));
         if(GameObject.FindWithTag("SkillBag"))
             skillBag = GameObject.FindWithTag("SkillBag").gameObject;
 		CreateActors();
@@ -30,22 +38,42 @@ public class ChangeSkills : MonoBehaviour
 		InitSkillBag(currentSkillIndex);
     }
 
+    private void FixedUpdate()
+    {
+        smartFox.ProcessEvents();
+    }
+
     /// <summary>
-    /// ButtonLeave saves the slots and their chances ("replaceSkills") when CanGoToCity allows it, then goes
-    /// back.
+    /// ButtonLeave saves the slots and their chances ("replaceSkills") when CanGoToCity allows it, then joins
+    /// the button's room; OnJoin goes back.
     /// </summary>
     private void OnButtonPress(GameObject button)
     {
         if (button.GetComponent<Button>().buttonAction != Button.ButtonActions.ButtonLeave || !CanGoToCity())
             return;
-        Sfs2X.Entities.Data.ISFSObject skills = new Sfs2X.Entities.Data.SFSObject();
+        ISFSObject skills = new SFSObject();
         for (int i = 0; i < UserData.MaxSkills; i++)
         {
             skills.PutInt("skill" + (i + 1), UserData.UsingSkills[i]);
             skills.PutInt("probabillity" + (i + 1), UserData.SkillP[i]);
         }
-        SmartFoxConnection.Connection.Send(new Sfs2X.Requests.ExtensionRequest("replaceSkills", skills, SmartFoxConnection.Connection.LastJoinedRoom));
-        button.GetComponent<ButtonNetWorkFunction>().OnButtonAction(Button.ButtonActions.ButtonLeave);
+        smartFox.Send(new ExtensionRequest("replaceSkills", skills, smartFox.LastJoinedRoom));
+        buttonObj = button;
+        RoomEnum.Room room = button.GetComponent<RoomEnum>().room;
+        if (smartFox.LastJoinedRoom.Name == room.ToString())
+            Debug.Log("You are already in this room!");
+        else
+            smartFox.Send(new JoinRoomRequest(room.ToString(), null, smartFox.LastJoinedRoom.Id));
+    }
+
+    private void OnJoin(BaseEvent evt)
+    {
+        if (buttonObj)
+        {
+            smartFox.RemoveAllEventListeners();
+            buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(Button.ButtonActions.ButtonLeave);
+            buttonObj = null;
+        }
     }
 
     private void CreateActors()
@@ -64,7 +92,7 @@ public class ChangeSkills : MonoBehaviour
     public void InitActors()
     {
         int skillId = 0;
-        Sfs2X.Entities.Data.ISFSObject skillObj=new Sfs2X.Entities.Data.SFSObject();
+        ISFSObject skillObj=new SFSObject();
         for (int i = 0; i < UserData.MaxSkills; i++ )
         {
             // Slot keys start at 1. An id of 0 marks an empty slot, whose labels are left as they
@@ -84,7 +112,7 @@ public class ChangeSkills : MonoBehaviour
     }
     public void InitSkillBag(int index)
     {
-        Sfs2X.Entities.Data.ISFSObject skillObj=new Sfs2X.Entities.Data.SFSObject();
+        ISFSObject skillObj=new SFSObject();
         // Count-1 is the proficiency entry, not a skill, so it is excluded.
         if (index < UserData.UserSkillDataArray.Count - 1)
         {
@@ -95,9 +123,9 @@ public class ChangeSkills : MonoBehaviour
             skillBag.GetComponent<UILabel>().text = SplitStr(str);
         }
     }
-    private Sfs2X.Entities.Data.ISFSObject GetSkill(int id)
+    private ISFSObject GetSkill(int id)
     {
-        Sfs2X.Entities.Data.ISFSArray skillArray = new Sfs2X.Entities.Data.SFSArray();
+        ISFSArray skillArray = new SFSArray();
         for (int i = 0; i < UserData.UserSkillDataArray.Count - 1; i++)
         {
             skillArray = UserData.UserSkillDataArray.GetSFSArray(i);
@@ -114,7 +142,7 @@ public class ChangeSkills : MonoBehaviour
     {
         return UserData.UserSkillDataArray.GetSFSObject(UserData.UserSkillDataArray.Count - 1).GetInt("skill"+(index));
     }
-    private int GetSp(Sfs2X.Entities.Data.ISFSObject obj)
+    private int GetSp(ISFSObject obj)
     {
         // Integer division happens before the multiply. For example, minSp 10, maxSp 20,
         // maxProficiency 3 and proficiency 2 give 10 + 3*2 = 16. A maxProficiency of 0 throws
@@ -124,7 +152,7 @@ public class ChangeSkills : MonoBehaviour
             / obj.GetInt("maxProficiency") * tmpProficiency;
         return sp;
     }
-    private void RefreshSkillInfo(Sfs2X.Entities.Data.ISFSObject obj, int index)
+    private void RefreshSkillInfo(ISFSObject obj, int index)
     {
         UserData.UsingSkills[index] = obj.GetInt("id");
         UserData.Skilled[index] = currentSkillIndex;
