@@ -100,11 +100,10 @@ public class ChangeSkills : MonoBehaviour
             skillId = UserData.ReplaceSkillsInfo.GetInt("skill" + (i + 1));
             if (skillId!=0)
             {
-                // GetSkill also sets tmpProficiency, which GetSp and the next lines read, so it
-                // must run first.
+                // GetSkill also sets tmpProficiency, which the next lines read, so it must run first.
                 skillObj = GetSkill(skillId);
                 usingSkills[i].GetComponent<UILabel>().text = skillObj.GetUtfString("skillName");
-                consumeSp[i].GetComponent<UILabel>().text = GetSp(skillObj) + "";
+                consumeSp[i].GetComponent<UILabel>().text = GetSp(skillObj, tmpProficiency) + "";
                 proficiency[i].GetComponent<UILabel>().text = tmpProficiency + "";
                 probability[i].GetComponent<UILabel>().text = UserData.ReplaceSkillsInfo.GetInt("probabillity" + (i + 1)) + "%";
             }
@@ -118,7 +117,7 @@ public class ChangeSkills : MonoBehaviour
         {
             skillObj = UserData.UserSkillDataArray.GetSFSArray(index).GetSFSObject(0);
             string str = skillObj.GetUtfString("skillName") + "\n" +skillObj.GetUtfString("describe") + "\n" +
-                base.GetComponent<StaticMessage>().GetMessage(63) + GetSp(skillObj) + "\n" + 
+                base.GetComponent<StaticMessage>().GetMessage(63) + GetSp(skillObj, GetProficiency(index+1)) + "\n" + 
                 base.GetComponent<StaticMessage>().GetMessage(64) + GetProficiency(index+1);
             skillBag.GetComponent<UILabel>().text = SplitStr(str);
         }
@@ -142,14 +141,14 @@ public class ChangeSkills : MonoBehaviour
     {
         return UserData.UserSkillDataArray.GetSFSObject(UserData.UserSkillDataArray.Count - 1).GetInt("skill"+(index));
     }
-    private int GetSp(ISFSObject obj)
+    private int GetSp(ISFSObject obj, int skillProficiency)
     {
         // Integer division happens before the multiply. For example, minSp 10, maxSp 20,
         // maxProficiency 3 and proficiency 2 give 10 + 3*2 = 16. A maxProficiency of 0 throws
-        // DivideByZeroException. The proficiency used is tmpProficiency, which only GetSkill sets.
+        // DivideByZeroException.
         int sp = obj.GetInt("minSp")
             + (obj.GetInt("maxSp") - obj.GetInt("minSp"))
-            / obj.GetInt("maxProficiency") * tmpProficiency;
+            / obj.GetInt("maxProficiency") * skillProficiency;
         return sp;
     }
     private void RefreshSkillInfo(ISFSObject obj, int index)
@@ -157,14 +156,14 @@ public class ChangeSkills : MonoBehaviour
         UserData.UsingSkills[index] = obj.GetInt("id");
         UserData.Skilled[index] = currentSkillIndex;
         usingSkills[index].GetComponent<UILabel>().text = obj.GetUtfString("skillName");
-        consumeSp[index].GetComponent<UILabel>().text = GetSp(obj) + "";
-        proficiency[index].GetComponent<UILabel>().text = GetProficiency(currentSkillIndex) + "";
-        // After the last skill is equipped, browsing wraps to 0 and skips skills already equipped.
-        // Otherwise it simply moves to the next skill.
+        consumeSp[index].GetComponent<UILabel>().text = GetSp(obj, GetProficiency(currentSkillIndex + 1)) + "";
+        proficiency[index].GetComponent<UILabel>().text = GetProficiency(currentSkillIndex + 1) + "";
+        // After the last skill is equipped, browsing wraps to 0 and skips skills already equipped,
+        // up to the last skill when all are. Otherwise it simply moves to the next skill.
         if (currentSkillIndex == UserData.UserSkillDataArray.Count - 2)
         {
             currentSkillIndex = 0;
-            while (isWeared())
+            while (currentSkillIndex < UserData.UserSkillDataArray.Count - 2 && isWeared())
             {
                 currentSkillIndex++;
             }

@@ -170,11 +170,20 @@ public class OfficerTests : GameTest
 		Assert.Contains("亲，你已经装备这个技", Screen);
 		Do("click ButtonPageDown", "click ButtonWearSkill");
 		Assert.Contains("label SkillName: Fireball", Screen);
+		Assert.Contains("label ConsumeSp: 12", Screen);      // its own proficiency 0, not Whirlwind's 2
+		Assert.Contains("label Proficiency: 0", Screen);
+		Do("click ButtonWearSkill");                          // Heal, the last free skill: all are worn
+		Assert.Contains("label ConsumeSp: 8", Screen);
+		Assert.DoesNotContain("Error", Log.ToString());
 		Do("click ButtonSkillDown1");
 		Assert.Contains("亲，使用概率已经是百分", Screen);       // the bag's text, 12 characters a line
-		Do("click ButtonSkillUp0", "click ButtonSkillDown1", "click ButtonLeave");
+		Do("click ButtonSkillUp0", "click ButtonSkillDown1", "click ButtonLeave", "wait 1");
 		Assert.Equal("Base_Hero_Data", Scene);
-		Assert.Equal(new[] { 1, 2, 0, 95, 5, 0 }, Hero2.UsingSkills.Concat(Hero2.SkillP));
+		Assert.Equal("SceneR", SmartFoxConnection.Connection.LastJoinedRoom.Name);
+		Assert.Equal(new[] { 1, 2, 3, 95, 5, 0 }, Hero2.UsingSkills.Concat(Hero2.SkillP));
+		Do("click ButtonSkill", "wait 1");
+		Assert.Contains("label SkillName: Heal", Screen);
+		Assert.Contains("label Probability: 5%", Screen);
 	}
 
 	[Theory]
