@@ -223,7 +223,7 @@ public class ShowTeamInfo : MonoBehaviour
 			
 			for(int j = 0; j < teamHeroList.Count; j++)
 			{
-				if(teamHeroList[j].GetComponent<ActorIndex>().Index == i)
+				if(teamHeroList[j].active && teamHeroList[j].GetComponent<ActorIndex>().Index == i)
 				{
 					Vector3 temp_team_pos = heroIconList[i].transform.localPosition;
 					temp_team_pos.z = 0;

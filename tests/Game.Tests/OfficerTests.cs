@@ -93,6 +93,7 @@ public class OfficerTests : GameTest
 	[Fact]
 	public void AnEmptyTeamIsNotSavedAndAHeroInTheTeamIsNotDismissed()
 	{
+		ButtonNetWorkFunction.LoadedSceneName = "Base_Array_Town";
 		LogInTo("hero2", "secret2", "TeamR", "Base_Hero_Team");
 		Do("click ButtonDropOut");
 		Assert.Contains("请先选择要解雇的队员", Screen);
@@ -108,6 +109,8 @@ public class OfficerTests : GameTest
 		Do("click ButtonDropOut");
 		Assert.Equal(new[] { 1 }, Hero2.Heroes.Select(h => h.HeroId));
 		Assert.DoesNotContain("label Name: Diao Chan", Screen);
+		Do("drag HeroBack0 TeamBack0", "click ButtonLeave", "wait 1");   // the hero taken out goes back
+		Assert.Equal("Base_Array_Town", Scene);
 	}
 
 	[Fact]
