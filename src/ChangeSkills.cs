@@ -1,4 +1,8 @@
 using UnityEngine;
+using Sfs2X;
+using Sfs2X.Core;
+using Sfs2X.Entities.Data;
+using Sfs2X.Requests;
 using System.Collections.Generic;
 
 /// <summary>
@@ -15,6 +19,8 @@ public class ChangeSkills : MonoBehaviour
     public List<GameObject> skillParent = new List<GameObject>();
     
     private GameObject skillBag;
+    private SmartFox smartFox;
+    private GameObject buttonObj;
     public GameObject messageBox;
     
     private int tmpProficiency; 
@@ -22,6 +28,8 @@ public class ChangeSkills : MonoBehaviour
     private const int wordNumber = 12;
     private void Start()
     {
+        smartFox = SmartFoxConnection.Connection;
+        smartFox.AddEventListener(SFSEvent.ROOM_JOIN, new EventListenerDelegate(OnJoin));
         if(GameObject.FindWithTag("SkillBag"))
             skillBag = GameObject.FindWithTag("SkillBag").gameObject;
 		CreateActors();
@@ -30,22 +38,42 @@ public class ChangeSkills : MonoBehaviour
 		InitSkillBag(currentSkillIndex);
     }
 
+    private void FixedUpdate()
+    {
+        smartFox.ProcessEvents();
+    }
+
     /// <summary>
-    /// ButtonLeave saves the slots and their chances ("replaceSkills") when CanGoToCity allows it, then goes
-    /// back.
+    /// ButtonLeave saves the slots and their chances ("replaceSkills") when CanGoToCity allows it, then joins
+    /// the button's room; OnJoin goes back.
     /// </summary>
     private void OnButtonPress(GameObject button)
     {
         if (button.GetComponent<Button>().buttonAction != Button.ButtonActions.ButtonLeave || !CanGoToCity())
             return;
-        Sfs2X.Entities.Data.ISFSObject skills = new Sfs2X.Entities.Data.SFSObject();
+        ISFSObject skills = new SFSObject();
         for (int i = 0; i < UserData.MaxSkills; i++)
         {
             skills.PutInt("skill" + (i + 1), UserData.UsingSkills[i]);
             skills.PutInt("probabillity" + (i + 1), UserData.SkillP[i]);
         }
-        SmartFoxConnection.Connection.Send(new Sfs2X.Requests.ExtensionRequest("replaceSkills", skills, SmartFoxConnection.Connection.LastJoinedRoom));
-        button.GetComponent<ButtonNetWorkFunction>().OnButtonAction(Button.ButtonActions.ButtonLeave);
+        smartFox.Send(new ExtensionRequest("replaceSkills", skills, smartFox.LastJoinedRoom));
+        buttonObj = button;
+        RoomEnum.Room room = button.GetComponent<RoomEnum>().room;
+        if (smartFox.LastJoinedRoom.Name == room.ToString())
+            Debug.Log("You are already in this room!");
+        else
+            smartFox.Send(new JoinRoomRequest(room.ToString(), null, smartFox.LastJoinedRoom.Id));
+    }
+
+    private void OnJoin(BaseEvent evt)
+    {
+        if (buttonObj)
+        {
+            smartFox.RemoveAllEventListeners();
+            buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(Button.ButtonActions.ButtonLeave);
+            buttonObj = null;
+        }
     }
 
     private void CreateActors()
@@ -64,7 +92,7 @@ public class ChangeSkills : MonoBehaviour
     public void InitActors()
     {
         int skillId = 0;
-        Sfs2X.Entities.Data.ISFSObject skillObj=new Sfs2X.Entities.Data.SFSObject();
+        ISFSObject skillObj=new SFSObject();
         for (int i = 0; i < UserData.MaxSkills; i++ )
         {
             // Slot keys start at 1. An id of 0 marks an empty slot, whose labels are left as they
@@ -72,11 +100,10 @@ public class ChangeSkills : MonoBehaviour
             skillId = UserData.ReplaceSkillsInfo.GetInt("skill" + (i + 1));
             if (skillId!=0)
             {
-                // GetSkill also sets tmpProficiency, which GetSp and the next lines read, so it
-                // must run first.
+                // GetSkill also sets tmpProficiency, which the next lines read, so it must run first.
                 skillObj = GetSkill(skillId);
                 usingSkills[i].GetComponent<UILabel>().text = skillObj.GetUtfString("skillName");
-                consumeSp[i].GetComponent<UILabel>().text = GetSp(skillObj) + "";
+                consumeSp[i].GetComponent<UILabel>().text = GetSp(skillObj, tmpProficiency) + "";
                 proficiency[i].GetComponent<UILabel>().text = tmpProficiency + "";
                 probability[i].GetComponent<UILabel>().text = UserData.ReplaceSkillsInfo.GetInt("probabillity" + (i + 1)) + "%";
             }
@@ -84,20 +111,20 @@ public class ChangeSkills : MonoBehaviour
     }
     public void InitSkillBag(int index)
     {
-        Sfs2X.Entities.Data.ISFSObject skillObj=new Sfs2X.Entities.Data.SFSObject();
+        ISFSObject skillObj=new SFSObject();
         // Count-1 is the proficiency entry, not a skill, so it is excluded.
         if (index < UserData.UserSkillDataArray.Count - 1)
         {
             skillObj = UserData.UserSkillDataArray.GetSFSArray(index).GetSFSObject(0);
             string str = skillObj.GetUtfString("skillName") + "\n" +skillObj.GetUtfString("describe") + "\n" +
-                base.GetComponent<StaticMessage>().GetMessage(63) + GetSp(skillObj) + "\n" + 
+                base.GetComponent<StaticMessage>().GetMessage(63) + GetSp(skillObj, GetProficiency(index+1)) + "\n" + 
                 base.GetComponent<StaticMessage>().GetMessage(64) + GetProficiency(index+1);
             skillBag.GetComponent<UILabel>().text = SplitStr(str);
         }
     }
-    private Sfs2X.Entities.Data.ISFSObject GetSkill(int id)
+    private ISFSObject GetSkill(int id)
     {
-        Sfs2X.Entities.Data.ISFSArray skillArray = new Sfs2X.Entities.Data.SFSArray();
+        ISFSArray skillArray = new SFSArray();
         for (int i = 0; i < UserData.UserSkillDataArray.Count - 1; i++)
         {
             skillArray = UserData.UserSkillDataArray.GetSFSArray(i);
@@ -114,29 +141,29 @@ public class ChangeSkills : MonoBehaviour
     {
         return UserData.UserSkillDataArray.GetSFSObject(UserData.UserSkillDataArray.Count - 1).GetInt("skill"+(index));
     }
-    private int GetSp(Sfs2X.Entities.Data.ISFSObject obj)
+    private int GetSp(ISFSObject obj, int skillProficiency)
     {
         // Integer division happens before the multiply. For example, minSp 10, maxSp 20,
         // maxProficiency 3 and proficiency 2 give 10 + 3*2 = 16. A maxProficiency of 0 throws
-        // DivideByZeroException. The proficiency used is tmpProficiency, which only GetSkill sets.
+        // DivideByZeroException.
         int sp = obj.GetInt("minSp")
             + (obj.GetInt("maxSp") - obj.GetInt("minSp"))
-            / obj.GetInt("maxProficiency") * tmpProficiency;
+            / obj.GetInt("maxProficiency") * skillProficiency;
         return sp;
     }
-    private void RefreshSkillInfo(Sfs2X.Entities.Data.ISFSObject obj, int index)
+    private void RefreshSkillInfo(ISFSObject obj, int index)
     {
         UserData.UsingSkills[index] = obj.GetInt("id");
         UserData.Skilled[index] = currentSkillIndex;
         usingSkills[index].GetComponent<UILabel>().text = obj.GetUtfString("skillName");
-        consumeSp[index].GetComponent<UILabel>().text = GetSp(obj) + "";
-        proficiency[index].GetComponent<UILabel>().text = GetProficiency(currentSkillIndex) + "";
-        // After the last skill is equipped, browsing wraps to 0 and skips skills already equipped.
-        // Otherwise it simply moves to the next skill.
+        consumeSp[index].GetComponent<UILabel>().text = GetSp(obj, GetProficiency(currentSkillIndex + 1)) + "";
+        proficiency[index].GetComponent<UILabel>().text = GetProficiency(currentSkillIndex + 1) + "";
+        // After the last skill is equipped, browsing wraps to 0 and skips skills already equipped,
+        // up to the last skill when all are. Otherwise it simply moves to the next skill.
         if (currentSkillIndex == UserData.UserSkillDataArray.Count - 2)
         {
             currentSkillIndex = 0;
-            while (isWeared())
+            while (currentSkillIndex < UserData.UserSkillDataArray.Count - 2 && isWeared())
             {
                 currentSkillIndex++;
             }
