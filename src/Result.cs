@@ -44,14 +44,15 @@ public class Result : MonoBehaviour {
 	
 	
 	void CountReward(){
-        string mag = UserData.Reward.GetInt("victoryExperience") + "\n";
-        string mag2 = UserData.Reward.GetInt("victoryGold") + "\n";
-		string mag3 = UserData.Reward.GetInt("victorySilver") + "\n";
-        string str = string.Empty;
         // Win rule: total damage must be strictly greater than TotalHp times OpenNextLevel,
         // truncated to int. For example, with TotalHp 1000 and a factor of 0.6 the threshold is
-        // 600, so 601 wins and 600 loses. The outcome is kept for GameCity's ButtonResult.
+        // 600, so 601 wins and 600 loses. The outcome is kept for GameCity's ButtonResult, and
+        // picks the victory or the failure reward.
         UserData.Result = UserData.TotalHurt > (int)(UserData.TotalHp * UserData.OpenNextLevel);
+        string mag = UserData.Reward.GetInt(UserData.Result ? GameConstant.COLUMN_VICTORY_EXPERIENCE : GameConstant.COLUMN_FAILURE_EXPERIENCE) + "\n";
+        string mag2 = UserData.Reward.GetInt(UserData.Result ? GameConstant.COLUMN_VICTORY_GOLD : GameConstant.COLUMN_FAILURE_GOLD) + "\n";
+		string mag3 = UserData.Reward.GetInt(UserData.Result ? GameConstant.COLUMN_VICTORY_SILVER : GameConstant.COLUMN_FAILURE_SILVER) + "\n";
+        string str = string.Empty;
         if (UserData.Result)
         {
             str = messageScript.GetMessage(105);

@@ -99,7 +99,8 @@ namespace GameServer.Handlers
         }
 
         // GameCity ButtonLoadLevel {folder, level, levelGrade}: the show of an open level. The audience's
-        // strength (totalHp) grows with the grade; the heroes' hurt is their power.
+        // strength (totalHp) grows with the grade; the heroes' hurt is their power. A lost level pays nothing (the
+        // game reports only a win), as its failure reward says.
         private static void OnCity(Session s, ISFSObject p)
         {
             Player me = s.Player;
@@ -112,6 +113,9 @@ namespace GameServer.Handlers
             reward.PutInt("victoryExperience", 10 * grade);
             reward.PutInt("victoryGold", 5 * grade);
             reward.PutInt("victorySilver", 20 * grade);
+            reward.PutInt("failureExperience", 0);
+            reward.PutInt("failureGold", 0);
+            reward.PutInt("failureSilver", 0);
             var reply = new SFSObject();
             reply.PutSFSArray("actorAniArray", Animations(s.Server, me, "heroAnimation"));
             reply.PutSFSArray("audienceAniArray", Audience(4 + grade));
