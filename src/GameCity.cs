@@ -140,6 +140,7 @@ public class GameCity : MonoBehaviour
 				{
 					// Without a result to report, the button action runs immediately instead of
 					// waiting for the server reply.
+					UnregisterSFSSceneCallbacks();
 					buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(button);
 				}
 			break;
@@ -177,6 +178,7 @@ public class GameCity : MonoBehaviour
 		UserData.Result = obj.GetBool("result");
 		if(buttonObj)
 		{
+			UnregisterSFSSceneCallbacks();
 			buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(button);
 			buttonObj = null;
 		}
