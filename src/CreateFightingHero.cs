@@ -69,8 +69,6 @@ public class CreateFightingHero : MonoBehaviour {
 		// clamps, and then triggers the reward exactly once.
 		if (cutFlag) {
 			if (currentHp > finalHp) {
-				// If hpWave is 0 (currentHp smaller than showSecond), the bar never reaches
-				// finalHp and CountReward is never called.
 				currentHp -= hpWave/2;
 				if (currentHp < finalHp) {
 					currentHp = finalHp;
@@ -255,10 +253,11 @@ public class CreateFightingHero : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// hpWave is the per-second amount, for example 500/15 = 33, giving a step of 16 per tick.
+	/// hpWave is the per-second amount, for example 500/15 = 33, giving a step of 16 per tick; at
+	/// least 2, so that a small TotalHp still steps by 1 and the bar reaches finalHp.
 	/// </summary>
 	private void Action() {
-		hpWave = currentHp / showSecond;
+		hpWave = Mathf.Max(2, currentHp / showSecond);
 		// finalHp is the player's share of total damage on the TotalHp scale of currentHp and the
 		// bar. If both hurts are 0 the division yields NaN, and casting it to int gives an
 		// undefined value.
