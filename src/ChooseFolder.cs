@@ -20,8 +20,8 @@ public class ChooseFolder : MonoBehaviour
 	void Start()
 	{
 		initCitysScript =	GameObject.FindWithTag("NetWork").GetComponent<InitCitys>();
-		// Starts on the highest unlocked folder.
-		folderIndex = UserData.Folder;
+		// Starts on the folder picked, the one whose levels are shown.
+		folderIndex = UserData.CurrentFolder;
 	}
 	
 	void Update()
