@@ -37,15 +37,15 @@ namespace GameServer.Handlers
             server.On(null, "gameOver", OnGameOver);
             server.On("FightR", "fightData", OnGridFight);
             server.On("FightRR", "fightData", OnRandomList);
-            server.On("FightRR", "fight", (s, p) => Show(s, Find(s.Server, p.GetInt("id"))));
+            server.On("FightRR", "fight", (s, p) => Show(s, Find(s.Server, p.GetInt("id")), false));
             // The town opens the ranking and random-fight screens without a room join: in the scene room
             // their requests are told apart by their keys.
             server.On("SceneR", "fightData", (s, p) => { if (p.ContainsKey("page")) OnRanking(s, p); else OnRandomList(s, p); });
-            server.On("SceneR", "fight", (s, p) => Show(s, Find(s.Server, p.ContainsKey("enemyId") ? p.GetInt("enemyId") : p.GetInt("id"))));
+            server.On("SceneR", "fight", (s, p) => Show(s, Find(s.Server, p.ContainsKey("enemyId") ? p.GetInt("enemyId") : p.GetInt("id")), p.ContainsKey("enemyId")));
             foreach (string room in new[] { "FightRankR", "FightOR", "FightPR" })
             {
                 server.On(room, "fightData", OnRanking);
-                server.On(room, "fight", (s, p) => Show(s, Find(s.Server, p.GetInt("enemyId"))));
+                server.On(room, "fight", (s, p) => Show(s, Find(s.Server, p.GetInt("enemyId")), room == "FightRankR"));
             }
         }
 
@@ -137,7 +137,7 @@ namespace GameServer.Handlers
             if (won)
             {
                 int grade = show[2];
-                me.Experience += 10 * grade; me.Gold += 5 * grade; me.Silver += 20 * grade;
+                Town.GainExperience(s, 10 * grade); me.Gold += 5 * grade; me.Silver += 20 * grade;
                 if (folder == me.Folder && level == me.FolderLevel)
                 {
                     if (level < 9) me.FolderLevel++;
@@ -198,15 +198,17 @@ namespace GameServer.Handlers
         }
 
         // "fight" of the random, rank and duel screens: the show of the player against the opponent. The side
-        // with more hurt wins (a tie is a loss); the winner's reward is experience.
-        private static void Show(Session s, Player enemy)
+        // with more hurt wins (a tie is a loss). The reward is what the screen shows: silver on the rank screen
+        // ("金币", the game's silver), experience elsewhere.
+        private static void Show(Session s, Player enemy, bool silver)
         {
             Player me = s.Player;
             if (enemy == null || enemy.Id == me.Id) return;
             int mine = Hurt(s.Server, me), theirs = Hurt(s.Server, enemy);
             bool won = mine > theirs;
             int gain = won ? 10 * enemy.Level : 2;
-            me.Experience += gain; me.Fights++; enemy.Fights++;
+            if (silver) me.Silver += gain; else Town.GainExperience(s, gain);
+            me.Fights++; enemy.Fights++;
             if (won) me.Wins++; else enemy.Wins++;
             var reward = new SFSObject();
             reward.PutInt("goldExperience", gain);
@@ -286,7 +288,7 @@ namespace GameServer.Handlers
             bool won = units.Any(u => u.IsPlayer && u.Hp > 0) && !units.Any(u => !u.IsPlayer && u.Hp > 0);
             int grade = 1 + folder + level;
             int exp = won ? 10 * grade : 0, gold = won ? 5 * grade : 0, silver = won ? 20 * grade : 0;
-            me.Experience += exp; me.Gold += gold; me.Silver += silver;
+            Town.GainExperience(s, exp); me.Gold += gold; me.Silver += silver;
             // A won fight drops an item into the bag: the one that follows the level in the equipment table.
             bool bagFull = me.Items.Count(i => i.Wear == 0) >= BagSize;
             Equipment drop = won && !bagFull && server.Data.Equipment.Count > 0 ? server.Data.Equipment[level % server.Data.Equipment.Count] : null;
