@@ -27,10 +27,10 @@ public class FightTests : GameTest
 	}
 
 	/// <summary>Logs in and opens a screen, with the player's heroes as the town's user_data_request leaves them.</summary>
-	private void Open(string room, string scene)
+	private void Open(string room, string scene, string user = "hero2", string password = "secret2")
 	{
-		LogInTo("hero2", "secret2", room, scene);
-		UserData.UserHeroDataArray = GameServer.Profile.UserHeroData(Server.FindPlayer("hero2"));
+		LogInTo(user, password, room, scene);
+		UserData.UserHeroDataArray = GameServer.Profile.UserHeroData(Server.FindPlayer(user));
 	}
 
 	[Fact]
@@ -66,22 +66,42 @@ public class FightTests : GameTest
 		Assert.Equal(1, Server.FindPlayer("hero2").FolderLevel);
 	}
 
-	[Theory]
-	[InlineData(1, false, 0)]   // loss at the frontier: the chapter reloads, nothing moves
-	[InlineData(0, true, 10)]   // won replay of an earlier level: its reward, the progress stays
-	public void LevelShowResultMovesProgressOnlyFromTheFrontier(int played, bool won, int experience)
+	[Fact]
+	public void LevelShowsPayWhatTheyShowOpenOnceAndMoveProgressOnlyFromTheFrontier()
 	{
 		GameServer.Player hero2 = Server.FindPlayer("hero2");
-		hero2.FolderLevel = 1;
+		int[] before = { hero2.Experience, hero2.Gold, hero2.Silver };
+		Open("CityR", "Base_Array_City");
+		Do("click Folder0");
+		// A win at the frontier, a loss at the next level (it pays nothing), then a won replay of the first.
+		foreach (int played in new[] { 0, 1, 0 })
+		{
+			bool won = played == 0;
+			Do("click Level" + played, "click ButtonSkipFight", "wait 6");
+			Assert.Single(All<Level_Fight>());
+			Assert.Equal(won, All<BaseActor>()[0].GetComponent<PlayAnimation>().GetAct() == 4);
+			Assert.Equal(won ? Msg(105) + Msg(60) + "10\n" + Msg(61) + "5\n" + Msg(62) + "20\n" : Msg(106) + Msg(60) + "0\n" + Msg(61) + "0\n" + Msg(62) + "0\n", Text("Label"));
+			Do("click ButtonResult", "wait 1");
+			Assert.Equal("Folder_0", Scene);
+		}
+		Assert.DoesNotContain("Exception", Log.ToString());
+		Assert.Equal(new[] { 0, 1, 20, 10, 40 }, new[] { hero2.Folder, hero2.FolderLevel, hero2.Experience - before[0], hero2.Gold - before[1], hero2.Silver - before[2] });
+		Assert.Equal("Level", Sprite("Level2"));
+	}
+
+	[Fact]
+	public void LevelOfAnEarlierChapterIsPlayedAndReportedAsThatChapter()
+	{
+		GameServer.Player hero2 = Server.FindPlayer("hero2");
+		hero2.Folder = 1;
+		foreach (GameServer.PlayerHero h in hero2.Heroes) h.CurrentLevel *= 2;
 		int before = hero2.Experience;
 		Open("CityR", "Base_Array_City");
-		Do("click Folder0", "click Level" + played, "click ButtonSkipFight", "wait 6");
-		Assert.Equal(won, All<BaseActor>()[0].GetComponent<PlayAnimation>().GetAct() == 4);
-		Assert.StartsWith(Msg(won ? 105 : 106), Text("Label"));
+		Do("click Folder0", "click Level1", "click ButtonSkipFight", "wait 6");
+		Assert.Equal(200, UserData.TotalHp);
+		Assert.StartsWith(Msg(105) + Msg(60) + "20\n", Text("Label"));
 		Do("click ButtonResult", "wait 1");
-		Assert.Equal("Folder_0", Scene);
-		Assert.Equal(new[] { 0, 1, experience }, new[] { hero2.Folder, hero2.FolderLevel, hero2.Experience - before });
-		Assert.Equal("Level", Sprite("Level2"));
+		Assert.Equal(new[] { 1, 0, 20 }, new[] { hero2.Folder, hero2.FolderLevel, hero2.Experience - before });
 	}
 
 	[Theory]
@@ -122,18 +142,39 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
-	public void RandomFightShowsTheWinAndItsReward()
+	public void RandomFightShowsTheWinAndItsExperienceRaisesTheLevel()
 	{
+		GameServer.Player hero2 = Server.FindPlayer("hero2");
+		hero2.Experience = GameServer.Handlers.Town.NextLevelExperience(3) - 10;
 		Open("FightRR", "Base_Array_Fight");
 		Assert.Equal(new[] { "Cao", "Sun Quan", "Yuan Shao" }, new[] { "Player0", "Player1", "Player2" }.Select(p => GameHost.Find(p).transform.FindChild("Label1").GetComponent<UILabel>().text));
 		Do("click Button", "click ButtonSkipFight", "wait 3");
 		Assert.Equal(82, All<CreateFightingHero>()[0].CurrentHp);
 		Assert.Equal(Msg(103) + Msg(28) + "20", Text("Label"));
+		Assert.Equal(new[] { 4, 10, 4 }, new[] { hero2.Level, hero2.Experience, hero2.Heroes.Single(h => h.MainHero == 1).CurrentLevel });
 	}
 
 	[Fact]
-	public void RankFightRefusesNobodyAndOneselfThenFightsTheChosenRank()
+	public void NewAccountsRandomFightEndsWithItsResult()
 	{
+		lock (Server.Sync)
+		{
+			GameServer.Player p = Server.AddPlayer("newbie", "secret9");
+			p.IsName = 1; p.Nick = "Newbie"; p.HeroId = 4;
+			p.Heroes.Add(new GameServer.PlayerHero { HeroId = 4, MainHero = 1 });
+		}
+		Open("FightRR", "Base_Array_Fight", "newbie", "secret9");
+		Assert.Equal("Ma Chao", GameHost.Find("Player0").transform.FindChild("Label1").GetComponent<UILabel>().text);
+		Do("click Button", "click ButtonSkipFight", "wait 3");
+		Assert.Equal(12, All<CreateFightingHero>()[0].CurrentHp);
+		Assert.Equal(Msg(104) + Msg(28) + "2", Text("Label"));
+	}
+
+	[Fact]
+	public void RankFightRefusesNobodyAndOneselfThenFightsTheChosenRankForSilver()
+	{
+		GameServer.Player hero2 = Server.FindPlayer("hero2");
+		int[] before = { hero2.Silver, hero2.Experience };
 		Open("FightRankR", "Base_Fight_Ranking");
 		Assert.Equal(new[] { "2", "Lv.3", "0%" }, new[] { "Label0", "Label1", "Label2" }.Select(l => GameHost.Find("Rank2").transform.FindChild(l).GetComponent<UILabel>().text));
 		Do("click Rank2");
@@ -141,11 +182,12 @@ public class FightTests : GameTest
 		Do("click ButtonPageDown", "click Rank3");
 		Assert.Equal("2/2", Text("Page"));
 		Assert.Equal(Msg(32), Text("Text"));
-		Do("click ButtonPageUp", "click Rank1", "click ButtonSkipFight", "wait 3");
-		Assert.Equal(Msg(104) + Msg(27) + "2", Text("Label"));
+		Do("click ButtonPageUp", "click Rank3", "click ButtonSkipFight", "wait 3");
+		Assert.Equal(Msg(103) + Msg(27) + "40", Text("Label"));
+		Assert.Equal(new[] { 40, 0 }, new[] { hero2.Silver - before[0], hero2.Experience - before[1] });
 		Do("click ButtonBackRanking");
 		Assert.Null(GameHost.Find("PkShow"));
-		Assert.True(GameHost.Find("Rank1").activeInHierarchy);
+		Assert.True(GameHost.Find("Rank3").activeInHierarchy);
 	}
 
 	[Theory]
