@@ -17,6 +17,7 @@ public class Level : MonoBehaviour
 	private bool dataComplete	= false;
 	private bool heroComplete	= false;
 	private bool buildFlag = false;
+	private bool initFlag = false;
 
 	private GameObject workerParent;
 	
@@ -166,8 +167,31 @@ Ray ray = Camera.mainCamera.ScreenPointToRay(Input.mousePosition);
 		}
 	}
 	
+	/// <summary>
+	/// Once a load, swaps the unbuilt button of each building the player owns for its built twin, as
+	/// BuildComplete does.
+	/// </summary>
 	private void InitConstruction()
 	{
+		if(initFlag)
+		{
+			return;
+		}
+		initFlag = true;
+		for(int i = 0; i < UserData.PlayerConstruction.Count; i++)
+		{
+			for(int index = 0; index < unBuildButtons.transform.childCount; index++)
+			{
+				GameObject button = unBuildButtons.transform.GetChild(index).gameObject;
+				if(button.GetComponent<ConstructionID>().ID == UserData.PlayerConstruction.GetSFSObject(i).GetInt("buildingId"))
+				{
+					wait4Destory.Add(button);
+					wait4TheShow.Add(buildingButtons.transform.FindChild(button.name).gameObject);
+					break;
+				}
+			}
+		}
+		DestoryAndShowButtons();
 	}
 	
 	private void DestoryAndShowButtons()

@@ -19,11 +19,10 @@ public class VillageTests : GameTest
 		Do("click " + building, "click ButtonBuild", "wait " + seconds);
 	}
 
-	// A press on the building menu's way in (Button.RayCast hands it to NetWork), for a building owned from the start.
+	// Into the screen of a building owned from the start, through its menu.
 	private void Enter(int id)
 	{
-		GameObject.FindWithTag("NetWork").SendMessage("OnButtonAction", Engine.AllObjects().First(o => o != null && o.name == "Enter" + id));
-		Do("wait 1");
+		Do("click " + new[] { "", "Warehouse", "BambooForest", "Woods", "MartialClub" }[id], "click Info" + id, "click Enter" + id, "wait 1");
 	}
 
 	private string Text(string name)
@@ -93,6 +92,21 @@ public class VillageTests : GameTest
 		Assert.Equal(450, UserData.CurrentBamboo);
 		Assert.False(forest.Flag);
 		Assert.True(forest.Second > 15);
+	}
+
+	[Fact]
+	public void BuildingsStayBuiltAndProducingAcrossVisits()
+	{
+		LogIn("hero2", "secret2");
+		Do("wait 1", "click ButtonVillage", "wait 1");
+		Build("Warehouse", 6);
+		Build("BambooForest", 6);
+		Do("click ButtonBackTown", "wait 1");
+		Assert.Equal("Base_Array_Town", Scene);
+		Do("click ButtonVillage", "wait 22");
+		Assert.Equal(350, Hero2.Bamboo);
+		Enter(1);
+		Assert.Equal("Base_Building", Scene);
 	}
 
 	[Fact]
