@@ -246,6 +246,7 @@ public class Constructions : MonoBehaviour
 		int costGold = obj.GetInt("costGold");
 		int costSilver = obj.GetInt("costSilver");
 		int buildingLv = obj.GetInt("buildingLv");
+		UserData.CurrentConstructionLevel = buildingLv;
 		UserData.ConstructionData = obj;
 		UserData.TransferData = obj.GetSFSObject("transferData");
 		UserData.BaseHeroDataArray = obj.GetSFSArray("base_hero_data");
@@ -260,6 +261,7 @@ public class Constructions : MonoBehaviour
 		int costGold = obj.GetInt("costGold");
 		int costSilver = obj.GetInt("costSilver");
 		int buildingLv = obj.GetInt("buildingLv");
+		UserData.CurrentConstructionLevel = buildingLv;
 		
 		showInfoScript.ShowBuildingUpdateInfo(costGold, costSilver, buildingLv);
 		

@@ -74,8 +74,6 @@ public class ShowConstructionInfo : MonoBehaviour {
 	private float tmpTime;	
 	
 	void Start () {
-		constructionLevel = UserData.CurrentConstructionLevel;
-		
 		if( updateTab != null ){
 			labelCurrent = updateTab.transform.FindChild("LabelCurrent").gameObject.GetComponent<UILabel>();
 			labelNextLevel = updateTab.transform.FindChild("LabelNextLevel").gameObject.GetComponent<UILabel>();
@@ -147,11 +145,12 @@ public class ShowConstructionInfo : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Reads the building from UserData.ConstructionData and fills the current, next-level and cost
-	/// fields for its function type. It is called on every tab switch, and each call reloads the
+	/// Reads the building from UserData.ConstructionData, at the level of the last data or upgrade
+	/// reply, and fills the current, next-level and cost fields for its function type. It is called on every tab switch, and each call reloads the
 	/// base values before scaling them, so repeated calls do not compound.
 	/// </summary>
 	private void InitInformation() {
+		constructionLevel = UserData.CurrentConstructionLevel;
 		constructionType = UserData.ConstructionData.GetInt("function");
 		constructionName = UserData.ConstructionData.GetUtfString("buildingName");
 		describe = UserData.ConstructionData.GetUtfString("describe");

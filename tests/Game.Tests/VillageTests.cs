@@ -124,8 +124,9 @@ public class VillageTests : GameTest
 		Assert.Equal(new[] { 2, 500, 2500 }, new[] { Hero2.Buildings[0].BuildingLv, Hero2.Gold, Hero2.Silver });
 		// The second panel: the stored constructionData; bamboo 50 left is too little (red), wood 350 is enough (green).
 		Do("click ButtonUpdateInfo");
-		Assert.StartsWith("仓库 Lv.1\n存放", Text("LabelDescribe"));
-		Assert.Equal("升级消耗：\n竹子[ff0000]112  [ffffff]木头[99ff00]62", Text("LabelUpdateCost").Split('\n')[0] + "\n" + Text("LabelUpdateCost").Split('\n')[1]);
+		Assert.StartsWith("仓库 Lv.2\n存放", Text("LabelDescribe"));
+		Assert.StartsWith("当前\nLv.2\n", Text("LabelCurrent"));
+		Assert.Equal("升级消耗：\n竹子[ff0000]129  [ffffff]木头[99ff00]79", Text("LabelUpdateCost").Split('\n')[0] + "\n" + Text("LabelUpdateCost").Split('\n')[1]);
 		Do("click ButtonLeave", "wait 1");
 		Assert.Equal("Level_City", Scene);
 	}
@@ -198,10 +199,9 @@ public class VillageTests : GameTest
 	[Fact]
 	public void BuffOfAHighLevelBuildingCountsItsLevel()
 	{
-		Hero2.Buildings.Add(new PlayerBuilding { BuildingId = 4 });
+		Hero2.Buildings.Add(new PlayerBuilding { BuildingId = 4, BuildingLv = 12 });
 		Hero2.Heroes[0].CurrentLevel = 1;
 		Village();
-		Scenes.Set(Engine.AllObjects().First(o => o != null && o.name == "Enter4").GetComponent<ConstructionID>(), "level", 12);
 		Enter(4);
 		Do("click ButtonUpdateInfo");
 		Assert.Equal("当前\nLv.12\n[ff0000]3", Text("LabelCurrent"));
