@@ -134,7 +134,7 @@ public class VillageTests : GameTest
 	[Theory]
 	[InlineData(1, 2, 100, 3000, false, "没有足够的星章了！")]
 	[InlineData(1, 2, 800, 100, false, "没有足够的金币了")]
-	[InlineData(3, 1, 800, 3000, false, "暂时无法升级，建筑等级不能超过山庄等级！")]
+	[InlineData(1, 1, 800, 3000, false, "暂时无法升级，建筑等级不能超过山庄等级！")]
 	[InlineData(1, 2, 800, 3000, true, "亲，建筑正在升级中")]
 	public void UpgradeErrorsShowTheirMessage(int buildingLv, int playerLevel, int gold, int silver, bool upgrading, string message)
 	{

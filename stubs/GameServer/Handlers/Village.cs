@@ -187,7 +187,7 @@ namespace GameServer.Handlers
             PlayerBuilding own = Own(s, p.GetInt("id"));
             BaseBuilding b = Base(s, own.BuildingId);
             string error = Upgrading(s, b.Id) ? "error_building_already_update"
-                : own.BuildingLv > me.Level ? "error_level_inadequate"
+                : own.BuildingLv + 1 > me.Level ? "error_level_inadequate"
                 : me.Gold < b.UpgradeGold * own.BuildingLv ? "error_gold_inadequate"
                 : me.Silver < b.UpgradeSilver * own.BuildingLv ? "error_silver_inadequate" : null;
             if (error != null) { s.Send(error, new SFSObject()); return; }
