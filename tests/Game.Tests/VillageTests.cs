@@ -19,11 +19,10 @@ public class VillageTests : GameTest
 		Do("click " + building, "click ButtonBuild", "wait " + seconds);
 	}
 
-	// A press on the building menu's way in (Button.RayCast hands it to NetWork), for a building owned from the start.
+	// Into the screen of a building owned from the start, through its menu.
 	private void Enter(int id)
 	{
-		GameObject.FindWithTag("NetWork").SendMessage("OnButtonAction", Engine.AllObjects().First(o => o != null && o.name == "Enter" + id));
-		Do("wait 1");
+		Do("click " + new[] { "", "Warehouse", "BambooForest", "Woods", "MartialClub" }[id], "click Info" + id, "click Enter" + id, "wait 1");
 	}
 
 	private string Text(string name)
@@ -96,6 +95,21 @@ public class VillageTests : GameTest
 	}
 
 	[Fact]
+	public void BuildingsStayBuiltAndProducingAcrossVisits()
+	{
+		LogIn("hero2", "secret2");
+		Do("wait 1", "click ButtonVillage", "wait 1");
+		Build("Warehouse", 6);
+		Build("BambooForest", 6);
+		Do("click ButtonBackTown", "wait 1");
+		Assert.Equal("Base_Array_Town", Scene);
+		Do("click ButtonVillage", "wait 22");
+		Assert.Equal(350, Hero2.Bamboo);
+		Enter(1);
+		Assert.Equal("Base_Building", Scene);
+	}
+
+	[Fact]
 	public void UpgradeRaisesTheLevelForGoldAndSilver()
 	{
 		Hero2.Bamboo = 150;
@@ -110,8 +124,9 @@ public class VillageTests : GameTest
 		Assert.Equal(new[] { 2, 500, 2500 }, new[] { Hero2.Buildings[0].BuildingLv, Hero2.Gold, Hero2.Silver });
 		// The second panel: the stored constructionData; bamboo 50 left is too little (red), wood 350 is enough (green).
 		Do("click ButtonUpdateInfo");
-		Assert.StartsWith("仓库 Lv.1\n存放", Text("LabelDescribe"));
-		Assert.Equal("升级消耗：\n竹子[ff0000]112  [ffffff]木头[99ff00]62", Text("LabelUpdateCost").Split('\n')[0] + "\n" + Text("LabelUpdateCost").Split('\n')[1]);
+		Assert.StartsWith("仓库 Lv.2\n存放", Text("LabelDescribe"));
+		Assert.StartsWith("当前\nLv.2\n", Text("LabelCurrent"));
+		Assert.Equal("升级消耗：\n竹子[ff0000]129  [ffffff]木头[99ff00]79", Text("LabelUpdateCost").Split('\n')[0] + "\n" + Text("LabelUpdateCost").Split('\n')[1]);
 		Do("click ButtonLeave", "wait 1");
 		Assert.Equal("Level_City", Scene);
 	}
@@ -119,7 +134,7 @@ public class VillageTests : GameTest
 	[Theory]
 	[InlineData(1, 2, 100, 3000, false, "没有足够的星章了！")]
 	[InlineData(1, 2, 800, 100, false, "没有足够的金币了")]
-	[InlineData(3, 1, 800, 3000, false, "暂时无法升级，建筑等级不能超过山庄等级！")]
+	[InlineData(1, 1, 800, 3000, false, "暂时无法升级，建筑等级不能超过山庄等级！")]
 	[InlineData(1, 2, 800, 3000, true, "亲，建筑正在升级中")]
 	public void UpgradeErrorsShowTheirMessage(int buildingLv, int playerLevel, int gold, int silver, bool upgrading, string message)
 	{
@@ -184,10 +199,9 @@ public class VillageTests : GameTest
 	[Fact]
 	public void BuffOfAHighLevelBuildingCountsItsLevel()
 	{
-		Hero2.Buildings.Add(new PlayerBuilding { BuildingId = 4 });
+		Hero2.Buildings.Add(new PlayerBuilding { BuildingId = 4, BuildingLv = 12 });
 		Hero2.Heroes[0].CurrentLevel = 1;
 		Village();
-		Scenes.Set(Engine.AllObjects().First(o => o != null && o.name == "Enter4").GetComponent<ConstructionID>(), "level", 12);
 		Enter(4);
 		Do("click ButtonUpdateInfo");
 		Assert.Equal("当前\nLv.12\n[ff0000]3", Text("LabelCurrent"));
