@@ -23,6 +23,7 @@ public class ChooseScene : MonoBehaviour {
 	public bool isStart = false;
 
 	public string names = "";
+	private Transform clicked;	// the object clicked: of several of one name, only it is the destination
 	
 	void Start()
 	{
@@ -74,6 +75,7 @@ public class ChooseScene : MonoBehaviour {
 			// The trigger later acts only on a collider whose parent has this same name, so
 			// walking past other buildings does nothing.
 			names = hit.collider.transform.parent.name;
+			clicked = hit.collider.transform.parent;
 
 			switch(hit.collider.transform.parent.name)
 			{
@@ -303,7 +305,7 @@ public class ChooseScene : MonoBehaviour {
 						Debug.Log(isLoad + "isLoad");
 						
 						//其他玩家
-						if (_s == "OnlineUser(Clone)" && collider.transform.parent.GetComponent<OnlineUserMove>().uId!=0)
+						if (_s == "OnlineUser(Clone)" && collider.transform.parent == clicked && collider.transform.parent.GetComponent<OnlineUserMove>().uId!=0)
 						{
 								isLoad = true;
 								UserData.AttackId = collider.transform.parent.GetComponent<OnlineUserMove>().uId;

@@ -166,6 +166,23 @@ public class TownTests : GameTest
 		Assert.Equal(attackId, UserData.AttackId);
 	}
 
+	[Fact]
+	public void WalkingPastAPlayerOfOnesCampIntoOneOfTheOtherAttacksTheOther()
+	{
+		Engine.RegisterScene("Scene_Mission", Scenes.Cameras);
+		NewPlayer("hero4", "Sun", 1);
+		Other("hero3", "secret3");
+		EnterTown();
+		Do("wait 7");
+		int cao = GameHost.Find("OnlineUser(Clone)#0").GetComponent<OnlineUserMove>().camp == 2 ? 0 : 1;
+		Vector3 from = GameHost.Find("Personer").transform.position;
+		GameHost.Find("OnlineUser(Clone)#" + cao).transform.position = from + new Vector3(300, 0, 0);
+		GameHost.Find("OnlineUser(Clone)#" + (1 - cao)).transform.position = from + new Vector3(150, 0, 0);
+		Do("click OnlineUser(Clone)#" + cao, "wait 3");
+		Assert.Equal("Scene_Mission", Scene);
+		Assert.Equal(3, UserData.AttackId);
+	}
+
 	[Theory]
 	[InlineData(300, 4, 40, 400)]    // one level up, the rest carried over
 	[InlineData(1000, 5, 340, 500)]  // two levels at once
