@@ -118,6 +118,7 @@ public class Login : MonoBehaviour
         UserData.NewPlayer = data.GetBool(GameConstant.CMD_NEW_PLAYER);
         UserData.UserId = data.GetInt(GameConstant.COLUMN_USER_ID);
         UserData.IsName = data.GetInt(GameConstant.COLUMN_ISNAME);
+        UserData.CityId = data.GetInt(GameConstant.COLUMN_CITYID);
         SetKeepPassword();
         smartFox.Send(new JoinRoomRequest(UserData.IsName == 1 ? GameConstant.ROOM_SCENE : GameConstant.ROOM_NAME));
     }

@@ -191,6 +191,7 @@ namespace GameServer
             {
                 data.PutInt("uId", p.Id);          // GameConstant.COLUMN_USER_ID
                 data.PutInt("isName", p.IsName);   // GameConstant.COLUMN_ISNAME
+                data.PutInt("cityid", p.CityId);   // GameConstant.COLUMN_CITYID
                 data.PutBool("newPlayer", p.IsNew);  // GameConstant.CMD_NEW_PLAYER: the tutorial, once
                 p.IsNew = false;
             }

@@ -48,4 +48,21 @@ public class LoginTests : GameTest
 		Do("type System_Login#2 false", "click ButtonKeepPass");
 		Assert.Equal(0, PlayerPrefs.GetInt("KeepPassword", 1));
 	}
+
+	[Fact]
+	public void LoginStartsInThePlayersOwnCity()
+	{
+		LogIn("hero2", "secret2");
+		Do("wait 2", "click WorldMap", "wait 2", "click Town2", "wait 2", "click ButtonBackMenu", "wait 1");
+		LogIn("hero3", "secret3");
+		Do("wait 2");
+		Assert.Equal(0, UserData.CityId);
+		Assert.Equal(0, Server.FindPlayer(3).CityId);
+		Do("click ButtonBackMenu", "wait 1");
+		LogIn("hero2", "secret2");
+		Do("wait 2");
+		Assert.Equal("Base_Array_Town", Scene);
+		Assert.Equal(2, UserData.CityId);
+		Assert.Equal(2, Server.FindPlayer(2).CityId);
+	}
 }
