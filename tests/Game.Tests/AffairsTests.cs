@@ -57,6 +57,18 @@ public class AffairsTests : GameTest
 		Assert.Equal(level, Hero(user).Level);
 	}
 
+	[Fact]
+	public void SacrificeThatRaisesTheLevelShowsItInTheTown()
+	{
+		Hero("hero2").Experience = 290;
+		LogIn("hero2", "secret2");
+		Do("wait 2", "click Sacrifice", "wait 2", "click ButtonPress");
+		Assert.Contains("label Text: 获得经验120\n山庄等级提升啦！", Screen);
+		Do("click ButtonLeave", "wait 7");
+		Assert.Equal("Base_Array_Town", Scene);
+		Assert.Contains("label Level: 4", Screen);
+	}
+
 	[Theory]
 	[InlineData(100, 0, "没有足够的金币了")]               // too little silver: was left unhandled
 	[InlineData(3000, 1, "该角色已经是队伍的一员了！")]     // done today: the wait box stayed up

@@ -22,7 +22,6 @@ namespace GameServer
         public int ForceMoney { get; set; }
         public int SacrificeCost { get; set; }
         public int SacrificeExperience { get; set; }
-        public int LevelExperience { get; set; }   // experience per level to rise: level * this
         public List<OnlineGift> OnlineGifts { get; set; } = new List<OnlineGift>();
     }
 
@@ -93,17 +92,6 @@ namespace GameServer.Handlers
             return true;
         }
 
-        // Adds experience; true if the player rose a level.
-        public static bool Gain(Server server, Player p, int experience)
-        {
-            p.Experience += experience;
-            int need = p.Level * server.Data.Affairs.LevelExperience;
-            if (p.Experience < need) return false;
-            p.Experience -= need;
-            p.Level++;
-            return true;
-        }
-
         private static void OnNormal(Session s, ISFSObject p)
         {
             if (Left(s, "normal") == 0) { s.Send("time_over", new SFSObject()); return; }
@@ -129,9 +117,8 @@ namespace GameServer.Handlers
             if (!Pay(s, p.GetInt("moneyType"), s.Server.Data.Affairs.SacrificeCost)) return;
             Use(me, "sacrifice");
             int experience = s.Server.Data.Affairs.SacrificeExperience;
-            bool up = Gain(s.Server, me, experience);
             Reply(s, "sacrifice", "experience", experience);
-            if (up) Reply(s, "upgrade", "currentExperience", me.Experience, "uLevel", me.Level, "experience", me.Level * s.Server.Data.Affairs.LevelExperience);
+            Town.GainExperience(s, experience);
         }
 
         // onlineData (claim false) tells the next gift; online (claim true) gives it if it is due.
@@ -160,7 +147,7 @@ namespace GameServer.Handlers
                 Use(me, "online");
                 me.OnlineFrom = DateTime.Now;
                 if (g.MoneyType == 0) me.Gold += g.Value; else me.Silver += g.Value;
-                Gain(s.Server, me, g.Experience);
+                Town.GainExperience(s, g.Experience);
                 var given = new SFSObject();
                 given.PutUtfString("time", next + 1 < gifts.Count ? TimeSpan.FromMinutes(gifts[next + 1].Minutes).ToString(@"mm\:ss") : "");
                 Gift(given, g);
