@@ -142,7 +142,7 @@ public class Sacrifice : MonoBehaviour {
 		Debug.Log("  already have hero " );
 		netMessageBox.SetActiveRecursively(false);
 		messageBox.SetActiveRecursively(true);
-		messageBox.GetComponent<Info_MessageBox>().ShowText(gameObject.GetComponent<StaticMessage>().GetMessage(0));
+		messageBox.GetComponent<Info_MessageBox>().ShowText(gameObject.GetComponent<StaticMessage>().GetMessage(94));
 		messageBox.GetComponent<RotatActor>().StartAni(true);
 	}
 	

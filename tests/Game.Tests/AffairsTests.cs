@@ -71,7 +71,7 @@ public class AffairsTests : GameTest
 
 	[Theory]
 	[InlineData(100, 0, "没有足够的金币了")]               // too little silver: was left unhandled
-	[InlineData(3000, 1, "该角色已经是队伍的一员了！")]     // done today: the wait box stayed up
+	[InlineData(3000, 1, "今天的剩余次数已超过上限，明天再来吧")]   // done today: the wait box stayed up
 	public void SacrificeRefusalsFreeTheScreen(int silver, int used, string message)
 	{
 		Hero("hero2").Silver = silver;
