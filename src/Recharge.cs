@@ -110,6 +110,7 @@ public class Recharge : MonoBehaviour {
 	}
 	
 	public void OnBillingResult(string result){
+		message("1");
     }
 	#region SFS Data
 	

@@ -40,18 +40,22 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
-	public void RechargeSendsTheChosenPackageAndStaysUnpaid()
+	public void RechargeStaysUnpaidAndTheTownSaysTheNamedPackageFailed()
 	{
-		Open("hero2", "RechargeR", "Base_Recharge");
+		LogIn("hero2", "secret2");
+		Do("wait 2", "click ButtonRecharge", "wait 1");
 		Assert.Contains("label PackageInfo: 礼包名称:Small gold bag\n礼包效果:可200 gold\n花费点数2", Screen);
-		Do("click Icon");   // the last package: the officer Zhuge Liang
-		Assert.Contains("label PackageInfo: 礼包名称:Zhuge Liang", Screen);
+		Do("click Icon#1");
+		Assert.Contains("label PackageInfo: 礼包名称:Gold bag", Screen);
 		Do("click ButtonPress");
-		Assert.Contains("code:***** 000000000006", Log.ToString());
-		Assert.Equal(1, UserData.BillingNum);
-		Assert.Equal(new[] { 6 }, Hero("hero2").RechargeOrders);
+		Assert.Contains("code:***** 000000000002", Log.ToString());
+		Assert.Contains("发送短信失败", Screen);
+		Do("click ButtonLeave", "wait 3");
+		Assert.Equal("Base_Array_Town", Scene);
+		Assert.Contains("label Text: 购买Gold bag礼包失败", Screen);
+		Assert.Equal(0, UserData.BillingNum);
+		Assert.Empty(Hero("hero2").Purchases);
 		Assert.Equal(800, Hero("hero2").Gold);
-		Assert.DoesNotContain(Hero("hero2").Heroes, h => h.HeroId == 4);
 	}
 
 	[Fact]
@@ -62,6 +66,6 @@ public class ShopTests : GameTest
 		Do("click Icon", "click ButtonPress");
 		Assert.Contains("label Text: 您的队伍已满,不能再购买了", Screen);
 		Assert.Equal(0, UserData.BillingNum);
-		Assert.Empty(Hero("hero2").RechargeOrders);
+		Assert.Empty(Hero("hero2").Purchases);
 	}
 }

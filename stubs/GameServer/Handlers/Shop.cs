@@ -1,16 +1,12 @@
 // Game server stand-in: the hero shop and the recharge packages (protocol.md 2.10). A shop hero costs its
-// value in gold. A recharge is only an order: it stays unpaid, as nothing here can take a payment.
+// value in gold. A recharge is an unpaid purchase, as nothing here can take a payment: the billing poll answers
+// that it failed.
 using System.Collections.Generic;
 using System.Linq;
 using Sfs2X.Entities.Data;
 
 namespace GameServer
 {
-    public partial class Player
-    {
-        public List<int> RechargeOrders { get; set; } = new List<int>();   // package ids asked for, unpaid
-    }
-
     public class ShopItem
     {
         public int Id { get; set; }              // a BaseHero id
@@ -104,11 +100,12 @@ namespace GameServer.Handlers
             s.Send("rechargeData", reply);
         }
 
-        // The order is kept, unpaid: no gold or hero is given for it here.
+        // The package becomes a purchase, unpaid: no gold or hero is given for it.
         private static void OnRecharge(Session s, ISFSObject p)
         {
             int id = p.GetInt("id");
-            if (s.Server.Data.Recharge.Any(r => r.Id == id)) s.Player.RechargeOrders.Add(id);
+            RechargePackage r = s.Server.Data.Recharge.FirstOrDefault(x => x.Id == id);
+            if (r != null) s.Player.Purchases.Add(new Purchase { Name = r.Name, Show = r.Show, Gold = r.Gold, Experience = r.CurrentExperience, HeroId = r.HeroId });
             var reply = new SFSObject();
             reply.PutInt("id", id);
             s.Send("recharge", reply);

@@ -2,14 +2,15 @@
 // (protocol.md 2.2).
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json.Serialization;
 using Sfs2X.Entities.Data;
 
 namespace GameServer
 {
     public partial class Player
     {
-        // Purchases ordered and not yet delivered, oldest first; only a paid one is delivered.
-        public List<Purchase> Purchases { get; set; } = new List<Purchase>();
+        // Purchases ordered and not yet delivered, oldest first; only a paid one is delivered. Never from the data file.
+        [JsonIgnore] public List<Purchase> Purchases { get; set; } = new List<Purchase>();
     }
 
     // A package (gold and experience, its text in Show) or, with a HeroId, a hero.
@@ -97,11 +98,12 @@ namespace GameServer.Handlers
         }
 
         // The billing poll: the oldest purchase is settled. Paid, it is delivered (reqBuyS: gold and experience,
-        // reqBuyH: the hero); otherwise the answer is that it failed.
+        // reqBuyH: the hero); otherwise the answer is that it failed. With none pending there is no answer.
         private static void OnBillingNote(Session s, ISFSObject p)
         {
             Player me = s.Player;
-            Purchase buy = me.Purchases.FirstOrDefault() ?? new Purchase { Name = "" };
+            Purchase buy = me.Purchases.FirstOrDefault();
+            if (buy == null) return;
             me.Purchases.Remove(buy);
             var reply = new SFSObject();
             reply.PutBool("hRet", buy.Paid);
