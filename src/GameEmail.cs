@@ -227,7 +227,7 @@ public class GameEmail : MonoBehaviour
             Clone.transform.FindChild("Button").GetComponent<Button>().sId = systemSenderIds[i];
         }
         // The grid lays out its children on its next update instead of immediately.
-        PanelClipView.GetComponent<UIGrid>().repositionNow = true;
+        SystemMessageView.GetComponent<UIGrid>().repositionNow = true;
     }
 
     void RequestMessageList(ISFSObject obj)

@@ -49,6 +49,7 @@ public static partial class Scenes
 		mail.SystemMessageView = Obj("SystemMessageView", menu);
 		mail.PanelClipView = Obj("PanelClipView", menu);
 		mail.PanelClipView.AddComponent<UIGrid>();
+		mail.SystemMessageView.AddComponent<UIGrid>();
 		Label("Caption", menu, "UI_Menu").tag = "DrawText";
 		Button("ButtonScreen", global::Button.ButtonActions.ButtonLoadScene, "UI_Screen", menu).gameObject.AddComponent<RoomEnum>().room = RoomEnum.Room.OnlineR;
 		Button panel = Button("ButtonPanel", global::Button.ButtonActions.ButtonLoadScene, "UI_Panel", menu);

@@ -60,6 +60,23 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
+	public void EachOfTwoFriendRequestsOpensItsOwnSender()
+	{
+		GameServer.Player sun = Server.AddPlayer("hero4", "secret4");
+		sun.Nick = "Sun"; sun.IsName = 1;
+		Mail("hero3", 2, "asks to be your friend", true);
+		Mail("hero3", sun.Id, "asks to be your friend", true);
+		Open("hero3", "Base_Email");
+		Do("click Button#0");
+		Assert.Contains("label LabelName: Liu", Screen);
+		Do("click ButtonAddFriend", "click Button#1");
+		Assert.Contains("label LabelName: Sun", Screen);
+		Do("click ButtonAddFriend");
+		Assert.Equal(new[] { 2, sun.Id }, Hero("hero3").Friends);
+		Assert.Equal(new[] { 3 }, sun.Friends);
+	}
+
+	[Fact]
 	public void FriendsListHireAndPrivateMessage()
 	{
 		Befriend();
