@@ -95,7 +95,7 @@ public static partial class Scenes
 		show.text = "元";
 		DragActors drag = network.AddComponent<DragActors>();
 		drag.actorOffX = show.heroInterval;
-		drag.speed = 1;
+		drag.speed = 50;   // DragActors moves by GetAxis × deltaTime (0.02 s) × speed: at 50 the heroes follow the mouse
 		drag.vx = 40;
 		GameObject variable = Obj("VariableText", null, "VariableText");
 		variable.AddComponent<VariableText>();

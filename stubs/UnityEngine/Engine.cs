@@ -33,7 +33,7 @@ namespace UnityEngine
         internal static double time, realTime, levelLoadTime;
         internal static float timeScale = 1f;
         internal static string loadedLevelName = "";
-        internal static Vector3 mousePosition;
+        internal static Vector3 mousePosition, lastMousePosition;
         internal static bool mouseHeld, mouseDown, mouseUp;
         internal static Touch[] touches = new Touch[0];
 
@@ -100,7 +100,7 @@ namespace UnityEngine
             sceneDepth = prefabDepth = frameCount = 0;
             time = realTime = levelLoadTime = 0;
             timeScale = 1f;
-            mousePosition = Vector3.zero; mouseHeld = mouseDown = mouseUp = false; touches = new Touch[0];
+            mousePosition = lastMousePosition = Vector3.zero; mouseHeld = mouseDown = mouseUp = false; touches = new Touch[0];
             GUI.Clear();
             Resources.Clear();
             loadedLevelName = "";
@@ -155,6 +155,7 @@ namespace UnityEngine
             pendingLoads.Clear();
             foreach (var l in loads) Load(l.Key, l.Value);
             mouseDown = mouseUp = false;
+            lastMousePosition = mousePosition;
             touches = new Touch[0];
         }
 
@@ -459,7 +460,12 @@ namespace UnityEngine
         public static int touchCount { get { return Engine.touches.Length; } }
         public static Touch[] touches { get { return (Touch[])Engine.touches.Clone(); } }
         public static Touch GetTouch(int index) { return Engine.touches[index]; }
-        public static float GetAxis(string axisName) { return 0f; }
+        // "Mouse X" / "Mouse Y": the mouse's move since the last frame, in pixels.
+        public static float GetAxis(string axisName)
+        {
+            Vector3 move = Engine.mousePosition - Engine.lastMousePosition;
+            return axisName == "Mouse X" ? move.x : axisName == "Mouse Y" ? move.y : 0f;
+        }
     }
 
     public struct Touch
