@@ -116,7 +116,7 @@ public static class GameHost
 		Wait(0.1f);
 	}
 
-	/// <summary>The scene, the texts of active labels and fields, the buttons and the GUI drawn.</summary>
+	/// <summary>The scene, the texts of active labels and fields, the experience bar's fill, the buttons and the GUI drawn.</summary>
 	public static string Show()
 	{
 		StringBuilder sb = new StringBuilder("scene " + Application.loadedLevelName + "\n");
@@ -129,6 +129,8 @@ public static class GameHost
 				sb.Append("  label ").Append(o.name).Append(": ").Append(o.GetComponent<UILabel>().text)
 					.Append(c.Equals(Color.white) ? "" : " (colour " + c.r + "," + c.g + "," + c.b + ")").Append('\n');
 			}
+			if (o.GetComponent<PlayerExpBar>() != null)
+				sb.Append("  bar ").Append(o.name).Append(": ").Append(Math.Round(o.transform.localScale.x * 100)).Append("% full\n");
 			if (o.GetComponent<UIInput>() != null)
 				sb.Append("  field ").Append(o.name).Append(" = ").Append(o.GetComponent<UIInput>().text).Append('\n');
 			if (o.GetComponent<Button>() != null || o.GetComponent<ButtonFunction>() != null || o.GetComponent<GoBack>() != null)
