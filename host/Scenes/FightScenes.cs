@@ -225,6 +225,7 @@ public static partial class Scenes
 		network.AddComponent<FightOfficer>().messageBox = box;
 		Ranking(network, false);
 		Button("ButtonFight", global::Button.ButtonActions.ButtonFight);
+		Leave("ButtonLeave");
 	}
 
 	[Scene("Base_Fight_Player")]
@@ -235,6 +236,7 @@ public static partial class Scenes
 		network.AddComponent<FightPlayer>().messageBox = box;
 		Ranking(network, false);
 		Button("ButtonFight", global::Button.ButtonActions.ButtonFight);
+		Leave("ButtonLeave");
 	}
 
 	[Scene("Level_Fight")]

@@ -184,6 +184,7 @@ public static partial class Scenes
 		Leave("ButtonTeam", global::Button.ButtonActions.ButtonLoadScene, RoomEnum.Room.TeamR, "Base_Hero_Team");
 		Leave("ButtonEquipment", global::Button.ButtonActions.ButtonLoadScene, RoomEnum.Room.EquipmentR, "Base_Equipment");
 		Leave("ButtonSkill", global::Button.ButtonActions.ButtonLoadScene, RoomEnum.Room.SkillR, "Base_Hero_Skill");
+		BackTownButton();
 	}
 
 	/// <summary>An equipment slot: Equipment with its icon "equip" and "Background", 60 px.</summary>

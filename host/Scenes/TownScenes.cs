@@ -1,5 +1,6 @@
-// The town and the world map: the NetWork object with GameScene, the walking avatar with its animations, the
-// sites, the online players, the message boxes and the status bar; and the town's sites that have no content.
+// The town, the world map and its fight maps: the NetWork object with GameScene, the walking avatar with its
+// animations, the sites, the online players, the message boxes and the status bar; and the town's sites that have
+// no content.
 using UnityEngine;
 
 public static partial class Scenes
@@ -57,10 +58,30 @@ public static partial class Scenes
 		// The screens GameScene opens by their room (ButtonLoadScene: join, then load the button's text).
 		foreach (var screen in new[] { ("ButtonShop", RoomEnum.Room.ShopR, "Base_Shop"), ("ButtonRecharge", RoomEnum.Room.RechargeR, "Base_Recharge"),
 			("ButtonOnline", RoomEnum.Room.OnlineR, "Base_Online"), ("ButtonFriends", RoomEnum.Room.FriendsR, "Base_Friends"),
-			("ButtonAddFriends", RoomEnum.Room.FriendsR, "Base_AddFriends"), ("ButtonEmail", RoomEnum.Room.FriendsR, "Base_Email") })
+			("ButtonAddFriends", RoomEnum.Room.FriendsR, "Base_AddFriends"), ("ButtonEmail", RoomEnum.Room.FriendsR, "Base_Email"),
+			("ButtonFightOfficer", RoomEnum.Room.FightOR, "Base_Fight_Officer"), ("ButtonFightPlayer", RoomEnum.Room.FightPR, "Base_Fight_Player") })
 			Button(screen.Item1, global::Button.ButtonActions.ButtonLoadScene, screen.Item3, menu).gameObject.AddComponent<RoomEnum>().room = screen.Item2;
-		for (int i = 0; i < menu.transform.childCount; i++)   // a row below the sites
-			menu.transform.GetChild(i).position = new Vector3(-420 + i * 84, -290, 0);
+		GameObject sound = Function("ButtonSound", ButtonFunction.ButtonType.ButtonCutvoer, menu).gameObject;
+		sound.AddComponent<Sound>().texts = new[] { "SoundOn", "SoundOff" };
+		Obj("Background", sound).AddComponent<UISprite>();
+		Label("Label", sound);
+		SoundEffect click = sound.AddComponent<SoundEffect>();
+		click.trigger = SoundEffect.Trigger.OnClick;
+		click.clip = new AudioClip { name = "Click" };
+		Function("ButtonUrl", ButtonFunction.ButtonType.ButtonLoadUrl, menu).loadSceneName = "http://127.0.0.1/help.html";
+		for (int i = 0; i < menu.transform.childCount; i++)   // two rows below the sites
+			menu.transform.GetChild(i).position = new Vector3(-420 + (i % 8) * 110, -240 - (i / 8) * 50, 0);
+	}
+
+	/// <summary>A world-map fight: its enemies, sites that ChooseScene walks into (FightR, Scene_Fight), and the way back.</summary>
+	[Scene("Base_Array_Fight0"), Scene("Base_Array_Fight1"), Scene("Base_Array_Fight2"), Scene("Base_Array_Fight3"), Scene("Base_Array_Fight4")]
+	[Scene("Base_Array_Fight5"), Scene("Base_Array_Fight6"), Scene("Base_Array_Fight7"), Scene("Base_Array_Fight8"), Scene("Base_Array_Fight9")]
+	private static void BaseArrayFightN()
+	{
+		MapScene();
+		for (int i = 0; i < 10; i++)
+			MapSite("enemys" + i).transform.position = new Vector3(-360 + (i % 5) * 180, i < 5 ? 150 : 0, 0);
+		MapSite("WorldMap").transform.position = new Vector3(0, -200, 0);
 	}
 
 	[Scene("Level_WorldMap")]

@@ -1,5 +1,6 @@
 // The village (Level_City) with its building buttons and tutorials, a building's screen (Base_Building, room
 // BuildingR) and the story tutorial (Level_Story, opened from the village).
+using System.Linq;
 using UnityEngine;
 
 public static partial class Scenes
@@ -74,7 +75,19 @@ public static partial class Scenes
 		menu.SetActive(false);
 		teams.SetActive(false);
 		Function("ButtonStory", ButtonFunction.ButtonType.ButtonLoadScene).loadSceneName = "Level_Story";
-		Function("ButtonBackTown", ButtonFunction.ButtonType.ButtonBackGame);
+		Function("ButtonBag", ButtonFunction.ButtonType.ButtonLoadMenu).loadSceneName = "Base_Hero_Skill";
+		BackTownButton();
+		// All of it under the UI root, as the scene holds it: the bag hides the root of the Level-tagged object.
+		GameObject ui = GameObject.Find("UI Root (2D)");
+		foreach (GameObject o in Engine.AllObjects().SkipWhile(o => o != ui))
+			if (o.transform.parent == null && o != ui)
+				o.transform.parent = ui.transform;
+	}
+
+	/// <summary>The way back to the town, whichever screen was left last.</summary>
+	private static void BackTownButton()
+	{
+		Function("ButtonBackTown", ButtonFunction.ButtonType.ButtonLoadScene).loadSceneName = "Base_Array_Town";
 	}
 
 	[Scene("Base_Building")]

@@ -1,5 +1,6 @@
-// The town and the world map: the player's profile, the status bar, the layout, walking into sites, online
-// players, attacking one, the level-up push and purchase delivery, against the server stand-in.
+// The town and the world map: the player's profile, the status bar, the layout, walking into sites, a fight map's
+// enemy, the menu's ranking duels, online players, attacking one, the level-up push and purchase delivery, against
+// the server stand-in.
 using System.Collections.Generic;
 using System.Threading;
 using GameServer;
@@ -43,12 +44,6 @@ public class TownTests : GameTest
 		Other(user, "secret9");
 	}
 
-	private static void RegisterEmpty(string scene)
-	{
-		if (!Engine.HasScene(scene))
-			Engine.RegisterScene(scene, Scenes.Cameras);
-	}
-
 	public override void Dispose()
 	{
 		foreach (SmartFox sfs in others) sfs.Disconnect();
@@ -73,8 +68,7 @@ public class TownTests : GameTest
 	public void StatusBarShowsLevelGoldSilverAndTheExperienceBar()
 	{
 		EnterTown();
-		Assert.Contains("label Level: 3\n  label Gold: 800\n  label Silver: 3000", Screen);
-		Assert.Equal(40f / 300f, GameHost.Find("ExpBar").transform.localScale.x, 3);
+		Assert.Contains("label Level: 3\n  label Gold: 800\n  label Silver: 3000\n  bar ExpBar: 13% full", Screen);   // 40 of 300
 	}
 
 	[Fact]
@@ -107,13 +101,37 @@ public class TownTests : GameTest
 	}
 
 	[Fact]
-	public void WorldMapFightOpensItsFightMap()
+	public void WorldMapFightMapLeadsToItsEnemysGridFightAndBack()
 	{
-		RegisterEmpty("Base_Array_Fight3");
 		EnterTown();
 		Do("click WorldMap", "wait 2", "click Fight3", "wait 2");
 		Assert.Equal("Base_Array_Fight3", Scene);
 		Assert.Equal(3, UserData.FightId);
+		Do("click enemys2", "wait 2");
+		Assert.Equal("Scene_Fight", Scene);
+		Assert.Equal("FightR", SmartFoxConnection.Connection.LastJoinedRoom.Name);
+		Assert.Equal(new[] { 3, 2 }, new[] { UserData.CurrentFolder, UserData.CurrentLevel });
+		Do("wait 15");
+		Assert.Contains("sprite win: I_Battle", Screen);
+		Do("click ButtonLeave", "wait 2");
+		Assert.Equal("Base_Array_Fight3", Scene);
+		Do("click WorldMap", "wait 2");
+		Assert.Equal("Level_WorldMap", Scene);
+	}
+
+	[Theory]
+	[InlineData("ButtonFightOfficer", "FightOR", "Base_Fight_Officer")]
+	[InlineData("ButtonFightPlayer", "FightPR", "Base_Fight_Player")]
+	public void MenuOpensARankingWhoseDuelIsFoughtAndItsLeaveReturns(string button, string room, string scene)
+	{
+		EnterTown();
+		Do("click " + button, "wait 1");
+		Assert.Equal(scene, Scene);
+		Assert.Equal(room, SmartFoxConnection.Connection.LastJoinedRoom.Name);
+		Do("click Rank1", "click ButtonFight", "click ButtonSkipFight", "wait 3", "click ButtonBackRanking");
+		Assert.Equal(1, Server.FindPlayer(2).Fights);
+		Do("click ButtonLeave", "wait 1");
+		Assert.Equal("Base_Array_Town", Scene);
 	}
 
 	[Fact]

@@ -1,27 +1,26 @@
-// General UI: the sound button and the music, the navigation buttons and their way back, the title variants.
+// General UI: the town's sound and web buttons and the music, the ways back to the village and the town, the
+// village's bag, the shop's browsing and the title variants.
 using UnityEngine;
 using Xunit;
 
 public class UITests : GameTest
 {
-	private void OpenMenu()
+	private void EnterTown()
 	{
 		LogIn("hero2", "secret2");
-		Engine.LoadScene("UI_Menu");
-		Do("wait 0.5");
+		Do("wait 2");
 	}
 
 	[Fact]
 	public void SoundButtonMutesAndUnmutesAndTheClickSoundsOnlyWithSoundOn()
 	{
-		OpenMenu();
+		EnterTown();
 		Do("click ButtonSound");
 		Assert.Equal(0f, AudioListener.volume);
 		Assert.Contains("sprite Background: SoundOff", Screen);
 		Assert.True(Camera.main.audio.isPlaying);
 
-		Engine.LoadScene("UI_Menu");
-		Do("wait 0.5");
+		Do("click ButtonVillage", "wait 2", "click ButtonBackTown", "wait 2");
 		Assert.Contains("label Label: SoundOff", Screen);
 		Do("click ButtonSound");
 		Assert.Null(Camera.main.audio);
@@ -40,14 +39,12 @@ public class UITests : GameTest
 		Assert.Equal("BackMusic", music.clip.name);
 		Assert.True(music.isPlaying);
 
-		LogIn("hero2", "secret2");
+		EnterTown();
 		Assert.Null(GameObject.FindWithTag("AudioClip"));
-		Engine.RegisterScene("Folder_UI", Scenes.Cameras);
-		Engine.LoadScene("Folder_UI");
-		Do("wait 0.1");
+		Do("click City", "wait 2", "click Folder0", "wait 0.5");
+		Assert.Equal("Folder_0", Scene);
 		Assert.False(music.gameObject.activeInHierarchy);
-		Engine.LoadScene("UI_Menu");
-		Do("wait 0.1");
+		Do("click ButtonBackMap", "wait 0.5");
 		Assert.True(music.gameObject.activeInHierarchy);
 	}
 
@@ -84,39 +81,60 @@ public class UITests : GameTest
 		}
 	}
 
-	[Theory]
-	[InlineData("ButtonScreen", "ButtonLeave")]
-	[InlineData("ButtonScreen", "ButtonBack")]
-	[InlineData("ButtonOpen", "ButtonLeave")]
-	[InlineData("ButtonOpen", "ButtonBack")]
-	public void EveryBackButtonReturnsToTheMenuTheScreenWasOpenedFrom(string open, string back)
+	[Fact]
+	public void UrlButtonOpensItsAddress()
 	{
-		OpenMenu();
-		Do("click " + open, "wait 0.5");
-		Assert.Equal("UI_Screen", Scene);
-		Do("click " + back, "wait 0.5");
-		Assert.Equal("UI_Menu", Scene);
+		EnterTown();
+		Do("click ButtonUrl");
+		Assert.Contains("OpenURL: http://127.0.0.1/help.html", Log.ToString());
 	}
 
 	[Fact]
-	public void UrlButtonOpensItsAddressAndPanelsOpenOnTopOfTheMenu()
+	public void VillagesBackButtonReturnsToTheTownAfterABuildingsLeave()
 	{
-		OpenMenu();
-		Do("click ButtonUrl");
-		Assert.Equal("http://127.0.0.1/help.html", Engine.LastOpenedUrl);
-		Assert.Contains("OpenURL: http://127.0.0.1/help.html", Log.ToString());
+		EnterTown();
+		Do("click ButtonVillage", "wait 2", "click Warehouse", "click ButtonBuild", "wait 6");
+		Do("click Warehouse", "click Info1", "click Enter1", "wait 1");
+		Assert.Equal("Base_Building", Scene);
+		Do("click ButtonLeave", "wait 1");
+		Assert.Equal("Level_City", Scene);
+		Do("click ButtonBackTown", "wait 1");
+		Assert.Equal("Base_Array_Town", Scene);
+	}
 
-		Do("click ButtonBag");
-		Assert.Null(GameHost.Find("Menu"));
-		Assert.NotNull(GameHost.Find("ButtonClose"));
-		Do("click ButtonClose", "wait 0.5");
-		Assert.Equal("UI_Menu", Scene);
-		Assert.NotNull(GameHost.Find("Menu"));
+	[Fact]
+	public void HeroPanelsBackButtonReturnsToTheTown()
+	{
+		EnterTown();
+		Do("click ButtonHeroes", "wait 1");
+		Assert.Equal("Base_Hero_Data", Scene);
+		Do("click ButtonBackTown", "wait 1");
+		Assert.Equal("Base_Array_Town", Scene);
+	}
 
-		Do("click ButtonPanel", "wait 0.5");
-		Assert.Equal("UI_Menu", Scene);
-		Assert.NotNull(GameHost.Find("ButtonClose"));
-		Assert.Null(GameHost.Find("Hint"));
-		Assert.Null(GameHost.Find("Caption"));
+	[Fact]
+	public void VillagesBagOpensTheSkillsOnTopAndItsLeaveReturnsToTheVillage()
+	{
+		EnterTown();
+		Do("click ButtonVillage", "wait 2", "click ButtonBag", "wait 0.5");
+		Assert.Contains("label SkillName: Whirlwind", Screen);
+		Assert.Null(GameHost.Find("ButtonBackTown"));
+		Do("click ButtonLeave", "wait 1");
+		Assert.Equal("Level_City", Scene);
+		Assert.NotNull(GameHost.Find("ButtonBackTown"));
+		Assert.Null(GameHost.Find("SkillBag"));
+	}
+
+	[Fact]
+	public void ShopIsBrowsedByDraggingAndBuysTheHeroShown()
+	{
+		EnterTown();
+		Do("click ButtonShop", "wait 1", "drag Hero(Clone)#1 Hero(Clone)#0");
+		Assert.Contains("text HeroText: Guan Yu", Screen);
+		Do("drag Hero(Clone)#2 Hero(Clone)#1");
+		Assert.Contains("text HeroText: Zhuge Liang", Screen);
+		Do("drag Hero(Clone)#1 Hero(Clone)#2", "click ButtonPayMessage", "click ButtonHireHero");
+		Assert.Contains("label Text: 购买成功，获得武将Guan Yu", Screen);
+		Assert.Equal(200, Server.FindPlayer(2).Gold);
 	}
 }
