@@ -60,8 +60,9 @@ public class ChangeSkills : MonoBehaviour
         smartFox.Send(new ExtensionRequest("replaceSkills", skills, smartFox.LastJoinedRoom));
         buttonObj = button;
         RoomEnum.Room room = button.GetComponent<RoomEnum>().room;
+        // Opened on top of a screen in the same room (the village's bag menu), it goes back at once.
         if (smartFox.LastJoinedRoom.Name == room.ToString())
-            Debug.Log("You are already in this room!");
+            OnJoin(null);
         else
             smartFox.Send(new JoinRoomRequest(room.ToString(), null, smartFox.LastJoinedRoom.Id));
     }
