@@ -75,7 +75,7 @@ public class AccountManager : MonoBehaviour
         }
     }
 
-    #region 从服务器获得用户名和密码
+    #region 从服务器获得用户名
     private void RequestAccountDataFromServer()
     {
         smartFox.Send(new ExtensionRequest("accountData", new SFSObject(), smartFox.LastJoinedRoom));
@@ -85,10 +85,8 @@ public class AccountManager : MonoBehaviour
     {
         UserData.UserDataComplete = false;
         String name = obj.GetUtfString("uName");
-        String pass = obj.GetUtfString("password");
         UserData.UserDataComplete = true;
         showUserName.GetComponent<UILabel>().text = name;
-        showPassword.GetComponent<UILabel>().text = pass;
     }
     #endregion
 

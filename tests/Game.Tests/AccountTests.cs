@@ -98,7 +98,7 @@ public class AccountTests : GameTest
 		InTown("hero2", "secret2");
 		Do("click ButtonLoadAccount");
 		Until(() => Screen.Contains("label ShowUserName: hero2"));
-		Assert.Contains("label ShowPassword: secret2", Screen);
+		Assert.DoesNotContain("secret2", Screen);
 		Do("type InputUser liubei", "type InputPass newpass1", "type InputConfirmPass newpass1", "click ButtonAccount");
 		Until(() => Screen.Contains("恭喜，修改成功！"));
 		Assert.Contains("label MessageBox: 恭喜，修改成功！", Screen);

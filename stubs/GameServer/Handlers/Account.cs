@@ -100,12 +100,11 @@ namespace GameServer.Handlers
             if (me.Heroes.Count == 0) me.Heroes.Add(new PlayerHero { HeroId = heroId, MainHero = 1 });
         }
 
-        // AccountManager: {} -> "accountData" {uName, password}.
+        // AccountManager: {} -> "accountData" {uName}; the stored password is never handed back.
         private static void OnAccountData(Session s, ISFSObject p)
         {
             var reply = new SFSObject();
             reply.PutUtfString("uName", s.Player.UserName);
-            reply.PutUtfString("password", s.Player.Password);
             s.Send("accountData", reply);
         }
 
