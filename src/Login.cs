@@ -161,6 +161,8 @@ public class Login : MonoBehaviour
         else
         {
             PlayerPrefs.SetInt("KeepPassword", 0);
+            PlayerPrefs.DeleteKey("UserName");
+            PlayerPrefs.DeleteKey("Password");
         }
     }
 

@@ -46,6 +46,7 @@ public class LoginTests : GameTest
 
 		Do("type System_Login#2 false", "click ButtonKeepPass");
 		Assert.Equal(0, PlayerPrefs.GetInt("KeepPassword", 1));
+		Assert.False(PlayerPrefs.HasKey("Password"));
 	}
 
 	[Fact]
