@@ -132,9 +132,11 @@ public class Register : MonoBehaviour
         return true;
     }
 
-    //保存账号密码
+    //保存账号密码(仅在登录界面选了保存密码时)
     private void SaveUserInfo()
     {
+        if (PlayerPrefs.GetInt("KeepPassword", 0) != 1)
+            return;
         PlayerPrefs.SetString("UserName", userName);
         PlayerPrefs.SetString("Password", password);
     }
@@ -224,5 +226,17 @@ public class Register : MonoBehaviour
 	{
 		// Remove SFS2X listeners
 		smartFox.RemoveAllEventListeners();
+	}
+
+	//离开场景时移除本对象的监听(连接在场景之间共用)
+	void OnDestroy()
+	{
+		if (smartFox == null)
+			return;
+		smartFox.RemoveEventListener(SFSEvent.EXTENSION_RESPONSE, OnExtensionResponse);
+		smartFox.RemoveEventListener(SFSEvent.ROOM_JOIN, OnJoin);
+		smartFox.RemoveEventListener(SFSEvent.ROOM_JOIN_ERROR, OnJoinError);
+		smartFox.RemoveEventListener(SFSEvent.CONNECTION_LOST, OnConnectionLost);
+		smartFox.RemoveEventListener(SFSEvent.LOGOUT, OnLogout);
 	}
 }

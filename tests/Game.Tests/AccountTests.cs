@@ -26,16 +26,32 @@ public class AccountTests : GameTest
 			"type GuiConfirmPass " + confirm, "click ButtonRegister");
 	}
 
-	[Fact]
-	public void RegisteredAccountIsKeptAndLogsInAtOnce()
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void RegisteredAccountLogsInAtOnceAndIsKeptOnlyWhenAsked(bool keep)
 	{
+		if (keep)
+			Do("tap", "type System_Login#2 true", "click ButtonKeepPass");
 		Register("newbie", "pass123", "pass123");
 		Until(() => Scene == "System_Login");
 		Assert.Equal("System_Login", Scene);
-		Assert.Equal("pass123", PlayerPrefs.GetString("Password"));
-		LogIn("newbie", "pass123");
+		Assert.Equal(keep ? "pass123" : "", PlayerPrefs.GetString("Password"));
+		if (keep)
+			Do("wait 0.1", "click ButtonLogin", "wait 1");
+		else
+			LogIn("newbie", "pass123");
 		Until(() => Scene == "Level_Name");
 		Assert.Equal("Level_Name", Scene);
+	}
+
+	[Fact]
+	public void LeftRegistrationScreenSendsNothingMore()
+	{
+		Register("newbie", "pass123", "pass124");
+		Engine.LoadScene("System_Login");
+		InTown("hero2", "secret2");
+		Assert.Null(Server.FindPlayer("newbie"));
 	}
 
 	[Theory]
