@@ -142,9 +142,8 @@ public class GameName : MonoBehaviour
     private void OnRequestNameRole()
     {
         ISFSObject sfsObject = new SFSObject();
-        // The text is read from the input again here, so edits made after the check are sent
-        // unchecked.
-        sfsObject.PutUtfString("randomStr", mex.GetComponent<UIInput>().text);
+        // The name the filter check answered for is sent, not the input box's current text.
+        sfsObject.PutUtfString("randomStr", reqNewMessage);
         sfsObject.PutInt("camp", introduce.GetComponent<SelectPlayerData>().camp);
         sfsObject.PutInt("heroId", introduce.GetComponent<SelectPlayerData>().heroId);
         buildMessageBox.SetActiveRecursively(true);
@@ -224,8 +223,8 @@ public class GameName : MonoBehaviour
     }
 
     /// <summary>
-    /// Resets the animation and shader of every entry in roles except the selected one; an empty
-    /// slot in roles throws.
+    /// Resets the animation and shader of every entry in roles except the selected one; empty slots
+    /// are skipped.
     /// </summary>
     public void isSelected(GameObject isSelected)
     {
@@ -233,7 +232,7 @@ public class GameName : MonoBehaviour
         role = isSelected.name;
         for (int i = 0; i < roles.Length; i++)
         {
-            if (isSelected != roles[i])
+            if (roles[i] != null && isSelected != roles[i])
             {
                 roles[i].transform.GetComponent<PlayAnimation>().ChangeAni(0);
                 roles[i].transform.GetChild(0).renderer.material.shader = Shader.Find("Transparent/Diffuse");

@@ -11,7 +11,7 @@ public class Sound : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(this.transform.childCount>1 && flag){
+		if(this.transform.childCount>1 && flag && texts.Length > 0){
 			transform.FindChild("Label").gameObject.GetComponent<UILabel>().text = 
 				texts[AudioListener.volume == 1f ? 0 : 1];
 			flag=false;

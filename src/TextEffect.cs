@@ -79,8 +79,8 @@ public class TextEffect : MonoBehaviour {
 			return bc.bounds.size * 0.5f;
 		}
 		
-		// Assumes any existing collider is a BoxCollider.
-		return gameObject.GetComponent<BoxCollider>().bounds.size * 0.5f;
+		// Any existing collider's world bounds.
+		return gameObject.collider.bounds.size * 0.5f;
 	}
 	
 	private Vector3 GetTextPos () {
