@@ -16,7 +16,7 @@ public class ConnectionTimeout : MonoBehaviour
     {
         // Once elapsed time reaches the limit, message 83 is shown and HideSelf is scheduled a
         // second later.
-        if (timePlus >= maxConnectionSecond)
+        if (timePlus >= maxConnectionSecond && !IsInvoking("HideSelf"))
         {
             this.transform.FindChild("Text").gameObject.GetComponent<UILabel>().text = message.GetMessage(83);
 

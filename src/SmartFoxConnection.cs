@@ -45,7 +45,7 @@ public class SmartFoxConnection : MonoBehaviour
 	
 	private void OnApplicationQuit()
 	{
-		if (smartFox.IsConnected)
+		if (smartFox != null && smartFox.IsConnected)
 			smartFox.Disconnect();
 	}
 }

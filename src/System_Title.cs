@@ -15,7 +15,7 @@ public class System_Title : MonoBehaviour {
         }
     }
 
-    void FixedUpdate()
+    void Update()
     {
         // Any click release or touch leaves for the login scene, with no wait for a login result.
         if (Input.GetMouseButtonUp(0) || Input.touchCount > 0)

@@ -18,7 +18,7 @@ public class System_Title1 : MonoBehaviour
         }
     }
 
-    void FixedUpdate()
+    void Update()
     {
         if (Input.GetMouseButtonUp(0) || Input.touchCount > 0)
         {

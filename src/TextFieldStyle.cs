@@ -47,9 +47,10 @@ public class TextFieldStyle : MonoBehaviour {
 				pos = Text.transform.position;
 			}
 		} else {
-			// Throws if the child is not created yet, since gameObject is read on a missing
-			// result.
-			Text = transform.FindChild("Text(Clone)").gameObject;
+			// Looked up again each frame until the child has been created.
+			Transform child = transform.FindChild("Text(Clone)");
+			if (child)
+				Text = child.gameObject;
 		}
 	}
 	
