@@ -98,9 +98,10 @@ public class ShowConstructionInfo : MonoBehaviour {
 				costSecond = 0;
 				showTimeFlag = false;
 				UserData.SurplusSecond = 0;
-				constructionLevel++;
-				// ShowUpdateInfo returns at once while updateTabFlag is true, so this refresh runs
-				// only if that flag has been cleared first.
+				UserData.CurrentConstructionLevel++;
+				// ShowUpdateInfo returns at once while updateTabFlag is true, so the flag is cleared
+				// for the panel to be filled again at the raised level.
+				updateTabFlag = false;
 				ShowUpdateInfo(); // Refresh panel
 			}
 			
@@ -154,6 +155,10 @@ public class ShowConstructionInfo : MonoBehaviour {
 		constructionType = UserData.ConstructionData.GetInt("function");
 		constructionName = UserData.ConstructionData.GetUtfString("buildingName");
 		describe = UserData.ConstructionData.GetUtfString("describe");
+		costBamboo = UserData.ConstructionData.GetInt("costBamboo");
+		costWood = UserData.ConstructionData.GetInt("costWood");
+		costJade = UserData.ConstructionData.GetInt("costJade");
+		costSecond = UserData.ConstructionData.GetInt("buildTime");
 		switch(constructionType) {
 		case 0:
 			unusedFlag = true;
@@ -241,9 +246,7 @@ public class ShowConstructionInfo : MonoBehaviour {
 				}
 				nextJade = (int)(Mathf.Pow(constructionLevel+1, 2) + 5 * (constructionLevel+1) + jade);
 				if(constructionLevel != 1){
-					// Current jade uses a linear step, unlike the quadratic formula for nextJade
-					// just above.
-					jade = 6 * constructionLevel + jade;
+					jade = (int)(Mathf.Pow(constructionLevel, 2) + 5 * constructionLevel + jade);
 				}
 				break;
 			}
@@ -355,8 +358,8 @@ public class ShowConstructionInfo : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Builds the upgrade tab. The flag makes repeated calls no-ops until ShowTransferInfo clears
-	/// it.
+	/// Builds the upgrade tab. The flag makes repeated calls no-ops until ShowTransferInfo, or the
+	/// end of the upgrade countdown, clears it.
 	/// </summary>
 	public void ShowUpdateInfo() {
 		if(updateTabFlag == true) {

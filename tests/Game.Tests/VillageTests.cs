@@ -207,6 +207,30 @@ public class VillageTests : GameTest
 		Assert.Equal("当前\nLv.12\n[ff0000]3", Text("LabelCurrent"));
 	}
 
+	// A class-change building's upgrade costs and time start from its own base values, once however often the tabs switch.
+	[Fact]
+	public void UpgradeCostsOfAClassChangeBuildingAreCountedOnce()
+	{
+		Hero2.Buildings.Add(new PlayerBuilding { BuildingId = 4 });
+		Village();
+		Enter(4);
+		Do("click ButtonTransferInfo", "click ButtonUpdateInfo");
+		Assert.Equal("升级消耗：\n竹子212  木头62\n玉石58\n花费时间：\n0时0分13秒", System.Text.RegularExpressions.Regex.Replace(Text("LabelUpdateCost"), @"\[\w{6}\]", ""));
+	}
+
+	// Jade production grows by the same rule as bamboo and wood, so the current level shows what the last level showed as next.
+	[Fact]
+	public void JadeProductionOfALevelIsWhatTheLevelBelowShowedNext()
+	{
+		Server.Data.Buildings.First(b => b.Id == 3).ProductionType = 3;
+		Hero2.Buildings.Add(new PlayerBuilding { BuildingId = 3, BuildingLv = 3 });
+		Village();
+		Enter(3);
+		Do("click ButtonUpdateInfo");
+		Assert.Equal("当前\nLv.3\n[ff0000]74", Text("LabelCurrent"));
+		Assert.Equal("升级后\nLv.4\n[99ff00]86", Text("LabelNextLevel"));
+	}
+
 	[Fact]
 	public void NewcomerTutorialRunsOnceForANewAccount()
 	{
