@@ -185,8 +185,8 @@ public class GameEmail : MonoBehaviour
         string mes = string.Empty;
         // Each key is a sender id written as a decimal string, and its value is "name,message,id".
         // For example, key "7" with "Ann,Hello,42" gives sender 7, name "Ann", text "Hello" and
-        // message id 42. Convert.ToInt32 throws on a key that is not a number, and a value with
-        // fewer than three parts throws when strs[2] is read.
+        // message id 42. Convert.ToInt32 throws on a key or an id that is not a number, and
+        // Division on a value without a comma.
         foreach(string key in obj.GetKeys())
         {
             int senderId = System.Convert.ToInt32(key);
@@ -286,10 +286,10 @@ public class GameEmail : MonoBehaviour
     
     private string[] Division(string str)
     {
-        // Split keeps every comma. A message containing a comma shifts its tail into later parts,
-        // so strs[1] holds only the text up to the first comma.
+        // The name ends at the first comma and the id follows the last, so the message between
+        // them keeps its own commas.
         string[] strs = str.Split(new [] { ',' });
-        return strs;
+        return new [] { strs[0], string.Join(",", strs, 1, strs.Length - 2), strs[strs.Length - 1] };
     }
     
     void OnButtonPress(GameObject obj)

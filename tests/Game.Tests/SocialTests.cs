@@ -156,6 +156,15 @@ public class SocialTests : GameTest
 		Assert.Empty(Hero("hero3").Mails);
 	}
 
+	[Fact]
+	public void AMailWithCommasShowsItsWholeText()
+	{
+		Mail("hero3", 2, "hello, Cao, see you", false);
+		Open("hero3", "Base_Email");
+		Do("click EmailButton", "click Button");
+		Assert.Contains("label Label: hello, Cao, see you", Screen);
+	}
+
 	[Theory]
 	[InlineData(10, false)]
 	[InlineData(11, true)]
