@@ -134,7 +134,7 @@ namespace GameServer.Handlers
             Player to = s.Server.FindPlayer(p.GetInt("sId"));
             string text = p.GetUtfString("message");
             if (to == null || string.IsNullOrEmpty(text)) return;
-            Deliver(s.Server, s.Player, to, text.Replace(",", " "), false);
+            Deliver(s.Server, s.Player, to, text, false);
             s.Server.SendPrivateMessage(s, to.Id, text);
         }
 
