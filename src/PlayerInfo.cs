@@ -21,10 +21,10 @@ public class PlayerInfo : MonoBehaviour {
 			_data.Add(UserData.PlayerLevel+string.Empty);
 			_data.Add(UserData.CurrentGold+string.Empty);
 			_data.Add(UserData.CurrentSilver+string.Empty);
-			// Children must be labels in the order level, gold, silver. With more than three
-			// children, _data[3] throws.
+			// The first three children must be labels in the order level, gold, silver; any
+			// further children are left as they are.
 			if (_data.Count <= transform.childCount) {
-				for (int i = 0; i < transform.childCount; i++) {
+				for (int i = 0; i < _data.Count; i++) {
 					transform.GetChild(i).gameObject.GetComponent<UILabel>().text = _data[i];
 				}
 			}
