@@ -56,6 +56,7 @@ public class AffairsNormal : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
+		if (smartFox == null) return;
 		showInfoScript = GetComponent<ShowInformation>();
 		
 		RequestDataFromServer();

@@ -69,6 +69,7 @@ public class Constructions : MonoBehaviour
 			
 	void Start ()
 	{
+		if (smartFox == null) return;
 		showInfoScript = GetComponent<ShowInformation>();
 		showConstructionScript = GetComponent<ShowConstructionInfo>();
 		

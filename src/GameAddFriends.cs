@@ -77,6 +77,7 @@ public class GameAddFriends: MonoBehaviour
     }
 	void FixedUpdate()
 	{
+		if(smartFox == null) return;
 		if(running)
 		{
 			// Cleared before sending so the initial request goes out only once per scene load.

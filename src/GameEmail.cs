@@ -113,6 +113,7 @@ public class GameEmail : MonoBehaviour
 	
     void FixedUpdate()
     {
+        if (smartFox == null) return;
         // The flag is cleared before sending, so the system notice list is requested exactly once
         // after Awake. Later requests come only from the System tab button.
         if(running)

@@ -79,6 +79,7 @@ public class GameFriends : MonoBehaviour
 
     void FixedUpdate()
     {
+        if (smartFox == null) return;
         if (this.running)
         {
             this.running = false;

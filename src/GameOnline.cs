@@ -39,6 +39,7 @@ public class GameOnline: MonoBehaviour
 
     void Start()
     {
+        if (smartFox == null) return;
         // The status request is sent in Start, before ProcessEvents has run, so its reply is
         // dispatched on a later FixedUpdate.
         RequestOnlineDataFromServer();

@@ -55,6 +55,7 @@ public class Recharge : MonoBehaviour {
 	}
 
 	void Start () {
+		if(smartFox == null) return;
 		if(GameObject.FindWithTag("VariableText")) {
 			variableTextScript = GameObject.FindWithTag("VariableText").GetComponent<VariableText>();
 		}

@@ -55,6 +55,7 @@ public class Sacrifice : MonoBehaviour {
 	}
 
 	void Start () {
+		if(smartFox == null) return;
 		showInfoScript = GetComponent<ShowInformation>();
 		RequestSacrificeDataFromServer();
 	}

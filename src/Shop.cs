@@ -52,6 +52,7 @@ public class Shop : MonoBehaviour {
 	}
 
 	void Start () {
+		if(smartFox == null) return;
 		showHeroScript = gameObject.GetComponent<ShowHero>();
 		if(GameObject.FindWithTag("VariableText")) {
 			variableTextScript = GameObject.FindWithTag("VariableText").GetComponent<VariableText>();
