@@ -120,6 +120,7 @@ public class Constructions : MonoBehaviour
 				// message.
 				netMessageBox.GetComponent<Info_MessageBox>().ShowText(GetComponent<StaticMessage>().GetMessage(82));	
 				
+				netMessageBox.GetComponent<ConnectionTimeout>().TimePlus = 0;
 				netMessageBox.SetActiveRecursively(true);
 				
 				RequestConstructionsUpdateServer();
@@ -136,6 +137,7 @@ public class Constructions : MonoBehaviour
 				
 				netMessageBox.GetComponent<Info_MessageBox>().ShowText(GetComponent<StaticMessage>().GetMessage(82));	
 				
+				netMessageBox.GetComponent<ConnectionTimeout>().TimePlus = 0;
 				netMessageBox.SetActiveRecursively(true);
 				
 				RequestConstructionsTransferServer();
