@@ -36,6 +36,7 @@ public class DragActors : MonoBehaviour
                 if (Input.GetTouch(0).phase == TouchPhase.Began)
                 {
                     prePos = actorPos;
+                    isResetActorPos = false;
                 }
                 else if (Input.GetTouch(0).phase == TouchPhase.Moved)
                 {
@@ -50,11 +51,13 @@ public class DragActors : MonoBehaviour
         else if (Application.platform == RuntimePlatform.WindowsEditor
             || Application.platform == RuntimePlatform.WindowsPlayer
             || Application.platform == RuntimePlatform.WindowsWebPlayer
-            || Application.platform == RuntimePlatform.OSXEditor)
+            || Application.platform == RuntimePlatform.OSXEditor
+            || Application.platform == RuntimePlatform.OSXPlayer)
         {
             if (Input.GetMouseButtonDown(0))
             {
                 prePos = actorPos;
+                isResetActorPos = false;
             }
             else if (Input.GetMouseButton(0))
             {
@@ -65,7 +68,8 @@ public class DragActors : MonoBehaviour
                 GetCurrentActor();
             }
         }
-        // Snapping runs outside the input branches, so it continues every frame after release.
+        // Snapping runs outside the input branches, so it continues every frame after release
+        // until the next press stops it.
         if(isResetActorPos)
         {
             ResetActorPos();
