@@ -69,6 +69,7 @@ public class Constructions : MonoBehaviour
 			
 	void Start ()
 	{
+		if (smartFox == null) return;
 		showInfoScript = GetComponent<ShowInformation>();
 		showConstructionScript = GetComponent<ShowConstructionInfo>();
 		
@@ -119,6 +120,7 @@ public class Constructions : MonoBehaviour
 				// message.
 				netMessageBox.GetComponent<Info_MessageBox>().ShowText(GetComponent<StaticMessage>().GetMessage(82));	
 				
+				netMessageBox.GetComponent<ConnectionTimeout>().TimePlus = 0;
 				netMessageBox.SetActiveRecursively(true);
 				
 				RequestConstructionsUpdateServer();
@@ -135,6 +137,7 @@ public class Constructions : MonoBehaviour
 				
 				netMessageBox.GetComponent<Info_MessageBox>().ShowText(GetComponent<StaticMessage>().GetMessage(82));	
 				
+				netMessageBox.GetComponent<ConnectionTimeout>().TimePlus = 0;
 				netMessageBox.SetActiveRecursively(true);
 				
 				RequestConstructionsTransferServer();
