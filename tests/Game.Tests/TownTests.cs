@@ -144,17 +144,19 @@ public class TownTests : GameTest
 		Assert.Contains("label Name: SunLv:1 (colour 0,1,0)\n  label ID: 4", Screen);
 	}
 
-	[Fact]
-	public void APlayerWhoLeavesIsTakenOffTheTownAndTheOthersStay()
+	[Theory]
+	[InlineData(1, "CaoLv:2", "SunLv:1")]
+	[InlineData(0, "SunLv:1", "CaoLv:2")]   // the one who stays is found at a later place of the list
+	public void APlayerWhoLeavesIsTakenOffTheTownAndTheOthersStay(int leaves, string stays, string gone)
 	{
 		Other("hero3", "secret3");
 		NewPlayer("hero4", "Sun", 1);
 		EnterTown();
 		Do("wait 7");
-		others[1].Disconnect();
+		others[leaves].Disconnect();
 		Do("wait 7");
-		Assert.Contains("label Name: CaoLv:2", Screen);
-		Assert.DoesNotContain("SunLv:1", Screen);
+		Assert.Contains("label Name: " + stays, Screen);
+		Assert.DoesNotContain(gone, Screen);
 		Assert.Single(GameObject.Find("OnlineUsers").GetComponentsInChildren<OnlineUserMove>());
 	}
 
