@@ -582,7 +582,11 @@ public class GameScene : MonoBehaviour
         		// Rooms are matched by name against the enum value's name, so enum names must
         		// equal the server room names.
         		if (smartFox.LastJoinedRoom.Name == room.ToString())
+			{
 				Debug.Log("You are already in this room!");
+				// No join follows, so the next button's join must not take this room.
+				isMoveRoom = false;
+			}
 			else
 			{
 				// Passing the current room id makes the server leave that room as part of the

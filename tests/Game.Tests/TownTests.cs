@@ -100,6 +100,19 @@ public class TownTests : GameTest
 	}
 
 	[Fact]
+	public void WalkingIntoTheSiteOfTheRoomOneIsInLeavesTheMenusButtonsTheirOwnRoom()
+	{
+		EnterTown();
+		Sfs2X.SmartFox sfs = SmartFoxConnection.Connection;
+		sfs.Send(new JoinRoomRequest("RecruitR", null, sfs.LastJoinedRoom.Id));   // in the Recruit room, still in the town
+		Do("wait 1", "click Recruit", "wait 2");
+		Assert.Contains("You are already in this room!", Log.ToString());
+		Do("click ButtonShop", "wait 2");
+		Assert.Equal("Base_Shop", Scene);
+		Assert.Equal("ShopR", sfs.LastJoinedRoom.Name);
+	}
+
+	[Fact]
 	public void WorldMapFightMapLeadsToItsEnemysGridFightAndBack()
 	{
 		EnterTown();
