@@ -30,7 +30,8 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static HashSet<long> touching = new HashSet<long>();
         internal static int sceneDepth, prefabDepth, frameCount;
-        internal static double time, realTime, levelLoadTime;
+        internal static double time, realTime, levelLoadTime, fixedTime;
+        internal static float fixedStep = Step;
         internal static float timeScale = 1f;
         internal static string loadedLevelName = "";
         internal static Vector3 mousePosition, lastMousePosition;
@@ -100,6 +101,7 @@ namespace UnityEngine
             sceneDepth = prefabDepth = frameCount = 0;
             time = realTime = levelLoadTime = 0;
             timeScale = 1f;
+            fixedTime = 0; fixedStep = Step;
             mousePosition = lastMousePosition = Vector3.zero; mouseHeld = mouseDown = mouseUp = false; touches = new Touch[0];
             GUI.Clear();
             Resources.Clear();
@@ -130,8 +132,12 @@ namespace UnityEngine
                 b.started = true;
                 Call(b, "Start");
             }
-            Phase("FixedUpdate");
-            Triggers();
+            // The physics steps due by the frame's end: one a frame while Time.fixedDeltaTime is a frame's length.
+            for (; fixedTime + fixedStep <= realTime + 1e-6; fixedTime += fixedStep)
+            {
+                Phase("FixedUpdate");
+                Triggers();
+            }
             Phase("Update");
             RunInvokes();
             RunCoroutines();
@@ -422,7 +428,7 @@ namespace UnityEngine
     {
         public static float time { get { return (float)Engine.time; } }
         public static float deltaTime { get { return 0.02f * Engine.timeScale; } }
-        public static float fixedDeltaTime { get { return 0.02f; } }
+        public static float fixedDeltaTime { get { return Engine.fixedStep; } set { Engine.fixedStep = value; } }
         public static float timeSinceLevelLoad { get { return (float)(Engine.time - Engine.levelLoadTime); } }
         public static int frameCount { get { return Engine.frameCount; } }
         public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = value; } }
