@@ -25,7 +25,7 @@ public class MoveCamera : MonoBehaviour {
 		mapHeight=map.transform.localScale.y-borderHeight;
 	}
 	
-	void FixedUpdate () {
+	void Update () {
 		switch(Application.platform)
 		{
 			case RuntimePlatform.WindowsPlayer:
@@ -123,7 +123,7 @@ public class MoveCamera : MonoBehaviour {
 			this.transform.localPosition = Vector3.SmoothDamp(this.transform.localPosition,v,ref velocity, smoothTime);  
 			test=true;
 		}
-		if(test)
+		if(!test)
 			this.transform.Translate(v*Time.deltaTime);
 }
 }

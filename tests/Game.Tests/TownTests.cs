@@ -204,6 +204,35 @@ public class TownTests : GameTest
 		Assert.Equal(3, UserData.AttackId);
 	}
 
+	/// <summary>A scene of the UI camera alone (a world unit a pixel, the origin at the screen's centre) and a map 2000 by 1200.</summary>
+	private GameObject Map()
+	{
+		Engine.RegisterScene("Map", Scenes.Cameras);
+		Engine.LoadScene("Map");
+		GameObject map = new GameObject("Map");
+		map.transform.localScale = new Vector3(2000, 1200, 1);
+		return map;
+	}
+
+	[Theory]
+	[InlineData(0.02f)]
+	[InlineData(0.04f)]   // the press falls on a frame with no physics step
+	public void DraggingTheMapWithinItsBordersMovesTheCameraByTheDrag(float fixedStep)
+	{
+		GameObject map = Map();
+		MoveCamera camera = new GameObject("MapCamera").AddComponent<MoveCamera>();
+		camera.map = map;
+		Do("wait 0.1");
+		Time.fixedDeltaTime = fixedStep;
+		Engine.SetMouse(new Vector3(800, 320, 0), true);
+		Do("wait 0.02");
+		Engine.SetMouse(new Vector3(700, 320, 0), true);
+		Do("wait 0.1");
+		Engine.SetMouse(new Vector3(700, 320, 0), false);
+		Do("wait 0.1");
+		Assert.InRange(Vector3.Distance(new Vector3(10, 0, 0), camera.transform.position), 0f, 0.001f);   // 100 a second, five frames
+	}
+
 	[Theory]
 	[InlineData(300, 4, 40, 400)]    // one level up, the rest carried over
 	public void ExperienceOverTheLevelPushesTheLevelUp(int gained, int level, int experience, int next)
