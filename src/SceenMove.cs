@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Drags moveGameObject by the world-space distance the pointer moved since the previous physics
-/// step.
+/// Drags moveGameObject by the world-space distance the pointer moved since the previous frame.
 /// </summary>
 public class SceenMove : MonoBehaviour
 {
@@ -29,10 +28,10 @@ public class SceenMove : MonoBehaviour
     }
 	
 	/// <summary>
-	/// Input is read in FixedUpdate, so a drag that starts and ends between two physics steps can
-	/// be missed.
+	/// Input is read every frame, so a press or a touch that begins between two physics steps is
+	/// still seen.
 	/// </summary>
-	void FixedUpdate ()
+	void Update ()
     {
         switch (Application.platform)
         {
@@ -40,12 +39,12 @@ public class SceenMove : MonoBehaviour
             case RuntimePlatform.IPhonePlayer:
                 // Only the first touch starts a drag; a second finger only stops the translation
                 // below.
-                if (Input.GetTouch(0).phase == TouchPhase.Began)
+                if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)
                 {
                     startPosition = UICamera.mainCamera.ScreenToWorldPoint(Input.GetTouch(0).position);
                 }
                
-                if(Input.GetTouch(0).phase==TouchPhase.Moved&&Input.touchCount==1)
+                if(Input.touchCount==1&&Input.GetTouch(0).phase==TouchPhase.Moved)
                 {
                     endPosition = UICamera.mainCamera.ScreenToWorldPoint(Input.GetTouch(0).position);
                     moveGameObject.transform.Translate(endPosition - startPosition);
@@ -59,7 +58,7 @@ public class SceenMove : MonoBehaviour
             case RuntimePlatform.OSXWebPlayer:
             case RuntimePlatform.WindowsWebPlayer:
             case RuntimePlatform.WindowsEditor:
-                // The press point is captured first so the hold branch in the same step adds no
+                // The press point is captured first so the hold branch in the same frame adds no
                 // movement.
                 if (Input.GetMouseButtonDown(0))
                 {

@@ -234,6 +234,24 @@ public class TownTests : GameTest
 	}
 
 	[Theory]
+	[InlineData(0.02f)]
+	[InlineData(0.04f)]   // the touch begins on a frame with no physics step
+	public void OnAPhoneTheMapFollowsAFingerAndWaitsForOne(float fixedStep)
+	{
+		Engine.Platform = RuntimePlatform.Android;
+		GameObject map = Map();
+		new GameObject("MapMove").AddComponent<SceenMove>().moveGameObject = map;
+		Do("wait 0.1");
+		Time.fixedDeltaTime = fixedStep;
+		Engine.SetTouches(new Touch { position = new Vector2(300, 200), phase = TouchPhase.Began });
+		Do("wait 0.02");
+		Engine.SetTouches(new Touch { position = new Vector2(340, 260), phase = TouchPhase.Moved });
+		Do("wait 0.1");
+		Assert.InRange(Vector3.Distance(new Vector3(40, 60, 0), map.transform.position), 0f, 0.001f);
+		Assert.DoesNotContain("Error", Log.ToString());
+	}
+
+	[Theory]
 	[InlineData(300, 4, 40, 400)]    // one level up, the rest carried over
 	public void ExperienceOverTheLevelPushesTheLevelUp(int gained, int level, int experience, int next)
 	{
