@@ -100,6 +100,19 @@ public class TownTests : GameTest
 	}
 
 	[Fact]
+	public void WalkingIntoTheSiteOfTheRoomOneIsInLeavesTheMenusButtonsTheirOwnRoom()
+	{
+		EnterTown();
+		Sfs2X.SmartFox sfs = SmartFoxConnection.Connection;
+		sfs.Send(new JoinRoomRequest("RecruitR", null, sfs.LastJoinedRoom.Id));   // in the Recruit room, still in the town
+		Do("wait 1", "click Recruit", "wait 2");
+		Assert.Contains("You are already in this room!", Log.ToString());
+		Do("click ButtonShop", "wait 2");
+		Assert.Equal("Base_Shop", Scene);
+		Assert.Equal("ShopR", sfs.LastJoinedRoom.Name);
+	}
+
+	[Fact]
 	public void WorldMapFightMapLeadsToItsEnemysGridFightAndBack()
 	{
 		EnterTown();
@@ -144,17 +157,19 @@ public class TownTests : GameTest
 		Assert.Contains("label Name: SunLv:1 (colour 0,1,0)\n  label ID: 4", Screen);
 	}
 
-	[Fact]
-	public void APlayerWhoLeavesIsTakenOffTheTownAndTheOthersStay()
+	[Theory]
+	[InlineData(1, "CaoLv:2", "SunLv:1")]
+	[InlineData(0, "SunLv:1", "CaoLv:2")]   // the one who stays is found at a later place of the list
+	public void APlayerWhoLeavesIsTakenOffTheTownAndTheOthersStay(int leaves, string stays, string gone)
 	{
 		Other("hero3", "secret3");
 		NewPlayer("hero4", "Sun", 1);
 		EnterTown();
 		Do("wait 7");
-		others[1].Disconnect();
+		others[leaves].Disconnect();
 		Do("wait 7");
-		Assert.Contains("label Name: CaoLv:2", Screen);
-		Assert.DoesNotContain("SunLv:1", Screen);
+		Assert.Contains("label Name: " + stays, Screen);
+		Assert.DoesNotContain(gone, Screen);
 		Assert.Single(GameObject.Find("OnlineUsers").GetComponentsInChildren<OnlineUserMove>());
 	}
 
@@ -187,6 +202,53 @@ public class TownTests : GameTest
 		Do("click OnlineUser(Clone)#" + cao, "wait 3");
 		Assert.Equal("Scene_Mission", Scene);
 		Assert.Equal(3, UserData.AttackId);
+	}
+
+	/// <summary>A scene of the UI camera alone (a world unit a pixel, the origin at the screen's centre) and a map 2000 by 1200.</summary>
+	private GameObject Map()
+	{
+		Engine.RegisterScene("Map", Scenes.Cameras);
+		Engine.LoadScene("Map");
+		GameObject map = new GameObject("Map");
+		map.transform.localScale = new Vector3(2000, 1200, 1);
+		return map;
+	}
+
+	[Theory]
+	[InlineData(0.02f)]
+	[InlineData(0.04f)]   // the press falls on a frame with no physics step
+	public void DraggingTheMapWithinItsBordersMovesTheCameraByTheDrag(float fixedStep)
+	{
+		GameObject map = Map();
+		MoveCamera camera = new GameObject("MapCamera").AddComponent<MoveCamera>();
+		camera.map = map;
+		Do("wait 0.1");
+		Time.fixedDeltaTime = fixedStep;
+		Engine.SetMouse(new Vector3(800, 320, 0), true);
+		Do("wait 0.02");
+		Engine.SetMouse(new Vector3(700, 320, 0), true);
+		Do("wait 0.1");
+		Engine.SetMouse(new Vector3(700, 320, 0), false);
+		Do("wait 0.1");
+		Assert.InRange(Vector3.Distance(new Vector3(10, 0, 0), camera.transform.position), 0f, 0.001f);   // 100 a second, five frames
+	}
+
+	[Theory]
+	[InlineData(0.02f)]
+	[InlineData(0.04f)]   // the touch begins on a frame with no physics step
+	public void OnAPhoneTheMapFollowsAFingerAndWaitsForOne(float fixedStep)
+	{
+		Engine.Platform = RuntimePlatform.Android;
+		GameObject map = Map();
+		new GameObject("MapMove").AddComponent<SceenMove>().moveGameObject = map;
+		Do("wait 0.1");
+		Time.fixedDeltaTime = fixedStep;
+		Engine.SetTouches(new Touch { position = new Vector2(300, 200), phase = TouchPhase.Began });
+		Do("wait 0.02");
+		Engine.SetTouches(new Touch { position = new Vector2(340, 260), phase = TouchPhase.Moved });
+		Do("wait 0.1");
+		Assert.InRange(Vector3.Distance(new Vector3(40, 60, 0), map.transform.position), 0f, 0.001f);
+		Assert.DoesNotContain("Error", Log.ToString());
 	}
 
 	[Theory]
