@@ -72,7 +72,7 @@ public class DragButton : MonoBehaviour {
 					// never reaches drag mode.
 					if(tmpTime >= buttonActionTime)
 					{
-						showTeamInfoScript.MoveActor(UICamera.mainCamera.ScreenToWorldPoint(Input.GetTouch(0).position), gameObject);
+						showTeamInfoScript.MoveActor((UICamera.mainCamera != null ? UICamera.mainCamera : Camera.main).ScreenToWorldPoint(Input.GetTouch(0).position), gameObject);
 					}
 					else
 					{
@@ -89,7 +89,7 @@ public class DragButton : MonoBehaviour {
 				{
 					buttonFlag = false;
 					tmpTime = 0.0f;
-					showTeamInfoScript.ReleaseActor(UICamera.mainCamera.ScreenToWorldPoint(Input.GetTouch(0).position), gameObject);
+					showTeamInfoScript.ReleaseActor((UICamera.mainCamera != null ? UICamera.mainCamera : Camera.main).ScreenToWorldPoint(Input.GetTouch(0).position), gameObject);
 				}
 				else
 				{
@@ -143,8 +143,8 @@ public class DragButton : MonoBehaviour {
 			{
 				if(tmpTime >= buttonActionTime)
 				{
-					// Uses UICamera.mainCamera with no null fallback, unlike the raycast above.
-					showTeamInfoScript.MoveActor(UICamera.mainCamera.ScreenToWorldPoint(Input.mousePosition), gameObject);
+					// Falls back to Camera.main without a UI camera, as the raycast above does.
+					showTeamInfoScript.MoveActor((UICamera.mainCamera != null ? UICamera.mainCamera : Camera.main).ScreenToWorldPoint(Input.mousePosition), gameObject);
 				}
 				else
 				{
@@ -160,7 +160,7 @@ public class DragButton : MonoBehaviour {
 			{
 				buttonFlag = false;
 				tmpTime = 0.0f;
-				showTeamInfoScript.ReleaseActor(UICamera.mainCamera.ScreenToWorldPoint(Input.mousePosition), gameObject);
+				showTeamInfoScript.ReleaseActor((UICamera.mainCamera != null ? UICamera.mainCamera : Camera.main).ScreenToWorldPoint(Input.mousePosition), gameObject);
 			}
 			else
 			{

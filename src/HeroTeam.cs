@@ -67,6 +67,12 @@ public class HeroTeam : MonoBehaviour {
 	
 	void OnButtonPress (GameObject obj){
 		
+		// While a request is in flight a press changes nothing, so its reply still finds the
+		// button that sent it.
+		if (netMessageBox.active){
+			return ;
+		}
+		
 		buttonObj = obj;
 		buttonAction = buttonObj.GetComponent<Button>().buttonAction;
 		
@@ -276,8 +282,9 @@ public class HeroTeam : MonoBehaviour {
 		else
 			smartFox.Send(new JoinRoomRequest(enumRoom.ToString(), null, smartFox.LastJoinedRoom.Id));
 		
-		// Ends the in-flight state after the join request is sent.
-		if (netMessageBox.active){
+		// With no join to wait for, the in-flight state ends here; else it lasts until OnJoin
+		// leaves the screen.
+		if (netMessageBox.active && smartFox.LastJoinedRoom.Name == enumRoom.ToString()){
 			netMessageBox.SetActiveRecursively(false);
 		}
 	}

@@ -60,8 +60,8 @@ public class ShowTeamInfo : MonoBehaviour
     }
 
 	/// <summary>
-	/// Builds the icon and team-slot objects; calling it twice adds a second set to the same lists,
-	/// so it is meant to run once per screen.
+	/// Builds the icon and team-slot objects; calling it twice adds a second set of icons to
+	/// heroIconList, so it is meant to run once per screen.
 	/// </summary>
 	public void ShowTeamAndHeroInfo()
 	{
@@ -78,6 +78,12 @@ public class ShowTeamInfo : MonoBehaviour
 		teamHeroParent.transform.localPosition = pos;
 		teamHeroParent.transform.localScale = Vector3.one;
 		
+		// Entry j is slot j, as the drop, cancel and save code read the list: the team's heroes
+		// fill their slots and hidden placeholders the rest.
+		while(teamHeroList.Count < UserData.MaxTeamMembers)
+		{
+			teamHeroList.Add(null);
+		}
 		for(int i = 0; i < UserData.BaseHeroDataArray.Count; i++)
 		{
 			ISFSObject temp = UserData.BaseHeroDataArray.GetSFSArray(i).GetSFSObject(0);
@@ -98,17 +104,15 @@ public class ShowTeamInfo : MonoBehaviour
 				}
 				if(id == temp.GetInt("id"))
 				{
-					teamHeroList.Add(Instantiate(teamHero, teamHero.transform.position, teamHero.transform.rotation) as GameObject);
-					teamHeroList[teamHeroList.Count - 1].transform.parent = teamHeroParent.transform;
-					// Filled slots are packed in hero order, so the position uses the running
-					// count while the scale uses slot j; the two differ when the team has gaps.
-					teamHeroList[teamHeroList.Count - 1].transform.localPosition = teamIconBack.transform.GetChild(teamHeroList.Count - 1).gameObject.transform.localPosition;		
+					teamHeroList[j] = Instantiate(teamHero, teamHero.transform.position, teamHero.transform.rotation) as GameObject;
+					teamHeroList[j].transform.parent = teamHeroParent.transform;
+					teamHeroList[j].transform.localPosition = teamIconBack.transform.GetChild(j).gameObject.transform.localPosition;		
 					Vector3 temp_sc = teamIconBack.transform.GetChild(j).gameObject.transform.localScale;
 					temp_sc.x -= 5;
 					temp_sc.y -= 5;
-					teamHeroList[teamHeroList.Count - 1].transform.localScale = temp_sc;
-					teamHeroList[teamHeroList.Count - 1].GetComponent<ActorIndex>().Index = i;
-					teamHeroList[teamHeroList.Count - 1].GetComponent<UISprite>().spriteName = heroSpriteName + temp.GetInt("race");
+					teamHeroList[j].transform.localScale = temp_sc;
+					teamHeroList[j].GetComponent<ActorIndex>().Index = i;
+					teamHeroList[j].GetComponent<UISprite>().spriteName = heroSpriteName + temp.GetInt("race");
 					
 					Vector3 temp_temp_pos = heroIconList[i].transform.localPosition;
 					temp_temp_pos.z = 0;
@@ -120,19 +124,23 @@ public class ShowTeamInfo : MonoBehaviour
 				}
 			}
 		}
-		// Pads the list with hidden placeholders up to MaxTeamMembers so ReleaseActor can always
-		// index teamHeroList by slot. Placeholders carry Index -1, meaning no hero.
-		while(teamHeroList.Count< UserData.MaxTeamMembers)
+		// Fills the empty slots with hidden placeholders so ReleaseActor can always index
+		// teamHeroList by slot. Placeholders carry Index -1, meaning no hero.
+		for(int j = 0; j < UserData.MaxTeamMembers; j++)
 		{
-			teamHeroList.Add(Instantiate(teamHero, teamHero.transform.position, teamHero.transform.rotation) as GameObject);
-			teamHeroList[teamHeroList.Count - 1].transform.parent = teamHeroParent.transform;
-			teamHeroList[teamHeroList.Count - 1].transform.localPosition = teamIconBack.transform.GetChild(teamHeroList.Count - 1).gameObject.transform.localPosition;		
-			Vector3 temp_sc = teamIconBack.transform.GetChild(teamHeroList.Count - 1).gameObject.transform.localScale;
+			if(teamHeroList[j] != null)
+			{
+				continue;
+			}
+			teamHeroList[j] = Instantiate(teamHero, teamHero.transform.position, teamHero.transform.rotation) as GameObject;
+			teamHeroList[j].transform.parent = teamHeroParent.transform;
+			teamHeroList[j].transform.localPosition = teamIconBack.transform.GetChild(j).gameObject.transform.localPosition;		
+			Vector3 temp_sc = teamIconBack.transform.GetChild(j).gameObject.transform.localScale;
 			temp_sc.x -= 5;
 			temp_sc.y -= 5;
-			teamHeroList[teamHeroList.Count - 1].transform.localScale = temp_sc;
-			teamHeroList[teamHeroList.Count - 1].GetComponent<ActorIndex>().Index = -1;
-			teamHeroList[teamHeroList.Count - 1].SetActiveRecursively(false);
+			teamHeroList[j].transform.localScale = temp_sc;
+			teamHeroList[j].GetComponent<ActorIndex>().Index = -1;
+			teamHeroList[j].SetActiveRecursively(false);
 		}
 	}
 	
@@ -220,6 +228,8 @@ public class ShowTeamInfo : MonoBehaviour
 			heroIconList[i].GetComponent<UISprite>().spriteName = heroSpriteName + temp.GetInt("race");
 			heroIconList[i].GetComponent<ActorIndex>().Index = i;
 			heroIconList[i].SetActiveRecursively(true);
+			// The icon may now hold another hero: only an active slot below marks it in the team.
+			heroIconList[i].GetComponent<DragButton>().InTeamFlag = false;
 			
 			for(int j = 0; j < teamHeroList.Count; j++)
 			{
@@ -359,7 +369,7 @@ public class ShowTeamInfo : MonoBehaviour
 							return;
 						}
 					}
-					if(teamHeroList[i].GetComponent<ActorIndex>().Index != -1)
+					if(teamHeroList[i].active && teamHeroList[i].GetComponent<ActorIndex>().Index != -1)
 					{
 						heroIconList[teamHeroList[i].GetComponent<ActorIndex>().Index].GetComponent<DragButton>().InTeamFlag = false;
 					}
@@ -397,7 +407,8 @@ public class ShowTeamInfo : MonoBehaviour
 	{
 		for(int i = 0; i < teamHeroList.Count; i++)
 		{
-			if(teamHeroList[i].GetComponent<ActorIndex>().Index == actorIndex)
+			// A cancelled slot keeps its index while inactive; only the active slot holds the hero.
+			if(teamHeroList[i].active && teamHeroList[i].GetComponent<ActorIndex>().Index == actorIndex)
 			{
 				heroIconList[actorIndex].GetComponent<DragButton>().InTeamFlag = false;
 				heroInTeamInfo.transform.GetChild(i).gameObject.SetActiveRecursively(false);

@@ -77,17 +77,22 @@ public class OfficerTests : GameTest
 		Assert.Equal(750, Hero2.Gold);
 	}
 
-	[Fact]
-	public void TeamTakesADraggedHeroAndIsSavedUnlessEmpty()
+	[Theory]
+	[InlineData(new[] { 1, 0, 0 }, "TeamBack1", new[] { 1, 2, 0 }, true)]
+	[InlineData(new[] { 0, 0, 1 }, "TeamBack0", new[] { 2, 0, 1 }, true)]    // the team's hero in its own slot, not the first
+	[InlineData(new[] { 1, 0, 0 }, "TeamBack1", new[] { 1, 2, 0 }, false)]   // no UI camera: the drag goes through the main camera
+	public void TeamTakesADraggedHeroAndIsSavedUnlessEmpty(int[] team, string target, int[] saved, bool uiCamera)
 	{
+		Hero2.Team = team.ToList();
 		ButtonNetWorkFunction.LoadedSceneName = "Base_Array_Town";
 		LogInTo("hero2", "secret2", "TeamR", "Base_Hero_Team");
+		GameHost.Find("Camera").GetComponent<UICamera>().enabled = uiCamera;
 		Do("click HeroBack1");
 		Assert.Contains("label Name: Diao Chan", Screen);
-		Do("drag HeroBack1 TeamBack1");
+		Do("drag HeroBack1 " + target);
 		Do("click ButtonLeave");
 		Assert.Equal("Base_Array_Town", Scene);
-		Assert.Equal(new[] { 1, 2, 0 }, Hero2.Team);
+		Assert.Equal(saved, Hero2.Team);
 	}
 
 	[Fact]
@@ -101,6 +106,8 @@ public class OfficerTests : GameTest
 		Assert.Contains("演员在表演队伍，暂时无法解雇！", Screen);
 		Do("click TeamBack0", "click ButtonLeave");        // the team hero's own button takes it out
 		Assert.Contains("请至少保持1位演员在表演队列中", Screen);
+		Do("drag HeroBack0 TeamBack1", "click TeamBack1", "click ButtonLeave");   // and out of another slot
+		Assert.Equal("Base_Hero_Team", Scene);
 		Assert.Equal(new[] { 1, 0, 0 }, Hero2.Team);
 		Do("click HeroBack0", "click ButtonDropOut", "click ButtonDropOut");
 		Assert.Contains("您不能解雇所有人，请至少保留一人！", Screen);     // the main hero stays
@@ -111,6 +118,34 @@ public class OfficerTests : GameTest
 		Assert.DoesNotContain("label Name: Diao Chan", Screen);
 		Do("drag HeroBack0 TeamBack0", "click ButtonLeave", "wait 1");   // the hero taken out goes back
 		Assert.Equal("Base_Array_Town", Scene);
+	}
+
+	[Fact]
+	public void AfterADismissalTheHeroesMovedUpKeepTheirOwnTeamMarks()
+	{
+		Hero2.Heroes.Add(new GameServer.PlayerHero { HeroId = 3 });
+		Hero2.Heroes.Add(new GameServer.PlayerHero { HeroId = 4 });
+		Hero2.Team[1] = 3;
+		ButtonNetWorkFunction.LoadedSceneName = "Base_Array_Town";
+		LogInTo("hero2", "secret2", "TeamR", "Base_Hero_Team");
+		Do("click HeroBack1", "click ButtonDropOut", "click ButtonDropOut");   // Diao Chan: Guan Yu and Zhuge Liang move up
+		Do("drag HeroBack2 TeamBack2", "click ButtonLeave", "wait 1");       // Zhuge Liang, in Guan Yu's old place
+		Assert.Equal(new[] { 1, 3, 4 }, Hero2.Team);
+	}
+
+	[Fact]
+	public void TeamIsSavedAndLeftWhateverIsPressedMeanwhile()
+	{
+		ButtonNetWorkFunction.LoadedSceneName = "Base_Array_Town";
+		LogInTo("hero2", "secret2", "TeamR", "Base_Hero_Team");
+		lock (Server.Sync)
+			Do("drag HeroBack1 TeamBack1", "click ButtonLeave", "click HeroBack1", "click ButtonDropOut");   // while the save is sent
+		System.Threading.Thread.Sleep(200);
+		lock (Server.Sync)
+			Do("click HeroBack1", "click ButtonDropOut");     // while the save's reply joins the room
+		Do("wait 1");
+		Assert.Equal("Base_Array_Town", Scene);
+		Assert.Equal(new[] { 1, 2, 0 }, Hero2.Team);
 	}
 
 	[Fact]
