@@ -156,6 +156,12 @@ public class HeroExercise : MonoBehaviour {
 	
 	void OnButtonPress (GameObject obj){
 		
+		// While a request or the leave's join is in flight a press changes nothing, so its reply
+		// still finds the button that sent it.
+		if (netMessageBox.active){
+			return ;
+		}
+		
 		buttonObj = obj;
 		buttonAction = buttonObj.GetComponent<Button>().buttonAction;
 		
@@ -231,8 +237,11 @@ public class HeroExercise : MonoBehaviour {
 		// part of the join.
 		if (smartFox.LastJoinedRoom.Name == enumRoom.ToString())
 			Debug.Log ("You are already in this room!");
-		else
+		else{
+			// The waiting box stays up until OnJoin leaves the screen.
+			netMessageBox.SetActiveRecursively(true);
 			smartFox.Send(new JoinRoomRequest(enumRoom.ToString(), null, smartFox.LastJoinedRoom.Id));
+		}
 	}
 
 	/// <summary>

@@ -148,6 +148,21 @@ public class OfficerTests : GameTest
 		Assert.Equal(new[] { 1, 2, 0 }, Hero2.Team);
 	}
 
+	[Theory]
+	[InlineData("ExerciseR", "Base_Officer_Exercise", "ButtonExercise")]
+	[InlineData("RecruitR", "Base_Officer_Recruit", "ButtonRefresh")]
+	public void APressWhileLeavingDoesNotStopTheLeave(string room, string scene, string button)
+	{
+		ButtonNetWorkFunction.LoadedSceneName = "Base_Array_Town";
+		LogInTo("hero2", "secret2", room, scene);
+		int gold = Hero2.Gold;
+		lock (Server.Sync)
+			Do("click ButtonLeave", "click " + button);
+		Do("wait 1");
+		Assert.Equal("Base_Array_Town", Scene);
+		Assert.Equal(gold, Hero2.Gold);
+	}
+
 	[Fact]
 	public void HeroPanelShowsStatsWithItemsAndDismissesAllButTheMainHero()
 	{
