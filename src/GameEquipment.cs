@@ -66,6 +66,9 @@ public class GameEquipment : MonoBehaviour
 
     void Start()
     {
+        // Awake found no connection and goes back to login.
+        if (smartFox == null)
+            return;
         sprite = Resources.Load("Prefabs/Equipment/equipBack") as GameObject;
         RequestEqyipmentData();
     }

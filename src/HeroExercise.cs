@@ -56,6 +56,10 @@ public class HeroExercise : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	
+		// Awake found no connection and goes back to login.
+		if (smartFox == null){
+			return ;
+		}
 		showInfoScript = GetComponent<ShowInformation>();
 		RequestDataFromServer();
 	}

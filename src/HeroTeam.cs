@@ -50,6 +50,10 @@ public class HeroTeam : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	
+		// Awake found no connection and goes back to login.
+		if (smartFox == null){
+			return ;
+		}
 		showTeamInfoScript = GetComponent<ShowTeamInfo>();
 		RequestHeroTeamDataServer();
 	}

@@ -61,6 +61,10 @@ public class OfficerRecruit : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	
+		// Awake found no connection and goes back to login.
+		if (smartFox == null){
+			return ;
+		}
 		showInfoScript = GetComponent<ShowInformation>();
 		
 		RequestRecruitDataFromServer();
