@@ -63,9 +63,8 @@ public class Equipment : MonoBehaviour
                     else if (Input.GetTouch(i).phase == TouchPhase.Moved)
                     {
                         RayMoved(ray);
-                        // This assumes UICamera.mainCamera is set, even though the ray above falls
-                        // back to Camera.main when it is null.
-                        curPos = UICamera.mainCamera.ScreenToWorldPoint(Input.GetTouch(i).position);
+                        // Falls back to Camera.main without a UI camera, as the ray above does.
+                        curPos = (UICamera.mainCamera != null ? UICamera.mainCamera : Camera.main).ScreenToWorldPoint(Input.GetTouch(i).position);
                         showAttriBute(Input.GetTouch(i).position, ray);
                         Speed(curPos);
                         // Runs after showAttriBute so the tooltip closes in the same frame the
@@ -99,7 +98,7 @@ public class Equipment : MonoBehaviour
                 else if (Input.GetMouseButton(0))
                 {
                     RayMoved(ray);
-                    curPos = UICamera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
+                    curPos = (UICamera.mainCamera != null ? UICamera.mainCamera : Camera.main).ScreenToWorldPoint(Input.mousePosition);
                     showAttriBute(Input.mousePosition, ray);
                     Speed(curPos);
                     CloseAttriBute(ray);
@@ -175,7 +174,7 @@ public class Equipment : MonoBehaviour
                 v.x -= xr;
                 v.y += yr;
             }
-            v = UICamera.mainCamera.ScreenToWorldPoint(v);
+            v = (UICamera.mainCamera != null ? UICamera.mainCamera : Camera.main).ScreenToWorldPoint(v);
             // The z of -30 sits in front of the dragged icon at -25 so the tooltip is not hidden
             // behind it.
             v.z = -30;
@@ -267,6 +266,12 @@ public class Equipment : MonoBehaviour
                         // Releasing over the slot the drag began on just cancels the drag.
                         DeleteCur();
                     }
+                }
+                else if (netWork.GetComponent<GameEquipment>().curEquipment == this.gameObject && hit.collider.GetComponent<Equipment>() == null)
+                {
+                    // Over a collider that is no slot (a panel, a button) no slot acts, so the
+                    // slot the drag began on cancels it.
+                    DeleteCur();
                 }
             }
         }
@@ -402,8 +407,10 @@ public class Equipment : MonoBehaviour
 
     public void DeleteCur()
     {
-        // Destroys only the dragged copy. Any half-alpha tint set in RayMoved stays as it is.
+        // Destroys the dragged copy and takes the half-alpha tint set in RayMoved off the slot the
+        // drag began on.
         Destroy(netWork.GetComponent<GameEquipment>().curSpr);
+        netWork.GetComponent<GameEquipment>().curEquipment.transform.FindChild("equip").GetComponent<UISprite>().color = Color.white;
         netWork.GetComponent<GameEquipment>().curEquipment = null;
     }
 }

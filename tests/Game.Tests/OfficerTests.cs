@@ -181,8 +181,10 @@ public class OfficerTests : GameTest
 		Assert.Contains("label level: Lv:3", Screen);
 	}
 
-	[Fact]
-	public void ItemFromTheBagIsWornAndTheHerosStatsShowIt()
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]     // no UI camera: the drag goes through the main camera
+	public void ItemFromTheBagIsWornAndTheHerosStatsShowIt(bool uiCamera)
 	{
 		LogInTo("hero2", "secret2", "SceneR", "Base_Hero_Data");
 		Do("click ButtonTeam");
@@ -190,7 +192,10 @@ public class OfficerTests : GameTest
 		ButtonNetWorkFunction.LoadedSceneName = "Base_Equipment";
 		Do("click ButtonLeave", "wait 1");
 		Assert.Contains("label name: Zhao Yun", Screen);
+		GameHost.Find("Camera").GetComponent<UICamera>().enabled = uiCamera;
+		Do("drag equipBack0 playerAni");              // the sword over a collider that is no slot: the drag is cancelled
 		Do("drag equipBack(Clone)#0 equipBack1");     // the hat, from the bag onto the hat slot
+		Assert.DoesNotContain("Error", Log.ToString());
 		Assert.Equal(1, Hero2.Items.Single(i => i.Id == 2).HeroId);
 		Assert.Equal("I_Equip1", GameHost.Find("equipBack1").transform.FindChild("equip").GetComponent<UISprite>().spriteName);
 		Engine.LoadScene("Base_Hero_Data");
