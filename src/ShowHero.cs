@@ -129,6 +129,7 @@ public class ShowHero : MonoBehaviour
                     variableTextScript.DrawText(targetActor.GetComponent<BaseCharacter>().ActorName + "\n"
                                                 + heroList[heroList.Count - 1].GetComponent<BaseCharacter>().HeroInfoString());
                 }
+                offPos += heroInterval;
             }
         }
         else if (this.gameObject.GetComponent<OfficerRecruit>())

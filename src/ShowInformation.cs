@@ -269,6 +269,9 @@ public class ShowInformation : MonoBehaviour {
 			}
 			if(anf == null || anf == string.Empty)
 			{
+				// An entry without a model keeps its place with an empty object, as heroIndex
+				// reads heroList and the array at the same index.
+				heroList.Add(new GameObject());
 			    continue;
 			}
 			Debug.Log("2222222222222222222222222:*****" + anf);
@@ -277,9 +280,8 @@ public class ShowInformation : MonoBehaviour {
 			// Instantiate copies the prefab with the animation file name just set on it, so
 			// SetAniFileName must run first for each hero.
 			heroList.Add(Instantiate(heroPrefab, heroPrefab.transform.position, heroPrefab.transform.rotation) as GameObject);
-			// heroList[i] assumes one list entry per array index, which holds only while no
-			// earlier entry was skipped for an empty animation name and the list was empty on
-			// entry.
+			// heroList[i] assumes one list entry per array index, which holds while the list was
+			// empty on entry.
 			heroList[i].GetComponent<PlayAnimation>().ChangeAct(act_show);
 			Debug.Log("4444444444444444444");
 			heroList[i].transform.parent = transform;

@@ -28,6 +28,17 @@ public class OfficerTests : GameTest
 		Assert.Contains("该角色已经是队伍的一员了！", Screen);
 	}
 
+	[Fact]
+	public void AnOfficerWithoutAModelKeepsItsPlaceAndTheNextIsHired()
+	{
+		Server.Data.BaseHeroes.Single(h => h.Id == 3).HeroAnimation = "";
+		LogInTo("hero2", "secret2", "RecruitR", "Base_Officer_Recruit");
+		Do("click ButtonRefresh");
+		Assert.Contains("label Hp: 140", Screen);          // Guan Yu, shown without a model
+		Do("click ButtonHeroDown", "click ButtonHireHero");
+		Assert.Equal(4, Hero2.Heroes.Last().HeroId);      // Zhuge Liang
+	}
+
 	[Theory]
 	[InlineData(50, 4, "没有足够的金币了")]                       // the notice cannot be paid
 	[InlineData(150, 4, "没有足够的金币了")]                      // the notice can, the officer's price cannot
