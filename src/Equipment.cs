@@ -408,9 +408,10 @@ public class Equipment : MonoBehaviour
     public void DeleteCur()
     {
         // Destroys the dragged copy and takes the half-alpha tint set in RayMoved off the slot the
-        // drag began on.
+        // drag began on, unless a cancel in the delete box already ended the drag.
         Destroy(netWork.GetComponent<GameEquipment>().curSpr);
-        netWork.GetComponent<GameEquipment>().curEquipment.transform.FindChild("equip").GetComponent<UISprite>().color = Color.white;
+        if (netWork.GetComponent<GameEquipment>().curEquipment)
+            netWork.GetComponent<GameEquipment>().curEquipment.transform.FindChild("equip").GetComponent<UISprite>().color = Color.white;
         netWork.GetComponent<GameEquipment>().curEquipment = null;
     }
 }
