@@ -28,6 +28,17 @@ public class OfficerTests : GameTest
 		Assert.Contains("该角色已经是队伍的一员了！", Screen);
 	}
 
+	[Fact]
+	public void AnOfficerWithoutAModelKeepsItsPlaceAndTheNextIsHired()
+	{
+		Server.Data.BaseHeroes.Single(h => h.Id == 3).HeroAnimation = "";
+		LogInTo("hero2", "secret2", "RecruitR", "Base_Officer_Recruit");
+		Do("click ButtonRefresh");
+		Assert.Contains("label Hp: 140", Screen);          // Guan Yu, shown without a model
+		Do("click ButtonHeroDown", "click ButtonHireHero");
+		Assert.Equal(4, Hero2.Heroes.Last().HeroId);      // Zhuge Liang
+	}
+
 	[Theory]
 	[InlineData(50, 4, "没有足够的金币了")]                       // the notice cannot be paid
 	[InlineData(150, 4, "没有足够的金币了")]                      // the notice can, the officer's price cannot
@@ -77,17 +88,22 @@ public class OfficerTests : GameTest
 		Assert.Equal(750, Hero2.Gold);
 	}
 
-	[Fact]
-	public void TeamTakesADraggedHeroAndIsSavedUnlessEmpty()
+	[Theory]
+	[InlineData(new[] { 1, 0, 0 }, "TeamBack1", new[] { 1, 2, 0 }, true)]
+	[InlineData(new[] { 0, 0, 1 }, "TeamBack0", new[] { 2, 0, 1 }, true)]    // the team's hero in its own slot, not the first
+	[InlineData(new[] { 1, 0, 0 }, "TeamBack1", new[] { 1, 2, 0 }, false)]   // no UI camera: the drag goes through the main camera
+	public void TeamTakesADraggedHeroAndIsSavedUnlessEmpty(int[] team, string target, int[] saved, bool uiCamera)
 	{
+		Hero2.Team = team.ToList();
 		ButtonNetWorkFunction.LoadedSceneName = "Base_Array_Town";
 		LogInTo("hero2", "secret2", "TeamR", "Base_Hero_Team");
+		GameHost.Find("Camera").GetComponent<UICamera>().enabled = uiCamera;
 		Do("click HeroBack1");
 		Assert.Contains("label Name: Diao Chan", Screen);
-		Do("drag HeroBack1 TeamBack1");
+		Do("drag HeroBack1 " + target);
 		Do("click ButtonLeave");
 		Assert.Equal("Base_Array_Town", Scene);
-		Assert.Equal(new[] { 1, 2, 0 }, Hero2.Team);
+		Assert.Equal(saved, Hero2.Team);
 	}
 
 	[Fact]
@@ -101,6 +117,8 @@ public class OfficerTests : GameTest
 		Assert.Contains("演员在表演队伍，暂时无法解雇！", Screen);
 		Do("click TeamBack0", "click ButtonLeave");        // the team hero's own button takes it out
 		Assert.Contains("请至少保持1位演员在表演队列中", Screen);
+		Do("drag HeroBack0 TeamBack1", "click TeamBack1", "click ButtonLeave");   // and out of another slot
+		Assert.Equal("Base_Hero_Team", Scene);
 		Assert.Equal(new[] { 1, 0, 0 }, Hero2.Team);
 		Do("click HeroBack0", "click ButtonDropOut", "click ButtonDropOut");
 		Assert.Contains("您不能解雇所有人，请至少保留一人！", Screen);     // the main hero stays
@@ -111,6 +129,49 @@ public class OfficerTests : GameTest
 		Assert.DoesNotContain("label Name: Diao Chan", Screen);
 		Do("drag HeroBack0 TeamBack0", "click ButtonLeave", "wait 1");   // the hero taken out goes back
 		Assert.Equal("Base_Array_Town", Scene);
+	}
+
+	[Fact]
+	public void AfterADismissalTheHeroesMovedUpKeepTheirOwnTeamMarks()
+	{
+		Hero2.Heroes.Add(new GameServer.PlayerHero { HeroId = 3 });
+		Hero2.Heroes.Add(new GameServer.PlayerHero { HeroId = 4 });
+		Hero2.Team[1] = 3;
+		ButtonNetWorkFunction.LoadedSceneName = "Base_Array_Town";
+		LogInTo("hero2", "secret2", "TeamR", "Base_Hero_Team");
+		Do("click HeroBack1", "click ButtonDropOut", "click ButtonDropOut");   // Diao Chan: Guan Yu and Zhuge Liang move up
+		Do("drag HeroBack2 TeamBack2", "click ButtonLeave", "wait 1");       // Zhuge Liang, in Guan Yu's old place
+		Assert.Equal(new[] { 1, 3, 4 }, Hero2.Team);
+	}
+
+	[Fact]
+	public void TeamIsSavedAndLeftWhateverIsPressedMeanwhile()
+	{
+		ButtonNetWorkFunction.LoadedSceneName = "Base_Array_Town";
+		LogInTo("hero2", "secret2", "TeamR", "Base_Hero_Team");
+		lock (Server.Sync)
+			Do("drag HeroBack1 TeamBack1", "click ButtonLeave", "click HeroBack1", "click ButtonDropOut");   // while the save is sent
+		System.Threading.Thread.Sleep(200);
+		lock (Server.Sync)
+			Do("click HeroBack1", "click ButtonDropOut");     // while the save's reply joins the room
+		Do("wait 1");
+		Assert.Equal("Base_Array_Town", Scene);
+		Assert.Equal(new[] { 1, 2, 0 }, Hero2.Team);
+	}
+
+	[Theory]
+	[InlineData("ExerciseR", "Base_Officer_Exercise", "ButtonExercise")]
+	[InlineData("RecruitR", "Base_Officer_Recruit", "ButtonRefresh")]
+	public void APressWhileLeavingDoesNotStopTheLeave(string room, string scene, string button)
+	{
+		ButtonNetWorkFunction.LoadedSceneName = "Base_Array_Town";
+		LogInTo("hero2", "secret2", room, scene);
+		int gold = Hero2.Gold;
+		lock (Server.Sync)
+			Do("click ButtonLeave", "click " + button);
+		Do("wait 1");
+		Assert.Equal("Base_Array_Town", Scene);
+		Assert.Equal(gold, Hero2.Gold);
 	}
 
 	[Fact]
@@ -131,8 +192,10 @@ public class OfficerTests : GameTest
 		Assert.Contains("label level: Lv:3", Screen);
 	}
 
-	[Fact]
-	public void ItemFromTheBagIsWornAndTheHerosStatsShowIt()
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]     // no UI camera: the drag goes through the main camera
+	public void ItemFromTheBagIsWornAndTheHerosStatsShowIt(bool uiCamera)
 	{
 		LogInTo("hero2", "secret2", "SceneR", "Base_Hero_Data");
 		Do("click ButtonTeam");
@@ -140,7 +203,10 @@ public class OfficerTests : GameTest
 		ButtonNetWorkFunction.LoadedSceneName = "Base_Equipment";
 		Do("click ButtonLeave", "wait 1");
 		Assert.Contains("label name: Zhao Yun", Screen);
+		GameHost.Find("Camera").GetComponent<UICamera>().enabled = uiCamera;
+		Do("drag equipBack0 playerAni");              // the sword over a collider that is no slot: the drag is cancelled
 		Do("drag equipBack(Clone)#0 equipBack1");     // the hat, from the bag onto the hat slot
+		Assert.DoesNotContain("Error", Log.ToString());
 		Assert.Equal(1, Hero2.Items.Single(i => i.Id == 2).HeroId);
 		Assert.Equal("I_Equip1", GameHost.Find("equipBack1").transform.FindChild("equip").GetComponent<UISprite>().spriteName);
 		Engine.LoadScene("Base_Hero_Data");
