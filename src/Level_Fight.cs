@@ -277,7 +277,7 @@ public class Level_Fight : MonoBehaviour
 					Invoke("ShowResult",1.0f);
 				}
 			}
-			else if (currentHp < UserData.TotalHurt)
+			else if (currentHp <= UserData.TotalHurt)
 			{
 				currentHp += 10;
 				if(currentHp >= UserData.TotalHurt)

@@ -90,6 +90,17 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
+	public void LevelShowWhoseCounterStandsAtTheHurtWhenItEndsOpensTheResult()
+	{
+		Open("CityR", "Base_Array_City");
+		Do("click Folder0", "click Level0");
+		// The audience's reactions move the counter; here it stands at the hurt when the show is skipped.
+		All<Level_Fight>()[0].CurrentHp = UserData.TotalHurt;
+		Do("click ButtonSkipFight", "wait 6");
+		Assert.StartsWith(Msg(105), Text("Label"));
+	}
+
+	[Fact]
 	public void LevelOfAnEarlierChapterIsPlayedAndReportedAsThatChapter()
 	{
 		GameServer.Player hero2 = Server.FindPlayer("hero2");
