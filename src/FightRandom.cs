@@ -107,9 +107,10 @@ public class FightRandom : MonoBehaviour
         // The row at enemyIndex must exist. OnButtonPress checks the index against
         // RandomData.Count before calling.
         int tmp = UserData.RandomData.GetSFSObject(enemyIndex).GetInt("uId");
-        // A uId of 0 sends nothing.
+        // A uId of 0 sends nothing, and hides the wait box that OnButtonPress showed.
         if (tmp == 0)
         {
+            netMessageBox.SetActiveRecursively(false);
             return;
         }
         sendData.PutInt("id", tmp);

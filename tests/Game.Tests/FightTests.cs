@@ -166,6 +166,18 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
+	public void RandomFightOnARowWithoutAPlayerSendsNothingAndLeavesTheOtherRowsFree()
+	{
+		Open("FightRR", "Base_Array_Fight");
+		UserData.RandomData.GetSFSObject(GameHost.Find("Button#0").GetComponent<ActorIndex>().Index).PutInt("uId", 0);
+		Do("click Button#0");
+		Assert.Null(GameHost.Find("NetMessageBox"));
+		Assert.Empty(All<CreateFightingHero>());
+		Do("click Button#1", "click ButtonSkipFight", "wait 3");
+		Assert.Single(All<CreateFightingHero>());
+	}
+
+	[Fact]
 	public void NewAccountsRandomFightEndsWithItsResult()
 	{
 		lock (Server.Sync)
