@@ -257,9 +257,10 @@ public class AnimationLoad : MonoBehaviour
 						if (frame >= actFrames [action]) {
 								frame = 0;
 						}
-						// The new frame starts with its full stored duration. A duration of 0
-						// behaves like 1, because the next tick decrements it below 1.
-						currentFrames [action] = (short)(frame | (frmDurations [action] [frame] << 10));
+						// The new frame starts with its full stored duration, masked to 6 bits. A
+						// duration of 0 counts as 1, so that frame 0 never packs to 0, the value of
+						// an action never started.
+						currentFrames [action] = (short)(frame | (Mathf.Max (frmDurations [action] [frame] & 0x3f, 1) << 10));
 				} else {
 						currentFrames [action] = (short)(frame | (frameDuration << 10));
 				}

@@ -59,6 +59,25 @@ public class UITests : GameTest
 		Assert.DoesNotContain("Error", Log.ToString());
 	}
 
+	[Fact]
+	public void AnimationWhoseFirstFrameLastsNoTicksKeepsLooping()
+	{
+		// An .xani on the title's module: two frames of one module each, one action playing both with stored durations 0.
+		byte[] ani = { 0, 14, (byte)'M', (byte)'_', (byte)'T', (byte)'i', (byte)'t', (byte)'l', (byte)'e', (byte)'.', (byte)'m', (byte)'o', (byte)'d', (byte)'u', (byte)'l', (byte)'e',
+			0, 2, 0, 1, 0, 0, 0xff, 0xe0, 0xff, 0xf0, 0, 1, 0, 1, 0xff, 0xe0, 0xff, 0xf0,
+			0, 1, 0, 0, 0, 2, 0, 0, 0, 0, 1, 0 };
+		PlayAnimation player = new GameObject("Ani").AddComponent<PlayAnimation>();
+		player.aniFileName = new TextAsset(ani);
+		Do("wait 0.5");
+		bool[] shown = new bool[2];
+		for (int i = 0; i < 4; i++)
+		{
+			Do("wait 0.1");
+			shown[player.GetAni(0)] = true;
+		}
+		Assert.Equal(new[] { true, true }, shown);
+	}
+
 	[Theory]
 	[InlineData("System_Title", true, "System_Login")]
 	[InlineData("System_Title1", true, "System_Title1")]
