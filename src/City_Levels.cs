@@ -61,6 +61,7 @@ public class City_Levels : MonoBehaviour
 				else
 				{
 					ui.spriteName = "u" + name;
+					currentLevelFlag = true;
 				}
 				initFlag = false;
 			}

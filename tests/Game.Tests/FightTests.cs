@@ -43,6 +43,16 @@ public class FightTests : GameTest
 		Do("click Folder0");
 		Assert.Equal("Folder_0", Scene);
 		Assert.Equal(new[] { "uLevel", "Level" }, new[] { Sprite("Level0"), Sprite("Level1") });
+		// The current level pulses; the others keep their size.
+		System.Collections.Generic.HashSet<Vector3> current = new System.Collections.Generic.HashSet<Vector3>(), next = new System.Collections.Generic.HashSet<Vector3>();
+		for (int i = 0; i < 4; i++)
+		{
+			Do("wait 0.1");
+			current.Add(GameHost.Find("Level0").transform.localScale);
+			next.Add(GameHost.Find("Level1").transform.localScale);
+		}
+		Assert.True(current.Count > 1);
+		Assert.Single(next);
 		Do("click Level1");
 		Assert.Null(GameHost.Find("Show"));
 	}
