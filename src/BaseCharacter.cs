@@ -298,6 +298,18 @@ public class BaseCharacter : MonoBehaviour
 		}
 	}
 	
+	public float InitHp {
+		get {
+			return initHp;
+		}
+	}
+	
+	public float InitSp {
+		get {
+			return initSp;
+		}
+	}
+	
 	public float PhyDef {
 		get {
 			return phyDef;

@@ -81,6 +81,8 @@ public class FlexBar : MonoBehaviour
         switch (barType)
         {
             case BarType.healthBar:
+                hp = owner.GetComponent<BaseCharacter>().HP;
+                initHp = owner.GetComponent<BaseCharacter>().InitHp;
                 if (hp > 0)
                 {
                     barCurrentWidth = (int)((hp / initHp) * flexBarInitWidth);
@@ -91,6 +93,8 @@ public class FlexBar : MonoBehaviour
                 }
                 break;
             case BarType.manaBar:
+                sp = owner.GetComponent<BaseCharacter>().SP;
+                initSp = owner.GetComponent<BaseCharacter>().InitSp;
                 if (sp > 0)
                 {
                     barCurrentWidth = (int)((sp / initSp) * flexBarInitWidth);
