@@ -31,6 +31,7 @@ public class Fight_TeamPerson : Base_TeamPerson
         dodgeLable = transform.FindChild("Dodge");
         ani = attack.GetComponent<PlayAnimation>();
         attack.SetActiveRecursively(false);
+        clipsLable = transform.FindChild("Clips").GetComponent<UILabel>();
     }
 
     void Update()
@@ -82,13 +83,14 @@ public class Fight_TeamPerson : Base_TeamPerson
         dodgeLable.localScale += lbScale;
         if(dodgeLable.localScale.x >= 5f)
         {
-            // Reversing the sign makes the label shrink from now on; lbScale stays reversed after
-            // the effect ends.
+            // Reversing the sign makes the label shrink from now on; it is turned back when the
+            // effect ends, so the next dodge grows the label again.
             lbScale = -lbScale;
         }
         if(dodgeLable.localScale.x <= 0f)
         {
             CancelInvoke("ShowDodge");
+            lbScale = -lbScale;
         }
     }
 }
