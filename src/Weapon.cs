@@ -13,11 +13,13 @@ public class Weapon : MonoBehaviour
     private Transform critLable;       //暴击显示面板
     private Transform imgClip;         //弹夹
     private Vector3 imgScale;          //面板大小
-    private float lbScale;             //暴击扩大大小
+    private float lbScale = 1;         //暴击扩大大小
 
     void Start()
     {
         critLable = transform.FindChild("Crit");
+        imgClip = transform.FindChild("Clip");
+        imgScale = imgClip.localScale;
     }
 
     public void ChangeClip(bool isUsed)
@@ -30,16 +32,17 @@ public class Weapon : MonoBehaviour
         {
             clip++;
         }
-        // clip / allClip is integer division, so the result is 0 or 1, for example 3/6 gives 0,
-        // and allClip of 0 throws.
-        float scale = clip / allClip;               //改变弹夹剩余空间
+        // The share of the clip left, for example 3/6 gives 0.5, is the clip image's share of its
+        // width at Start; with allClip not yet set the image is empty.
+        float scale = allClip > 0 ? (float)clip / allClip : 0;               //改变弹夹剩余空间
+        imgClip.localScale = new Vector3(imgScale.x * scale, imgScale.y, imgScale.z);
     }
 
     //攻击时添加暴击特效
     public void DoCrit()
     {
-        // Scales the Crit label by lbScale every 0.1 s; lbScale starts at 0, so the label does not
-        // change size until lbScale is given a value.
+        // Grows the Crit label by lbScale every 0.1 s until x reaches 5, then shrinks it back and
+        // stops at 0 or below, with lbScale turned back for the next crit.
         InvokeRepeating("ShowCrit", 0, 0.1f);
     }
     private void ShowCrit()
@@ -52,6 +55,7 @@ public class Weapon : MonoBehaviour
         if (critLable.localScale.x <= 0f)
         {
             CancelInvoke("ShowCrit");
+            lbScale = -lbScale;
         }
     }
 
