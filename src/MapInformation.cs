@@ -207,16 +207,16 @@ public class MapInformation : MonoBehaviour {
                 if(Random.Range(0, 2) == 0) {
                     return GetSubWayPointPostion(new Vector2(point.x, point.y - span), subIndex, roadNumberInWayPoint);
                 }
-            }else if(point.y == row - span) { //从顶部置出
+            }else if(point.y == row - 1) { //从顶部置出
                 if(Random.Range(0, 2) == 0) {
                     return GetSubWayPointPostion(new Vector2(point.x, point.y + span), subIndex, roadNumberInWayPoint);
                 }
             }
             return GetSubWayPointPostion(new Vector2(point.x - span, point.y), subIndex, roadNumberInWayPoint);
-        }else if(point.x == col - span) {
+        }else if(point.x == col - 1) {
             if(point.y == 0) {   //出底部置出
                 return GetSubWayPointPostion(new Vector2(point.x, point.y - span), subIndex, roadNumberInWayPoint);
-            }else if(point.y == row - span) { //从顶部置出
+            }else if(point.y == row - 1) { //从顶部置出
                 return GetSubWayPointPostion(new Vector2(point.x, point.y + span), subIndex, roadNumberInWayPoint);
             }else
                 return GetSubWayPointPostion(new Vector2(point.x + span, point.y), subIndex, roadNumberInWayPoint);
