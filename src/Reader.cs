@@ -21,7 +21,7 @@ public class Reader
 		public void Read (byte[] bs, int index, int count)
 		{
 				// Bytes are consumed in order from a shared cursor. Reading past the end throws.
-				for (int i=index; i<count; i++) {
+				for (int i=index; i<index+count; i++) {
 						bs [i] = bytes [num++];	
 				}
 		}
