@@ -20,6 +20,7 @@ public class BaseAudience : MonoBehaviour {
 	private PlayAnimation playAni;
 	private bool pkFlag = false;
 	private bool pkEndFlag = false;
+	private int fixedSteps;
 	
 	private void Start () {
 		// Share of total HP taken as hurt, as a percentage; e.g. 300 hurt of 1000 HP gives 30, so
@@ -69,9 +70,9 @@ public class BaseAudience : MonoBehaviour {
 			break;
 		}
 		
-		// Frame count is used rather than a timer, so the reaction rate follows the fixed-update
-		// rate.
-		if (!isShowed && Time.frameCount % 100 == 0)
+		// Fixed steps are counted rather than frames or a timer, so the reaction rate follows the
+		// fixed-update rate.
+		if (!isShowed && ++fixedSteps % 100 == 0)
 			Evaluate();
 	}
 	
