@@ -45,6 +45,9 @@ public class FightNetWork : MonoBehaviour
 
 		private void Start ()
 		{
+				// Awake found no connection and goes back to login.
+				if (smartFox == null)
+						return;
 				// Request fight
 				RequestFightRankFromServer ();
 		}

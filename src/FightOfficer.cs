@@ -50,6 +50,9 @@ public class FightOfficer : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
+		// Awake found no connection and goes back to login.
+		if (smartFox == null)
+			return;
 		// Pages start at index 0.
 		RequestFightRankDataFromServer(0);
 	}

@@ -61,6 +61,9 @@ public class FightPlayer : MonoBehaviour
 
 	void Start()
 	{
+        // Awake found no connection and goes back to login.
+        if (smartFox == null)
+            return;
         // Asks for page 0 of the ranking. The reply arrives as a "fightData" extension response.
         RequestFightRankDataFromServer(0);
 	}

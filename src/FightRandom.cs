@@ -65,6 +65,9 @@ public class FightRandom : MonoBehaviour
     void Start()
     {
         showInfoScript = gameObject.GetComponent<ShowInformation>();
+        // Awake found no connection and goes back to login.
+        if (smartFox == null)
+            return;
         RequestFightRankDataFromServer();
     }
 

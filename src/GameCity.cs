@@ -53,6 +53,9 @@ public class GameCity : MonoBehaviour
 	void Start ()
 	{		
 		levels = GetComponent<Level_Levels>();
+		// Awake found no connection and goes back to login.
+		if(smartFox == null)
+			return;
 		RequestCityDataFromServer();
 	}
 	void FixedUpdate()
