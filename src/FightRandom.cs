@@ -65,6 +65,9 @@ public class FightRandom : MonoBehaviour
     void Start()
     {
         showInfoScript = gameObject.GetComponent<ShowInformation>();
+        // Awake found no connection and goes back to login.
+        if (smartFox == null)
+            return;
         RequestFightRankDataFromServer();
     }
 
@@ -107,9 +110,10 @@ public class FightRandom : MonoBehaviour
         // The row at enemyIndex must exist. OnButtonPress checks the index against
         // RandomData.Count before calling.
         int tmp = UserData.RandomData.GetSFSObject(enemyIndex).GetInt("uId");
-        // A uId of 0 sends nothing.
+        // A uId of 0 sends nothing, and hides the wait box that OnButtonPress showed.
         if (tmp == 0)
         {
+            netMessageBox.SetActiveRecursively(false);
             return;
         }
         sendData.PutInt("id", tmp);

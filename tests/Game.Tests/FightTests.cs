@@ -43,6 +43,16 @@ public class FightTests : GameTest
 		Do("click Folder0");
 		Assert.Equal("Folder_0", Scene);
 		Assert.Equal(new[] { "uLevel", "Level" }, new[] { Sprite("Level0"), Sprite("Level1") });
+		// The current level pulses; the others keep their size.
+		System.Collections.Generic.HashSet<Vector3> current = new System.Collections.Generic.HashSet<Vector3>(), next = new System.Collections.Generic.HashSet<Vector3>();
+		for (int i = 0; i < 4; i++)
+		{
+			Do("wait 0.1");
+			current.Add(GameHost.Find("Level0").transform.localScale);
+			next.Add(GameHost.Find("Level1").transform.localScale);
+		}
+		Assert.True(current.Count > 1);
+		Assert.Single(next);
 		Do("click Level1");
 		Assert.Null(GameHost.Find("Show"));
 	}
@@ -87,6 +97,17 @@ public class FightTests : GameTest
 		Assert.DoesNotContain("Exception", Log.ToString());
 		Assert.Equal(new[] { 0, 1, 20, 10, 40 }, new[] { hero2.Folder, hero2.FolderLevel, hero2.Experience - before[0], hero2.Gold - before[1], hero2.Silver - before[2] });
 		Assert.Equal("Level", Sprite("Level2"));
+	}
+
+	[Fact]
+	public void LevelShowWhoseCounterStandsAtTheHurtWhenItEndsOpensTheResult()
+	{
+		Open("CityR", "Base_Array_City");
+		Do("click Folder0", "click Level0");
+		// The audience's reactions move the counter; here it stands at the hurt when the show is skipped.
+		All<Level_Fight>()[0].CurrentHp = UserData.TotalHurt;
+		Do("click ButtonSkipFight", "wait 6");
+		Assert.StartsWith(Msg(105), Text("Label"));
 	}
 
 	[Fact]
@@ -152,6 +173,18 @@ public class FightTests : GameTest
 		Assert.Equal(82, All<CreateFightingHero>()[0].CurrentHp);
 		Assert.Equal(Msg(103) + Msg(28) + "20", Text("Label"));
 		Assert.Equal(new[] { 4, 10, 4 }, new[] { hero2.Level, hero2.Experience, hero2.Heroes.Single(h => h.MainHero == 1).CurrentLevel });
+	}
+
+	[Fact]
+	public void RandomFightOnARowWithoutAPlayerSendsNothingAndLeavesTheOtherRowsFree()
+	{
+		Open("FightRR", "Base_Array_Fight");
+		UserData.RandomData.GetSFSObject(GameHost.Find("Button#0").GetComponent<ActorIndex>().Index).PutInt("uId", 0);
+		Do("click Button#0");
+		Assert.Null(GameHost.Find("NetMessageBox"));
+		Assert.Empty(All<CreateFightingHero>());
+		Do("click Button#1", "click ButtonSkipFight", "wait 3");
+		Assert.Single(All<CreateFightingHero>());
 	}
 
 	[Fact]
