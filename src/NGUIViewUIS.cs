@@ -5,7 +5,7 @@ public class NGUIViewUIS : MonoBehaviour
 {
     UIStretch mUIStretch;
     Vector3 scale;
-    float currentValeu;
+    float currentValue;
     Vector2 currentSize;
     // Use this for initialization
     void Start()
@@ -27,7 +27,7 @@ public class NGUIViewUIS : MonoBehaviour
         }
     }
 
-    bool isStart()
+    bool IsScaleNonUniform()
     {
         // A non-uniform scale means stretching has distorted the object.
         if (scale.x != scale.y || scale.x != scale.z || scale.y != scale.z)
@@ -41,7 +41,7 @@ public class NGUIViewUIS : MonoBehaviour
     void delayedUpdate()
     {
         scale = this.transform.localScale;
-        if (isStart())
+        if (IsScaleNonUniform())
         {
             //开始状态
             Debug.Log(true);
