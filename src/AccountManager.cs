@@ -19,7 +19,7 @@ public class AccountManager : MonoBehaviour
     private SmartFox smartFox;
     private GameObject buttonObj;
     private Button.ButtonActions buttonAction;
-    private bool flag;
+    private bool accountRequested;
 
     void Awake()
     {
@@ -111,7 +111,7 @@ public class AccountManager : MonoBehaviour
         }
         else
         {
-            if (flag)
+            if (accountRequested)
             {
                 if (obj.GetBool("result"))
                 {
@@ -121,7 +121,7 @@ public class AccountManager : MonoBehaviour
                 {
                     messageBox.GetComponent<UILabel>().text = this.gameObject.GetComponent<StaticMessage>().GetMessage(172);
                 }
-                flag = false;
+                accountRequested = false;
             }
         }
     }
@@ -138,7 +138,7 @@ public class AccountManager : MonoBehaviour
                 if (CheckLegality())
                 {
                     RequestAccountFromServer();
-                    flag = true;
+                    accountRequested = true;
                 }
                 break;
             case Button.ButtonActions.ButtonLeave:
