@@ -75,9 +75,9 @@ public class ButtonFunction : MonoBehaviour
 	private PlayAnimation playAni = null;
 	private int folder; //当前章节
 	private int level; //当前关卡
-	private bool flag = false; //挑战神像标志位
+	private bool pressed = false; //挑战神像标志位
 	private bool buttonDownflag = false; //按下标志位
-	private int index = 0; //按住时的计数
+	private int pressFrames = 0; //按住时的计数
 	void Awake()
 	{
 		if(buttonType == ButtonType.ButtonShowChildren)
@@ -101,20 +101,20 @@ public class ButtonFunction : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// A hit only sets flag; Function runs on the eighth Update after the hit, so the press
+	/// A hit only sets pressed; Function runs on the eighth Update after the hit, so the press
 	/// animation sent by OnClick can play first, and isClicked stays true for those frames.
 	/// </summary>
 	void Update () 
 	{
-		if(flag)
+		if(pressed)
 		{
-			index ++;
+			pressFrames ++;
 			// Counts frames, not seconds: at 60 fps the action fires about 0.13 s after the press.
-			if(index >=8)
+			if(pressFrames >=8)
 			{
 				Function();
-				flag = false;
-				index = 0;
+				pressed = false;
+				pressFrames = 0;
 				ButtonFunction.isClicked = false;
 			}
 		}
@@ -185,7 +185,7 @@ public class ButtonFunction : MonoBehaviour
 			if(hit.collider == this.collider) 
 			{
 				gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-				flag = true;
+				pressed = true;
 				ButtonFunction.isClicked = true;
 			}
 		}	
@@ -457,11 +457,11 @@ public class ButtonFunction : MonoBehaviour
 					gameObject.transform.parent.GetChild(i).gameObject.GetComponent<PlayAnimation>().ChangeAct(23);
 				}
 			}
-			GameObject testedNetWork = GameObject.FindWithTag("NetWork").gameObject;
+			GameObject rankingNetWork = GameObject.FindWithTag("NetWork").gameObject;
 			// Page index times records per page plus row index. Example: page 2, 10 per page, row
 			// 3 gives 23.
-			int index = testedNetWork.GetComponent<RankingBar>().GetCurrentPage() * testedNetWork.GetComponent<RankingBar>().GetRecordCount() + gameObject.GetComponent<RankingBarIndex>().GetIndex();
-			testedNetWork.GetComponent<RankingBar>().SetTargetId(index);
+			int index = rankingNetWork.GetComponent<RankingBar>().GetCurrentPage() * rankingNetWork.GetComponent<RankingBar>().GetRecordCount() + gameObject.GetComponent<RankingBarIndex>().GetIndex();
+			rankingNetWork.GetComponent<RankingBar>().SetTargetId(index);
 			break;
 			case ButtonType.ButtonOK_SMS:
 			gameObject.transform.parent.gameObject.SetActiveRecursively(false);
