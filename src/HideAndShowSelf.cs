@@ -3,19 +3,19 @@ using Sfs2X.Entities.Data;
 public class HideAndShowSelf : MonoBehaviour {
 
 	public InConstructionButton buttonType;
-	private bool flag = false;
+	private bool decided = false;
 	
 	void Start () {
 		
 	}
 	/// <summary>
-	/// Runs until the building list is loaded, then decides once; flag stops any later pass.
+	/// Runs until the building list is loaded, then decides once; decided stops any later pass.
 	/// </summary>
 	void FixedUpdate()
 	{
 		if(UserData.InitConsFlag)//判断建筑物是否已经被载入
 		{
-			if(flag)
+			if(decided)
 			{
 				return;
 			}
@@ -66,7 +66,7 @@ public class HideAndShowSelf : MonoBehaviour {
 					}
 		    	}
 		    }
-			flag = true;
+			decided = true;
 		}
 	}
 }
