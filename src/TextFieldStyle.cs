@@ -18,7 +18,7 @@ public class TextFieldStyle : MonoBehaviour {
 	public Vector2 RectWH;
 	public int maxLength;
 	private Vector3 pos;
-	private bool flag = false;
+	private bool posFrozen = false;
 	private int count = 0;
 	private GameObject Text;
 	
@@ -33,7 +33,7 @@ public class TextFieldStyle : MonoBehaviour {
 	
 	private void Update () {
 		if (Text) {
-			if (flag)
+			if (posFrozen)
 				return;
 			
 			// Once samples the position for 3 frames and then freezes it, letting the text settle
@@ -42,7 +42,7 @@ public class TextFieldStyle : MonoBehaviour {
 				pos = Text.transform.position;
 				count++;
 				if (count >= 3)
-					flag = true;
+					posFrozen = true;
 			} else if (tfs == TextFieldStyleEnum.Always) {
 				pos = Text.transform.position;
 			}

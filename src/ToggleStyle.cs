@@ -14,7 +14,7 @@ public class ToggleStyle : MonoBehaviour {
 	public Vector2 RectWH;
 	public string str;
 	private Vector3 pos;
-	private bool flag = false;
+	private bool posFrozen = false;
 	private int count = 0;
 	private GameObject Text;
 	
@@ -27,7 +27,7 @@ public class ToggleStyle : MonoBehaviour {
 	
 	private void Update () {
 		if (Text) {
-			if (flag)
+			if (posFrozen)
 				return;
 			
 			// Samples the position for 3 frames, then stops updating it.
@@ -35,7 +35,7 @@ public class ToggleStyle : MonoBehaviour {
 				pos = Text.transform.position;
 				count++;
 				if (count >= 3)
-					flag = true;
+					posFrozen = true;
 			} else if (tfs == ToggleStyleEnum.Always) {
 				pos = Text.transform.position;
 			}
