@@ -15,7 +15,7 @@ public class GameName : MonoBehaviour
     private string cmd;
     private SmartFox smartFox;
     private GameObject buttonObj;
-    private Button.ButtonActions button;
+    private Button.ButtonActions buttonAction;
     private bool running = false;
     //剧情过后播放的动画
     public GameObject mex;
@@ -85,7 +85,7 @@ public class GameName : MonoBehaviour
         if (buttonObj)
         {
             this.UnregisterSFSSceneCallbacks();
-            buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(this.button);
+            buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(this.buttonAction);
             buttonObj = null;
         }
     }
@@ -160,8 +160,8 @@ public class GameName : MonoBehaviour
     private void OnButtonPress(GameObject obj)
     {
         buttonObj = obj;
-        button = buttonObj.GetComponent<Button>().buttonAction;
-        switch (button)
+        buttonAction = buttonObj.GetComponent<Button>().buttonAction;
+        switch (buttonAction)
         {
             case Button.ButtonActions.ButtonLoadScene:
                 harmonious(mex.GetComponent<UIInput>().text);
@@ -215,7 +215,7 @@ public class GameName : MonoBehaviour
     /// <summary>
     /// The argument is not used; the text is read from the input box directly.
     /// </summary>
-    public void harmonious(string fsdf)
+    public void harmonious(string text)
     {
         ISFSObject sfsObject = new SFSObject();
         sfsObject.PutUtfString("message", mex.GetComponent<UIInput>().text);
@@ -226,13 +226,13 @@ public class GameName : MonoBehaviour
     /// Resets the animation and shader of every entry in roles except the selected one; empty slots
     /// are skipped.
     /// </summary>
-    public void isSelected(GameObject isSelected)
+    public void isSelected(GameObject selected)
     {
-        Debug.Log(isSelected + " 4444");
-        role = isSelected.name;
+        Debug.Log(selected + " 4444");
+        role = selected.name;
         for (int i = 0; i < roles.Length; i++)
         {
-            if (roles[i] != null && isSelected != roles[i])
+            if (roles[i] != null && selected != roles[i])
             {
                 roles[i].transform.GetComponent<PlayAnimation>().ChangeAni(0);
                 roles[i].transform.GetChild(0).renderer.material.shader = Shader.Find("Transparent/Diffuse");
