@@ -37,7 +37,7 @@ public class Register : MonoBehaviour
     private Vector2 windowPos, windowSize;
     private Rect windowRect;
     private string errorMessage;
-    private bool isZhan;
+    private bool userNameTaken;
 
 
     void Awake()
@@ -205,7 +205,7 @@ public class Register : MonoBehaviour
 		}
 		else if (!this.registerResult) //若注册失败则提示错误信息
 		{
-            if (isZhan)
+            if (userNameTaken)
             {
                 messageBox.GetComponent<UILabel>().text = GetComponent<StaticMessage>().GetMessage(19);
             }
@@ -213,13 +213,13 @@ public class Register : MonoBehaviour
             {
                 messageBox.GetComponent<UILabel>().text = GetComponent<StaticMessage>().GetMessage(172);
             }
-            isZhan = false;
+            userNameTaken = false;
 		}
     }
 
 	void BadUserName() {
         smartFox.Send(new LogoutRequest());
-        isZhan = true;
+        userNameTaken = true;
 	}
 	
 	private void UnregisterSFSSceneCallbacks()
