@@ -4,7 +4,7 @@ using UnityEngine;
 /// One-second countdown that stops at 0; it is started by setting Second.
 /// </summary>
 public class UpdateSecond : MonoBehaviour {
-	private float tmpTime;
+	private float elapsedTime;
 	private int second;
 	
 	private void Start () {
@@ -14,12 +14,12 @@ public class UpdateSecond : MonoBehaviour {
 		if (second <= 0)
 			return;
 		
-		if (tmpTime >= 1f) {
+		if (elapsedTime >= 1f) {
 			second--;
-			tmpTime = 0;
+			elapsedTime = 0;
 		}
 		
-		tmpTime += Time.deltaTime;
+		elapsedTime += Time.deltaTime;
 	}
 	
 	public int Second {
