@@ -6,37 +6,37 @@ public class RotatActor : MonoBehaviour
     /// With the defaults, steps of 0.05 take x from -0.4 to 1 in about 28 frames.
     /// </summary>
     public Vector3 scalPlus = new Vector3(0.05f, 0, 0), initScal = new Vector3(-0.4f, 1, 1), finalScal = Vector3.one;
-    bool positiveFlag;
-    bool negativeFlag;
+    bool opening;
+    bool closing;
     // Update is called once per frame
     void Update()
     {
         //left and right
-        if (positiveFlag)
+        if (opening)
         {
             // Limits are checked before stepping, so x can pass finalScal by one step before being
             // snapped to it.
             if (this.transform.localScale.x >= finalScal.x)
             {
                 this.transform.localScale = finalScal;
-                positiveFlag = false;
+                opening = false;
             }
         }
-        else if (negativeFlag)
+        else if (closing)
         {
             // Closing shrinks x until it reaches zero or less, then deactivates the object.
             if (this.transform.localScale.x <= 0)
             {
-                negativeFlag = false;
+                closing = false;
                 this.gameObject.SetActiveRecursively(false);
             }
         }
         //apply the changes
-        if (positiveFlag)
+        if (opening)
         {
             this.transform.localScale += scalPlus;
         }
-        else if (negativeFlag)
+        else if (closing)
         {
             this.transform.localScale -= scalPlus;
         }
@@ -48,13 +48,13 @@ public class RotatActor : MonoBehaviour
         if (isStart)
         {
             ResetActor(); 
-            positiveFlag = true;
-            negativeFlag = false;
+            opening = true;
+            closing = false;
         }
         else
         {
-            positiveFlag = false;
-            negativeFlag = true;
+            opening = false;
+            closing = true;
         }
     }
 
