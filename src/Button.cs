@@ -152,15 +152,15 @@ public class Button : MonoBehaviour
     {
         if (gameObject.collider == null)
         {
-            BoxCollider boxColider = gameObject.AddComponent<BoxCollider>();
+            BoxCollider boxCollider = gameObject.AddComponent<BoxCollider>();
             // A zero boxColliderSize means unset and falls back to a unit box.
             if (boxColliderSize == Vector3.zero)
             {
-                boxColider.size = Vector3.one;
+                boxCollider.size = Vector3.one;
             }
             else
             {
-                boxColider.size = boxColliderSize;
+                boxCollider.size = boxColliderSize;
             }
         }
     }
