@@ -25,7 +25,7 @@ public class TextEffect : MonoBehaviour {
 	
 	private int count = 0;
 	private GameObject obj;
-	private Vector3 tmp;
+	private Vector3 textPos;
 	private Vector3 size;
 	
 	private void Start () {
@@ -57,13 +57,13 @@ public class TextEffect : MonoBehaviour {
 	}
 	
 	private void Update () {
-		// When not following, the position is computed once and then reused from tmp on later
+		// When not following, the position is computed once and then reused from textPos on later
 		// frames.
 		if (isFollow || count == 0) {
 			obj.transform.position = Camera.mainCamera.WorldToViewportPoint (GetTextPos ());
 			count = 1;
 		} else {
-			obj.transform.position = Camera.mainCamera.WorldToViewportPoint (tmp);
+			obj.transform.position = Camera.mainCamera.WorldToViewportPoint (textPos);
 		}
 	}
 	
@@ -84,40 +84,40 @@ public class TextEffect : MonoBehaviour {
 	}
 	
 	private Vector3 GetTextPos () {
-		tmp = gameObject.transform.position;
+		textPos = gameObject.transform.position;
 		switch (textAnchorPos) {
 		case TextAnchor.UpperLeft:
-			tmp.x -= size.x;
-			tmp.y += size.y;
+			textPos.x -= size.x;
+			textPos.y += size.y;
 			break;
 		case TextAnchor.UpperCenter:
-			tmp.y += size.y;			
+			textPos.y += size.y;			
 			break;
 		case TextAnchor.UpperRight:
-			tmp.x += size.x;
-			tmp.y += size.y;
+			textPos.x += size.x;
+			textPos.y += size.y;
 			break;
 		case TextAnchor.MiddleLeft:
-			tmp.x -= size.x;
+			textPos.x -= size.x;
 			break;
 		case TextAnchor.MiddleCenter:
 			break;
 		case TextAnchor.MiddleRight:
-			tmp.x += size.x;
+			textPos.x += size.x;
 			break;
 		case TextAnchor.LowerLeft:
-			tmp.x -= size.x;
-			tmp.y -= size.y;
+			textPos.x -= size.x;
+			textPos.y -= size.y;
 			break;
 		case TextAnchor.LowerCenter:
-			tmp.y -= size.y;
+			textPos.y -= size.y;
 			break;
 		case TextAnchor.LowerRight:
-			tmp.x += size.x;
-			tmp.y -= size.y;
+			textPos.x += size.x;
+			textPos.y -= size.y;
 			break;
 		}
-		return tmp;
+		return textPos;
 	}
 	
 	public string GetText () {
