@@ -22,8 +22,8 @@ public class LoadDate : MonoBehaviour
 	private void RemovePlayerSpecificSoundAlway()
 	{
 		// Destroys the object tagged "AudioClip" if there is one.
-		GameObject button =  GameObject.FindWithTag("AudioClip");
-		if (button != null)
-			Destroy (button);
+		GameObject music =  GameObject.FindWithTag("AudioClip");
+		if (music != null)
+			Destroy (music);
 	}
 }
