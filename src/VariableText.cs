@@ -42,8 +42,7 @@ public class VariableText : MonoBehaviour {
 	}
 	
 	public void DrawRecruitText(){
-		int silver = UserData.SpendMoney;
-		DrawText(silver + string.Empty);
+		DrawText(UserData.SpendMoney + string.Empty);
 	}
 	
 	public void DrawAffairsForceText(){
