@@ -48,13 +48,13 @@ public class VariableText : MonoBehaviour {
 	public void DrawAffairsForceText(){
 		// The order of values must match the rows of StaticText entry 5: cost, blank row, silver,
 		// experience, remaining times.
-		string mag = UserData.SpendMoney + "\n\n" + UserData.GetMoney + "\n" + 
+		string text = UserData.SpendMoney + "\n\n" + UserData.GetMoney + "\n" + 
 	                 UserData.Experience + "\n" + affairsTimes;
-		this.gameObject.transform.GetChild(0).gameObject.GetComponent<GUIText>().text = mag;
+		this.gameObject.transform.GetChild(0).gameObject.GetComponent<GUIText>().text = text;
 	}
 	
 	public void DrawAffairsNormalText(){
-		string mag = UserData.GetMoney + "\n" + affairsTimes;
-		this.gameObject.transform.GetChild(0).gameObject.GetComponent<GUIText>().text = mag;
+		string text = UserData.GetMoney + "\n" + affairsTimes;
+		this.gameObject.transform.GetChild(0).gameObject.GetComponent<GUIText>().text = text;
 	}
 }
