@@ -3,7 +3,7 @@ using UnityEngine;
 public class Sound : MonoBehaviour {
 	public string[] texts;
 	private int index;
-	private bool flag=true; //フラグ
+	private bool labelPending=true; //フラグ
 
 	// Use this for initialization
 	void Start () {
@@ -11,10 +11,10 @@ public class Sound : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(this.transform.childCount>1 && flag && texts.Length > 0){
+		if(this.transform.childCount>1 && labelPending && texts.Length > 0){
 			transform.FindChild("Label").gameObject.GetComponent<UILabel>().text = 
 				texts[AudioListener.volume == 1f ? 0 : 1];
-			flag=false;
+			labelPending=false;
 		}
 	}
 
