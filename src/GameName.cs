@@ -27,7 +27,7 @@ public class GameName : MonoBehaviour
     public GameObject role5;
     public GameObject role6;
 
-    private string reqNewMessage = string.Empty;
+    private string checkedName = string.Empty;
 
     private bool isHarmonious = false;//是否和谐
     private string randomStr = string.Empty;
@@ -115,7 +115,7 @@ public class GameName : MonoBehaviour
     /// </summary>
     private void RequestHarmonious(ISFSObject obj)
     {
-        reqNewMessage = obj.GetUtfString("harmoniousResultData");
+        checkedName = obj.GetUtfString("harmoniousResultData");
         isHarmonious = obj.GetBool("isHarmonious");
         bool repeat = obj.GetBool("isRepeat");
         if ((!isHarmonious)&&(!repeat))
@@ -143,7 +143,7 @@ public class GameName : MonoBehaviour
     {
         ISFSObject sfsObject = new SFSObject();
         // The name the filter check answered for is sent, not the input box's current text.
-        sfsObject.PutUtfString("randomStr", reqNewMessage);
+        sfsObject.PutUtfString("randomStr", checkedName);
         sfsObject.PutInt("camp", introduce.GetComponent<SelectPlayerData>().camp);
         sfsObject.PutInt("heroId", introduce.GetComponent<SelectPlayerData>().heroId);
         buildMessageBox.SetActiveRecursively(true);
