@@ -167,8 +167,7 @@ public class GameName : MonoBehaviour
                 harmonious(mex.GetComponent<UIInput>().text);
                 break;
             case Button.ButtonActions.ButtonRandom:
-                ISFSObject sfsObject = new SFSObject();
-                smartFox.Send(new ExtensionRequest("random", sfsObject, smartFox.LastJoinedRoom));
+                smartFox.Send(new ExtensionRequest("random", new SFSObject(), smartFox.LastJoinedRoom));
                 break;
             case Button.ButtonActions.ButtonSelectPlayer:
                 introduce = obj;
