@@ -15,7 +15,7 @@ public class GameName : MonoBehaviour
     private string cmd;
     private SmartFox smartFox;
     private GameObject buttonObj;
-    private Button.ButtonActions button;
+    private Button.ButtonActions buttonAction;
     private bool running = false;
     //剧情过后播放的动画
     public GameObject mex;
@@ -27,7 +27,7 @@ public class GameName : MonoBehaviour
     public GameObject role5;
     public GameObject role6;
 
-    private string reqNewMessage = string.Empty;
+    private string checkedName = string.Empty;
 
     private bool isHarmonious = false;//是否和谐
     private string randomStr = string.Empty;
@@ -85,7 +85,7 @@ public class GameName : MonoBehaviour
         if (buttonObj)
         {
             this.UnregisterSFSSceneCallbacks();
-            buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(this.button);
+            buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(this.buttonAction);
             buttonObj = null;
         }
     }
@@ -115,7 +115,7 @@ public class GameName : MonoBehaviour
     /// </summary>
     private void RequestHarmonious(ISFSObject obj)
     {
-        reqNewMessage = obj.GetUtfString("harmoniousResultData");
+        checkedName = obj.GetUtfString("harmoniousResultData");
         isHarmonious = obj.GetBool("isHarmonious");
         bool repeat = obj.GetBool("isRepeat");
         if ((!isHarmonious)&&(!repeat))
@@ -143,7 +143,7 @@ public class GameName : MonoBehaviour
     {
         ISFSObject sfsObject = new SFSObject();
         // The name the filter check answered for is sent, not the input box's current text.
-        sfsObject.PutUtfString("randomStr", reqNewMessage);
+        sfsObject.PutUtfString("randomStr", checkedName);
         sfsObject.PutInt("camp", introduce.GetComponent<SelectPlayerData>().camp);
         sfsObject.PutInt("heroId", introduce.GetComponent<SelectPlayerData>().heroId);
         buildMessageBox.SetActiveRecursively(true);
@@ -160,15 +160,14 @@ public class GameName : MonoBehaviour
     private void OnButtonPress(GameObject obj)
     {
         buttonObj = obj;
-        button = buttonObj.GetComponent<Button>().buttonAction;
-        switch (button)
+        buttonAction = buttonObj.GetComponent<Button>().buttonAction;
+        switch (buttonAction)
         {
             case Button.ButtonActions.ButtonLoadScene:
                 harmonious(mex.GetComponent<UIInput>().text);
                 break;
             case Button.ButtonActions.ButtonRandom:
-                ISFSObject sfsObject = new SFSObject();
-                smartFox.Send(new ExtensionRequest("random", sfsObject, smartFox.LastJoinedRoom));
+                smartFox.Send(new ExtensionRequest("random", new SFSObject(), smartFox.LastJoinedRoom));
                 break;
             case Button.ButtonActions.ButtonSelectPlayer:
                 introduce = obj;
@@ -215,7 +214,7 @@ public class GameName : MonoBehaviour
     /// <summary>
     /// The argument is not used; the text is read from the input box directly.
     /// </summary>
-    public void harmonious(string fsdf)
+    public void harmonious(string text)
     {
         ISFSObject sfsObject = new SFSObject();
         sfsObject.PutUtfString("message", mex.GetComponent<UIInput>().text);
@@ -226,13 +225,13 @@ public class GameName : MonoBehaviour
     /// Resets the animation and shader of every entry in roles except the selected one; empty slots
     /// are skipped.
     /// </summary>
-    public void isSelected(GameObject isSelected)
+    public void isSelected(GameObject selected)
     {
-        Debug.Log(isSelected + " 4444");
-        role = isSelected.name;
+        Debug.Log(selected + " 4444");
+        role = selected.name;
         for (int i = 0; i < roles.Length; i++)
         {
-            if (roles[i] != null && isSelected != roles[i])
+            if (roles[i] != null && selected != roles[i])
             {
                 roles[i].transform.GetComponent<PlayAnimation>().ChangeAni(0);
                 roles[i].transform.GetChild(0).renderer.material.shader = Shader.Find("Transparent/Diffuse");
