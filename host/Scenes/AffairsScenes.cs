@@ -85,7 +85,7 @@ public static partial class Scenes
 	}
 
 	[Scene("Base_Shop")]
-	private static void BaseArrayBazaar()
+	private static void BaseShop()
 	{
 		Cameras();
 		GameObject network = NetWork();

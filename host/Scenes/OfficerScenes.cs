@@ -199,7 +199,7 @@ public static partial class Scenes
 
 	/// <summary>The bag (20 slots made from the equipBack prefab) and the hero's five slots equipBack0-4.</summary>
 	[Scene("Base_Equipment")]
-	private static void BaseArrayStorage()
+	private static void BaseEquipment()
 	{
 		Cameras();
 		Engine.RegisterPrefab("Prefabs/Equipment/equipBack", Engine.BuildPrefab(() => Slot(new GameObject("equipBack"))));
