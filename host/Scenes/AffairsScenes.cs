@@ -3,7 +3,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	/// <summary>The NetWork-tagged object with its StaticMessage.</summary>
+	/// <summary>The wait box: a hidden label of that name, showing its name.</summary>
 	private static GameObject AreaWaitBox(string name)
 	{
 		GameObject go = Label(name, null, name);
