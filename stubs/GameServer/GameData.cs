@@ -6,7 +6,7 @@ using System.Text.Json.Serialization;
 
 namespace GameServer
 {
-    // One section per area; later issues add theirs (base heroes, buildings, shop items ...).
+    // One section per area; the other files add theirs (base heroes, buildings, shop items ...).
     public partial class GameData
     {
         public List<string> Rooms { get; set; } = new List<string>();

@@ -1,4 +1,4 @@
-// The account jobs: register, the loading router, naming the role, the account screen, log out and quit,
+// Account: register, the loading router, naming the role, the account screen, log out and quit,
 // lost connection and the network wait box.
 using System;
 using UnityEngine;

@@ -195,7 +195,7 @@ public class VillageTests : GameTest
 		Assert.Equal(shown, GameHost.Find("ButtonTransferInfo") != null);
 	}
 
-	// D8 item 2: buffs of types 1 and 2 grow with the building's level, whatever the player's level.
+	// Buffs of types 1 and 2 grow with the building's level, whatever the player's level.
 	[Fact]
 	public void BuffOfAHighLevelBuildingCountsItsLevel()
 	{
