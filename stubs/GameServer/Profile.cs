@@ -1,5 +1,5 @@
 // Game server stand-in: the player's profile (resources, heroes, buildings, items) and the base tables, with
-// the rows the client reads built from them in the key types it reads (protocol.md 2.2, 2.5, 2.6).
+// the rows the client reads built from them in the key types it reads.
 using System.Collections.Generic;
 using System.Linq;
 using Sfs2X.Entities.Data;

@@ -1,4 +1,4 @@
-// Game server stand-in: account commands (protocol.md 2.1).
+// Game server stand-in: account commands.
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;

@@ -1,4 +1,4 @@
-// Game server stand-in: normal and forced levy, sacrifice and the online-time gift (protocol.md 2.11, 2.12).
+// Game server stand-in: normal and forced levy, sacrifice and the online-time gift.
 // moneyType 0 is gold, 1 silver. Uses are counted per day; the online gifts are given in order, each when
 // its minutes have passed since the last one (or since the player first asked today).
 using System;

@@ -1,4 +1,4 @@
-// Game server stand-in: the campaign and the fights (protocol.md 2.3 and 2.7). Outcomes come from the two sides'
+// Game server stand-in: the campaign and the fights. Outcomes come from the two sides'
 // stats: a side's hurt is the sum of its heroes' power times their level; the grid fight is played out turn by
 // turn with a generator seeded by the request, so the same request gives the same fight.
 using System;

@@ -1,4 +1,4 @@
-// Game server stand-in: officers and heroes (protocol.md 2.5, 2.6): recruit and hire, the talent search, exercise,
+// Game server stand-in: officers and heroes: recruit and hire, the talent search, exercise,
 // the team and dismissal, equipment, skills.
 using System;
 using System.Collections.Generic;

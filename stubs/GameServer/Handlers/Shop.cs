@@ -1,4 +1,4 @@
-// Game server stand-in: the hero shop and the recharge packages (protocol.md 2.10). A shop hero costs its
+// Game server stand-in: the hero shop and the recharge packages. A shop hero costs its
 // value in gold. A recharge is an unpaid purchase, as nothing here can take a payment: the billing poll answers
 // that it failed.
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
-// Game server stand-in: friends, friend requests (system messages), mail and a player's profile (protocol.md
-// 2.8, 2.9). Lists are objects keyed by the other player's id, each value "name,level,head" or
+// Game server stand-in: friends, friend requests (system messages), mail and a player's profile.
+// Lists are objects keyed by the other player's id, each value "name,level,head" or
 // "name,message,messageId"; so a sender shows with his latest mail only.
 using System.Collections.Generic;
 using System.Linq;

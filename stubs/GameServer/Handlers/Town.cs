@@ -1,5 +1,4 @@
-// Game server stand-in: the town and the player's profile, online players, level-up and purchase delivery
-// (protocol.md 2.2).
+// Game server stand-in: the town and the player's profile, online players, level-up and purchase delivery.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Serialization;

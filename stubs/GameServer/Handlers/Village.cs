@@ -1,4 +1,4 @@
-// Game server stand-in: the village's buildings (protocol.md 2.2 and 2.4). Building, harvest, upgrade and
+// Game server stand-in: the village's buildings. Building, harvest, upgrade and
 // class change cost the player's resources; the base data of the buildings is data.json's "buildings".
 using System;
 using System.Collections.Generic;
