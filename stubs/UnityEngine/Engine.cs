@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        const float Step = 0.02f;
+        internal const float Step = 0.02f;
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
@@ -427,7 +427,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get { return (float)Engine.time; } }
-        public static float deltaTime { get { return 0.02f * Engine.timeScale; } }
+        public static float deltaTime { get { return Engine.Step * Engine.timeScale; } }
         public static float fixedDeltaTime { get { return Engine.fixedStep; } set { Engine.fixedStep = value; } }
         public static float timeSinceLevelLoad { get { return (float)(Engine.time - Engine.levelLoadTime); } }
         public static int frameCount { get { return Engine.frameCount; } }
