@@ -116,8 +116,7 @@ namespace GameServer.Handlers
         // GameScene ButtonBuildInfo: {id} -> costs and build time.
         private static void OnBuildInfo(Session s, ISFSObject p)
         {
-            SFSObject r = Row(Base(s, p.GetInt("id")));
-            s.Send("buildConstructionInfo", r);
+            s.Send("buildConstructionInfo", Row(Base(s, p.GetInt("id"))));
         }
 
         // GameScene ButtonBuild: {id} -> the resources left and the build time; the building is listed at level 1.
