@@ -149,7 +149,7 @@ public class TownTests : GameTest
 	[Fact]
 	public void OnlinePlayersSeeEachOtherInTheirCampColours()
 	{
-		SmartFox hero3 = Other("hero3", "secret3");
+		Other("hero3", "secret3");
 		NewPlayer("hero4", "Sun", 1);
 		EnterTown();
 		Do("wait 7");
