@@ -3,7 +3,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	/// <summary>The NetWork-tagged object with its StaticMessage.</summary>
+	/// <summary>The wait box: a hidden label of that name, showing its name.</summary>
 	private static GameObject AreaWaitBox(string name)
 	{
 		GameObject go = Label(name, null, name);
@@ -85,7 +85,7 @@ public static partial class Scenes
 	}
 
 	[Scene("Base_Shop")]
-	private static void BaseArrayBazaar()
+	private static void BaseShop()
 	{
 		Cameras();
 		GameObject network = NetWork();

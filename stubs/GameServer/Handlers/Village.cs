@@ -1,4 +1,4 @@
-// Game server stand-in: the village's buildings (protocol.md 2.2 and 2.4). Building, harvest, upgrade and
+// Game server stand-in: the village's buildings. Building, harvest, upgrade and
 // class change cost the player's resources; the base data of the buildings is data.json's "buildings".
 using System;
 using System.Collections.Generic;
@@ -116,8 +116,7 @@ namespace GameServer.Handlers
         // GameScene ButtonBuildInfo: {id} -> costs and build time.
         private static void OnBuildInfo(Session s, ISFSObject p)
         {
-            SFSObject r = Row(Base(s, p.GetInt("id")));
-            s.Send("buildConstructionInfo", r);
+            s.Send("buildConstructionInfo", Row(Base(s, p.GetInt("id"))));
         }
 
         // GameScene ButtonBuild: {id} -> the resources left and the build time; the building is listed at level 1.
