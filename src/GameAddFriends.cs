@@ -201,8 +201,7 @@ public class GameAddFriends: MonoBehaviour
     }
     private string[] Division(string str)
     {
-        string[] temp = str.Split(',');
-        return temp;
+        return str.Split(',');
     }
 	/// <summary>
 	/// All buttons of this scene report here; the pressed object is kept so later server callbacks

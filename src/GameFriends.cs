@@ -260,8 +260,7 @@ public class GameFriends : MonoBehaviour
     /// </summary>
     private string[] Division(string str)
     {
-        string[] strs = str.Split(',');
-        return strs;
+        return str.Split(',');
     }
 
     private void OnButtonPress(GameObject obj)

@@ -33,7 +33,7 @@ public class SampleXml : MonoBehaviour
                         XmlAttribute attri = node.ChildNodes[i].Attributes[j];
                         // Picks the first child whose playerLevel attribute is 15; int.Parse
                         // throws on a non-numeric value.
-                        if (attri.Name == "playerLevel" && int.Parse(attri.Value) == (int)15)
+                        if (attri.Name == "playerLevel" && int.Parse(attri.Value) == 15)
                         {
                             keyNode = node.ChildNodes[i];
                             flag = true;
