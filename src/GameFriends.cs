@@ -95,11 +95,11 @@ public class GameFriends : MonoBehaviour
     //好友列表
     private void CreateFriendList()
     {
-        GameObject obj = Resources.Load("Prefabs/FriendPreFabs/friend") as GameObject;
+        GameObject friendPrefab = Resources.Load("Prefabs/FriendPreFabs/friend") as GameObject;
         for (int i = 0; i < fsData.Count; i++)
         {
 
-            GameObject friendGroup = (GameObject)GameObject.Instantiate(obj);
+            GameObject friendGroup = (GameObject)GameObject.Instantiate(friendPrefab);
             // Parenting under viewlist lets UIGrid lay the rows out; scale is reset because
             // reparenting can keep the prefab's world scale.
             friendGroup.transform.parent = viewlist.transform;
@@ -268,23 +268,23 @@ public class GameFriends : MonoBehaviour
         // The pressed button is kept so OnJoin can run its action after a room change.
         buttonObj = obj;
         button = buttonObj.GetComponent<Button>().buttonAction;
-        Button bta = buttonObj.GetComponent<Button>();
+        Button pressedButton = buttonObj.GetComponent<Button>();
         switch (button)
         {
             case Button.ButtonActions.ButtonLoadScene:
                 ButtonLeaveScene();
                 break;
             case Button.ButtonActions.ButtonAddFriend:
-                ISFSObject sfsObjectttt = new SFSObject();
-                sfsObjectttt.PutInt("afId", bta.id);
-                smartFox.Send(new ExtensionRequest("addfriend", sfsObjectttt, smartFox.LastJoinedRoom));
+                ISFSObject addFriendData = new SFSObject();
+                addFriendData.PutInt("afId", pressedButton.id);
+                smartFox.Send(new ExtensionRequest("addfriend", addFriendData, smartFox.LastJoinedRoom));
                 break;
             case Button.ButtonActions.ButtonDeleteFriend:
                 Debug.Log("deleteFriend");
                 // Delete only opens the confirm box; the target id and row are stored for
                 // ButtonYes.
                 IsEnsure.SetActiveRecursively(true);
-                id = bta.id;
+                id = pressedButton.id;
                 del = buttonObj.transform.parent.gameObject;
                 break;
             case Button.ButtonActions.ButtonNo:
@@ -292,28 +292,28 @@ public class GameFriends : MonoBehaviour
                 break;
             case Button.ButtonActions.ButtonYes:
                 IsEnsure.SetActiveRecursively(false);
-                ISFSObject sfsObject3 = new SFSObject();
-                sfsObject3.PutInt("dfId", id);
+                ISFSObject deleteFriendData = new SFSObject();
+                deleteFriendData.PutInt("dfId", id);
                 Debug.Log("aaaaaaaaaaaaaaa:" + buttonObj.transform.parent.name);
                 // The row is removed before the server replies, and no reply to "delfriend" is
                 // handled.
                 Destroy(del);
                 viewlist.GetComponent<UIGrid>().repositionNow = true;
                 Debug.Log("dfIddddddd:" + id);
-                smartFox.Send(new ExtensionRequest("delfriend", sfsObject3, smartFox.LastJoinedRoom));
+                smartFox.Send(new ExtensionRequest("delfriend", deleteFriendData, smartFox.LastJoinedRoom));
                 break;
             case Button.ButtonActions.ButtonHire:
-                id = bta.id;
+                id = pressedButton.id;
                 Debug.Log("idddddddddd:" + id);
-                ISFSObject sfsObject2 = new SFSObject();
-                sfsObject2.PutInt("fId", id);
-                smartFox.Send(new ExtensionRequest("HIRE", sfsObject2, smartFox.LastJoinedRoom));
+                ISFSObject hireData = new SFSObject();
+                hireData.PutInt("fId", id);
+                smartFox.Send(new ExtensionRequest("HIRE", hireData, smartFox.LastJoinedRoom));
                 break;
             // The stored id is the one ButtonSend later uses as "sId", so the message goes to the
             // friend last opened.
             case Button.ButtonActions.ButtoonPrivateMessage:
-                Button mes = buttonObj.GetComponent<Button>();
-                id = mes.id;
+                Button messageButton = buttonObj.GetComponent<Button>();
+                id = messageButton.id;
                 privateMessage.SetActiveRecursively(true);
                 string userN = buttonObj.GetComponent<Button>().userName;
                 Debug.Log("username:" + userN);
@@ -327,10 +327,10 @@ public class GameFriends : MonoBehaviour
             case Button.ButtonActions.ButtonSend:
                 Debug.Log("ButtonSend");
                 message = saveMessage.transform.GetComponent<UIInput>().text;
-                ISFSObject sfsObject1 = new SFSObject();
-                sfsObject1.PutUtfString("message", message);
-                sfsObject1.PutInt("sId", id);
-                smartFox.Send(new ExtensionRequest("saveMessage", sfsObject1, smartFox.LastJoinedRoom));
+                ISFSObject messageData = new SFSObject();
+                messageData.PutUtfString("message", message);
+                messageData.PutInt("sId", id);
+                smartFox.Send(new ExtensionRequest("saveMessage", messageData, smartFox.LastJoinedRoom));
                 privateMessage.SetActiveRecursively(false);
                 break;
             case Button.ButtonActions.ButtonFor:
