@@ -148,8 +148,8 @@ public class GameAddFriends: MonoBehaviour
         friendsLevel = new List<string>();
         friendsHead = new List<string>();
         string strLog = string.Empty;
-        string[] thisStr = obj.GetKeys();
-        Debug.Log("str:.lenght" + thisStr.Length);
+        string[] keys = obj.GetKeys();
+        Debug.Log("str:.lenght" + keys.Length);
         foreach (string key in obj.GetKeys())
         {
             // Each key must parse as an integer, or Convert.ToInt32 throws and the rest of the
@@ -179,22 +179,22 @@ public class GameAddFriends: MonoBehaviour
     {
         for (int i=0;i<fsData.Count;i++)
         {
-            GameObject cMessage = Instantiate(this.Player) as GameObject;
+            GameObject playerRow = Instantiate(this.Player) as GameObject;
             // After reparenting, scale and z are reset so the row displays at unit size in front
             // of the grid.
-            cMessage.transform.parent = playerList.transform;           
-            cMessage.transform.localScale = new Vector3(1f, 1f, 1f);
-            cMessage.transform.rotation = Quaternion.identity;
-            cMessage.transform.localPosition = new Vector3(cMessage.transform.localPosition.x, cMessage.transform.localPosition.y, -10f);
+            playerRow.transform.parent = playerList.transform;           
+            playerRow.transform.localScale = new Vector3(1f, 1f, 1f);
+            playerRow.transform.rotation = Quaternion.identity;
+            playerRow.transform.localPosition = new Vector3(playerRow.transform.localPosition.x, playerRow.transform.localPosition.y, -10f);
             Debug.Log("friendsNamellllllllllllllll:" + friendsName[i]);
-            cMessage.transform.FindChild("Name").GetComponent<UILabel>().text = friendsName[i];
+            playerRow.transform.FindChild("Name").GetComponent<UILabel>().text = friendsName[i];
             Debug.Log("friendsLevelllllllllllllllll:" + friendsLevel[i]);
-            cMessage.transform.FindChild("Level").GetComponent<UILabel>().text = friendsLevel[i];
+            playerRow.transform.FindChild("Level").GetComponent<UILabel>().text = friendsLevel[i];
             Debug.Log("friendsId::::::::::" + friendsId[i]);
-            cMessage.transform.FindChild("AddFriendButton").GetComponent<Button>().id = friendsId[i];
-            cMessage.transform.FindChild("ButtonSee").GetComponent<Button>().id = friendsId[i];
-            cMessage.transform.FindChild("AddFriendButton").GetComponent<Button>().userName = friendsName[i];
-            cMessage.transform.FindChild("headP").GetComponentInChildren<UISprite>().spriteName = friendsHead[i];
+            playerRow.transform.FindChild("AddFriendButton").GetComponent<Button>().id = friendsId[i];
+            playerRow.transform.FindChild("ButtonSee").GetComponent<Button>().id = friendsId[i];
+            playerRow.transform.FindChild("AddFriendButton").GetComponent<Button>().userName = friendsName[i];
+            playerRow.transform.FindChild("headP").GetComponentInChildren<UISprite>().spriteName = friendsHead[i];
         }
         // UIGrid lays out its children again on its next update, which includes the new rows.
         playerList.GetComponent<UIGrid>().repositionNow = true;
@@ -265,10 +265,10 @@ public class GameAddFriends: MonoBehaviour
     /// </summary>
     public void ExtensionRequestRequestSaversystemmes()
     {
-        Button mm = buttonObj.GetComponent<Button>();
-        id = mm.id;
+        Button pressedButton = buttonObj.GetComponent<Button>();
+        id = pressedButton.id;
         ISFSObject obj = new SFSObject();        
-        obj.PutUtfString("sName",mm.userName);
+        obj.PutUtfString("sName",pressedButton.userName);
         obj.PutInt("sId",id);        
         smartFox.Send(new ExtensionRequest("saveSystemMes", obj, smartFox.LastJoinedRoom));
         
@@ -279,17 +279,17 @@ public class GameAddFriends: MonoBehaviour
 	}
 	private void JoinRoomRequest()
 	{
-        RoomEnum.Room button = buttonObj.GetComponent<RoomEnum>().room;
-        Debug.Log("JoinRoomRequest:"+button.ToString());
+        RoomEnum.Room room = buttonObj.GetComponent<RoomEnum>().room;
+        Debug.Log("JoinRoomRequest:"+room.ToString());
         // Rejoining the current room is skipped, since the button action only runs from OnJoin.
-        if (smartFox.LastJoinedRoom.Name == button.ToString())
+        if (smartFox.LastJoinedRoom.Name == room.ToString())
         {
             Debug.Log("You are already in this room!");
         }
         else
         {
             // Request to join the room
-            smartFox.Send(new JoinRoomRequest(button.ToString(), null, smartFox.LastJoinedRoom.Id));
+            smartFox.Send(new JoinRoomRequest(room.ToString(), null, smartFox.LastJoinedRoom.Id));
         }
 	}
 	private void UnregisterSFSSceneCallbacks()
