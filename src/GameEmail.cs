@@ -297,7 +297,7 @@ public class GameEmail : MonoBehaviour
     {
         buttonObj = obj;
         button = buttonObj.GetComponent<Button>().buttonAction;
-        Button but = buttonObj.GetComponent<Button>();
+        Button pressedButton = buttonObj.GetComponent<Button>();
         switch (button){
             case Button.ButtonActions.ButtonLoadScene:
                 JoinRoomRequest();
@@ -308,22 +308,22 @@ public class GameEmail : MonoBehaviour
                 smartFox.Send(new ExtensionRequest("addfriend", addfriend, smartFox.LastJoinedRoom));
                 break;
             case Button.ButtonActions.ButtonEmailShow:
-                content.transform.FindChild("Label").GetComponent<UILabel>().text = but.message;
-                GameObject.FindWithTag("Name").transform.FindChild("LabelName").GetComponent<UILabel>().text = but.text;
+                content.transform.FindChild("Label").GetComponent<UILabel>().text = pressedButton.message;
+                GameObject.FindWithTag("Name").transform.FindChild("LabelName").GetComponent<UILabel>().text = pressedButton.text;
                 // id holds the message id of the row being viewed. ButtonDelMesYes sends it as
                 // "sId".
-                id = but.sId;
+                id = pressedButton.sId;
                 Debug.Log("iddddd:" + id);
                 // The row's parent is kept so that confirming the delete removes the whole list
                 // entry.
                 del = buttonObj.transform.parent.gameObject;
                 break;
             case Button.ButtonActions.ButttonSystemShow:
-                content.transform.FindChild("Label").GetComponent<UILabel>().text = but.message;
-                GameObject.FindWithTag("Name").transform.FindChild("LabelName").GetComponent<UILabel>().text = but.text;
-                id = but.mId;
+                content.transform.FindChild("Label").GetComponent<UILabel>().text = pressedButton.message;
+                GameObject.FindWithTag("Name").transform.FindChild("LabelName").GetComponent<UILabel>().text = pressedButton.text;
+                id = pressedButton.mId;
                 Debug.Log("but.sId:" + sId);
-                sId = but.sId;
+                sId = pressedButton.sId;
                 // isAdd ends up pointing at the notice row instead of the inspector object
                 // assigned to it.
                 isAdd = buttonObj.transform.parent.gameObject;
@@ -339,8 +339,8 @@ public class GameEmail : MonoBehaviour
                 break;
             case Button.ButtonActions.ButtonEmail:
                 buttonObj.GetComponentInChildren<UISprite>().color = Color.white;
-                GameObject System = buttonObj.transform.parent.FindChild("SystemButton").gameObject;
-                System.GetComponentInChildren<UISprite>().color = Color.gray;
+                GameObject systemButton = buttonObj.transform.parent.FindChild("SystemButton").gameObject;
+                systemButton.GetComponentInChildren<UISprite>().color = Color.gray;
                 systemMes.SetActiveRecursively(false);
                 content.transform.FindChild("Label").GetComponent<UILabel>().text = string.Empty;
                 SystemMessageView.SetActiveRecursively(false);
@@ -354,8 +354,8 @@ public class GameEmail : MonoBehaviour
                 break;
             case Button.ButtonActions.ButtonSystem:
                 buttonObj.GetComponentInChildren<UISprite>().color = Color.white;
-                GameObject Email = buttonObj.transform.parent.FindChild("EmailButton").gameObject;
-                Email.GetComponentInChildren<UISprite>().color = Color.gray;
+                GameObject emailButton = buttonObj.transform.parent.FindChild("EmailButton").gameObject;
+                emailButton.GetComponentInChildren<UISprite>().color = Color.gray;
                 email.SetActiveRecursively(false);
                 content.transform.FindChild("Label").GetComponent<UILabel>().text = string.Empty;
                 PanelClipView.SetActiveRecursively(false);
@@ -373,15 +373,15 @@ public class GameEmail : MonoBehaviour
                 break;
             case Button.ButtonActions.ButtonDelMesYes:
                 Debug.Log("ButtonYes");
-                ISFSObject DelMes = new SFSObject();
-                DelMes.PutInt("sId", id);
+                ISFSObject deleteMessageData = new SFSObject();
+                deleteMessageData.PutInt("sId", id);
                 Debug.Log("del:Id" + id);
                 // The row is removed locally before the server handles "deleteMessage". No reply
                 // is awaited.
                 Destroy(del);
                 PanelClipView.GetComponent<UIGrid>().repositionNow = true;  
                 content.transform.FindChild("Label").GetComponent<UILabel>().text = string.Empty;
-                smartFox.Send(new ExtensionRequest("deleteMessage", DelMes, smartFox.LastJoinedRoom));
+                smartFox.Send(new ExtensionRequest("deleteMessage", deleteMessageData, smartFox.LastJoinedRoom));
                 PanelClipView.SetActiveRecursively(true);
                 content.SetActiveRecursively(true);
                 delButton.SetActiveRecursively(true);
@@ -392,16 +392,16 @@ public class GameEmail : MonoBehaviour
                 isCleanMes.SetActiveRecursively(false);
                 break;
             case Button.ButtonActions.ButtonAddFriendSure:
-                ISFSObject isAddFriend = new SFSObject();
+                ISFSObject addFriendSureData = new SFSObject();
                 // id is 0 until a message or notice has been shown, and then nothing is sent.
                 if (id == 0)
                 {
                     return;
                 }
                 Debug.Log("but.sId:" + id);
-                isAddFriend.PutInt("mId", id);
-                isAddFriend.PutInt("sId",sId);
-                smartFox.Send(new ExtensionRequest("addfriend", isAddFriend, smartFox.LastJoinedRoom));
+                addFriendSureData.PutInt("mId", id);
+                addFriendSureData.PutInt("sId",sId);
+                smartFox.Send(new ExtensionRequest("addfriend", addFriendSureData, smartFox.LastJoinedRoom));
                 break;
             case Button.ButtonActions.ButtonLeave:
                 JoinRoomRequest();
