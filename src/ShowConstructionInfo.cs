@@ -56,7 +56,7 @@ public class ShowConstructionInfo : MonoBehaviour {
 	private string currentHeroName;
 	private string describe;
 	private string heroDescribe;
-	private bool unusedFlag = false;
+	private bool noTransferFlag = false;
 	private bool updateTabFlag = false;
 	private bool transferTabFlag = false;
 	private bool showTimeFlag = false;
@@ -161,7 +161,7 @@ public class ShowConstructionInfo : MonoBehaviour {
 		costSecond = UserData.ConstructionData.GetInt("buildTime");
 		switch(constructionType) {
 		case 0:
-			unusedFlag = true;
+			noTransferFlag = true;
 			bamboo = UserData.ConstructionData.GetInt("maxBamboo");
 			wood = UserData.ConstructionData.GetInt("maxWood");
 			jade = UserData.ConstructionData.GetInt("maxJade");
@@ -190,7 +190,7 @@ public class ShowConstructionInfo : MonoBehaviour {
 			}
 			break;
 		case 1:
-			unusedFlag = true;
+			noTransferFlag = true;
 			productionType = UserData.ConstructionData.GetInt("productionType");
 			switch(productionType) {
 			case 1:
@@ -317,7 +317,7 @@ public class ShowConstructionInfo : MonoBehaviour {
 			
 			break;
 		case 3:
-			unusedFlag = true;
+			noTransferFlag = true;
 			buffType = UserData.ConstructionData.GetInt("buffType");
 			buffValue = UserData.ConstructionData.GetInt("buffValue");
 			switch(buffType) {
@@ -437,9 +437,9 @@ public class ShowConstructionInfo : MonoBehaviour {
 	}
 	
 	public void ShowTransferInfo() {
-		// Only building type 2 leaves unusedFlag false, so the transfer tab opens only for it.
+		// Only building type 2 leaves noTransferFlag false, so the transfer tab opens only for it.
 		// Once set, the flag stays true for the life of this component.
-		if(unusedFlag == true) {
+		if(noTransferFlag == true) {
 			return;
 		}
 		if(transferTabFlag == true) {
