@@ -22,8 +22,8 @@ public class Level : MonoBehaviour
 	private GameObject workerParent;
 	
 	private List<GameObject> buildWorker = new List<GameObject>();
-	private List<GameObject> wait4Destory = new List<GameObject>();
-	private List<GameObject> wait4TheShow = new List<GameObject>();
+	private List<GameObject> buttonsToDestroy = new List<GameObject>();
+	private List<GameObject> buttonsToShow = new List<GameObject>();
 	// Use this for initialization
 	void Start ()
 	{
@@ -185,22 +185,22 @@ Ray ray = Camera.mainCamera.ScreenPointToRay(Input.mousePosition);
 				GameObject button = unBuildButtons.transform.GetChild(index).gameObject;
 				if(button.GetComponent<ConstructionID>().ID == UserData.PlayerConstruction.GetSFSObject(i).GetInt("buildingId"))
 				{
-					wait4Destory.Add(button);
-					wait4TheShow.Add(buildingButtons.transform.FindChild(button.name).gameObject);
+					buttonsToDestroy.Add(button);
+					buttonsToShow.Add(buildingButtons.transform.FindChild(button.name).gameObject);
 					break;
 				}
 			}
 		}
-		DestoryAndShowButtons();
+		DestroyAndShowButtons();
 	}
 	
-	private void DestoryAndShowButtons()
+	private void DestroyAndShowButtons()
 	{
-		foreach(GameObject button in wait4Destory)
+		foreach(GameObject button in buttonsToDestroy)
 		{
 			Destroy(button);
 		}
-		foreach(GameObject button in wait4TheShow)
+		foreach(GameObject button in buttonsToShow)
 		{
 			button.SetActiveRecursively(true);
 		}
