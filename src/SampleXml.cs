@@ -27,7 +27,7 @@ public class SampleXml : MonoBehaviour
                 int len = node.ChildNodes.Count;
                 for (int i = 0; i < len; i++)
                 {
-                    bool flag = false;
+                    bool found = false;
                     for (int j = 0; j < node.ChildNodes[i].Attributes.Count; j++)
                     {
                         XmlAttribute attri = node.ChildNodes[i].Attributes[j];
@@ -36,11 +36,11 @@ public class SampleXml : MonoBehaviour
                         if (attri.Name == "playerLevel" && int.Parse(attri.Value) == 15)
                         {
                             keyNode = node.ChildNodes[i];
-                            flag = true;
+                            found = true;
                             break;
                         }
                     }
-                    if (flag)
+                    if (found)
                     {
                         break;
                     }
