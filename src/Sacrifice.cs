@@ -28,7 +28,7 @@ public class Sacrifice : MonoBehaviour {
 	
 	int money;
 	int spend;
-	int experiense;
+	int experience;
 	
 	/// <summary>
 	/// Without a connection this returns before registering listeners and leaves running false, so
@@ -118,23 +118,23 @@ public class Sacrifice : MonoBehaviour {
 	/// the level-up text.
 	/// </summary>
 	void RequestSacrificeBackServer(ISFSObject obj) {
-		experiense = obj.GetInt("experience");
+		experience = obj.GetInt("experience");
 		
 		netMessageBox.SetActiveRecursively(false);
 		messageBox.SetActiveRecursively(true);
-		messageBox.GetComponent<Info_MessageBox>().ShowText(gameObject.GetComponent<StaticMessage>().GetMessage(96) + experiense);
+		messageBox.GetComponent<Info_MessageBox>().ShowText(gameObject.GetComponent<StaticMessage>().GetMessage(96) + experience);
 		messageBox.GetComponent<RotatActor>().StartAni(true);	
 		
 	}
 	
 	/// <summary>
-	/// Uses experiense saved by the last "sacrifice" reply; it is zero if "upgrade" arrives first.
+	/// Uses experience saved by the last "sacrifice" reply; it is zero if "upgrade" arrives first.
 	/// </summary>
 	void Upgrade() {
 		netMessageBox.SetActiveRecursively(false);
 		messageBox.SetActiveRecursively(true);
 		messageBox.GetComponent<Info_MessageBox>().ShowText(GetComponent<StaticMessage>().GetMessage(96)
-															+ experiense + "\n" 
+															+ experience + "\n" 
 															+ GetComponent<StaticMessage>().GetMessage(97));
 		messageBox.GetComponent<RotatActor>().StartAni(true);
 	}
