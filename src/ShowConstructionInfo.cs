@@ -45,7 +45,7 @@ public class ShowConstructionInfo : MonoBehaviour {
 	private int currentAgility;
 	private float strengthPotential;
 	private float currentStrengthPotential;
-	private float intellectPotenial;
+	private float intellectPotential;
 	private float currentIntellectPotential;
 	private float agilityPotential;
 	private float currentAgilityPotential;
@@ -284,12 +284,12 @@ public class ShowConstructionInfo : MonoBehaviour {
 			intellect = (int)UserData.TransferData.GetDouble("intellect");
 			agility = (int)UserData.TransferData.GetDouble("agility");
 			strengthPotential = (float)UserData.TransferData.GetDouble("strengthPotential");
-			intellectPotenial = (float)UserData.TransferData.GetDouble("intellectPotential");
+			intellectPotential = (float)UserData.TransferData.GetDouble("intellectPotential");
 			agilityPotential = (float)UserData.TransferData.GetDouble("agilityPotential");
 			hp += (int)((UserData.PlayerLevel-1) * hpIncrease);
 			sp += (int)((UserData.PlayerLevel-1) * spIncrease);
 			strength = (int)(strength + strengthPotential * (UserData.PlayerLevel-1));
-			intellect = (int)(intellect + intellectPotenial * (UserData.PlayerLevel-1));
+			intellect = (int)(intellect + intellectPotential * (UserData.PlayerLevel-1));
 			agility = (int)(agility + agilityPotential * (UserData.PlayerLevel-1));
 			
 			Debug.Log(UserData.BaseHeroDataArray.GetSFSArray(0).GetSFSObject(0));
