@@ -27,7 +27,7 @@ public class GameAddFriends: MonoBehaviour
     private string cmd;
 	private SmartFox smartFox;
 	private GameObject buttonObj;
-	private Button.ButtonActions button;
+	private Button.ButtonActions buttonAction;
 	private bool running;
     private int uId;
 	
@@ -99,7 +99,7 @@ public class GameAddFriends: MonoBehaviour
 			// Listeners are removed before the button action runs so this scene's handlers do not
 			// fire after it hands off.
 			UnregisterSFSSceneCallbacks();
-			buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(button);
+			buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(buttonAction);
 			buttonObj = null;
 		}
 	}
@@ -210,9 +210,9 @@ public class GameAddFriends: MonoBehaviour
 	private void OnButtonPress(GameObject obj)
 	{		
 		buttonObj = obj;
-		button = buttonObj.GetComponent<Button>().buttonAction;
+		buttonAction = buttonObj.GetComponent<Button>().buttonAction;
 		
-		switch(button)
+		switch(buttonAction)
 		{
 			case Button.ButtonActions.ButtonLoadScene:
 				ButtonLeaveScene();

@@ -27,7 +27,7 @@ public class GameEmail : MonoBehaviour
     
     GameObject buttonObj;
     
-    Button.ButtonActions button;
+    Button.ButtonActions buttonAction;
     
     bool running;
 	
@@ -138,7 +138,7 @@ public class GameEmail : MonoBehaviour
     void OnJoin(BaseEvent evt){
         if (buttonObj){
             UnregisterSFSSceneCallbacks();
-			buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(button);
+			buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(buttonAction);
             buttonObj = null;
         }
     }
@@ -296,9 +296,9 @@ public class GameEmail : MonoBehaviour
     void OnButtonPress(GameObject obj)
     {
         buttonObj = obj;
-        button = buttonObj.GetComponent<Button>().buttonAction;
+        buttonAction = buttonObj.GetComponent<Button>().buttonAction;
         Button pressedButton = buttonObj.GetComponent<Button>();
-        switch (button){
+        switch (buttonAction){
             case Button.ButtonActions.ButtonLoadScene:
                 JoinRoomRequest();
                 break;

@@ -20,7 +20,7 @@ public class GameFriends : MonoBehaviour
     private string cmd;
     private SmartFox smartFox;
     private GameObject buttonObj;
-    private Button.ButtonActions button;
+    private Button.ButtonActions buttonAction;
     private bool running = false;
     private int uId;
     private List<string> fsData;
@@ -139,7 +139,7 @@ public class GameFriends : MonoBehaviour
         if (buttonObj)
         {
             this.UnregisterSFSSceneCallbacks();
-            buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(this.button);
+            buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(this.buttonAction);
             buttonObj = null;
         }
     }
@@ -267,9 +267,9 @@ public class GameFriends : MonoBehaviour
     {
         // The pressed button is kept so OnJoin can run its action after a room change.
         buttonObj = obj;
-        button = buttonObj.GetComponent<Button>().buttonAction;
+        buttonAction = buttonObj.GetComponent<Button>().buttonAction;
         Button pressedButton = buttonObj.GetComponent<Button>();
-        switch (button)
+        switch (buttonAction)
         {
             case Button.ButtonActions.ButtonLoadScene:
                 ButtonLeaveScene();
