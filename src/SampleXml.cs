@@ -27,20 +27,20 @@ public class SampleXml : MonoBehaviour
                 int len = node.ChildNodes.Count;
                 for (int i = 0; i < len; i++)
                 {
-                    bool flag = false;
+                    bool found = false;
                     for (int j = 0; j < node.ChildNodes[i].Attributes.Count; j++)
                     {
                         XmlAttribute attri = node.ChildNodes[i].Attributes[j];
                         // Picks the first child whose playerLevel attribute is 15; int.Parse
                         // throws on a non-numeric value.
-                        if (attri.Name == "playerLevel" && int.Parse(attri.Value) == (int)15)
+                        if (attri.Name == "playerLevel" && int.Parse(attri.Value) == 15)
                         {
                             keyNode = node.ChildNodes[i];
-                            flag = true;
+                            found = true;
                             break;
                         }
                     }
-                    if (flag)
+                    if (found)
                     {
                         break;
                     }
