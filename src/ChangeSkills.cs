@@ -147,10 +147,9 @@ public class ChangeSkills : MonoBehaviour
         // Integer division happens before the multiply. For example, minSp 10, maxSp 20,
         // maxProficiency 3 and proficiency 2 give 10 + 3*2 = 16. A maxProficiency of 0 throws
         // DivideByZeroException.
-        int sp = obj.GetInt("minSp")
+        return obj.GetInt("minSp")
             + (obj.GetInt("maxSp") - obj.GetInt("minSp"))
             / obj.GetInt("maxProficiency") * skillProficiency;
-        return sp;
     }
     private void RefreshSkillInfo(ISFSObject obj, int index)
     {

@@ -618,7 +618,7 @@ public class GameEquipment : MonoBehaviour
             return;
         }
         // The room last joined is left as part of the join.
-        smartFox.Send(new JoinRoomRequest((object)room.ToString(), null, smartFox.LastJoinedRoom.Id));
+        smartFox.Send(new JoinRoomRequest(room.ToString(), null, smartFox.LastJoinedRoom.Id));
     }
 
     private void OnJoin(BaseEvent evt)

@@ -194,7 +194,7 @@ public class ShowInformation : MonoBehaviour {
 				}
 				heroIndex++;
 				buttonHeroUp.SetActiveRecursively(true);
-				if((bool)GetComponent<HeroExercise>())
+				if(GetComponent<HeroExercise>())
 				{
 					AddExerciseInfoText();
 				}
@@ -215,7 +215,7 @@ public class ShowInformation : MonoBehaviour {
 				}
 				heroIndex--;
 				buttonHeroDown.SetActiveRecursively(true);
-				if((bool)GetComponent<HeroExercise>())
+				if(GetComponent<HeroExercise>())
 				{
 					AddExerciseInfoText();
 				}
@@ -226,7 +226,7 @@ public class ShowInformation : MonoBehaviour {
 			}
 		}
 		// The timer panel is told to reload for the current hero even when the index did not move.
-		if((bool)GetComponent<HeroExercise>())
+		if(GetComponent<HeroExercise>())
 		{
 			time.GetComponent<ShowTime>().InitFlag = true;
 			time.GetComponent<ShowTime>().HeroIndex = heroIndex;
@@ -253,7 +253,7 @@ public class ShowInformation : MonoBehaviour {
 		for(int i= 0; i < array.Count; i++)
 		{
 			string anf = null;
-			if((bool)GetComponent<HeroExercise>())
+			if(GetComponent<HeroExercise>())
 			{
       			// When a HeroExercise component is present the last element of the array is never
       			// turned into a hero model.
@@ -285,8 +285,7 @@ public class ShowInformation : MonoBehaviour {
 			heroList[i].GetComponent<PlayAnimation>().ChangeAct(act_show);
 			Debug.Log("4444444444444444444");
 			heroList[i].transform.parent = transform;
-			Vector3 pos = heroOffPos;
-			heroList[i].transform.localPosition = pos;
+			heroList[i].transform.localPosition = heroOffPos;
 			heroList[i].transform.localScale = heroPrefab.transform.localScale;
 			heroIndex = 0;
 			// Only the first created model stays visible; the others are hidden until ChangeHero

@@ -61,11 +61,11 @@ public class showData : MonoBehaviour
 
          heroId = mainPlayer.GetInt("heroId");
          this.mainPlayer = mainPlayer;
-         mainPlayerBase = selectObject(UserData.BaseHeroDataArray, "id", (int)mainPlayer.GetInt("heroId"));
+         mainPlayerBase = selectObject(UserData.BaseHeroDataArray, "id", mainPlayer.GetInt("heroId"));
          // Worn equipment is matched on heroId against the base hero id, which is the same value
          // as the hero's heroId.
          EqData = selectObject(UserData.EqipWear, "heroId", mainPlayerBase.GetInt("id"));
-        level = (int)mainPlayer.GetInt("currentLevel");
+        level = mainPlayer.GetInt("currentLevel");
 
         int eqid = 0;
         ISFSObject eqObject;
