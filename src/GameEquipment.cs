@@ -29,10 +29,10 @@ public class GameEquipment : MonoBehaviour
     public int curDeleteId;
     private Ray ray;
     private RaycastHit hit;
-    private Vector3 v1;
-    private Vector3 v2;
-    private bool isSpeedAni;
-    private int curOffHeroId;
+    private Vector3 swipeStart;
+    private Vector3 swipeEnd;
+    private bool isSwiping;
+    private int curHeroIndex;
 
     /// <summary>
     /// Runs before Start, so the screen returns to login before any request is sent when no
@@ -97,15 +97,15 @@ public class GameEquipment : MonoBehaviour
                         ray = Camera.main.ScreenPointToRay(Input.GetTouch(i).position);
                     }
                     // A swipe must start with a ray hit on the collider named "playerAni". Touches
-                    // that start anywhere else never set isSpeedAni.
+                    // that start anywhere else never set isSwiping.
                     if (Input.GetTouch(i).phase == TouchPhase.Began)
                     {
                         if (Physics.Raycast(ray, out hit))
                         {
                             if (hit.collider.name == "playerAni")
                             {
-                                v1 = Input.GetTouch(i).position;
-                                isSpeedAni = true;
+                                swipeStart = Input.GetTouch(i).position;
+                                isSwiping = true;
                             }
                         }
 
@@ -116,9 +116,9 @@ public class GameEquipment : MonoBehaviour
                         // the swipe direction.
                         continue;
                     }
-                    else if (Input.GetTouch(i).phase == TouchPhase.Ended && isSpeedAni)
+                    else if (Input.GetTouch(i).phase == TouchPhase.Ended && isSwiping)
                     {
-                        v2 = Input.GetTouch(i).position;
+                        swipeEnd = Input.GetTouch(i).position;
                         PlayeAni();
                     }
                 }
@@ -142,8 +142,8 @@ public class GameEquipment : MonoBehaviour
                     {
                         if (hit.collider.name == "playerAni")
                         {
-                            v1 = Input.mousePosition;
-                            isSpeedAni = true;
+                            swipeStart = Input.mousePosition;
+                            isSwiping = true;
                         }
                     }
                 }
@@ -153,9 +153,9 @@ public class GameEquipment : MonoBehaviour
                     // in that frame.
                     return;
                 }
-                else if (Input.GetMouseButtonUp(0) && isSpeedAni)
+                else if (Input.GetMouseButtonUp(0) && isSwiping)
                 {
-                    v2 = Input.mousePosition;
+                    swipeEnd = Input.mousePosition;
                     PlayeAni();
                 }
                 break;
@@ -170,18 +170,18 @@ public class GameEquipment : MonoBehaviour
         // A swipe to the right steps back one hero and a swipe to the left steps forward. The
         // index is clamped to 0 .. Size-1. With 3 heroes, a left swipe at index 2 stays at 2. A
         // swipe with no horizontal change still redraws the current hero.
-        isSpeedAni = false;
-        if (v2.x > v1.x)
+        isSwiping = false;
+        if (swipeEnd.x > swipeStart.x)
         {
-            if (curOffHeroId > 0)
-                curOffHeroId--;
+            if (curHeroIndex > 0)
+                curHeroIndex--;
         }
-        else if (v2.x < v1.x)
+        else if (swipeEnd.x < swipeStart.x)
         {
-            if (curOffHeroId < UserData.UserHeroDataArray.Size() - 1)
-                curOffHeroId++;
+            if (curHeroIndex < UserData.UserHeroDataArray.Size() - 1)
+                curHeroIndex++;
         }
-        InitHero(curOffHeroId);
+        InitHero(curHeroIndex);
     }
 
     /// <summary>
@@ -302,7 +302,7 @@ public class GameEquipment : MonoBehaviour
     public void InitHero(int hero)
     {
         ISFSObject hero1 = UserData.UserHeroDataArray.GetSFSObject(hero);
-        curOffHeroId = hero;
+        curHeroIndex = hero;
         curHeroId = hero1.GetInt("heroId");
         ISFSObject baseHero = selectEqipBase(UserData.BaseHeroDataArray, "id", curHeroId);
         ISFSObject eqipWear = selectEqipBase(UserData.EqipWear, "heroId", curHeroId);

@@ -24,8 +24,8 @@ public class showData : MonoBehaviour
     bool running;
       Ray ray;
     RaycastHit hitp;
-    Vector3 v1, v2;
-    bool isSpeedAni;
+    Vector3 swipeStart, swipeEnd;
+    bool isSwiping;
     // Use this for initialization
     void Start()
     {
@@ -158,8 +158,8 @@ public class showData : MonoBehaviour
                         {
                             if (Physics.Raycast(ray, out hitp) && hitp.collider.name == "playerAni")
                             {
-                                v1 = Input.GetTouch(i).position;
-                                isSpeedAni = true;
+                                swipeStart = Input.GetTouch(i).position;
+                                isSwiping = true;
                             }
                         }
                         else if (Input.GetTouch(i).phase == TouchPhase.Moved)
@@ -168,9 +168,9 @@ public class showData : MonoBehaviour
                         }
                         else if (Input.GetTouch(i).phase == TouchPhase.Ended)
                         {
-                            if (isSpeedAni)
+                            if (isSwiping)
                             {
-                                v2 = Input.GetTouch(i).position;
+                                swipeEnd = Input.GetTouch(i).position;
                                 PlayeAni();
                             }
                         }
@@ -193,8 +193,8 @@ public class showData : MonoBehaviour
                     {
                         if (Physics.Raycast(ray, out hitp) && hitp.collider.name == "playerAni")
                         {
-                            v1 = Input.mousePosition;
-                            isSpeedAni = true;
+                            swipeStart = Input.mousePosition;
+                            isSwiping = true;
                         }
                     }
                     else if (Input.GetMouseButton(0))
@@ -203,9 +203,9 @@ public class showData : MonoBehaviour
                     }
                     else if (Input.GetMouseButtonUp(0))
                     {
-                        if (isSpeedAni)
+                        if (isSwiping)
                         {
-                            v2 = Input.mousePosition;
+                            swipeEnd = Input.mousePosition;
                             PlayeAni();
                         }
                     }
@@ -215,18 +215,18 @@ public class showData : MonoBehaviour
     }
     public void PlayeAni()
     {
-        isSpeedAni = false;
+        isSwiping = false;
         // A swipe to the right goes to the previous hero and a swipe to the left to the next one.
         // The index stops at both ends, and no movement along x leaves it as it is. Init runs in
         // every case, so the panel is always redrawn.
-        if (v2.x > v1.x)//像右移动，显示前一个
+        if (swipeEnd.x > swipeStart.x)//像右移动，显示前一个
         {
             if (offHero > 0)
             {
                 offHero -= 1;
             }
         }
-        else if(v2.x < v1.x)//往左移动，显示后一个
+        else if(swipeEnd.x < swipeStart.x)//往左移动，显示后一个
         {
             if (offHero < UserData.UserHeroDataArray.Size() - 1)
             {
