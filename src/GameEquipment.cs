@@ -295,21 +295,21 @@ public class GameEquipment : MonoBehaviour
 
 
     /// <summary>
-    /// hero is an index into UserHeroDataArray, not a heroId. Worn-slot children must be named
+    /// heroIndex is an index into UserHeroDataArray, not a heroId. Worn-slot children must be named
     /// "equipBack0", "equipBack1" and so on. Slots 0-4 map to weapon, hat, clothing, trousers and
     /// shoes.
     /// </summary>
-    public void InitHero(int hero)
+    public void InitHero(int heroIndex)
     {
-        ISFSObject hero1 = UserData.UserHeroDataArray.GetSFSObject(hero);
-        curHeroIndex = hero;
-        curHeroId = hero1.GetInt("heroId");
+        ISFSObject userHero = UserData.UserHeroDataArray.GetSFSObject(heroIndex);
+        curHeroIndex = heroIndex;
+        curHeroId = userHero.GetInt("heroId");
         ISFSObject baseHero = selectEqipBase(UserData.BaseHeroDataArray, "id", curHeroId);
         ISFSObject eqipWear = selectEqipBase(UserData.EqipWear, "heroId", curHeroId);
 
         playerEqBack.transform.FindChild("MainName").GetComponent<UILabel>().text = UserData.UserDataArray.GetSFSObject(0).GetUtfString("uName");
         playerEqBack.transform.FindChild("name").GetComponent<UILabel>().text = baseHero.GetUtfString("heroName");
-        playerEqBack.transform.FindChild("level").GetComponent<UILabel>().text = "Lv:" + hero1.GetInt("currentLevel") + "";
+        playerEqBack.transform.FindChild("level").GetComponent<UILabel>().text = "Lv:" + userHero.GetInt("currentLevel") + "";
         playerEqBack.transform.FindChild("playerAni").GetComponent<PlayAnimation>().SetAniFileName(baseHero.GetUtfString("heroAnimation"));
         Invoke("upAni", 0.1f);
 
@@ -343,8 +343,8 @@ public class GameEquipment : MonoBehaviour
             {
                 // Worn items are not in EqipKnapsack, so the full list is searched by itemId and
                 // heroId together.
-                ISFSObject obj1 = selectEqipBase(UserData.AllEqipKnapsack, new string[] { "itemId", "heroId" }, new int[] { itemID, curHeroId });
-                script.id = obj1.GetInt("id");
+                ISFSObject wornItem = selectEqipBase(UserData.AllEqipKnapsack, new string[] { "itemId", "heroId" }, new int[] { itemID, curHeroId });
+                script.id = wornItem.GetInt("id");
                 script.heroId = curHeroId;
                 script.itemId = itemID;
                 script.isEq = true;
@@ -408,11 +408,11 @@ public class GameEquipment : MonoBehaviour
     /// <summary>
     /// Returns the first entry whose field equals the value, or null.
     /// </summary>
-    private ISFSObject selectEqipBase(ISFSArray array, string names, int values)
+    private ISFSObject selectEqipBase(ISFSArray array, string name, int value)
     {
         for (int i = 0; i < array.Size(); i++)
         {
-            if (array.GetSFSObject(i).GetInt(names) == values)
+            if (array.GetSFSObject(i).GetInt(name) == value)
             {
                 return array.GetSFSObject(i);
             }
@@ -461,9 +461,9 @@ public class GameEquipment : MonoBehaviour
         UserData.AllEqipKnapsack = obj.GetSFSArray("system_equipment");
         for (int i = 0; i < obj.GetSFSArray("system_equipment").Size(); i++)
         {
-            ISFSObject obj1 = obj.GetSFSArray("system_equipment").GetSFSObject(i);
-            if (obj1.GetInt("wear") == 0)
-                UserData.EqipKnapsack.AddSFSObject(obj1);
+            ISFSObject item = obj.GetSFSArray("system_equipment").GetSFSObject(i);
+            if (item.GetInt("wear") == 0)
+                UserData.EqipKnapsack.AddSFSObject(item);
         }
         UserData.EqipWear = obj.GetSFSArray("system_wear_equipment");
         UserData.EqipBase = obj.GetSFSArray("equipmentData");
