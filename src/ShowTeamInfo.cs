@@ -86,13 +86,13 @@ public class ShowTeamInfo : MonoBehaviour
 		}
 		for(int i = 0; i < UserData.BaseHeroDataArray.Count; i++)
 		{
-			ISFSObject temp = UserData.BaseHeroDataArray.GetSFSArray(i).GetSFSObject(0);
+			ISFSObject baseHero = UserData.BaseHeroDataArray.GetSFSArray(i).GetSFSObject(0);
 			heroIconList.Add(Instantiate(heroIcon, heroIcon.transform.position, heroIcon.transform.rotation) as GameObject);
             heroIconList[i].transform.parent = heroParent.transform;
 			heroIconList[i].transform.localPosition = heroIconBack.transform.GetChild(i).gameObject.transform.localPosition;		
 			heroIconList[i].transform.localScale = heroIcon.transform.localScale;
 			heroIconList[i].GetComponent<ActorIndex>().Index = i;
-			heroIconList[i].GetComponent<UISprite>().spriteName = heroSpriteName + temp.GetInt("race");
+			heroIconList[i].GetComponent<UISprite>().spriteName = heroSpriteName + baseHero.GetInt("race");
 			
 			for(int j = 0; j < UserData.MaxTeamMembers; j++)
 			{
@@ -102,21 +102,21 @@ public class ShowTeamInfo : MonoBehaviour
 				{
 					continue;
 				}
-				if(id == temp.GetInt("id"))
+				if(id == baseHero.GetInt("id"))
 				{
 					teamHeroList[j] = Instantiate(teamHero, teamHero.transform.position, teamHero.transform.rotation) as GameObject;
 					teamHeroList[j].transform.parent = teamHeroParent.transform;
 					teamHeroList[j].transform.localPosition = teamIconBack.transform.GetChild(j).gameObject.transform.localPosition;		
-					Vector3 temp_sc = teamIconBack.transform.GetChild(j).gameObject.transform.localScale;
-					temp_sc.x -= 5;
-					temp_sc.y -= 5;
-					teamHeroList[j].transform.localScale = temp_sc;
+					Vector3 slotScale = teamIconBack.transform.GetChild(j).gameObject.transform.localScale;
+					slotScale.x -= 5;
+					slotScale.y -= 5;
+					teamHeroList[j].transform.localScale = slotScale;
 					teamHeroList[j].GetComponent<ActorIndex>().Index = i;
-					teamHeroList[j].GetComponent<UISprite>().spriteName = heroSpriteName + temp.GetInt("race");
+					teamHeroList[j].GetComponent<UISprite>().spriteName = heroSpriteName + baseHero.GetInt("race");
 					
-					Vector3 temp_temp_pos = heroIconList[i].transform.localPosition;
-					temp_temp_pos.z = 0;
-					heroInTeamInfo.transform.GetChild(j).gameObject.transform.localPosition = temp_temp_pos;
+					Vector3 markPos = heroIconList[i].transform.localPosition;
+					markPos.z = 0;
+					heroInTeamInfo.transform.GetChild(j).gameObject.transform.localPosition = markPos;
 					
 					heroIconList[i].GetComponent<DragButton>().InTeamFlag = true;
 					heroInTeamInfo.transform.GetChild(j).gameObject.SetActiveRecursively(true);
@@ -135,10 +135,10 @@ public class ShowTeamInfo : MonoBehaviour
 			teamHeroList[j] = Instantiate(teamHero, teamHero.transform.position, teamHero.transform.rotation) as GameObject;
 			teamHeroList[j].transform.parent = teamHeroParent.transform;
 			teamHeroList[j].transform.localPosition = teamIconBack.transform.GetChild(j).gameObject.transform.localPosition;		
-			Vector3 temp_sc = teamIconBack.transform.GetChild(j).gameObject.transform.localScale;
-			temp_sc.x -= 5;
-			temp_sc.y -= 5;
-			teamHeroList[j].transform.localScale = temp_sc;
+			Vector3 slotScale = teamIconBack.transform.GetChild(j).gameObject.transform.localScale;
+			slotScale.x -= 5;
+			slotScale.y -= 5;
+			teamHeroList[j].transform.localScale = slotScale;
 			teamHeroList[j].GetComponent<ActorIndex>().Index = -1;
 			teamHeroList[j].SetActiveRecursively(false);
 		}
@@ -152,7 +152,7 @@ public class ShowTeamInfo : MonoBehaviour
 	{
 		for(int i = 0; i < UserData.BaseHeroDataArray.Count; i++)
 		{
-			ISFSObject temp = UserData.BaseHeroDataArray.GetSFSArray(i).GetSFSObject(0);
+			ISFSObject baseHero = UserData.BaseHeroDataArray.GetSFSArray(i).GetSFSObject(0);
 
 			if(createIconFlag)
 			{
@@ -185,7 +185,7 @@ public class ShowTeamInfo : MonoBehaviour
 				}
 			}       
 			
-			ui.spriteName = heroSpriteName + temp.GetInt("race");
+			ui.spriteName = heroSpriteName + baseHero.GetInt("race");
 			
 			if(!createIconFlag)
 			{
@@ -194,13 +194,13 @@ public class ShowTeamInfo : MonoBehaviour
 			
 			for(int j = 0; j < UserData.MaxTeamMembers; j++)
 			{
-				if(temp.GetInt("id") == UserData.CurrentTeam.GetSFSObject(0).GetInt("Hero" + (j + 1)))
+				if(baseHero.GetInt("id") == UserData.CurrentTeam.GetSFSObject(0).GetInt("Hero" + (j + 1)))
 				{
-					GameObject tmp = heroInTeamInfo.transform.GetChild(j).gameObject;
-					Vector3 temp_tmp_pos = heroIconBack.transform.GetChild(i).gameObject.transform.position;
-					temp_tmp_pos.z = tmp.transform.position.z;
-					tmp.transform.position = temp_tmp_pos;
-					tmp.SetActiveRecursively(true);
+					GameObject inTeamMark = heroInTeamInfo.transform.GetChild(j).gameObject;
+					Vector3 markPos = heroIconBack.transform.GetChild(i).gameObject.transform.position;
+					markPos.z = inTeamMark.transform.position.z;
+					inTeamMark.transform.position = markPos;
+					inTeamMark.SetActiveRecursively(true);
 					break;
 				}
 			}
@@ -223,9 +223,9 @@ public class ShowTeamInfo : MonoBehaviour
 
 		for(int i = 0; i < UserData.BaseHeroDataArray.Count; i++)
 		{
-			ISFSObject temp = UserData.BaseHeroDataArray.GetSFSArray(i).GetSFSObject(0);
+			ISFSObject baseHero = UserData.BaseHeroDataArray.GetSFSArray(i).GetSFSObject(0);
 
-			heroIconList[i].GetComponent<UISprite>().spriteName = heroSpriteName + temp.GetInt("race");
+			heroIconList[i].GetComponent<UISprite>().spriteName = heroSpriteName + baseHero.GetInt("race");
 			heroIconList[i].GetComponent<ActorIndex>().Index = i;
 			heroIconList[i].SetActiveRecursively(true);
 			// The icon may now hold another hero: only an active slot below marks it in the team.
@@ -235,9 +235,9 @@ public class ShowTeamInfo : MonoBehaviour
 			{
 				if(teamHeroList[j].active && teamHeroList[j].GetComponent<ActorIndex>().Index == i)
 				{
-					Vector3 temp_team_pos = heroIconList[i].transform.localPosition;
-					temp_team_pos.z = 0;
-					heroInTeamInfo.transform.GetChild(j).gameObject.transform.localPosition = temp_team_pos;
+					Vector3 markPos = heroIconList[i].transform.localPosition;
+					markPos.z = 0;
+					heroInTeamInfo.transform.GetChild(j).gameObject.transform.localPosition = markPos;
 					
 					heroIconList[i].GetComponent<DragButton>().InTeamFlag = true;
 					heroInTeamInfo.transform.GetChild(j).gameObject.SetActiveRecursively(true);
@@ -253,8 +253,8 @@ public class ShowTeamInfo : MonoBehaviour
 
 		for(int i = 0; i < heroNatureInfo.transform.childCount; i++)
 		{
-			GameObject temp = heroNatureInfo.transform.GetChild(i).gameObject;
-			temp.GetComponent<UILabel>().text = "--";
+			GameObject labelObj = heroNatureInfo.transform.GetChild(i).gameObject;
+			labelObj.GetComponent<UILabel>().text = "--";
 		}
 
 		// Icons beyond the current hero count, left from a larger list, are hidden rather than
@@ -316,10 +316,10 @@ public class ShowTeamInfo : MonoBehaviour
 		// their text.
 		for(int i = 0; i < heroNatureInfo.transform.childCount; i++)
 		{
-			GameObject temp = heroNatureInfo.transform.GetChild(i).gameObject;
+			GameObject labelObj = heroNatureInfo.transform.GetChild(i).gameObject;
 			if(heroNatureInfoText.Count > i)
 			{
-				temp.GetComponent<UILabel>().text = heroNatureInfoText[i];
+				labelObj.GetComponent<UILabel>().text = heroNatureInfoText[i];
 			}
 			else
 			{
@@ -339,9 +339,9 @@ public class ShowTeamInfo : MonoBehaviour
 		{
 			tmpHeroIcon.transform.localScale = new Vector3(tmpHeroIcon.transform.localScale.x + scalSpeed, tmpHeroIcon.transform.localScale.y + scalSpeed, tmpHeroIcon.transform.localScale.z);
 		}
-		Vector3 temp = screenPoint;
-		temp.z = -2;
-		tmpHeroIcon.transform.position = temp;
+		Vector3 iconPos = screenPoint;
+		iconPos.z = -2;
+		tmpHeroIcon.transform.position = iconPos;
 		tmpHeroIcon.GetComponent<UISprite>().depth = 30;
 		tmpHeroIcon.SetActiveRecursively(true);
 	}
