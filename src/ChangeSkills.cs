@@ -163,7 +163,7 @@ public class ChangeSkills : MonoBehaviour
         if (currentSkillIndex == UserData.UserSkillDataArray.Count - 2)
         {
             currentSkillIndex = 0;
-            while (currentSkillIndex < UserData.UserSkillDataArray.Count - 2 && isWeared())
+            while (currentSkillIndex < UserData.UserSkillDataArray.Count - 2 && IsCurrentSkillWorn())
             {
                 currentSkillIndex++;
             }
@@ -175,7 +175,7 @@ public class ChangeSkills : MonoBehaviour
         InitSkillBag(currentSkillIndex);
     }
 
-    private bool isWeared()
+    private bool IsCurrentSkillWorn()
     {
         for (int i = 0; i < UserData.MaxSkills; i++)
         {
@@ -227,7 +227,7 @@ public class ChangeSkills : MonoBehaviour
 
     public void WearSkill()
     {
-        bool isNull = false;
+        bool hasFreeSlot = false;
         int index = 0;
         // The skill goes into the first slot whose UsingSkills is 0. With no free slot, message 66
         // is shown.
@@ -235,12 +235,12 @@ public class ChangeSkills : MonoBehaviour
         {
             if (UserData.UsingSkills[i] == 0)
             {
-                isNull = true;
+                hasFreeSlot = true;
                 index = i;
                 break;
             }
         }
-        if (!isNull)
+        if (!hasFreeSlot)
         {
             string str = base.GetComponent<StaticMessage>().GetMessage(66);
             skillBag.GetComponent<UILabel>().text = SplitStr(str);
@@ -248,7 +248,7 @@ public class ChangeSkills : MonoBehaviour
         }
 
         // A skill already worn in any slot is refused with message 67.
-        if (isWeared())
+        if (IsCurrentSkillWorn())
         {
             string str = base.GetComponent<StaticMessage>().GetMessage(67);
             skillBag.GetComponent<UILabel>().text = SplitStr(str);
@@ -290,17 +290,17 @@ public class ChangeSkills : MonoBehaviour
 
     public void ChangeProbability(int direction,int index)
     {
-        int tmpP = 0;
+        int totalP = 0;
         int currentP = UserData.SkillP[index];
         // The total runs over all MaxSkills slots. Raising is blocked only when the total is
         // exactly 100, and lowering only when this slot or the total is 0.
         for (int i = 0; i < UserData.MaxSkills; i++)
         {
-            tmpP += UserData.SkillP[i];
+            totalP += UserData.SkillP[i];
         }
         if (direction > 0)
         {
-            if (tmpP == 100)
+            if (totalP == 100)
             {
                 string str = base.GetComponent<StaticMessage>().GetMessage(68);
                 skillBag.GetComponent<UILabel>().text = SplitStr(str);
@@ -310,7 +310,7 @@ public class ChangeSkills : MonoBehaviour
         }
         if (direction < 0)
         {
-            if (tmpP == 0 || UserData.SkillP[index] == 0)
+            if (totalP == 0 || UserData.SkillP[index] == 0)
             {
                 string str = base.GetComponent<StaticMessage>().GetMessage(69);
                 skillBag.GetComponent<UILabel>().text = SplitStr(str);
