@@ -11,7 +11,7 @@ public class ShowHero : MonoBehaviour
     private const int sceneTrain = 4;
     private const int sceneStationHero = 5;
     private const int sceneShop = 6;
-    private const int secenRecharge = 7;
+    private const int sceneRecharge = 7;
     public int heroInterval = 400;                                              //设置英雄之间的距离
     public GameObject baseHeroPrefab = null;
     public GameObject SMSParent = null;
@@ -24,7 +24,7 @@ public class ShowHero : MonoBehaviour
     private System.Collections.Generic.List<GameObject> heroList = new System.Collections.Generic.List<GameObject>(); //经理拥有的英雄
     private GameObject targetActor = null;                                      //目标英雄
     private bool initHeroFlag = false;                                          //判断是否进入该场景采取初始化
-    private bool stationHeorFlag = false;                                       //判断是否初始化基地英雄
+    private bool stationHeroFlag = false;                                       //判断是否初始化基地英雄
     private int offPos = 0;
     private ISFSArray recruitHeroArray = null;
     private int hireCost = 0;
@@ -244,7 +244,7 @@ public class ShowHero : MonoBehaviour
     /// index, so consecutive bags look different.
     /// </summary>
     public void ShowGiftBag(ISFSArray spree){
-        currentScene = secenRecharge;
+        currentScene = sceneRecharge;
         offPos = 0;
         for (int i = 0; i < spree.Count; i++) {
             heroList.Add(Instantiate(baseHeroPrefab, baseHeroPrefab.transform.position, baseHeroPrefab.transform.rotation) as GameObject);
@@ -347,7 +347,7 @@ public class ShowHero : MonoBehaviour
             // The station flag takes precedence and leaves the costs as they are; the training
             // flag stores the exercise price; in all other cases the user record's hireMoney
             // replaces any HireCost set above.
-            if (stationHeorFlag == true)
+            if (stationHeroFlag == true)
             {
             }
             else if (initHeroFlag == true)
@@ -411,7 +411,7 @@ public class ShowHero : MonoBehaviour
                                                 + targetActor.GetComponent<BaseCharacter>().HireCost + "\n"
                                                 + (targetActor.GetComponent<BaseCharacter>().HireCost/100) + text);
                     break;
-                case secenRecharge:
+                case sceneRecharge:
                     variableTextScript.DrawText(targetActor.GetComponent<GoldGiftBag>().GetGold() + "\n"
                                                 + targetActor.GetComponent<GoldGiftBag>().GetPoint() + "\n"
                                                 + targetActor.GetComponent<GoldGiftBag>().GetRmb() + text);
@@ -457,7 +457,7 @@ public class ShowHero : MonoBehaviour
     }
     public void SetStationHeroFlag(bool flag)
     {
-        stationHeorFlag = flag;
+        stationHeroFlag = flag;
     }
     public int GetHeroInterval()
     {
