@@ -252,7 +252,7 @@ public class ShowInformation : MonoBehaviour {
 	{
 		for(int i= 0; i < array.Count; i++)
 		{
-			string anf = null;
+			string aniFileName = null;
 			if(GetComponent<HeroExercise>())
 			{
       			// When a HeroExercise component is present the last element of the array is never
@@ -261,21 +261,21 @@ public class ShowInformation : MonoBehaviour {
 			    {
 				    break;
 			    }
-				anf = array.GetSFSArray(i).GetSFSObject(0).GetUtfString("heroAnimation");
+				aniFileName = array.GetSFSArray(i).GetSFSObject(0).GetUtfString("heroAnimation");
 			}
 			else
 			{
-				anf = array.GetSFSObject(i).GetUtfString("heroAnimation");
+				aniFileName = array.GetSFSObject(i).GetUtfString("heroAnimation");
 			}
-			if(anf == null || anf == string.Empty)
+			if(aniFileName == null || aniFileName == string.Empty)
 			{
 				// An entry without a model keeps its place with an empty object, as heroIndex
 				// reads heroList and the array at the same index.
 				heroList.Add(new GameObject());
 			    continue;
 			}
-			Debug.Log("2222222222222222222222222:*****" + anf);
-			heroPrefab.GetComponent<PlayAnimation>().SetAniFileName(anf);
+			Debug.Log("2222222222222222222222222:*****" + aniFileName);
+			heroPrefab.GetComponent<PlayAnimation>().SetAniFileName(aniFileName);
 			Debug.Log("33333333333333");
 			// Instantiate copies the prefab with the animation file name just set on it, so
 			// SetAniFileName must run first for each hero.

@@ -242,11 +242,11 @@ public class showData : MonoBehaviour
             mes.GetMessage(119) + crits + "(+" + crit + ")\n";
     }
     //返回值，重名的话永远是第一个
-    public ISFSObject selectObject(ISFSArray array, string name, int values) //根据字段值获取一个数据
+    public ISFSObject selectObject(ISFSArray array, string name, int value) //根据字段值获取一个数据
     {
         for (int i = 0; i < array.Size(); i++)
         {
-            if (array.GetSFSObject(i).GetInt(name) == values)
+            if (array.GetSFSObject(i).GetInt(name) == value)
             {
                 return array.GetSFSObject(i);
             }
