@@ -7,7 +7,7 @@ public class DragButton : MonoBehaviour {
 	}
 	public DragButtonType dragButtonType;
 	public float buttonActionTime = 0.5f; //按钮事件的触发时间
-	private float tmpTime = 0.0f;
+	private float holdTime = 0.0f;
 	private bool buttonActionFlag = false;
 	private bool buttonFlag = false;
 	
@@ -70,7 +70,7 @@ public class DragButton : MonoBehaviour {
 				{
 					// The timer grows only while the finger moves, so a hold without movement
 					// never reaches drag mode.
-					if(tmpTime >= buttonActionTime)
+					if(holdTime >= buttonActionTime)
 					{
 						showTeamInfoScript.MoveActor((UICamera.mainCamera != null ? UICamera.mainCamera : Camera.main).ScreenToWorldPoint(Input.GetTouch(0).position), gameObject);
 					}
@@ -85,22 +85,22 @@ public class DragButton : MonoBehaviour {
 				buttonActionFlag = false;
 				// The drop point is passed only for a real drag; a short tap calls ReleaseActor
 				// with no arguments.
-				if(buttonFlag && tmpTime >= buttonActionTime)
+				if(buttonFlag && holdTime >= buttonActionTime)
 				{
 					buttonFlag = false;
-					tmpTime = 0.0f;
+					holdTime = 0.0f;
 					showTeamInfoScript.ReleaseActor((UICamera.mainCamera != null ? UICamera.mainCamera : Camera.main).ScreenToWorldPoint(Input.GetTouch(0).position), gameObject);
 				}
 				else
 				{
 					buttonFlag = false;
-					tmpTime = 0.0f;
+					holdTime = 0.0f;
 					showTeamInfoScript.ReleaseActor();
 				}
 			}
 			if(buttonActionFlag)
 			{
-			    tmpTime += Time.deltaTime;
+			    holdTime += Time.deltaTime;
 			}
 		}
 		break;
@@ -141,7 +141,7 @@ public class DragButton : MonoBehaviour {
 			}
 			if(buttonFlag)
 			{
-				if(tmpTime >= buttonActionTime)
+				if(holdTime >= buttonActionTime)
 				{
 					// Falls back to Camera.main without a UI camera, as the raycast above does.
 					showTeamInfoScript.MoveActor((UICamera.mainCamera != null ? UICamera.mainCamera : Camera.main).ScreenToWorldPoint(Input.mousePosition), gameObject);
@@ -156,22 +156,22 @@ public class DragButton : MonoBehaviour {
 		else if(Input.GetMouseButtonUp(0))
 		{
 			buttonActionFlag = false;
-			if(buttonFlag && tmpTime >= buttonActionTime)
+			if(buttonFlag && holdTime >= buttonActionTime)
 			{
 				buttonFlag = false;
-				tmpTime = 0.0f;
+				holdTime = 0.0f;
 				showTeamInfoScript.ReleaseActor((UICamera.mainCamera != null ? UICamera.mainCamera : Camera.main).ScreenToWorldPoint(Input.mousePosition), gameObject);
 			}
 			else
 			{
 				buttonFlag = false;
-				tmpTime = 0.0f;
+				holdTime = 0.0f;
 				showTeamInfoScript.ReleaseActor();
 			}
 		}
 		if(buttonActionFlag)
 		{
-			tmpTime += Time.deltaTime;
+			holdTime += Time.deltaTime;
 		}
 		break;
 		}
