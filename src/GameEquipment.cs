@@ -29,10 +29,10 @@ public class GameEquipment : MonoBehaviour
     public int curDeleteId;
     private Ray ray;
     private RaycastHit hit;
-    private Vector3 v1;
-    private Vector3 v2;
-    private bool isSpeedAni;
-    private int curOffHeroId;
+    private Vector3 swipeStart;
+    private Vector3 swipeEnd;
+    private bool isSwiping;
+    private int curHeroIndex;
 
     /// <summary>
     /// Runs before Start, so the screen returns to login before any request is sent when no
@@ -97,15 +97,15 @@ public class GameEquipment : MonoBehaviour
                         ray = Camera.main.ScreenPointToRay(Input.GetTouch(i).position);
                     }
                     // A swipe must start with a ray hit on the collider named "playerAni". Touches
-                    // that start anywhere else never set isSpeedAni.
+                    // that start anywhere else never set isSwiping.
                     if (Input.GetTouch(i).phase == TouchPhase.Began)
                     {
                         if (Physics.Raycast(ray, out hit))
                         {
                             if (hit.collider.name == "playerAni")
                             {
-                                v1 = Input.GetTouch(i).position;
-                                isSpeedAni = true;
+                                swipeStart = Input.GetTouch(i).position;
+                                isSwiping = true;
                             }
                         }
 
@@ -116,9 +116,9 @@ public class GameEquipment : MonoBehaviour
                         // the swipe direction.
                         continue;
                     }
-                    else if (Input.GetTouch(i).phase == TouchPhase.Ended && isSpeedAni)
+                    else if (Input.GetTouch(i).phase == TouchPhase.Ended && isSwiping)
                     {
-                        v2 = Input.GetTouch(i).position;
+                        swipeEnd = Input.GetTouch(i).position;
                         PlayeAni();
                     }
                 }
@@ -142,8 +142,8 @@ public class GameEquipment : MonoBehaviour
                     {
                         if (hit.collider.name == "playerAni")
                         {
-                            v1 = Input.mousePosition;
-                            isSpeedAni = true;
+                            swipeStart = Input.mousePosition;
+                            isSwiping = true;
                         }
                     }
                 }
@@ -153,9 +153,9 @@ public class GameEquipment : MonoBehaviour
                     // in that frame.
                     return;
                 }
-                else if (Input.GetMouseButtonUp(0) && isSpeedAni)
+                else if (Input.GetMouseButtonUp(0) && isSwiping)
                 {
-                    v2 = Input.mousePosition;
+                    swipeEnd = Input.mousePosition;
                     PlayeAni();
                 }
                 break;
@@ -170,18 +170,18 @@ public class GameEquipment : MonoBehaviour
         // A swipe to the right steps back one hero and a swipe to the left steps forward. The
         // index is clamped to 0 .. Size-1. With 3 heroes, a left swipe at index 2 stays at 2. A
         // swipe with no horizontal change still redraws the current hero.
-        isSpeedAni = false;
-        if (v2.x > v1.x)
+        isSwiping = false;
+        if (swipeEnd.x > swipeStart.x)
         {
-            if (curOffHeroId > 0)
-                curOffHeroId--;
+            if (curHeroIndex > 0)
+                curHeroIndex--;
         }
-        else if (v2.x < v1.x)
+        else if (swipeEnd.x < swipeStart.x)
         {
-            if (curOffHeroId < UserData.UserHeroDataArray.Size() - 1)
-                curOffHeroId++;
+            if (curHeroIndex < UserData.UserHeroDataArray.Size() - 1)
+                curHeroIndex++;
         }
-        InitHero(curOffHeroId);
+        InitHero(curHeroIndex);
     }
 
     /// <summary>
@@ -295,21 +295,21 @@ public class GameEquipment : MonoBehaviour
 
 
     /// <summary>
-    /// hero is an index into UserHeroDataArray, not a heroId. Worn-slot children must be named
+    /// heroIndex is an index into UserHeroDataArray, not a heroId. Worn-slot children must be named
     /// "equipBack0", "equipBack1" and so on. Slots 0-4 map to weapon, hat, clothing, trousers and
     /// shoes.
     /// </summary>
-    public void InitHero(int hero)
+    public void InitHero(int heroIndex)
     {
-        ISFSObject hero1 = UserData.UserHeroDataArray.GetSFSObject(hero);
-        curOffHeroId = hero;
-        curHeroId = hero1.GetInt("heroId");
+        ISFSObject userHero = UserData.UserHeroDataArray.GetSFSObject(heroIndex);
+        curHeroIndex = heroIndex;
+        curHeroId = userHero.GetInt("heroId");
         ISFSObject baseHero = selectEqipBase(UserData.BaseHeroDataArray, "id", curHeroId);
         ISFSObject eqipWear = selectEqipBase(UserData.EqipWear, "heroId", curHeroId);
 
         playerEqBack.transform.FindChild("MainName").GetComponent<UILabel>().text = UserData.UserDataArray.GetSFSObject(0).GetUtfString("uName");
         playerEqBack.transform.FindChild("name").GetComponent<UILabel>().text = baseHero.GetUtfString("heroName");
-        playerEqBack.transform.FindChild("level").GetComponent<UILabel>().text = "Lv:" + hero1.GetInt("currentLevel") + "";
+        playerEqBack.transform.FindChild("level").GetComponent<UILabel>().text = "Lv:" + userHero.GetInt("currentLevel") + "";
         playerEqBack.transform.FindChild("playerAni").GetComponent<PlayAnimation>().SetAniFileName(baseHero.GetUtfString("heroAnimation"));
         Invoke("upAni", 0.1f);
 
@@ -343,8 +343,8 @@ public class GameEquipment : MonoBehaviour
             {
                 // Worn items are not in EqipKnapsack, so the full list is searched by itemId and
                 // heroId together.
-                ISFSObject obj1 = selectEqipBase(UserData.AllEqipKnapsack, new string[] { "itemId", "heroId" }, new int[] { itemID, curHeroId });
-                script.id = obj1.GetInt("id");
+                ISFSObject wornItem = selectEqipBase(UserData.AllEqipKnapsack, new string[] { "itemId", "heroId" }, new int[] { itemID, curHeroId });
+                script.id = wornItem.GetInt("id");
                 script.heroId = curHeroId;
                 script.itemId = itemID;
                 script.isEq = true;
@@ -408,11 +408,11 @@ public class GameEquipment : MonoBehaviour
     /// <summary>
     /// Returns the first entry whose field equals the value, or null.
     /// </summary>
-    private ISFSObject selectEqipBase(ISFSArray array, string names, int values)
+    private ISFSObject selectEqipBase(ISFSArray array, string name, int value)
     {
         for (int i = 0; i < array.Size(); i++)
         {
-            if (array.GetSFSObject(i).GetInt(names) == values)
+            if (array.GetSFSObject(i).GetInt(name) == value)
             {
                 return array.GetSFSObject(i);
             }
@@ -461,9 +461,9 @@ public class GameEquipment : MonoBehaviour
         UserData.AllEqipKnapsack = obj.GetSFSArray("system_equipment");
         for (int i = 0; i < obj.GetSFSArray("system_equipment").Size(); i++)
         {
-            ISFSObject obj1 = obj.GetSFSArray("system_equipment").GetSFSObject(i);
-            if (obj1.GetInt("wear") == 0)
-                UserData.EqipKnapsack.AddSFSObject(obj1);
+            ISFSObject item = obj.GetSFSArray("system_equipment").GetSFSObject(i);
+            if (item.GetInt("wear") == 0)
+                UserData.EqipKnapsack.AddSFSObject(item);
         }
         UserData.EqipWear = obj.GetSFSArray("system_wear_equipment");
         UserData.EqipBase = obj.GetSFSArray("equipmentData");
@@ -618,7 +618,7 @@ public class GameEquipment : MonoBehaviour
             return;
         }
         // The room last joined is left as part of the join.
-        smartFox.Send(new JoinRoomRequest((object)room.ToString(), null, smartFox.LastJoinedRoom.Id));
+        smartFox.Send(new JoinRoomRequest(room.ToString(), null, smartFox.LastJoinedRoom.Id));
     }
 
     private void OnJoin(BaseEvent evt)

@@ -194,7 +194,7 @@ public class ShowInformation : MonoBehaviour {
 				}
 				heroIndex++;
 				buttonHeroUp.SetActiveRecursively(true);
-				if((bool)GetComponent<HeroExercise>())
+				if(GetComponent<HeroExercise>())
 				{
 					AddExerciseInfoText();
 				}
@@ -215,7 +215,7 @@ public class ShowInformation : MonoBehaviour {
 				}
 				heroIndex--;
 				buttonHeroDown.SetActiveRecursively(true);
-				if((bool)GetComponent<HeroExercise>())
+				if(GetComponent<HeroExercise>())
 				{
 					AddExerciseInfoText();
 				}
@@ -226,7 +226,7 @@ public class ShowInformation : MonoBehaviour {
 			}
 		}
 		// The timer panel is told to reload for the current hero even when the index did not move.
-		if((bool)GetComponent<HeroExercise>())
+		if(GetComponent<HeroExercise>())
 		{
 			time.GetComponent<ShowTime>().InitFlag = true;
 			time.GetComponent<ShowTime>().HeroIndex = heroIndex;
@@ -252,8 +252,8 @@ public class ShowInformation : MonoBehaviour {
 	{
 		for(int i= 0; i < array.Count; i++)
 		{
-			string anf = null;
-			if((bool)GetComponent<HeroExercise>())
+			string aniFileName = null;
+			if(GetComponent<HeroExercise>())
 			{
       			// When a HeroExercise component is present the last element of the array is never
       			// turned into a hero model.
@@ -261,21 +261,21 @@ public class ShowInformation : MonoBehaviour {
 			    {
 				    break;
 			    }
-				anf = array.GetSFSArray(i).GetSFSObject(0).GetUtfString("heroAnimation");
+				aniFileName = array.GetSFSArray(i).GetSFSObject(0).GetUtfString("heroAnimation");
 			}
 			else
 			{
-				anf = array.GetSFSObject(i).GetUtfString("heroAnimation");
+				aniFileName = array.GetSFSObject(i).GetUtfString("heroAnimation");
 			}
-			if(anf == null || anf == string.Empty)
+			if(aniFileName == null || aniFileName == string.Empty)
 			{
 				// An entry without a model keeps its place with an empty object, as heroIndex
 				// reads heroList and the array at the same index.
 				heroList.Add(new GameObject());
 			    continue;
 			}
-			Debug.Log("2222222222222222222222222:*****" + anf);
-			heroPrefab.GetComponent<PlayAnimation>().SetAniFileName(anf);
+			Debug.Log("2222222222222222222222222:*****" + aniFileName);
+			heroPrefab.GetComponent<PlayAnimation>().SetAniFileName(aniFileName);
 			Debug.Log("33333333333333");
 			// Instantiate copies the prefab with the animation file name just set on it, so
 			// SetAniFileName must run first for each hero.
@@ -285,8 +285,7 @@ public class ShowInformation : MonoBehaviour {
 			heroList[i].GetComponent<PlayAnimation>().ChangeAct(act_show);
 			Debug.Log("4444444444444444444");
 			heroList[i].transform.parent = transform;
-			Vector3 pos = heroOffPos;
-			heroList[i].transform.localPosition = pos;
+			heroList[i].transform.localPosition = heroOffPos;
 			heroList[i].transform.localScale = heroPrefab.transform.localScale;
 			heroIndex = 0;
 			// Only the first created model stays visible; the others are hidden until ChangeHero
