@@ -235,11 +235,11 @@ public class FightOfficer : MonoBehaviour
 	{
 		List<int> list = new List<int>();
 		// DrawRanking receives these values in exactly this order, so the order matters.
-		list.Add(0);
-		list.Add(2);
-		list.Add(3);
-		list.Add(4);
-		list.Add(1);
+		list.Add(RankingBar.ID);
+		list.Add(RankingBar.HERO_NAME);
+		list.Add(RankingBar.LEVEL);
+		list.Add(RankingBar.HWINNING);
+		list.Add(RankingBar.UNAME);
 		
 		gameObject.GetComponent<RankingBar>().DrawRanking(list);
 	}

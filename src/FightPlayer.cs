@@ -224,11 +224,11 @@ public class FightPlayer : MonoBehaviour
     {
         // Column indexes handed to DrawRanking in this order.
         List<int> select = new List<int>();
-        select.Add(0);
-        select.Add(1);
-        select.Add(7);
-        select.Add(5);
-        select.Add(6);
+        select.Add(RankingBar.ID);
+        select.Add(RankingBar.UNAME);
+        select.Add(RankingBar.ULEVEL);
+        select.Add(RankingBar.MONEY);
+        select.Add(RankingBar.HERO_NUM);
         gameObject.GetComponent<RankingBar>().DrawRanking(select);
     }
 

@@ -206,9 +206,9 @@ public class FightRank : MonoBehaviour
     {
         // Columns 0, 7 and 8 are drawn on this screen.
         List<int> select = new List<int>();
-        select.Add(0);
-        select.Add(7);
-        select.Add(8);
+        select.Add(RankingBar.ID);
+        select.Add(RankingBar.ULEVEL);
+        select.Add(RankingBar.UWINNING);
         gameObject.GetComponent<RankingBar>().DrawRanking(select);
     }
 
