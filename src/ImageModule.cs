@@ -7,7 +7,7 @@ public class ImageModule : MonoBehaviour
 {
 		private short moduleNums;
 		private short[] x, y, w, h;
-		private int textureWidth, textureHeigth;
+		private int textureWidth, textureHeight;
 		private TextAsset ta;
 		private string imgFileName;
 		private Vector2 textureOffset;
@@ -43,10 +43,10 @@ public class ImageModule : MonoBehaviour
 				
 				//read imgFileName
 				int fileNameLength = reader.ReadByte ();
-				byte[] aniFileNames = new byte[fileNameLength];
-				reader.Read (aniFileNames, 0, fileNameLength);
+				byte[] fileNameBytes = new byte[fileNameLength];
+				reader.Read (fileNameBytes, 0, fileNameLength);
 				UTF8Encoding utf8 = new UTF8Encoding ();
-				imgFileName = utf8.GetString (aniFileNames);
+				imgFileName = utf8.GetString (fileNameBytes);
 				Debug.Log ("imgFileName:*****" + imgFileName);
 
 				
@@ -102,7 +102,7 @@ public class ImageModule : MonoBehaviour
 			
 				//read anchor ,Convert the anchor point
 				textureWidth = ReadInt (reader.ReadBytes (4));
-				textureHeigth = ReadInt (reader.ReadBytes (4));
+				textureHeight = ReadInt (reader.ReadBytes (4));
 				
 				
 		}
@@ -146,7 +146,7 @@ public class ImageModule : MonoBehaviour
 
 		public int GetTextureHeight ()
 		{
-				return textureHeigth;
+				return textureHeight;
 		}
 
 		public Vector3 GetModuleScale (int module)
@@ -177,9 +177,9 @@ public class ImageModule : MonoBehaviour
 		{
 				// Texture v runs bottom-up while atlas y runs top-down, hence 1 - (y + h) /
 				// height. For example, y 0, h 64 on a 256 texture gives offset 0.75.
-				textureOffset.Set (x / textureWidth, 1 - (y + h) / textureHeigth);
+				textureOffset.Set (x / textureWidth, 1 - (y + h) / textureHeight);
 
-				textureScale.Set (w * scale.x / textureWidth, h * scale.y / textureHeigth);
+				textureScale.Set (w * scale.x / textureWidth, h * scale.y / textureHeight);
 
 				actor.renderer.material.mainTextureOffset = textureOffset;
 				actor.renderer.material.mainTextureScale = textureScale;
@@ -206,8 +206,8 @@ public class ImageModule : MonoBehaviour
 				//if the png's module transform is not normal       
 				switch (tran) {
 						case 0:
-								textureOffset.Set (x / textureWidth, 1 - (y + h) / textureHeigth);
-								textureScale.Set (w / textureWidth, h / textureHeigth);
+								textureOffset.Set (x / textureWidth, 1 - (y + h) / textureHeight);
+								textureScale.Set (w / textureWidth, h / textureHeight);
 								// Offsets mark the region's top-left corner in a y-down space.
 								// Adding half the size and negating y centres the quad in Unity's
 								// y-up space.
@@ -215,47 +215,47 @@ public class ImageModule : MonoBehaviour
 								break;
 				
 						case 1:
-								textureOffset.Set (x / textureWidth, (1 - y / textureHeigth));
-								textureScale.Set (w / textureWidth, (-h / textureHeigth));
+								textureOffset.Set (x / textureWidth, (1 - y / textureHeight));
+								textureScale.Set (w / textureWidth, (-h / textureHeight));
 								localPosition.Set ((offX + w / 2 )* scale.x, -(offY - h / 2 )* scale.y, actor.transform.localPosition.z);
 								break;
 
 						case 2:
-								textureOffset.Set ((x + w) / textureWidth, 1 - (y + h) / textureHeigth);
-								textureScale.Set (-w / textureWidth, h / textureHeigth);
+								textureOffset.Set ((x + w) / textureWidth, 1 - (y + h) / textureHeight);
+								textureScale.Set (-w / textureWidth, h / textureHeight);
 								localPosition.Set ((offX - w / 2 )* scale.x, (-offY - h / 2 )* scale.y, actor.transform.localPosition.z);
 								break;
 				
 						case 3:
-								textureOffset.Set ((x + w) / textureWidth, (1 - y / textureHeigth));
-								textureScale.Set (-w / textureWidth, (-h / textureHeigth));
+								textureOffset.Set ((x + w) / textureWidth, (1 - y / textureHeight));
+								textureScale.Set (-w / textureWidth, (-h / textureHeight));
 								localPosition.Set ((offX - w / 2 )* scale.x, -(offY - h / 2 )* scale.y, actor.transform.localPosition.z);
 								break;
 
 						case 4:
-								textureOffset.Set ((x + w) / textureWidth, 1 - (y + h) / textureHeigth);
-								textureScale.Set (-w / textureWidth, h / textureHeigth);
+								textureOffset.Set ((x + w) / textureWidth, 1 - (y + h) / textureHeight);
+								textureScale.Set (-w / textureWidth, h / textureHeight);
 								localPosition.Set ((offX + h / 2 )* scale.x, (-offY - w / 2 )* scale.y, actor.transform.localPosition.z);
 								actor.transform.Rotate (0, 0, 90);
 								break;
 
 						case 5:
-								textureOffset.Set (x / textureWidth, 1 - (y + h) / textureHeigth);
-								textureScale.Set (w / textureWidth, h / textureHeigth);
+								textureOffset.Set (x / textureWidth, 1 - (y + h) / textureHeight);
+								textureScale.Set (w / textureWidth, h / textureHeight);
 								localPosition.Set ((offX - h / 2 )* scale.x, (-offY - w / 2 )* scale.y, actor.transform.localPosition.z);
 								actor.transform.Rotate (0, 0, 270);
 								break;
 
 						case 6:
-								textureOffset.Set ((x + w) / textureWidth, (1 - y / textureHeigth));
-								textureScale.Set (-w / textureWidth, (-h / textureHeigth));
+								textureOffset.Set ((x + w) / textureWidth, (1 - y / textureHeight));
+								textureScale.Set (-w / textureWidth, (-h / textureHeight));
 								localPosition.Set ((offX + w / 2 )* scale.x, -(offY - h / 2 )* scale.y, actor.transform.localPosition.z);
 								actor.transform.Rotate (0, 0, 270);
 								break;
 
 						case 7:
-								textureOffset.Set (x / textureWidth, (1 - y / textureHeigth));
-								textureScale.Set (w / textureWidth, (-h / textureHeigth));
+								textureOffset.Set (x / textureWidth, (1 - y / textureHeight));
+								textureScale.Set (w / textureWidth, (-h / textureHeight));
 								localPosition.Set ((offX - h / 2 )* scale.x, -(offY - w / 2 )* scale.y, actor.transform.localPosition.z);
 								actor.transform.Rotate (0, 0, 90);
 								break;
