@@ -57,14 +57,14 @@ public class AnimationLoad : MonoBehaviour
 				InitActors (childersNum);
 		}
 
-		public void ChangeAni (GameObject parent, TextAsset ta, int childresNum)
+		public void ChangeAni (GameObject parent, TextAsset ta, int childersNum)
 		{
 				Load (ta);
 				im = parent.GetComponent<ImageModule> ();
 				this.parent = parent;
 				im.Load (GetModuleFileName (), parent);
 				this.parent = parent;
-				this.childersNum = childresNum;
+				this.childersNum = childersNum;
 				//changge ani clear source ani childers
 				for (int i=0; i<childerActors.Length; i++) {
 						// Children are detached before Destroy because Destroy takes effect at the
@@ -84,11 +84,11 @@ public class AnimationLoad : MonoBehaviour
 				// The first byte is skipped. The next byte is the length of the UTF-8 module file
 				// name that follows.
 				reader.ReadByte ();
-				int ik = reader.ReadByte ();
-				byte[] aniFileNames = new byte[ik];
-				reader.Read (aniFileNames, 0, ik);
+				int fileNameLength = reader.ReadByte ();
+				byte[] fileNameBytes = new byte[fileNameLength];
+				reader.Read (fileNameBytes, 0, fileNameLength);
 				UTF8Encoding utf8 = new UTF8Encoding ();
-				moduleFileName = utf8.GetString (aniFileNames);
+				moduleFileName = utf8.GetString (fileNameBytes);
 				Debug.Log ("moduleFileName:*****" + moduleFileName);
 
 
@@ -272,17 +272,17 @@ public class AnimationLoad : MonoBehaviour
 				// Any exception from out-of-range frame or module data is swallowed, and that
 				// frame's drawing stops where it failed.
 				try {
-						int i = actFrameIds [action] [currentFrames [action] & 0x3ff];
-						int moduleNums = modules [i];
+						int frameId = actFrameIds [action] [currentFrames [action] & 0x3ff];
+						int moduleNums = modules [frameId];
 						parentScale = parent.transform.localScale;
 						for (int j = 0; j < moduleNums; j++) {
 								// The top 3 bits of a module id select one of 8 flip/rotate modes.
 								// The low 13 bits (mask 8191) index the atlas region. For example,
 								// 0x4005 gives mode 2, region 5.
-								int tran = (moduleIds [i] [j] >> 13) & 7;//transform
-								int moduleId = moduleIds [i] [j] & 8191;
-								float offX = xOffs [i] [j];
-								float offY = yOffs [i] [j];
+								int tran = (moduleIds [frameId] [j] >> 13) & 7;//transform
+								int moduleId = moduleIds [frameId] [j] & 8191;
+								float offX = xOffs [frameId] [j];
+								float offY = yOffs [frameId] [j];
 								
 								// Children are reused by slot. Slot j always shows the j-th module
 								// of the current frame.
@@ -346,10 +346,10 @@ public class AnimationLoad : MonoBehaviour
 				// With no texture on the material, the atlas PNG bytes held by ImageModule are
 				// decoded and shared by all children.
 				if (!mat.mainTexture) {
-						Texture2D temp = new Texture2D (4, 4);
-						temp.LoadImage (im.GetTa ().bytes);
-						temp.Compress (true);
-						mat.mainTexture = temp;
+						Texture2D texture = new Texture2D (4, 4);
+						texture.LoadImage (im.GetTa ().bytes);
+						texture.Compress (true);
+						mat.mainTexture = texture;
 				}
 				if (!sprite) {
 						LoadSprite ();
