@@ -15,7 +15,7 @@ public class Xie : MonoBehaviour
     Vector3 maxHpOff;
     float MAX_HP_OFF = 100;
     public float speed;
-    bool isOK, CAHp;
+    bool isOK, hpRising;
     // Use this for initialization
     void Start()
     {
@@ -39,9 +39,9 @@ public class Xie : MonoBehaviour
     {
         if (isOK)
         {
-            // CAHp gives the direction of the last change, so a bar that is already moving only
+            // hpRising gives the direction of the last change, so a bar that is already moving only
             // continues the same way.
-            if (cutHpOff.x < nowHpOff.x && !CAHp)
+            if (cutHpOff.x < nowHpOff.x && !hpRising)
             {
                 nowHpOff.x -= speed;
                 if (nowHpOff.x < 0)
@@ -49,7 +49,7 @@ public class Xie : MonoBehaviour
                     nowHpOff.x = 0;
                 }
             }
-            else if (cutHpOff.x > nowHpOff.x && CAHp)
+            else if (cutHpOff.x > nowHpOff.x && hpRising)
             {
                 nowHpOff.x += speed;
                 if (nowHpOff.x > maxHpOff.x)
@@ -96,7 +96,7 @@ public class Xie : MonoBehaviour
                     nowHpOff.x = 0;
                     blood.transform.localScale = nowHpOff;
                 }
-                CAHp = false;
+                hpRising = false;
             }
             else if (hp > this.hp)
             {
@@ -111,7 +111,7 @@ public class Xie : MonoBehaviour
                     this.hp = maxHp;
                     cutHpOff.x = maxHpOff.x;
                 }
-                CAHp = true;
+                hpRising = true;
             }
             label.text = this.hp + "/" + maxHp;
         }
