@@ -33,8 +33,8 @@ public class Actor : MonoBehaviour
     private int effectPoint;
 
 	//miaoshu
-	private int bj = 108;
-    private int ds = 107;
+	private int critMessageId = 108;
+    private int dodgeMessageId = 107;
 
 	// Use this for initialization
 	void Start()
@@ -143,13 +143,13 @@ public class Actor : MonoBehaviour
             {
                 // On a critical hit, the critical text and the damage number both spawn on the
                 // enemy.
-                enemy.GetComponent<Actor>().CritFont(mes.GetMessage(bj), Color.red);
+                enemy.GetComponent<Actor>().CritFont(mes.GetMessage(critMessageId), Color.red);
             }
             enemy.GetComponent<Actor>().CritFont("-" + harm, Color.red);
         }
         else
         {
-            enemy.GetComponent<Actor>().CritFont(mes.GetMessage(ds), Color.white);
+            enemy.GetComponent<Actor>().CritFont(mes.GetMessage(dodgeMessageId), Color.white);
         }
 	}
 
