@@ -109,14 +109,14 @@ public class FightRandom : MonoBehaviour
         ISFSObject sendData = new SFSObject();
         // The row at enemyIndex must exist. OnButtonPress checks the index against
         // RandomData.Count before calling.
-        int tmp = UserData.RandomData.GetSFSObject(enemyIndex).GetInt("uId");
+        int enemyUserId = UserData.RandomData.GetSFSObject(enemyIndex).GetInt("uId");
         // A uId of 0 sends nothing, and hides the wait box that OnButtonPress showed.
-        if (tmp == 0)
+        if (enemyUserId == 0)
         {
             netMessageBox.SetActiveRecursively(false);
             return;
         }
-        sendData.PutInt("id", tmp);
+        sendData.PutInt("id", enemyUserId);
         // constructionId is set in the inspector and sent as buildingId.
         sendData.PutInt("buildingId", constructionId);
         smartFox.Send(new ExtensionRequest("fight", sendData, smartFox.LastJoinedRoom,false));
