@@ -28,7 +28,7 @@ public class GameCity : MonoBehaviour
 	private int 						folderIndex;
 	private int 						levelIndex;
 	private Level_Levels				levels;
-	private Button.ButtonActions button;
+	private Button.ButtonActions buttonAction;
 	private void Awake()
 	{
 		Application.runInBackground = true;
@@ -100,9 +100,9 @@ public class GameCity : MonoBehaviour
 	private void OnButtonPress(GameObject obj)
 	{		
 		buttonObj = obj;
-		button = buttonObj.GetComponent<Button>().buttonAction;
+		buttonAction = buttonObj.GetComponent<Button>().buttonAction;
 		
-		switch(button)
+		switch(buttonAction)
 		{
 			case Button.ButtonActions.ButtonLoadLevel:		
                 folderIndex = GetComponent<ChooseFolder>().GetFolderIndex();
@@ -144,7 +144,7 @@ public class GameCity : MonoBehaviour
 					// Without a result to report, the button action runs immediately instead of
 					// waiting for the server reply.
 					UnregisterSFSSceneCallbacks();
-					buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(button);
+					buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(buttonAction);
 				}
 			break;
 		}
@@ -181,7 +181,7 @@ public class GameCity : MonoBehaviour
 		if(buttonObj)
 		{
 			UnregisterSFSSceneCallbacks();
-			buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(button);
+			buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(buttonAction);
 			buttonObj = null;
 		}
 	}
@@ -241,16 +241,16 @@ public class GameCity : MonoBehaviour
 	{//选择关卡返回置为false
 	    UserData.FolderInfoInitFlag = false;
 	    
-		RoomEnum.Room button = buttonObj.GetComponent<RoomEnum>().room;
+		RoomEnum.Room roomName = buttonObj.GetComponent<RoomEnum>().room;
 		
-		if(smartFox.LastJoinedRoom.Name == button.ToString())
+		if(smartFox.LastJoinedRoom.Name == roomName.ToString())
 		{
 			Debug.Log("You are already in this room!");
 		}
 		else
 		{
 			// Request to join the room
-			smartFox.Send(new JoinRoomRequest(button.ToString(), null, smartFox.LastJoinedRoom.Id)); 
+			smartFox.Send(new JoinRoomRequest(roomName.ToString(), null, smartFox.LastJoinedRoom.Id)); 
 		}	
 	}
 	private void OnJoin(BaseEvent evt)
@@ -258,7 +258,7 @@ public class GameCity : MonoBehaviour
 		if(buttonObj)
 		{
 			UnregisterSFSSceneCallbacks();
-			buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(button);
+			buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(buttonAction);
 			buttonObj = null;
 		}
 	}
