@@ -49,9 +49,9 @@ public class Result : MonoBehaviour {
         // 600, so 601 wins and 600 loses. The outcome is kept for GameCity's ButtonResult, and
         // picks the victory or the failure reward.
         UserData.Result = UserData.TotalHurt > (int)(UserData.TotalHp * UserData.OpenNextLevel);
-        string mag = UserData.Reward.GetInt(UserData.Result ? GameConstant.COLUMN_VICTORY_EXPERIENCE : GameConstant.COLUMN_FAILURE_EXPERIENCE) + "\n";
-        string mag2 = UserData.Reward.GetInt(UserData.Result ? GameConstant.COLUMN_VICTORY_GOLD : GameConstant.COLUMN_FAILURE_GOLD) + "\n";
-		string mag3 = UserData.Reward.GetInt(UserData.Result ? GameConstant.COLUMN_VICTORY_SILVER : GameConstant.COLUMN_FAILURE_SILVER) + "\n";
+        string expText = UserData.Reward.GetInt(UserData.Result ? GameConstant.COLUMN_VICTORY_EXPERIENCE : GameConstant.COLUMN_FAILURE_EXPERIENCE) + "\n";
+        string goldText = UserData.Reward.GetInt(UserData.Result ? GameConstant.COLUMN_VICTORY_GOLD : GameConstant.COLUMN_FAILURE_GOLD) + "\n";
+		string silverText = UserData.Reward.GetInt(UserData.Result ? GameConstant.COLUMN_VICTORY_SILVER : GameConstant.COLUMN_FAILURE_SILVER) + "\n";
         string str = string.Empty;
         if (UserData.Result)
         {
@@ -64,8 +64,8 @@ public class Result : MonoBehaviour {
             PlayerResultSound(false);
         }
 		// Labels 61 and 62 are paired with the gold and silver fields, in the order experience,
-		// then mag2, then mag3.
-		resultText.GetComponent<UILabel>().text = str + messageScript.GetMessage(60) + mag + messageScript.GetMessage(61) +  mag2 + messageScript.GetMessage(62) + mag3;
+		// then goldText, then silverText.
+		resultText.GetComponent<UILabel>().text = str + messageScript.GetMessage(60) + expText + messageScript.GetMessage(61) +  goldText + messageScript.GetMessage(62) + silverText;
 	}
 	
 	
