@@ -20,8 +20,8 @@ public class FlexBar : MonoBehaviour
     int currentExp, nextLevelExp;
     bool fightFlag = false;
 
-    Level_Fight script = null;
-    CreateFightingHero scriptF = null;
+    Level_Fight levelFightScript = null;
+    CreateFightingHero pkScript = null;
     // Use this for initialization
     void Start()
     {
@@ -42,11 +42,11 @@ public class FlexBar : MonoBehaviour
             {
                 if (GameObject.FindWithTag("MainObject").GetComponent<Level_Fight>())
                 {
-                    script = GameObject.FindWithTag("MainObject").GetComponent<Level_Fight>();
+                    levelFightScript = GameObject.FindWithTag("MainObject").GetComponent<Level_Fight>();
                 }
                 else if (GameObject.FindWithTag("MainObject").GetComponent<CreateFightingHero>())
                 {
-                    scriptF = GameObject.FindWithTag("MainObject").GetComponent<CreateFightingHero>();
+                    pkScript = GameObject.FindWithTag("MainObject").GetComponent<CreateFightingHero>();
                 }
             }
         }
@@ -110,13 +110,13 @@ public class FlexBar : MonoBehaviour
                 initHp = UserData.TotalHp;
 
                 // CreateFightingHero's value is used when it was found, otherwise Level_Fight's.
-                if (scriptF)
+                if (pkScript)
                 {
-                    hp = scriptF.CurrentHp;
+                    hp = pkScript.CurrentHp;
                 }
                 else
                 {
-                    hp = script.CurrentHp;
+                    hp = levelFightScript.CurrentHp;
                 }
 
                 if (hp > initHp)
