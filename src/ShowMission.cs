@@ -18,11 +18,11 @@ public class ShowMission : MonoBehaviour
 	    // Runs once, only after UserData is complete.
 	    if (UserData.UserDataComplete && initFlag)
         {
-            string str = Application.loadedLevelName;
+            string sceneName = Application.loadedLevelName;
             // The scene name must have the folder digit at position 6 and the level digit last,
             // both 0-based. Folder 0 and level 2 display as "1-3".
-            int folderNum = int.Parse(str.Substring(6, 1));
-            int levelNum = int.Parse(str.Substring(str.Length - 1));
+            int folderNum = int.Parse(sceneName.Substring(6, 1));
+            int levelNum = int.Parse(sceneName.Substring(sceneName.Length - 1));
             gameObject.transform.GetChild(0).GetComponent<GUIText>().text = (folderNum + 1) + "-" + (levelNum + 1);
             UserData.CurrentFolder = folderNum;
             UserData.CurrentLevel = levelNum;
