@@ -6,7 +6,7 @@ public class Reader
 		private byte b;
 		private byte[] bytes;
 		private byte[] temp;
-		private int num;
+		private int position;
 
 		public Reader ()
 		{
@@ -22,14 +22,14 @@ public class Reader
 		{
 				// Bytes are consumed in order from a shared cursor. Reading past the end throws.
 				for (int i=index; i<index+count; i++) {
-						bs [i] = bytes [num++];	
+						bs [i] = bytes [position++];	
 				}
 		}
 
 		public byte ReadByte ()
 		{
-				b = bytes [num];
-				num++;
+				b = bytes [position];
+				position++;
 				return b;
 		}
 
@@ -41,9 +41,9 @@ public class Reader
 		{
 				temp = new byte[count];
 				for (int i=0; i<count; i++) {
-						temp [i] = bytes [num + i];
+						temp [i] = bytes [position + i];
 				}
-				num += count;
+				position += count;
 				return temp;
 		}
 
@@ -51,9 +51,9 @@ public class Reader
 		{
 				temp = new byte[4];
 				for (int i=0; i<4; i++) {
-						temp [i] = bytes [num + i];
+						temp [i] = bytes [position + i];
 				}
-				num += 4;
+				position += 4;
 				return BitConverter.ToInt32 (temp, 0);
 		}
 
