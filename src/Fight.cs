@@ -139,10 +139,10 @@ public class Fight : MonoBehaviour
     /// </summary>
     public void StartDie()
     {
-        ISFSArray tmp = UserData.FightInfo.GetSFSArray("doomData");
-        for (int i = 0; i < tmp.Size(); i++)
+        ISFSArray doomData = UserData.FightInfo.GetSFSArray("doomData");
+        for (int i = 0; i < doomData.Size(); i++)
         {
-            ISFSObject o = tmp.GetSFSObject(i);
+            ISFSObject o = doomData.GetSFSObject(i);
             // An empty cell adds null, and DieEffect would then fail on it.
             dies.Add(o.GetBool("player") ? player[o.GetInt("row"), o.GetInt("col")] : enemy[o.GetInt("row"), o.GetInt("col")]);
         }
@@ -160,11 +160,11 @@ public class Fight : MonoBehaviour
     public void CreateFightInfo()
     {
         // Each entry of arrayData describes one unit; it is passed to Instanti.
-        ISFSArray tmp = UserData.FightInfo.GetSFSArray("arrayData");            //获取人物数据阵列
+        ISFSArray arrayData = UserData.FightInfo.GetSFSArray("arrayData");            //获取人物数据阵列
 
-        for (int i = 0; i < tmp.Size(); i++)                                    //实例化人物
+        for (int i = 0; i < arrayData.Size(); i++)                                    //实例化人物
         {
-            Instanti(tmp.GetSFSArray(i));
+            Instanti(arrayData.GetSFSArray(i));
         }
         // Actors are started only after both grids are filled, so none begins while the other side
         // is still incomplete.
@@ -188,52 +188,52 @@ public class Fight : MonoBehaviour
     /// <summary>
     /// 每一个ISFSArray数组都是一个具体的人物，调用克隆
     /// </summary>
-    /// <param name="tmp2">ISFSArray数组，布尔值（1是队员，0是怪），队员在玩家角色阵列里的ID，怪物怪物阵列中的ID，第几排（0-2行），第几左右位置（0-2列）</param>
-    private void Instanti(ISFSArray tmp2)
+    /// <param name="unitData">ISFSArray数组，布尔值（1是队员，0是怪），队员在玩家角色阵列里的ID，怪物怪物阵列中的ID，第几排（0-2行），第几左右位置（0-2列）</param>
+    private void Instanti(ISFSArray unitData)
     {
-        if (tmp2.GetBool(0))
+        if (unitData.GetBool(0))
         {
-            // Looks up the base role by id; if no role matches, array is null and reading
+            // Looks up the base role by id; if no role matches, role is null and reading
             // heroAnimation fails.
-            ISFSObject array = selectISFSObject(UserData.FightInfo.GetSFSArray("basePlayerRole"), "id", tmp2.GetInt(1));
+            ISFSObject role = selectISFSObject(UserData.FightInfo.GetSFSArray("basePlayerRole"), "id", unitData.GetInt(1));
             GameObject cha = Instantiate(charaterPrefab, charaterPrefab.transform.position, charaterPrefab.transform.rotation) as GameObject;
-            player[tmp2.GetInt(3), tmp2.GetInt(4)] = cha;
+            player[unitData.GetInt(3), unitData.GetInt(4)] = cha;
             cha.transform.parent = ourTeam;
             cha.transform.localScale = new Vector3(1, 1, 1);
             // Turns the grid cell into a list index: row 1, col 2 gives 1*3+2 = 5, so teamPosOur
             // needs 9 entries.
-            cha.transform.localPosition = teamPosOur[tmp2.GetInt(3) * 3 + tmp2.GetInt(4)];      //用人物构建的位置数组
+            cha.transform.localPosition = teamPosOur[unitData.GetInt(3) * 3 + unitData.GetInt(4)];      //用人物构建的位置数组
             // Flips the player sprite on x so it faces the enemy side; enemies keep the prefab's
             // facing.
             cha.GetComponentInChildren<PlayAnimation>().transform.localScale = 
                 new Vector3(cha.GetComponentInChildren<PlayAnimation>().transform.localScale.x * -1,
                             cha.GetComponentInChildren<PlayAnimation>().transform.localScale.y,
                             cha.GetComponentInChildren<PlayAnimation>().transform.localScale.z);
-            cha.GetComponentInChildren<PlayAnimation>().SetAniFileName(array.GetUtfString("heroAnimation"));
-            cha.GetComponent<Actor>().initPlayer(tmp2, this);
+            cha.GetComponentInChildren<PlayAnimation>().SetAniFileName(role.GetUtfString("heroAnimation"));
+            cha.GetComponent<Actor>().initPlayer(unitData, this);
         }
         else
         {
-            ISFSObject array = selectISFSObject(UserData.FightInfo.GetSFSArray("baseMonsterRole"), "id", tmp2.GetInt(1)); //怪物数据
+            ISFSObject role = selectISFSObject(UserData.FightInfo.GetSFSArray("baseMonsterRole"), "id", unitData.GetInt(1)); //怪物数据
             GameObject cha = Instantiate(charaterPrefab, charaterPrefab.transform.position, charaterPrefab.transform.rotation) as GameObject;
-            enemy[tmp2.GetInt(3), tmp2.GetInt(4)] = cha;
+            enemy[unitData.GetInt(3), unitData.GetInt(4)] = cha;
             cha.transform.parent = enemyTeam;
             cha.transform.localScale = new Vector3(1, 1, 1);
-            cha.transform.localPosition = teamPosEnemy[tmp2.GetInt(3) * 3 + tmp2.GetInt(4)];
-            cha.GetComponentInChildren<PlayAnimation>().SetAniFileName(array.GetUtfString("heroAnimation"));
-            cha.GetComponent<Actor>().initPlayer(tmp2, this);
+            cha.transform.localPosition = teamPosEnemy[unitData.GetInt(3) * 3 + unitData.GetInt(4)];
+            cha.GetComponentInChildren<PlayAnimation>().SetAniFileName(role.GetUtfString("heroAnimation"));
+            cha.GetComponent<Actor>().initPlayer(unitData, this);
         }
     }
 
     /// <summary>
-    /// Linear search for the first object whose int field names equals values; returns null when
+    /// Linear search for the first object whose int field key equals value; returns null when
     /// none matches.
     /// </summary>
-    private ISFSObject selectISFSObject(ISFSArray array, string names, int values)
+    private ISFSObject selectISFSObject(ISFSArray array, string key, int value)
     {
         for(int i = 0; i < array.Size(); i++)
         {
-            if(array.GetSFSObject(i).GetInt(names) == values)
+            if(array.GetSFSObject(i).GetInt(key) == value)
             {
                 return array.GetSFSObject(i);
             }
