@@ -137,23 +137,23 @@ public class BaseCharacter : MonoBehaviour
 				case 1:
 					// Heal is capped at initHp; e.g. initHp 1000 at 20% gives 200, but at hp 900
 					// only 100 is added.
-					int c = (int)(initHp * (UserData.Buff [i].y / 100));
-					if (hp + c > initHp) {
-						c = (int)(initHp - hp);
+					int hpGain = (int)(initHp * (UserData.Buff [i].y / 100));
+					if (hp + hpGain > initHp) {
+						hpGain = (int)(initHp - hp);
 					}
-					if (c != 0)
-						hp += c;
-					levelFight.PlayerInfo.transform.FindChild("PlusHp").gameObject.GetComponent<UILabel>().text = "[99ff00]+" + c;
+					if (hpGain != 0)
+						hp += hpGain;
+					levelFight.PlayerInfo.transform.FindChild("PlusHp").gameObject.GetComponent<UILabel>().text = "[99ff00]+" + hpGain;
 					break;
 					
 				case 2:
-					int s = (int)(initSp * (UserData.Buff [i].y / 100));
-					if (sp + s > initSp) {
-						s = (int)(initSp - sp);
+					int spGain = (int)(initSp * (UserData.Buff [i].y / 100));
+					if (sp + spGain > initSp) {
+						spGain = (int)(initSp - sp);
 					}
-					if (s != 0)
-						sp += s;
-					levelFight.PlayerInfo.transform.FindChild("PlusSp").gameObject.GetComponent<UILabel>().text = "[0099ff]+" + s;
+					if (spGain != 0)
+						sp += spGain;
+					levelFight.PlayerInfo.transform.FindChild("PlusSp").gameObject.GetComponent<UILabel>().text = "[0099ff]+" + spGain;
 					break;
 					
 				case 3:
@@ -193,7 +193,7 @@ public class BaseCharacter : MonoBehaviour
 	private Vector2 RandomSkill () {
 		int max = 100;
 		int p = (int)(UnityEngine.Random.value * max);
-		int skillList = 0;
+		int skillSlot = 0;
 		// Guards against Random.value returning exactly 1.
 		if (p == max) {
 			p--;
@@ -203,14 +203,14 @@ public class BaseCharacter : MonoBehaviour
 			if (usingSkills[i].skillId == 0)
 				continue;
 			if (p < usingSkills[i].useProbability) {
-				skillList = i;
+				skillSlot = i;
 				break;
 			} else
 				p -= usingSkills[i].useProbability;
 		}
 		
 		// If no slot matches, this falls back to slot 0.
-		return new Vector2(usingSkills[skillList].skillId, skillList);
+		return new Vector2(usingSkills[skillSlot].skillId, skillSlot);
 	}
 	
 	public string HeroInfoString () {
