@@ -108,16 +108,16 @@ public class Level_Fight : MonoBehaviour
 			 // The share is truncated to a whole percent, e.g. TotalHurt 450 of TotalHp 1000 gives
 			 // 45. A TotalHp of zero would divide by zero.
 			 int percent = (int)(((float)UserData.TotalHurt / UserData.TotalHp) * 100);
-			foreach(GameObject temp in enemyList)
+			foreach(GameObject audience in enemyList)
 			{
-				temp.GetComponent<BaseAudience>().IsShowed = true;
+				audience.GetComponent<BaseAudience>().IsShowed = true;
 				GameObject face;
 					
 				// The bands are tested in rising order, so each branch only needs its own upper
 				// bound. Any percent at or above highHPercent falls to the last branch.
 				if(percent < audActPercent.lowLPercent)
 				{
-					temp.GetComponent<BaseAudience>().ChangeState(AudienceState.LOSE);
+					audience.GetComponent<BaseAudience>().ChangeState(AudienceState.LOSE);
 					
 					// GetFace hands out the first inactive face and activating it takes it from
 					// the pool, so each audience member gets its own face while faces last. When
@@ -125,9 +125,9 @@ public class Level_Fight : MonoBehaviour
 					face = GetFace();
 					if(face)
 					{
-						Vector3 pos = temp.transform.localPosition;
-						pos.x = temp.transform.localPosition.x + temp.GetComponent<BaseAudience>().faceOffPos.x;
-						pos.y = temp.transform.localPosition.y + temp.GetComponent<BaseAudience>().faceOffPos.y;
+						Vector3 pos = audience.transform.localPosition;
+						pos.x = audience.transform.localPosition.x + audience.GetComponent<BaseAudience>().faceOffPos.x;
+						pos.y = audience.transform.localPosition.y + audience.GetComponent<BaseAudience>().faceOffPos.y;
 						face.transform.localPosition = pos;
 						face.GetComponent<UISprite>().spriteName = "Face" + 3;
 						face.SetActiveRecursively(true);
@@ -135,14 +135,14 @@ public class Level_Fight : MonoBehaviour
 				}
 				else if(percent >= audActPercent.lowLPercent && percent < audActPercent.lowMPercent)
 				{
-					temp.GetComponent<BaseAudience>().ChangeState(AudienceState.WAIT);
+					audience.GetComponent<BaseAudience>().ChangeState(AudienceState.WAIT);
 					
 					face = GetFace();
 					if(face)
 					{
-						Vector3 pos = temp.transform.localPosition;
-						pos.x = temp.transform.localPosition.x + temp.GetComponent<BaseAudience>().faceOffPos.x;
-						pos.y = temp.transform.localPosition.y + temp.GetComponent<BaseAudience>().faceOffPos.y;
+						Vector3 pos = audience.transform.localPosition;
+						pos.x = audience.transform.localPosition.x + audience.GetComponent<BaseAudience>().faceOffPos.x;
+						pos.y = audience.transform.localPosition.y + audience.GetComponent<BaseAudience>().faceOffPos.y;
 						face.transform.localPosition = pos;
 						face.GetComponent<UISprite>().spriteName = "Face" + 3;
 						face.SetActiveRecursively(true);
@@ -150,14 +150,14 @@ public class Level_Fight : MonoBehaviour
 				}
 				else if(percent >= audActPercent.lowMPercent && percent < audActPercent.lowHPercent)
 				{
-					temp.GetComponent<BaseAudience>().ChangeState(AudienceState.LOSE);
+					audience.GetComponent<BaseAudience>().ChangeState(AudienceState.LOSE);
 					
 					face = GetFace();
 					if(face)
 					{
-						Vector3 pos = temp.transform.localPosition;
-						pos.x = temp.transform.localPosition.x + temp.GetComponent<BaseAudience>().faceOffPos.x;
-						pos.y = temp.transform.localPosition.y + temp.GetComponent<BaseAudience>().faceOffPos.y;
+						Vector3 pos = audience.transform.localPosition;
+						pos.x = audience.transform.localPosition.x + audience.GetComponent<BaseAudience>().faceOffPos.x;
+						pos.y = audience.transform.localPosition.y + audience.GetComponent<BaseAudience>().faceOffPos.y;
 						face.transform.localPosition = pos;
 						face.GetComponent<UISprite>().spriteName = "Face" + 2;
 						face.SetActiveRecursively(true);
@@ -165,14 +165,14 @@ public class Level_Fight : MonoBehaviour
 				}
 				else if(percent >= audActPercent.lowHPercent && percent < audActPercent.middlePercent)
 				{
-					temp.GetComponent<BaseAudience>().ChangeState(AudienceState.TALK);
+					audience.GetComponent<BaseAudience>().ChangeState(AudienceState.TALK);
 					
 					face = GetFace();
 					if(face)
 					{
-						Vector3 pos = temp.transform.localPosition;
-						pos.x = temp.transform.localPosition.x + temp.GetComponent<BaseAudience>().faceOffPos.x;
-						pos.y = temp.transform.localPosition.y + temp.GetComponent<BaseAudience>().faceOffPos.y;
+						Vector3 pos = audience.transform.localPosition;
+						pos.x = audience.transform.localPosition.x + audience.GetComponent<BaseAudience>().faceOffPos.x;
+						pos.y = audience.transform.localPosition.y + audience.GetComponent<BaseAudience>().faceOffPos.y;
 						face.transform.localPosition =  pos;
 						face.GetComponent<UISprite>().spriteName = "Face" + 2;
 						face.SetActiveRecursively(true);
@@ -180,14 +180,14 @@ public class Level_Fight : MonoBehaviour
 				}
 				else if(percent >= audActPercent.middlePercent && percent < audActPercent.highLPercent)
 				{
-					temp.GetComponent<BaseAudience>().ChangeState(AudienceState.TALK);
+					audience.GetComponent<BaseAudience>().ChangeState(AudienceState.TALK);
 					
 					face = GetFace();
 					if(face)
 					{
-						Vector3 pos = temp.transform.localPosition;
-						pos.x = temp.transform.localPosition.x + temp.GetComponent<BaseAudience>().faceOffPos.x;
-						pos.y = temp.transform.localPosition.y + temp.GetComponent<BaseAudience>().faceOffPos.y;
+						Vector3 pos = audience.transform.localPosition;
+						pos.x = audience.transform.localPosition.x + audience.GetComponent<BaseAudience>().faceOffPos.x;
+						pos.y = audience.transform.localPosition.y + audience.GetComponent<BaseAudience>().faceOffPos.y;
 						face.transform.localPosition = pos;
 						face.GetComponent<UISprite>().spriteName = "Face" + 1;
 						face.SetActiveRecursively(true);
@@ -195,14 +195,14 @@ public class Level_Fight : MonoBehaviour
 				}
 				else if(percent >= audActPercent.highLPercent && percent < audActPercent.highMPercent)
 				{
-					temp.GetComponent<BaseAudience>().ChangeState(AudienceState.HAPPY);
+					audience.GetComponent<BaseAudience>().ChangeState(AudienceState.HAPPY);
 					
 					face = GetFace();
 					if(face)
 					{
-						Vector3 pos = temp.transform.localPosition;
-						pos.x = temp.transform.localPosition.x + temp.GetComponent<BaseAudience>().faceOffPos.x;
-						pos.y = temp.transform.localPosition.y + temp.GetComponent<BaseAudience>().faceOffPos.y;
+						Vector3 pos = audience.transform.localPosition;
+						pos.x = audience.transform.localPosition.x + audience.GetComponent<BaseAudience>().faceOffPos.x;
+						pos.y = audience.transform.localPosition.y + audience.GetComponent<BaseAudience>().faceOffPos.y;
 						face.transform.localPosition = pos;
 						face.GetComponent<UISprite>().spriteName = "Face" + 1;
 						face.SetActiveRecursively(true);
@@ -210,14 +210,14 @@ public class Level_Fight : MonoBehaviour
 				}
 				else if(percent >= audActPercent.highMPercent && percent < audActPercent.highHPercent)
 				{
-					temp.GetComponent<BaseAudience>().ChangeState(AudienceState.WAIT);
+					audience.GetComponent<BaseAudience>().ChangeState(AudienceState.WAIT);
 					
 					face = GetFace();
 					if(face)
 					{
-						Vector3 pos = temp.transform.localPosition;
-						pos.x = temp.transform.localPosition.x + temp.GetComponent<BaseAudience>().faceOffPos.x;
-						pos.y = temp.transform.localPosition.y + temp.GetComponent<BaseAudience>().faceOffPos.y;
+						Vector3 pos = audience.transform.localPosition;
+						pos.x = audience.transform.localPosition.x + audience.GetComponent<BaseAudience>().faceOffPos.x;
+						pos.y = audience.transform.localPosition.y + audience.GetComponent<BaseAudience>().faceOffPos.y;
 						face.transform.localPosition = pos;
 						face.GetComponent<UISprite>().spriteName = "Face" + 0;
 						face.SetActiveRecursively(true);
@@ -225,14 +225,14 @@ public class Level_Fight : MonoBehaviour
 				}
 				else
 				{
-					temp.GetComponent<BaseAudience>().ChangeState(AudienceState.HAPPY);
+					audience.GetComponent<BaseAudience>().ChangeState(AudienceState.HAPPY);
 					
 					face = GetFace();
 					if(face)
 					{
-						Vector3 pos = temp.transform.localPosition;
-						pos.x = temp.transform.localPosition.x + temp.GetComponent<BaseAudience>().faceOffPos.x;
-						pos.y = temp.transform.localPosition.y + temp.GetComponent<BaseAudience>().faceOffPos.y;
+						Vector3 pos = audience.transform.localPosition;
+						pos.x = audience.transform.localPosition.x + audience.GetComponent<BaseAudience>().faceOffPos.x;
+						pos.y = audience.transform.localPosition.y + audience.GetComponent<BaseAudience>().faceOffPos.y;
 						face.transform.localPosition = pos;
 						face.GetComponent<UISprite>().spriteName = "Face" + 0;
 						face.SetActiveRecursively(true);
@@ -309,9 +309,9 @@ public class Level_Fight : MonoBehaviour
 	{
 		// A random value between minWave% and maxWave% of TotalHp, e.g. TotalHp 1000 with 5 and 15
 		// gives 50 to 150. heartbeatNum is TotalHp minus that.
-		float temp = UnityEngine.Random.Range((UserData.TotalHp * (minWave / 100.0f)),(UserData.TotalHp * (maxWave / 100.0f)));
+		float wave = UnityEngine.Random.Range((UserData.TotalHp * (minWave / 100.0f)),(UserData.TotalHp * (maxWave / 100.0f)));
 
-		heartbeatNum = UserData.TotalHp - (int)temp;
+		heartbeatNum = UserData.TotalHp - (int)wave;
 		// The counter starts at initHpPercent of TotalHp, e.g. 0.2 of 1000 gives 200.
 		currentHp = (int)(UserData.TotalHp * initHpPercent);
 		
