@@ -11,7 +11,7 @@ public class LittleAnimation : MonoBehaviour
     private Vector3 initPosition;//初始化位置
     private float initTime;
     private Vector3 tmpScale;
-    private Vector3 tmpSports;
+    private Vector3 tmpMotion;
     public bool keepPlay = false;//是否持续播放
     private float tmpTime;
     private bool dead = false;
@@ -24,7 +24,7 @@ public class LittleAnimation : MonoBehaviour
         initTime = playTime;
 
         tmpScale = new Vector3(zoomSpeed.x, zoomSpeed.y, 0);
-        tmpSports = new Vector3(motionSpeed.x, motionSpeed.y, 0);
+        tmpMotion = new Vector3(motionSpeed.x, motionSpeed.y, 0);
     }
 
     /// <summary>
@@ -113,28 +113,28 @@ public class LittleAnimation : MonoBehaviour
             case ModeOfMotion.GO_UP:
                 // Motion uses world position, matching initPosition, which Start also captured in
                 // world space.
-                this.transform.position += new Vector3(0, tmpSports.y, 0);
+                this.transform.position += new Vector3(0, tmpMotion.y, 0);
                 break;
             case ModeOfMotion.GO_BOTTOM:
-                this.transform.position -= new Vector3(0, tmpSports.y, 0);
+                this.transform.position -= new Vector3(0, tmpMotion.y, 0);
                 break;
             case ModeOfMotion.GO_LEFT:
-                this.transform.position -= new Vector3(tmpSports.x, 0, 0);
+                this.transform.position -= new Vector3(tmpMotion.x, 0, 0);
                 break;
             case ModeOfMotion.GO_RIGHT:
-                this.transform.position += new Vector3(tmpSports.x, 0, 0);
+                this.transform.position += new Vector3(tmpMotion.x, 0, 0);
                 break;
             case ModeOfMotion.GO_UP_LEFT:
-                this.transform.position += new Vector3(-tmpSports.x, tmpSports.y, 0);
+                this.transform.position += new Vector3(-tmpMotion.x, tmpMotion.y, 0);
                 break;
             case ModeOfMotion.GO_UP_RIGHT:
-                this.transform.position += new Vector3(tmpSports.x, tmpSports.y, 0);
+                this.transform.position += new Vector3(tmpMotion.x, tmpMotion.y, 0);
                 break;
             case ModeOfMotion.GO_BOTTOM_LEFT:
-                this.transform.position += new Vector3(-tmpSports.x, -tmpSports.y, 0);
+                this.transform.position += new Vector3(-tmpMotion.x, -tmpMotion.y, 0);
                 break;
             case ModeOfMotion.GO_BOTTOM_RIGHT:
-                this.transform.position += new Vector3(tmpSports.x, -tmpSports.y, 0);
+                this.transform.position += new Vector3(tmpMotion.x, -tmpMotion.y, 0);
                 break;
         }
     }
