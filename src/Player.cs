@@ -28,23 +28,23 @@ public class Player : BaseCharacter {
 	/// </summary>
 	public void InitPlayer () {
 		Sfs2X.Entities.Data.ISFSObject ud = UserData.UserHeroDataArray.GetSFSObject(0);
-		Sfs2X.Entities.Data.ISFSObject ho = UserData.BaseHeroDataArray.GetSFSArray(0).GetSFSObject(0);
-		Sfs2X.Entities.Data.ISFSObject us = UserData.UserDataArray.GetSFSObject(0);
+		Sfs2X.Entities.Data.ISFSObject hero = UserData.BaseHeroDataArray.GetSFSArray(0).GetSFSObject(0);
+		Sfs2X.Entities.Data.ISFSObject user = UserData.UserDataArray.GetSFSObject(0);
 		
-		level = us.GetInt ("uLevel");
-		hp = (float) ho.GetDouble("hp");
-		hpIncrease = (float) ho.GetDouble("hpIncrease");
-		sp = (float) ho.GetDouble("sp");
-		spIncrease = (float) ho.GetDouble("spIncrease");
-		phyDef = (float) ho.GetDouble("phyDef");
-		magicDef = (float) ho.GetDouble("magicDef");
-		strength = (float) ho.GetDouble("strength");
-		intellect = (float) ho.GetDouble("intellect");
-		agility = (float) ho.GetDouble ("agility");
-		strengthPotential = (float) ho.GetDouble("strengthPotential");
-		intellectPotential = (float) ho.GetDouble ("intellectPotential");
-		agilityPotential = (float) ho.GetDouble ("agilityPotential");
-		name = us.GetUtfString ("uName");
+		level = user.GetInt ("uLevel");
+		hp = (float) hero.GetDouble("hp");
+		hpIncrease = (float) hero.GetDouble("hpIncrease");
+		sp = (float) hero.GetDouble("sp");
+		spIncrease = (float) hero.GetDouble("spIncrease");
+		phyDef = (float) hero.GetDouble("phyDef");
+		magicDef = (float) hero.GetDouble("magicDef");
+		strength = (float) hero.GetDouble("strength");
+		intellect = (float) hero.GetDouble("intellect");
+		agility = (float) hero.GetDouble ("agility");
+		strengthPotential = (float) hero.GetDouble("strengthPotential");
+		intellectPotential = (float) hero.GetDouble ("intellectPotential");
+		agilityPotential = (float) hero.GetDouble ("agilityPotential");
+		name = user.GetUtfString ("uName");
 		
 		if (playAni == null) {
 			playAni = GetComponent<PlayAnimation>();
