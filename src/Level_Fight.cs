@@ -555,8 +555,7 @@ public class Level_Fight : MonoBehaviour
 	
 	Vector2 GetActorAttackInterval()
 	{
-		Vector2 interval = Vector2.zero;
-		return interval;
+		return Vector2.zero;
 	}
 	
 	/*function:to hide all objects show on the view.*/
@@ -582,8 +581,7 @@ public class Level_Fight : MonoBehaviour
 	/*function:get all skill of current actor*/
 	public List<GameObject> GetActorSkill(GameObject owner)
 	{
-		List<GameObject> tmpSkills = new List<GameObject>();
-		return tmpSkills;
+		return new List<GameObject>();
 	}
 	
 	/*function: get normal skill*/
