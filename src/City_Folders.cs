@@ -10,13 +10,13 @@ public class City_Folders : MonoBehaviour
 	public string cityName;
 
 	private UISprite ui;
-	private string name;
+	private string baseSpriteName;
 
 	// Use this for initialization
 	void Start ()
 	{
 		ui = gameObject.transform.FindChild("Background").gameObject.GetComponent<UISprite>();
-		name = ui.spriteName;
+		baseSpriteName = ui.spriteName;
 	}
 
 	
@@ -29,14 +29,14 @@ public class City_Folders : MonoBehaviour
 		{
 			if(folderIndex < UserData.Folder)
 			{
-				ui.spriteName = "u" + name;
+				ui.spriteName = "u" + baseSpriteName;
 			}
 			else if(folderIndex > UserData.Folder)
 			{
 			}
 			else
 			{
-				ui.spriteName = "u" + name;
+				ui.spriteName = "u" + baseSpriteName;
 			}
 		}
 	}

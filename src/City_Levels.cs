@@ -22,7 +22,7 @@ public class City_Levels : MonoBehaviour
 	private Vector3 initScal;
 
 	private UISprite ui;
-	private string name;
+	private string baseSpriteName;
 	private bool initFlag = true;
 	
 	// Use this for initialization
@@ -33,7 +33,7 @@ public class City_Levels : MonoBehaviour
 		initScal = transform.localScale;
 
 		ui	=	gameObject.transform.FindChild("Background").gameObject.GetComponent<UISprite>();
-		name = 	ui.spriteName;
+		baseSpriteName = 	ui.spriteName;
 	}
 	
 	// Update is called once per frame
@@ -45,22 +45,22 @@ public class City_Levels : MonoBehaviour
 		{
 			if(UserData.CurrentFolder < UserData.Folder)
 			{
-				// name holds the sprite name captured in Start, so reassigning never stacks the
+				// baseSpriteName holds the sprite name captured in Start, so reassigning never stacks the
 				// "u" prefix.
-				ui.spriteName = "u" + name;
+				ui.spriteName = "u" + baseSpriteName;
 			}
 			else
 			{
 				if(levelIndex < UserData.Level)
 				{
-					ui.spriteName = "u" + name;
+					ui.spriteName = "u" + baseSpriteName;
 				}
 				else if(levelIndex > UserData.Level)
 				{
 				}
 				else
 				{
-					ui.spriteName = "u" + name;
+					ui.spriteName = "u" + baseSpriteName;
 					currentLevelFlag = true;
 				}
 				initFlag = false;
