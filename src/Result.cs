@@ -56,12 +56,12 @@ public class Result : MonoBehaviour {
         if (UserData.Result)
         {
             str = messageScript.GetMessage(105);
-            PlayerResultSound(true);
+            PlayResultSound(true);
         }
         else
         {
             str = messageScript.GetMessage(106);
-            PlayerResultSound(false);
+            PlayResultSound(false);
         }
 		// Labels 61 and 62 are paired with the gold and silver fields, in the order experience,
 		// then goldText, then silverText.
@@ -82,11 +82,11 @@ public class Result : MonoBehaviour {
         Destroy(main.audio);
         removeBattle = true;
     }
-    void PlayerResultSound(bool flag) {
+    void PlayResultSound(bool win) {
         if (resultSound) return;
         // DontRequireReceiver lets this pass silently when no component handles OnConditionValue.
         // The flag limits the sound to once per Result instance.
-        base.gameObject.SendMessage("OnConditionValue", flag, SendMessageOptions.DontRequireReceiver);
+        base.gameObject.SendMessage("OnConditionValue", win, SendMessageOptions.DontRequireReceiver);
         resultSound = true;
     }
 
