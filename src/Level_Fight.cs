@@ -338,11 +338,11 @@ public class Level_Fight : MonoBehaviour
 	
 	void CreatePlayer()
 	{
-		GameObject tObj = new GameObject("Player");
-		tObj.AddComponent<UIPanel>();
-		tObj.transform.parent = Actors.transform;
-		tObj.transform.localPosition = Vector3.zero;
-		tObj.transform.localScale = Vector3.one;
+		GameObject group = new GameObject("Player");
+		group.AddComponent<UIPanel>();
+		group.transform.parent = Actors.transform;
+		group.transform.localPosition = Vector3.zero;
+		group.transform.localScale = Vector3.one;
 		
 		for(int i = 0; i < UserData.BaseHeroDataArray.Count; i++)
 		{
@@ -350,7 +350,7 @@ public class Level_Fight : MonoBehaviour
 			// the name current when it is instantiated.
 			levels.PlayerPrefab.GetComponent<PlayAnimation>().SetAniFileName(UserData.BaseHeroDataArray.GetSFSObject(i).GetUtfString("heroAnimation"));
 			playerList.Add(Instantiate(levels.PlayerPrefab,levels.PlayerPrefab.transform.position, levels.PlayerPrefab.transform.rotation) as GameObject);
-			playerList[i].transform.parent = tObj.transform;
+			playerList[i].transform.parent = group.transform;
 			playerList[i].transform.localScale = new Vector3(levels.PlayerPrefab.transform.localScale.x * 0.8f,levels.PlayerPrefab.transform.localScale.y * 0.8f,levels.PlayerPrefab.transform.localScale.z);
 			// With an odd count, hero 0 stands at firstActorPos, odd indices one interval left and
 			// even indices one interval right.
@@ -400,16 +400,16 @@ public class Level_Fight : MonoBehaviour
 	
 	void CreateEnemys()
 	{
-		GameObject tObj = new GameObject("Enemys");
-		tObj.AddComponent<UIPanel>();
-		tObj.transform.parent = Actors.transform;
-		tObj.transform.localPosition = Vector3.one;
-		tObj.transform.localScale = Vector3.one;
+		GameObject group = new GameObject("Enemys");
+		group.AddComponent<UIPanel>();
+		group.transform.parent = Actors.transform;
+		group.transform.localPosition = Vector3.one;
+		group.transform.localScale = Vector3.one;
 		for(int i = 0; i < UserData.BaseEnemyDataArray.Count; i++)
 		{
 			levels.EnemyPrefab.GetComponent<PlayAnimation>().SetAniFileName(UserData.BaseEnemyDataArray.GetSFSObject(i).GetUtfString("animation"));
 			enemyList.Add(Instantiate(levels.EnemyPrefab,levels.EnemyPrefab.transform.position, levels.EnemyPrefab.transform.rotation) as GameObject);
-			enemyList[i].transform.parent = tObj.transform;
+			enemyList[i].transform.parent = group.transform;
 			Vector3 pos = enemyList[i].transform.localPosition;
 			// The front row fills outward from firstAudPos, odd indices to the right and even
 			// indices to the left. Each seat is one interval past the seat two indices before it.
@@ -506,16 +506,16 @@ public class Level_Fight : MonoBehaviour
 	
 	void CreateFaces()
 	{
-		GameObject tObj = new GameObject("Faces");
-		tObj.AddComponent<UIPanel>();
-		tObj.transform.parent = Actors.transform;
-		tObj.transform.localPosition = new Vector3(0,0,-3.0f);
-		tObj.transform.localScale = Vector3.one;
+		GameObject group = new GameObject("Faces");
+		group.AddComponent<UIPanel>();
+		group.transform.parent = Actors.transform;
+		group.transform.localPosition = new Vector3(0,0,-3.0f);
+		group.transform.localScale = Vector3.one;
 		for(int i = 0; i < enemyList.Count; i++)
 		{
 			// Faces start inactive. GetFace treats inactive faces as free.
 			faceList.Add(Instantiate(facePrefab,facePrefab.transform.position, facePrefab.transform.rotation) as GameObject);
-			faceList[i].transform.parent = tObj.transform;
+			faceList[i].transform.parent = group.transform;
 			Vector3 vec = facePrefab.transform.position; 
 			vec.z = 0.0f;
 			faceList[i].transform.localPosition = vec;
