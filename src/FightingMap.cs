@@ -5,7 +5,7 @@ public class FightingMap : MonoBehaviour {
 	// Use this for initialization
 	
 	void Awake() {
-		CreatMap();
+		CreateMap();
 	}
 
 	void Start () {
@@ -21,7 +21,7 @@ public class FightingMap : MonoBehaviour {
 	/// Picks one background at random and places it 1 unit behind this object on z, so it renders
 	/// behind the scene.
 	/// </summary>
-	private void CreatMap() {
+	private void CreateMap() {
 		// If mapPrefab is empty, the index is 0 and the array access throws.
 		int mapIndex = Random.Range(0, mapPrefab.Length);
 		GameObject map = Instantiate(mapPrefab[mapIndex], 
