@@ -70,9 +70,9 @@ public class PlayAnimation : MonoBehaviour
 				this.aniFileName = Resources.Load ("Animation/" + name, typeof(TextAsset))as TextAsset;
 		}
 	
-		public void InitAniFileName (TextAsset name)
+		public void InitAniFileName (TextAsset aniFile)
 		{
-				this.aniFileName = name;
+				this.aniFileName = aniFile;
 		}
 		/// <summary>
 		/// Gets the name of the ani file.
