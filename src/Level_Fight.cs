@@ -108,16 +108,16 @@ public class Level_Fight : MonoBehaviour
 			 // The share is truncated to a whole percent, e.g. TotalHurt 450 of TotalHp 1000 gives
 			 // 45. A TotalHp of zero would divide by zero.
 			 int percent = (int)(((float)UserData.TotalHurt / UserData.TotalHp) * 100);
-			foreach(GameObject temp in enemyList)
+			foreach(GameObject audience in enemyList)
 			{
-				temp.GetComponent<BaseAudience>().IsShowed = true;
+				audience.GetComponent<BaseAudience>().IsShowed = true;
 				GameObject face;
 					
 				// The bands are tested in rising order, so each branch only needs its own upper
 				// bound. Any percent at or above highHPercent falls to the last branch.
 				if(percent < audActPercent.lowLPercent)
 				{
-					temp.GetComponent<BaseAudience>().ChangeState(AudienceState.LOSE);
+					audience.GetComponent<BaseAudience>().ChangeState(AudienceState.LOSE);
 					
 					// GetFace hands out the first inactive face and activating it takes it from
 					// the pool, so each audience member gets its own face while faces last. When
@@ -125,9 +125,9 @@ public class Level_Fight : MonoBehaviour
 					face = GetFace();
 					if(face)
 					{
-						Vector3 pos = temp.transform.localPosition;
-						pos.x = temp.transform.localPosition.x + temp.GetComponent<BaseAudience>().faceOffPos.x;
-						pos.y = temp.transform.localPosition.y + temp.GetComponent<BaseAudience>().faceOffPos.y;
+						Vector3 pos = audience.transform.localPosition;
+						pos.x = audience.transform.localPosition.x + audience.GetComponent<BaseAudience>().faceOffPos.x;
+						pos.y = audience.transform.localPosition.y + audience.GetComponent<BaseAudience>().faceOffPos.y;
 						face.transform.localPosition = pos;
 						face.GetComponent<UISprite>().spriteName = "Face" + 3;
 						face.SetActiveRecursively(true);
@@ -135,14 +135,14 @@ public class Level_Fight : MonoBehaviour
 				}
 				else if(percent >= audActPercent.lowLPercent && percent < audActPercent.lowMPercent)
 				{
-					temp.GetComponent<BaseAudience>().ChangeState(AudienceState.WAIT);
+					audience.GetComponent<BaseAudience>().ChangeState(AudienceState.WAIT);
 					
 					face = GetFace();
 					if(face)
 					{
-						Vector3 pos = temp.transform.localPosition;
-						pos.x = temp.transform.localPosition.x + temp.GetComponent<BaseAudience>().faceOffPos.x;
-						pos.y = temp.transform.localPosition.y + temp.GetComponent<BaseAudience>().faceOffPos.y;
+						Vector3 pos = audience.transform.localPosition;
+						pos.x = audience.transform.localPosition.x + audience.GetComponent<BaseAudience>().faceOffPos.x;
+						pos.y = audience.transform.localPosition.y + audience.GetComponent<BaseAudience>().faceOffPos.y;
 						face.transform.localPosition = pos;
 						face.GetComponent<UISprite>().spriteName = "Face" + 3;
 						face.SetActiveRecursively(true);
@@ -150,14 +150,14 @@ public class Level_Fight : MonoBehaviour
 				}
 				else if(percent >= audActPercent.lowMPercent && percent < audActPercent.lowHPercent)
 				{
-					temp.GetComponent<BaseAudience>().ChangeState(AudienceState.LOSE);
+					audience.GetComponent<BaseAudience>().ChangeState(AudienceState.LOSE);
 					
 					face = GetFace();
 					if(face)
 					{
-						Vector3 pos = temp.transform.localPosition;
-						pos.x = temp.transform.localPosition.x + temp.GetComponent<BaseAudience>().faceOffPos.x;
-						pos.y = temp.transform.localPosition.y + temp.GetComponent<BaseAudience>().faceOffPos.y;
+						Vector3 pos = audience.transform.localPosition;
+						pos.x = audience.transform.localPosition.x + audience.GetComponent<BaseAudience>().faceOffPos.x;
+						pos.y = audience.transform.localPosition.y + audience.GetComponent<BaseAudience>().faceOffPos.y;
 						face.transform.localPosition = pos;
 						face.GetComponent<UISprite>().spriteName = "Face" + 2;
 						face.SetActiveRecursively(true);
@@ -165,14 +165,14 @@ public class Level_Fight : MonoBehaviour
 				}
 				else if(percent >= audActPercent.lowHPercent && percent < audActPercent.middlePercent)
 				{
-					temp.GetComponent<BaseAudience>().ChangeState(AudienceState.TALK);
+					audience.GetComponent<BaseAudience>().ChangeState(AudienceState.TALK);
 					
 					face = GetFace();
 					if(face)
 					{
-						Vector3 pos = temp.transform.localPosition;
-						pos.x = temp.transform.localPosition.x + temp.GetComponent<BaseAudience>().faceOffPos.x;
-						pos.y = temp.transform.localPosition.y + temp.GetComponent<BaseAudience>().faceOffPos.y;
+						Vector3 pos = audience.transform.localPosition;
+						pos.x = audience.transform.localPosition.x + audience.GetComponent<BaseAudience>().faceOffPos.x;
+						pos.y = audience.transform.localPosition.y + audience.GetComponent<BaseAudience>().faceOffPos.y;
 						face.transform.localPosition =  pos;
 						face.GetComponent<UISprite>().spriteName = "Face" + 2;
 						face.SetActiveRecursively(true);
@@ -180,14 +180,14 @@ public class Level_Fight : MonoBehaviour
 				}
 				else if(percent >= audActPercent.middlePercent && percent < audActPercent.highLPercent)
 				{
-					temp.GetComponent<BaseAudience>().ChangeState(AudienceState.TALK);
+					audience.GetComponent<BaseAudience>().ChangeState(AudienceState.TALK);
 					
 					face = GetFace();
 					if(face)
 					{
-						Vector3 pos = temp.transform.localPosition;
-						pos.x = temp.transform.localPosition.x + temp.GetComponent<BaseAudience>().faceOffPos.x;
-						pos.y = temp.transform.localPosition.y + temp.GetComponent<BaseAudience>().faceOffPos.y;
+						Vector3 pos = audience.transform.localPosition;
+						pos.x = audience.transform.localPosition.x + audience.GetComponent<BaseAudience>().faceOffPos.x;
+						pos.y = audience.transform.localPosition.y + audience.GetComponent<BaseAudience>().faceOffPos.y;
 						face.transform.localPosition = pos;
 						face.GetComponent<UISprite>().spriteName = "Face" + 1;
 						face.SetActiveRecursively(true);
@@ -195,14 +195,14 @@ public class Level_Fight : MonoBehaviour
 				}
 				else if(percent >= audActPercent.highLPercent && percent < audActPercent.highMPercent)
 				{
-					temp.GetComponent<BaseAudience>().ChangeState(AudienceState.HAPPY);
+					audience.GetComponent<BaseAudience>().ChangeState(AudienceState.HAPPY);
 					
 					face = GetFace();
 					if(face)
 					{
-						Vector3 pos = temp.transform.localPosition;
-						pos.x = temp.transform.localPosition.x + temp.GetComponent<BaseAudience>().faceOffPos.x;
-						pos.y = temp.transform.localPosition.y + temp.GetComponent<BaseAudience>().faceOffPos.y;
+						Vector3 pos = audience.transform.localPosition;
+						pos.x = audience.transform.localPosition.x + audience.GetComponent<BaseAudience>().faceOffPos.x;
+						pos.y = audience.transform.localPosition.y + audience.GetComponent<BaseAudience>().faceOffPos.y;
 						face.transform.localPosition = pos;
 						face.GetComponent<UISprite>().spriteName = "Face" + 1;
 						face.SetActiveRecursively(true);
@@ -210,14 +210,14 @@ public class Level_Fight : MonoBehaviour
 				}
 				else if(percent >= audActPercent.highMPercent && percent < audActPercent.highHPercent)
 				{
-					temp.GetComponent<BaseAudience>().ChangeState(AudienceState.WAIT);
+					audience.GetComponent<BaseAudience>().ChangeState(AudienceState.WAIT);
 					
 					face = GetFace();
 					if(face)
 					{
-						Vector3 pos = temp.transform.localPosition;
-						pos.x = temp.transform.localPosition.x + temp.GetComponent<BaseAudience>().faceOffPos.x;
-						pos.y = temp.transform.localPosition.y + temp.GetComponent<BaseAudience>().faceOffPos.y;
+						Vector3 pos = audience.transform.localPosition;
+						pos.x = audience.transform.localPosition.x + audience.GetComponent<BaseAudience>().faceOffPos.x;
+						pos.y = audience.transform.localPosition.y + audience.GetComponent<BaseAudience>().faceOffPos.y;
 						face.transform.localPosition = pos;
 						face.GetComponent<UISprite>().spriteName = "Face" + 0;
 						face.SetActiveRecursively(true);
@@ -225,14 +225,14 @@ public class Level_Fight : MonoBehaviour
 				}
 				else
 				{
-					temp.GetComponent<BaseAudience>().ChangeState(AudienceState.HAPPY);
+					audience.GetComponent<BaseAudience>().ChangeState(AudienceState.HAPPY);
 					
 					face = GetFace();
 					if(face)
 					{
-						Vector3 pos = temp.transform.localPosition;
-						pos.x = temp.transform.localPosition.x + temp.GetComponent<BaseAudience>().faceOffPos.x;
-						pos.y = temp.transform.localPosition.y + temp.GetComponent<BaseAudience>().faceOffPos.y;
+						Vector3 pos = audience.transform.localPosition;
+						pos.x = audience.transform.localPosition.x + audience.GetComponent<BaseAudience>().faceOffPos.x;
+						pos.y = audience.transform.localPosition.y + audience.GetComponent<BaseAudience>().faceOffPos.y;
 						face.transform.localPosition = pos;
 						face.GetComponent<UISprite>().spriteName = "Face" + 0;
 						face.SetActiveRecursively(true);
@@ -309,9 +309,9 @@ public class Level_Fight : MonoBehaviour
 	{
 		// A random value between minWave% and maxWave% of TotalHp, e.g. TotalHp 1000 with 5 and 15
 		// gives 50 to 150. heartbeatNum is TotalHp minus that.
-		float temp = UnityEngine.Random.Range((UserData.TotalHp * (minWave / 100.0f)),(UserData.TotalHp * (maxWave / 100.0f)));
+		float wave = UnityEngine.Random.Range((UserData.TotalHp * (minWave / 100.0f)),(UserData.TotalHp * (maxWave / 100.0f)));
 
-		heartbeatNum = UserData.TotalHp - (int)temp;
+		heartbeatNum = UserData.TotalHp - (int)wave;
 		// The counter starts at initHpPercent of TotalHp, e.g. 0.2 of 1000 gives 200.
 		currentHp = (int)(UserData.TotalHp * initHpPercent);
 		
@@ -338,11 +338,11 @@ public class Level_Fight : MonoBehaviour
 	
 	void CreatePlayer()
 	{
-		GameObject tObj = new GameObject("Player");
-		tObj.AddComponent<UIPanel>();
-		tObj.transform.parent = Actors.transform;
-		tObj.transform.localPosition = Vector3.zero;
-		tObj.transform.localScale = Vector3.one;
+		GameObject group = new GameObject("Player");
+		group.AddComponent<UIPanel>();
+		group.transform.parent = Actors.transform;
+		group.transform.localPosition = Vector3.zero;
+		group.transform.localScale = Vector3.one;
 		
 		for(int i = 0; i < UserData.BaseHeroDataArray.Count; i++)
 		{
@@ -350,7 +350,7 @@ public class Level_Fight : MonoBehaviour
 			// the name current when it is instantiated.
 			levels.PlayerPrefab.GetComponent<PlayAnimation>().SetAniFileName(UserData.BaseHeroDataArray.GetSFSObject(i).GetUtfString("heroAnimation"));
 			playerList.Add(Instantiate(levels.PlayerPrefab,levels.PlayerPrefab.transform.position, levels.PlayerPrefab.transform.rotation) as GameObject);
-			playerList[i].transform.parent = tObj.transform;
+			playerList[i].transform.parent = group.transform;
 			playerList[i].transform.localScale = new Vector3(levels.PlayerPrefab.transform.localScale.x * 0.8f,levels.PlayerPrefab.transform.localScale.y * 0.8f,levels.PlayerPrefab.transform.localScale.z);
 			// With an odd count, hero 0 stands at firstActorPos, odd indices one interval left and
 			// even indices one interval right.
@@ -400,16 +400,16 @@ public class Level_Fight : MonoBehaviour
 	
 	void CreateEnemys()
 	{
-		GameObject tObj = new GameObject("Enemys");
-		tObj.AddComponent<UIPanel>();
-		tObj.transform.parent = Actors.transform;
-		tObj.transform.localPosition = Vector3.one;
-		tObj.transform.localScale = Vector3.one;
+		GameObject group = new GameObject("Enemys");
+		group.AddComponent<UIPanel>();
+		group.transform.parent = Actors.transform;
+		group.transform.localPosition = Vector3.one;
+		group.transform.localScale = Vector3.one;
 		for(int i = 0; i < UserData.BaseEnemyDataArray.Count; i++)
 		{
 			levels.EnemyPrefab.GetComponent<PlayAnimation>().SetAniFileName(UserData.BaseEnemyDataArray.GetSFSObject(i).GetUtfString("animation"));
 			enemyList.Add(Instantiate(levels.EnemyPrefab,levels.EnemyPrefab.transform.position, levels.EnemyPrefab.transform.rotation) as GameObject);
-			enemyList[i].transform.parent = tObj.transform;
+			enemyList[i].transform.parent = group.transform;
 			Vector3 pos = enemyList[i].transform.localPosition;
 			// The front row fills outward from firstAudPos, odd indices to the right and even
 			// indices to the left. Each seat is one interval past the seat two indices before it.
@@ -506,16 +506,16 @@ public class Level_Fight : MonoBehaviour
 	
 	void CreateFaces()
 	{
-		GameObject tObj = new GameObject("Faces");
-		tObj.AddComponent<UIPanel>();
-		tObj.transform.parent = Actors.transform;
-		tObj.transform.localPosition = new Vector3(0,0,-3.0f);
-		tObj.transform.localScale = Vector3.one;
+		GameObject group = new GameObject("Faces");
+		group.AddComponent<UIPanel>();
+		group.transform.parent = Actors.transform;
+		group.transform.localPosition = new Vector3(0,0,-3.0f);
+		group.transform.localScale = Vector3.one;
 		for(int i = 0; i < enemyList.Count; i++)
 		{
 			// Faces start inactive. GetFace treats inactive faces as free.
 			faceList.Add(Instantiate(facePrefab,facePrefab.transform.position, facePrefab.transform.rotation) as GameObject);
-			faceList[i].transform.parent = tObj.transform;
+			faceList[i].transform.parent = group.transform;
 			Vector3 vec = facePrefab.transform.position; 
 			vec.z = 0.0f;
 			faceList[i].transform.localPosition = vec;
@@ -555,8 +555,7 @@ public class Level_Fight : MonoBehaviour
 	
 	Vector2 GetActorAttackInterval()
 	{
-		Vector2 interval = Vector2.zero;
-		return interval;
+		return Vector2.zero;
 	}
 	
 	/*function:to hide all objects show on the view.*/
@@ -582,8 +581,7 @@ public class Level_Fight : MonoBehaviour
 	/*function:get all skill of current actor*/
 	public List<GameObject> GetActorSkill(GameObject owner)
 	{
-		List<GameObject> tmpSkills = new List<GameObject>();
-		return tmpSkills;
+		return new List<GameObject>();
 	}
 	
 	/*function: get normal skill*/
