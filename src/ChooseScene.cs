@@ -221,7 +221,7 @@ public class ChooseScene : MonoBehaviour {
 
 
 	private Vector3 StopPos;
-	private float abDis;
+	private float contactDistance;
 	/// <summary>
 	/// On touching a "Stop" collider the character halts and resumes 0.1 s later. The position and
 	/// the distance at first contact are kept for OnTriggerStay.
@@ -234,7 +234,7 @@ public class ChooseScene : MonoBehaviour {
 			Invoke("IsClicked",0.1f);
 			StopPos = transform.parent.position;
 
-			abDis = Vector3.Distance(StopPos,collider.transform.parent.position);
+			contactDistance = Vector3.Distance(StopPos,collider.transform.parent.position);
 		}
 
 	}
@@ -245,7 +245,7 @@ public class ChooseScene : MonoBehaviour {
 		{
 			// Moving closer than the first-contact distance snaps the character back, so it cannot
 			// pass through the obstacle.
-			if(Vector3.Distance(transform.parent.position,collider.transform.parent.position)<abDis/*原来碰撞的距离*/)
+			if(Vector3.Distance(transform.parent.position,collider.transform.parent.position)<contactDistance/*原来碰撞的距离*/)
 			{
 				transform.parent.position = StopPos;
 				transform.parent.GetComponent<Personer>().isStop = true;
@@ -260,36 +260,36 @@ public class ChooseScene : MonoBehaviour {
 				{
 					if (names == collider.transform.parent.name)
 					{
-						string[] strs = sceneName.Split('_');
+						string[] sceneParts = sceneName.Split('_');
 						
 
 						//主键则判定
-						string _s = collider.transform.parent.name;
+						string targetName = collider.transform.parent.name;
 						
 						// The last segment of the scene name must equal the target name, ignoring
 						// case, e.g. "Base_Array_City" matches "City".
-						if (strs[strs.Length - 1].ToLower() == _s.ToLower())
+						if (sceneParts[sceneParts.Length - 1].ToLower() == targetName.ToLower())
 						{
-							Debug.Log(strs[strs.Length - 1]+"!11111111111");
+							Debug.Log(sceneParts[sceneParts.Length - 1]+"!11111111111");
 							isLoad = true;
 						}
 
 
-						if (_s.Contains(strs[strs.Length - 1].ToString()))
+						if (targetName.Contains(sceneParts[sceneParts.Length - 1].ToString()))
 						{							
-							if (strs[strs.Length - 1].ToString() == "Town")
+							if (sceneParts[sceneParts.Length - 1].ToString() == "Town")
 							{
 								
 								// For towns the suffix is compared with the chosen city, e.g.
 								// target "Town2" gives "2", which must equal CityId.
-								if (_s.Substring(strs[strs.Length - 1].ToString().Length) == UserData.CityId.ToString())
+								if (targetName.Substring(sceneParts[sceneParts.Length - 1].ToString().Length) == UserData.CityId.ToString())
 								{
 									isLoad = true;
 								}
 							}
-							else if (strs[strs.Length - 1].ToString() == "Fight" + UserData.FightId)
+							else if (sceneParts[sceneParts.Length - 1].ToString() == "Fight" + UserData.FightId)
 							{
-								if (_s.Substring(strs[strs.Length - 1].ToString().Length) == UserData.FightId.ToString())
+								if (targetName.Substring(sceneParts[sceneParts.Length - 1].ToString().Length) == UserData.FightId.ToString())
 								{
 									isLoad = true;
 								}
@@ -298,14 +298,14 @@ public class ChooseScene : MonoBehaviour {
 						Debug.Log(isLoad + "isLoad");
 
 						//敌人
-						if (_s == "enemys" + UserData.CurrentLevel)
+						if (targetName == "enemys" + UserData.CurrentLevel)
 						{
 								isLoad = true; 
 						}
 						Debug.Log(isLoad + "isLoad");
 						
 						//其他玩家
-						if (_s == "OnlineUser(Clone)" && collider.transform.parent == clicked && collider.transform.parent.GetComponent<OnlineUserMove>().uId!=0)
+						if (targetName == "OnlineUser(Clone)" && collider.transform.parent == clicked && collider.transform.parent.GetComponent<OnlineUserMove>().uId!=0)
 						{
 								isLoad = true;
 								UserData.AttackId = collider.transform.parent.GetComponent<OnlineUserMove>().uId;
