@@ -275,21 +275,21 @@ public class ChooseScene : MonoBehaviour {
 						}
 
 
-						if (targetName.Contains(sceneParts[sceneParts.Length - 1].ToString()))
+						if (targetName.Contains(sceneParts[sceneParts.Length - 1]))
 						{							
-							if (sceneParts[sceneParts.Length - 1].ToString() == "Town")
+							if (sceneParts[sceneParts.Length - 1] == "Town")
 							{
 								
 								// For towns the suffix is compared with the chosen city, e.g.
 								// target "Town2" gives "2", which must equal CityId.
-								if (targetName.Substring(sceneParts[sceneParts.Length - 1].ToString().Length) == UserData.CityId.ToString())
+								if (targetName.Substring(sceneParts[sceneParts.Length - 1].Length) == UserData.CityId.ToString())
 								{
 									isLoad = true;
 								}
 							}
-							else if (sceneParts[sceneParts.Length - 1].ToString() == "Fight" + UserData.FightId)
+							else if (sceneParts[sceneParts.Length - 1] == "Fight" + UserData.FightId)
 							{
-								if (targetName.Substring(sceneParts[sceneParts.Length - 1].ToString().Length) == UserData.FightId.ToString())
+								if (targetName.Substring(sceneParts[sceneParts.Length - 1].Length) == UserData.FightId.ToString())
 								{
 									isLoad = true;
 								}
