@@ -186,7 +186,7 @@ public class GameScene : MonoBehaviour
 
 		if (cmd == "user_data_request")
 		{
-			UserDataRequest(obj);
+			UserDataResponse(obj);
 		}
 		else if (cmd == "enemyData")
 		{
@@ -236,7 +236,7 @@ public class GameScene : MonoBehaviour
 		}
 		else if (cmd == "onlineUser")
 		{
-			OnlineUserRequst(obj);	
+			OnlineUserResponse(obj);	
 		}
 		else if (cmd == "nick")
 		{
@@ -249,7 +249,7 @@ public class GameScene : MonoBehaviour
 	}
 	//===============換地圖有關====================
 
-	void OnlineUserRequst(ISFSObject obj)
+	void OnlineUserResponse(ISFSObject obj)
 	{
 		// Stored even when not shown, so the town list can be drawn later from the last reply.
 		UserData.OnLineUser = obj;
@@ -276,7 +276,7 @@ public class GameScene : MonoBehaviour
 	}
 	
 	//換地圖
-	void UserDataRequest(ISFSObject obj)
+	void UserDataResponse(ISFSObject obj)
 	{
 		ISFSArray userData = obj.GetSFSArray("user_data");
 		ISFSArray userHeroData = obj.GetSFSArray("user_hero_data");
