@@ -29,7 +29,7 @@ public class GameScene : MonoBehaviour
 	private bool running;
 
 	private GameObject buttonObj;
-	private Button.ButtonActions button; //按鈕
+	private Button.ButtonActions buttonAction; //按鈕
 
 	private Level levelScript;
 	private PlayerInfo playInfoScript;
@@ -163,7 +163,7 @@ public class GameScene : MonoBehaviour
 			// another scene whose controller registers its own.
 			UnregisterSFSSceneCallbacks();
 			
-			buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(button);
+			buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(buttonAction);
 			buttonObj = null;
 		}
 	}
@@ -436,9 +436,9 @@ public class GameScene : MonoBehaviour
 	void OnButtonPress(GameObject obj)
 	{
 		buttonObj = obj;
-        	button = buttonObj.GetComponent<Button>().buttonAction;
+        	buttonAction = buttonObj.GetComponent<Button>().buttonAction;
 
-        	switch (button)
+        	switch (buttonAction)
         	{
         		case Button.ButtonActions.ButtonLoadScene:
 				// Ignores the press while the new-player animation runs, so it cannot be triggered
@@ -650,7 +650,7 @@ public class GameScene : MonoBehaviour
 		UserData.Result = obj.GetBool("result");
 		if (buttonObj)
 		{	
-			buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(button);
+			buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(buttonAction);
 			buttonObj = null;
 		}
 	}
