@@ -696,13 +696,13 @@ public class GameScene : MonoBehaviour
 		woodCost = obj.GetInt("costWood");
 		jadeCost = obj.GetInt("costJade");
 		buildTime = obj.GetInt("buildTime");
-		StaticMessage messageGameObj;
-		messageGameObj = GetComponent<StaticMessage>();
-		message = messageGameObj.GetMessage(51)+ bambooCost + "\n" +
-					messageGameObj.GetMessage(52) + woodCost + "\n" +
-					messageGameObj.GetMessage(53)+ jadeCost + "\n";
+		StaticMessage staticMessage;
+		staticMessage = GetComponent<StaticMessage>();
+		message = staticMessage.GetMessage(51)+ bambooCost + "\n" +
+					staticMessage.GetMessage(52) + woodCost + "\n" +
+					staticMessage.GetMessage(53)+ jadeCost + "\n";
 		
-		message+=messageGameObj.GetMessage(11)+buildTime+messageGameObj.GetMessage(12);
+		message+=staticMessage.GetMessage(11)+buildTime+staticMessage.GetMessage(12);
 		buildMessageBox.GetComponent<Info_MessageBox>().ShowText(message);
 		buildMessageBox.SetActiveRecursively(true);
 	}
