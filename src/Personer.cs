@@ -15,7 +15,7 @@ public class Personer : MonoBehaviour {
 	public AniType direType;
 
 	private PlayAnimation[] aniScript; 
-	private Vector3 diretion;
+	private Vector3 direction;
 	private bool isClick;
 	public bool isStop;
 
@@ -85,7 +85,7 @@ public class Personer : MonoBehaviour {
 					
 					// The direction is taken in the XY plane with z zeroed, because ChangeZ keeps
 					// altering z during the walk.
-					Diretion();
+					Direction();
 				}
 				else
 				{
@@ -116,7 +116,7 @@ public class Personer : MonoBehaviour {
 					CheckState();
 					AniIsMove(true);
 
-					Diretion();
+					Direction();
 				}
 				else
 				{
@@ -144,7 +144,7 @@ public class Personer : MonoBehaviour {
 	/// <summary>
 	///	计算移动方向
 	/// </summary>
-	public void Diretion()
+	public void Direction()
 	{
 
 		Vector3 targetVector = new Vector3(transform.position.x,transform.position. y,0);
@@ -153,7 +153,7 @@ public class Personer : MonoBehaviour {
 		
 		targetVector = targetVector.normalized;
 		
-		diretion = targetVector;
+		direction = targetVector;
 		
 	}
 	
@@ -162,10 +162,10 @@ public class Personer : MonoBehaviour {
 	/// </summary>
 	public void Move()
 	{
-		transform.position = transform.position + diretion * speed;
-		// This equals speed, because diretion is normalized. With speed 10 and 7 units left, the
+		transform.position = transform.position + direction * speed;
+		// This equals speed, because direction is normalized. With speed 10 and 7 units left, the
 		// character snaps to the end point.
-		float distanceCur = Vector3.Distance(transform.position + diretion * speed, transform.position);
+		float distanceCur = Vector3.Distance(transform.position + direction * speed, transform.position);
 		float distanceWil = Vector3.Distance(endPosition,new Vector3(transform.position.x,transform.position.y,0));
 		//当前和目的地的距离小于当前和下一帧的距离 证明快要到终点 ，调整到终点，返回移动标记，取消移动动画
 		if(distanceWil<distanceCur)
