@@ -165,10 +165,10 @@ public class Personer : MonoBehaviour {
 		transform.position = transform.position + direction * speed;
 		// This equals speed, because direction is normalized. With speed 10 and 7 units left, the
 		// character snaps to the end point.
-		float distanceCur = Vector3.Distance(transform.position + direction * speed, transform.position);
-		float distanceWil = Vector3.Distance(endPosition,new Vector3(transform.position.x,transform.position.y,0));
+		float stepDistance = Vector3.Distance(transform.position + direction * speed, transform.position);
+		float distanceLeft = Vector3.Distance(endPosition,new Vector3(transform.position.x,transform.position.y,0));
 		//当前和目的地的距离小于当前和下一帧的距离 证明快要到终点 ，调整到终点，返回移动标记，取消移动动画
-		if(distanceWil<distanceCur)
+		if(distanceLeft<stepDistance)
 		{
 			// Keeps the current depth so the snap does not overwrite the z set by ChangeZ.
 			endPosition.z = transform.position.z;
@@ -287,11 +287,11 @@ public class Personer : MonoBehaviour {
 	/// </summary>
 	void ChangeZ()
 	{
-		Vector3 _pos = transform .localPosition ;
+		Vector3 position = transform .localPosition ;
 		// Depth follows height, e.g. y 200 gives z 2, so characters lower on screen get a smaller
 		// z.
-		_pos.z = _pos.y * .01f;
-		transform.localPosition = _pos; 
+		position.z = position.y * .01f;
+		transform.localPosition = position; 
 	}
 	
 	/// <summary>
