@@ -127,20 +127,20 @@ public class GetOnlineUser : MonoBehaviour
     /// <param name="obj">Object.</param>
     private GameObject InstantiateUser(Sfs2X.Entities.Data.ISFSObject obj)
     {
-        Transform userClone = GameObject.Find("OnlineUsers").transform;
+        Transform usersParent = GameObject.Find("OnlineUsers").transform;
 
         var user = Instantiate(onlineUser) as GameObject;
-        user.transform.parent = userClone;
+        user.transform.parent = usersParent;
         user.transform.localScale = localScale;
         user.transform.position = onlineUserPosition;
         // All four components are zero here, not Quaternion.identity.
         user.transform.localRotation = new Quaternion(0.0f, 0.0f, 0.0f, 0.0f);
 
-        var name = user.transform.FindChild("Name").gameObject.GetComponent<UILabel>();
+        var nameLabel = user.transform.FindChild("Name").gameObject.GetComponent<UILabel>();
         // The nick and level are joined with no space, so "Ann" at level 3 shows as "AnnLv:3".
-        name.text = obj.GetUtfString("nick") + "Lv:" + obj.GetInt("uLevel");
-        var id = user.transform.FindChild("ID").gameObject.GetComponent<UILabel>();
-        id.text = obj.GetInt("id").ToString();
+        nameLabel.text = obj.GetUtfString("nick") + "Lv:" + obj.GetInt("uLevel");
+        var idLabel = user.transform.FindChild("ID").gameObject.GetComponent<UILabel>();
+        idLabel.text = obj.GetInt("id").ToString();
 
         // Animation files are numbered from zero while heroId starts at one, so heroId 2 loads
         // A_Hero1.xani.
@@ -152,11 +152,11 @@ public class GetOnlineUser : MonoBehaviour
         // others red.
         if (user.GetComponent<OnlineUserMove>().camp == UserData.UserDataArray.GetSFSObject(0).GetInt("camp"))
         {
-            name.color = Color.green;
+            nameLabel.color = Color.green;
         }
         else
         {
-            name.color = Color.red;
+            nameLabel.color = Color.red;
         }
 
         user.GetComponent<OnlineUserMove>().uId = obj.GetInt("id");
@@ -171,7 +171,7 @@ public class GetOnlineUser : MonoBehaviour
     /// </summary>
     private void RefreshUser()
     {
-        Transform userClone = GameObject.Find("OnlineUsers").transform;
+        Transform usersParent = GameObject.Find("OnlineUsers").transform;
         // oldLength is not read after this line.
         int oldLength = userArray.Count;
 
@@ -185,9 +185,9 @@ public class GetOnlineUser : MonoBehaviour
                 int id = UserData.OnLineUser.GetSFSObject(keys[i]).GetInt("id");
                 // The user id is read back from the ID label text, so that label must hold a plain
                 // integer.
-                int sourId = System.Convert.ToInt32(userArray[j].transform.FindChild("ID").gameObject.GetComponent<UILabel>().text);
+                int shownId = System.Convert.ToInt32(userArray[j].transform.FindChild("ID").gameObject.GetComponent<UILabel>().text);
 
-                if (id == sourId)
+                if (id == shownId)
                 {
 
                     // The match is copied to slot i, which shifts it to j + 1, and that later copy
@@ -267,9 +267,9 @@ public class GetOnlineUser : MonoBehaviour
     /// </summary>
     private void CheckPosition()
     {
-        foreach (GameObject m in userArray)
+        foreach (GameObject user in userArray)
         {
-            if (m.transform.position == onlineUserPosition)
+            if (user.transform.position == onlineUserPosition)
             {
                 RandomPosition();
             }
