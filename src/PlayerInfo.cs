@@ -17,15 +17,15 @@ public class PlayerInfo : MonoBehaviour {
 			UserData.CurrentGold = obj.GetInt("gold");
 			UserData.CurrentSilver = obj.GetInt("silver");
 			UserData.PlayerLevel = UserData.MainHero.GetInt("currentLevel");
-			List<string> _data = new List<string>();
-			_data.Add(UserData.PlayerLevel+string.Empty);
-			_data.Add(UserData.CurrentGold+string.Empty);
-			_data.Add(UserData.CurrentSilver+string.Empty);
+			List<string> labelTexts = new List<string>();
+			labelTexts.Add(UserData.PlayerLevel+string.Empty);
+			labelTexts.Add(UserData.CurrentGold+string.Empty);
+			labelTexts.Add(UserData.CurrentSilver+string.Empty);
 			// The first three children must be labels in the order level, gold, silver; any
 			// further children are left as they are.
-			if (_data.Count <= transform.childCount) {
-				for (int i = 0; i < _data.Count; i++) {
-					transform.GetChild(i).gameObject.GetComponent<UILabel>().text = _data[i];
+			if (labelTexts.Count <= transform.childCount) {
+				for (int i = 0; i < labelTexts.Count; i++) {
+					transform.GetChild(i).gameObject.GetComponent<UILabel>().text = labelTexts[i];
 				}
 			}
 			UserData.PlayInfoDataComplete = false;
