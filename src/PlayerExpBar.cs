@@ -34,17 +34,17 @@ public class PlayerExpBar : MonoBehaviour {
 			obj = UserData.UserDataArray.GetSFSObject(0);
 			currentExp = obj.GetInt("currentExperience");
 			nextLevelExp = UserData.LevelExperience.GetInt("experience");
-			float num = 0;
+			float shownExp = 0;
 			// When the experience total is past the threshold, only the excess is shown. For
 			// example, 1200 against 1000 fills 200/1000 = 20%. A nextLevelExp of 0 gives an
 			// infinite or NaN scale.
 			if (currentExp - nextLevelExp > 0) {
-				num = currentExp - nextLevelExp;
+				shownExp = currentExp - nextLevelExp;
 			}else {
-				num = currentExp;
+				shownExp = currentExp;
 			}
 			gameObject.transform.localScale = new Vector3(
-				num/nextLevelExp, 
+				shownExp/nextLevelExp, 
 				gameObject.transform.localScale.y, 
 				gameObject.transform.localScale.z);
 			// Shifts the bar left by half of the width it lost, so it stays left-aligned. For
