@@ -11,7 +11,7 @@ public class FlotageAni : MonoBehaviour
     int direction = 0;
     Vector3 v;
     Color color = new Color();
-    float currentAlpha = 0;
+    float targetAlpha = 0;
     UISprite sprite;
 
     // Use this for initialization
@@ -31,16 +31,16 @@ public class FlotageAni : MonoBehaviour
         if (Time.frameCount % ranDireInterval == 0)
         {
             RandomDirection();
-            currentAlpha = Random.Range(0.5f, 1.0f);
+            targetAlpha = Random.Range(0.5f, 1.0f);
         }
 
         // Alpha moves 0.01 per frame toward the target, so going from 0.5 to 1 takes about 50
         // frames.
-        if (sprite.color.a < currentAlpha)
+        if (sprite.color.a < targetAlpha)
         {
             color.a += 0.01f;
         }
-        else if (sprite.color.a > currentAlpha)
+        else if (sprite.color.a > targetAlpha)
         {
             color.a -= 0.01f;
         }
