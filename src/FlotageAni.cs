@@ -85,7 +85,6 @@ public class FlotageAni : MonoBehaviour
     public void InitFlotage(Vector2 velocity, int floatageHeight, int floatRange)
     {
         this.velocity = velocity;
-        this.ranDireInterval = ranDireInterval;
         this.floatageHeight = floatageHeight;
         this.floatRange = floatRange;
     }
