@@ -68,7 +68,7 @@ public class MoveCamera : MonoBehaviour {
 
 	void Move(Vector3 v){
 		Vector3 velocity = Vector3.zero;
-		bool test = false;
+		bool clamped = false;
 		v.z=0f;
 		
 		
@@ -83,7 +83,7 @@ public class MoveCamera : MonoBehaviour {
 				v.x=(mapWidth-camWidth)/2f;
 			}		
 			this.transform.localPosition = Vector3.SmoothDamp(this.transform.localPosition,v,ref velocity, smoothTime);  
-			test=true;
+			clamped=true;
 		}else if(v.y<-(mapHeight-camHeight)/2f)
 		{
 			v.y=-(mapHeight-camHeight)/2f;
@@ -95,7 +95,7 @@ public class MoveCamera : MonoBehaviour {
 				v.x=(mapWidth-camWidth)/2f;
 			}
 			this.transform.localPosition = Vector3.SmoothDamp(this.transform.localPosition,v,ref velocity, smoothTime);  
-			test=true;
+			clamped=true;
 		}
 		
 		if(v.x<-(mapWidth-camWidth)/2f)
@@ -109,7 +109,7 @@ public class MoveCamera : MonoBehaviour {
 				v.y=-(mapHeight-camHeight)/2f;
 			}
 			this.transform.localPosition = Vector3.SmoothDamp(this.transform.localPosition,v,ref velocity, smoothTime);  
-			test=true;
+			clamped=true;
 		}else if(v.x>(mapWidth-camWidth)/2f)
 		{
 			v.x=(mapWidth-camWidth)/2f;
@@ -121,9 +121,9 @@ public class MoveCamera : MonoBehaviour {
 				v.y=-(mapHeight-camHeight)/2f;
 			}
 			this.transform.localPosition = Vector3.SmoothDamp(this.transform.localPosition,v,ref velocity, smoothTime);  
-			test=true;
+			clamped=true;
 		}
-		if(!test)
+		if(!clamped)
 			this.transform.Translate(v*Time.deltaTime);
 }
 }
