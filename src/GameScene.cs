@@ -527,8 +527,7 @@ public class GameScene : MonoBehaviour
 		ISFSObject sfso = new SFSObject();
 		// The wait box stays open until the deleteHeroRequest reply closes it in deleteHero.
 		GameObject.Find("playerData").GetComponent<showData>().netMessageBox.SetActiveRecursively(true);
-		int id = GameObject.Find("playerData").GetComponent<showData>().HeroId;
-		sfso.PutInt("heroId",id);
+		sfso.PutInt("heroId",GameObject.Find("playerData").GetComponent<showData>().HeroId);
 		smartFox.Send(new ExtensionRequest("deleteHeroRequest", sfso, smartFox.LastJoinedRoom));
 	}
 	
