@@ -29,7 +29,7 @@ public class GameScene : MonoBehaviour
 	private bool running;
 
 	private GameObject buttonObj;
-	private Button.ButtonActions button; //按鈕
+	private Button.ButtonActions buttonAction; //按鈕
 
 	private Level levelScript;
 	private PlayerInfo playInfoScript;
@@ -163,7 +163,7 @@ public class GameScene : MonoBehaviour
 			// another scene whose controller registers its own.
 			UnregisterSFSSceneCallbacks();
 			
-			buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(button);
+			buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(buttonAction);
 			buttonObj = null;
 		}
 	}
@@ -186,7 +186,7 @@ public class GameScene : MonoBehaviour
 
 		if (cmd == "user_data_request")
 		{
-			UserDataRequest(obj);
+			UserDataResponse(obj);
 		}
 		else if (cmd == "enemyData")
 		{
@@ -236,7 +236,7 @@ public class GameScene : MonoBehaviour
 		}
 		else if (cmd == "onlineUser")
 		{
-			OnlineUserRequst(obj);	
+			OnlineUserResponse(obj);	
 		}
 		else if (cmd == "nick")
 		{
@@ -249,7 +249,7 @@ public class GameScene : MonoBehaviour
 	}
 	//===============換地圖有關====================
 
-	void OnlineUserRequst(ISFSObject obj)
+	void OnlineUserResponse(ISFSObject obj)
 	{
 		// Stored even when not shown, so the town list can be drawn later from the last reply.
 		UserData.OnLineUser = obj;
@@ -276,7 +276,7 @@ public class GameScene : MonoBehaviour
 	}
 	
 	//換地圖
-	void UserDataRequest(ISFSObject obj)
+	void UserDataResponse(ISFSObject obj)
 	{
 		ISFSArray userData = obj.GetSFSArray("user_data");
 		ISFSArray userHeroData = obj.GetSFSArray("user_hero_data");
@@ -436,9 +436,9 @@ public class GameScene : MonoBehaviour
 	void OnButtonPress(GameObject obj)
 	{
 		buttonObj = obj;
-        	button = buttonObj.GetComponent<Button>().buttonAction;
+        	buttonAction = buttonObj.GetComponent<Button>().buttonAction;
 
-        	switch (button)
+        	switch (buttonAction)
         	{
         		case Button.ButtonActions.ButtonLoadScene:
 				// Ignores the press while the new-player animation runs, so it cannot be triggered
@@ -527,8 +527,7 @@ public class GameScene : MonoBehaviour
 		ISFSObject sfso = new SFSObject();
 		// The wait box stays open until the deleteHeroRequest reply closes it in deleteHero.
 		GameObject.Find("playerData").GetComponent<showData>().netMessageBox.SetActiveRecursively(true);
-		int id = GameObject.Find("playerData").GetComponent<showData>().HeroId;
-		sfso.PutInt("heroId",id);
+		sfso.PutInt("heroId",GameObject.Find("playerData").GetComponent<showData>().HeroId);
 		smartFox.Send(new ExtensionRequest("deleteHeroRequest", sfso, smartFox.LastJoinedRoom));
 	}
 	
@@ -650,7 +649,7 @@ public class GameScene : MonoBehaviour
 		UserData.Result = obj.GetBool("result");
 		if (buttonObj)
 		{	
-			buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(button);
+			buttonObj.GetComponent<ButtonNetWorkFunction>().OnButtonAction(buttonAction);
 			buttonObj = null;
 		}
 	}
@@ -696,13 +695,13 @@ public class GameScene : MonoBehaviour
 		woodCost = obj.GetInt("costWood");
 		jadeCost = obj.GetInt("costJade");
 		buildTime = obj.GetInt("buildTime");
-		StaticMessage messageGameObj;
-		messageGameObj = GetComponent<StaticMessage>();
-		message = messageGameObj.GetMessage(51)+ bambooCost + "\n" +
-					messageGameObj.GetMessage(52) + woodCost + "\n" +
-					messageGameObj.GetMessage(53)+ jadeCost + "\n";
+		StaticMessage staticMessage;
+		staticMessage = GetComponent<StaticMessage>();
+		message = staticMessage.GetMessage(51)+ bambooCost + "\n" +
+					staticMessage.GetMessage(52) + woodCost + "\n" +
+					staticMessage.GetMessage(53)+ jadeCost + "\n";
 		
-		message+=messageGameObj.GetMessage(11)+buildTime+messageGameObj.GetMessage(12);
+		message+=staticMessage.GetMessage(11)+buildTime+staticMessage.GetMessage(12);
 		buildMessageBox.GetComponent<Info_MessageBox>().ShowText(message);
 		buildMessageBox.SetActiveRecursively(true);
 	}
