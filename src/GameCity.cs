@@ -195,7 +195,7 @@ public class GameCity : MonoBehaviour
 	private void RequestCityFromServer()
 	{
 		int levelGrade = 0;
-		if((bool)GetComponent<Level_Levels>())
+		if(GetComponent<Level_Levels>())
 		{
 			levelGrade = GetComponent<Level_Levels>().GetLevelInfo(levelIndex).level;
 		}
