@@ -6,7 +6,7 @@ public class BreatheActor : MonoBehaviour
     public Vector3 scalPlus = new Vector3(-0.8f, 1f, 0f);
     public float maxHeight = 0.4f, minHeight = 0.3f;
     private Vector3 initScal;
-    private bool flag;
+    private bool growing;
 
     void Start()
     {
@@ -16,8 +16,8 @@ public class BreatheActor : MonoBehaviour
     void Update()
     {
         #region 左右呼吸
-        // Scale grows while flag is set and shrinks otherwise, on every axis of scalPlus.
-        if (flag)
+        // Scale grows while growing is set and shrinks otherwise, on every axis of scalPlus.
+        if (growing)
         {
             this.transform.localScale += scalPlus * Time.deltaTime;
         }
@@ -33,15 +33,15 @@ public class BreatheActor : MonoBehaviour
         #region 上下呼吸
         else if (breatheMode == BreatheMode.UP_AND_DOWN)
         {
-            // Flag flips at initScal.y + maxHeight and initScal.y - minHeight; with defaults and
+            // growing flips at initScal.y + maxHeight and initScal.y - minHeight; with defaults and
             // an initial y of 1, y swings between 0.7 and 1.4, shrinking first.
             if (this.transform.localScale.y >= initScal.y + maxHeight)
             {
-                flag = false;
+                growing = false;
             }
             else if (this.transform.localScale.y <= initScal.y - minHeight)
             {
-                flag = true;
+                growing = true;
             }
         }
         #endregion
